@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MissionRestart : MonoBehaviour
+{
+	public UIButton button;
+	public AnimationObject animTest;
+	
+	void Start ()
+	{
+		button.AddInputDelegate(OnInputTestButton);
+	}
+	
+	public void OnInputTestButton( ref POINTER_INFO ptr )
+	{
+		if( ptr.evt == POINTER_INFO.INPUT_EVENT.TAP )
+		{
+			animTest.StartAnimation(AnimationObject.SimpleSmall);
+			MissionGlobal.Controller.ForceToMissionRestart();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class ModalDialogButton : MonoBehaviour 
+{
+	void Start()
+	{
+		
+	}
+	
+	
+
+	void Update()
+	{
+		
+	}
+}

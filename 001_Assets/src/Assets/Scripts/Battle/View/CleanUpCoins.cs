@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CleanUpCoins : MonoBehaviour {
+	public UIButton button;
+	public AnimationObject animTest;
+
+	private void Start() {
+		button.AddInputDelegate(OnInputTestButton);
+	}
+
+	public void OnInputTestButton(ref POINTER_INFO ptr) {
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP) {
+			animTest.StartAnimation(AnimationObject.SimpleSmall);
+
+			MissionGlobal.Stage.Stage3D.Dozer.SetAllrangeParam();
+		}
+	}
+}

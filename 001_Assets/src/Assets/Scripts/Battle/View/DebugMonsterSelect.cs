@@ -1,0 +1,3 @@
+public class DebugMonsterSelect : UnityEngine.MonoBehaviour {
+	public DebugButtonOnOff[] Buttons;
+}

@@ -1,0 +1,19 @@
+/**
+ * ボム　ポイズン
+ */
+public class PoisonBomb : AbstractDropObject 
+{
+	
+	public int Damage;
+	public int Range;
+
+	public override DropObjectType GetDropObjectType()
+	{
+		return DropObjectType.PoisonBomb;
+	}
+
+	/** 出現効果音ID */
+	public override int GetSEIdDrop() { return 2; }
+	/** 回収効果音ID */
+	public override int GetSEIdCollect() { return 26; }
+}

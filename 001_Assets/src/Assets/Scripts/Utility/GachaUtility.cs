@@ -1,0 +1,75 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// ガチャまわりのUtility
+/// </summary>
+public static class GachaUtility
+{
+	public static GachaEvent Demo
+	{
+		get {
+			GachaEvent demo = Object.FindObjectOfType(typeof(GachaEvent)) as GachaEvent;
+			return demo;
+		}
+	}
+
+	public static IEnumerator PrepareDemo()
+	{
+		if (Demo == null)
+		{
+			AsyncOperation async = Application.LoadLevelAdditiveAsync("GachaEvent");
+			yield return async;
+		}
+	}
+
+    /// <summary>
+    /// 指定した召喚の名称を返す
+    /// </summary>
+    /// <param name="type">召喚ID ※プロトコルのGachaType参照</param>
+    public static string GetGachaName(int type)
+    {
+        switch (type)
+        {
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Big:
+                // 豪華召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_BIG");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Deluxe:
+                // 豪華召喚(BOX)
+                return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Special:
+                // 特別召喚(BOX)
+                return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_SPECIAL");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Deluxe:
+                // 豪華真・降誕召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_DELUXE");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Featured:
+                // 発表会召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_FEATURED");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Magic:
+                // 魔法召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_MAGICAL");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Normal:
+                // 通常召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_NORMAL");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Premium:
+                // プレミアム召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_PREMIUM");
+
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Special:
+                // 特別召喚
+                return StaticMessage.GetMessage("$_GACHA_TITLE_SPECIAL");
+
+            default:
+                // ガチャ名表示(不正なタイプ)
+                return "UNKNOWN_GACHA#" + type;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimaionPause : MonoBehaviour {
+
+	void animationPause()
+	{
+		 animation["level_up"].speed = 0;
+	}
+}

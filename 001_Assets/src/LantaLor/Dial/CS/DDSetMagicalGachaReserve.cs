@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class DDSetMagicalGachaReserve : DDBase {
+
+	void Start () {
+	}
+	
+	void Update () {
+
+	}
+
+	void OnEZDragDrop( EZDragDropParams param ){
+
+		if( param.evt == EZDragDropEvent.EnterDrag ){
+			if( !IsDragDropAvailable(MonsterButton, param.dragObj.gameObject) ){ return; }
+			SetDragEnterMarker( gameObject.transform.position + new Vector3(0, 0, -0.2f) );
+		}
+		else if( param.evt == EZDragDropEvent.LeaveDrag ||
+				 param.evt == EZDragDropEvent.DropCancel		)	{
+
+			ResetDragEnterMarker();
+
+		}else if( param.evt == EZDragDropEvent.Drop ){
+
+			ResetDragEnterMarker();
+
+			GameObject target = MonsterButton;
+			if( !IsDragDropAvailable(target, param.dragObj.gameObject) ){ return; }
+
+			if( target != null ){
+			Vector3 targetLocalPosition = target.transform.localPosition;
+				target.transform.parent = param.dragObj.transform.parent;
+				target.transform.localPosition = targetLocalPosition;	// 個々の位置を退避させる
+			}
+
+			param.dragObj.transform.parent = transform;
+			GachaMagicalMenu menu = Menu.GetComponent<GachaMagicalMenu>();
+
+			// 変更があった場合の値更新
+			if( menu != null ){
+				menu.ApplyDragDropChanged();
+				menu.SetDragDropObjectToReserve( target, param.dragObj.gameObject );
+			}
+		}
+	}
+
+	private bool IsDragDropAvailable( GameObject target, GameObject dragObj ){
+		if( IsTeamMember (target)  ){ return false; }
+		if( IsFavoriteMember (target)  ){ return false; }		// お気に入り登録されているので
+		if( !IsSuperposable(target)){ return false; }
+		return true;
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EnemyMonsterData : ScriptableObject 
+{
+	public EnemyMonsterInnerData[] innerData;
+}

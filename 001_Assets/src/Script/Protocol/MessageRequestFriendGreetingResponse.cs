@@ -1,0 +1,87 @@
+using System.Collections;
+
+namespace Dorbetor.PELRILIO.DragonFever.Protocol
+{
+    /// <summary>
+    /// あいさつ受信クラス
+    /// </summary>
+    public class MessageRequestFriendGreetingResponse : BaseMessage
+    {
+        /// <summary>
+        /// コンストラクタです
+        /// </summary>
+        public MessageRequestFriendGreetingResponse()
+        {
+            this.Result = default(int);
+        }
+
+        /// <summary>
+        /// コンストラクタです
+        /// </summary>
+        public MessageRequestFriendGreetingResponse(int result)
+        {
+            this.Result = result;
+        }
+
+        /// <summary>
+        /// メッセージ名を取得します。<br />
+        /// このメッセージ名は、送受信処理で使用される事に注意してください。
+        /// </summary>
+        /// <value>メッセージ名</value>
+        public override string MessageName
+        {
+            get
+            {
+                return "request_friend_greeting";
+            }
+        }
+
+        /// <summary>
+        /// リザルトを取得または設定します<br />
+        /// 受け取ったメッセージのリザルトを取得します<br />
+        /// 値は以下の通りです<br />
+        /// 1:成功<br />
+        /// 51:保持数限界突破<br />
+        /// 92:該当引数が存在しない<br />
+        /// 99:パラメーター異常
+        /// </summary>
+        public override int Result
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// BaseMessage型のrootObjectからMessageRequestFriendGreetingResponseの作成を試みます
+        /// </summary>
+        /// <param name="rootObject">MessageRequestFriendGreetingResponseに変換するBaseMessage型のrootObject</param>
+        /// <returns>変換がうまくいっていたら変換されたMessageRequestFriendGreetingResponse。変換に失敗していたらdefaultの値が</returns>
+        public static MessageRequestFriendGreetingResponse FromObject(Hashtable rootObject)
+        {
+            MessageRequestFriendGreetingResponse ret = new MessageRequestFriendGreetingResponse();
+
+            // result
+            if (rootObject.ContainsKey("result") &&
+                rootObject["result"] is double)
+            {
+                ret.Result = (int)(double)rootObject["result"];
+            }
+
+            return ret;
+        }
+
+        /// <summary>
+        /// MessageRequestFriendGreetingResponseをModelとViewの橋渡しとなるントローラー層のオブジェクトに変換します
+        /// </summary>
+        /// <returns>変換した結果のDictionary</returns>
+        public override Hashtable ToObject()
+        {
+            Hashtable ret = new Hashtable();
+
+            // result
+            ret.Add("result", this.Result);
+
+            return ret;
+        }
+    }
+}

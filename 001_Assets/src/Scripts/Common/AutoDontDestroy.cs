@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AutoDontDestroy : MonoBehaviour {
+
+	// Use this for initialization
+	private void Awake () {
+        DontDestroyOnLoad(this);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using System.Xml.Serialization;
+using Ionic.Zlib;
+
+public class DatabaseUtility
+{
+
+}

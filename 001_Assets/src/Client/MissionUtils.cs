@@ -70,7 +70,7 @@ public static class MissionUtils
                 MessageGetMissionDetailResponse response = _response as MessageGetMissionDetailResponse;
                 if (response != null)
                 {
-                    if (response.Result == (int)RESULT_CODE.RESULT_OK)
+                    if (response.Result == ResultCode.SUCCESS)
                     {
                         response.Rounds.Sort(
                             delegate(MessageRoundInfo x, MessageRoundInfo y)

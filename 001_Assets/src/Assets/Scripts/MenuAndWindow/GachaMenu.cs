@@ -171,7 +171,7 @@ public class GachaMenu : GachaMenuBase
 				(BaseMessage _response) =>
 				{
 					MessageGetMagicalGachaListResponse response = _response as MessageGetMagicalGachaListResponse;
-					if (response.Result == ServerConnection.RESULT_OK)
+					if (response.Result == ResultCode.SUCCESS)
 					{
 						MessageCacheData.Add(MessageCacheData.Key.MagicalGacha, response);
 						this.magicalResponse = response;
@@ -183,7 +183,7 @@ public class GachaMenu : GachaMenuBase
 				(BaseMessage _response) =>
 				{
 					MessageGetGachaListResponse response = _response as MessageGetGachaListResponse;
-					if (response.Result == ServerConnection.RESULT_OK)
+					if (response.Result == ResultCode.SUCCESS)
 					{
 						MessageCacheData.Add(MessageCacheData.Key.Gacha, response);
 						this.response = response;
@@ -425,7 +425,7 @@ public class GachaMenu : GachaMenuBase
 			(BaseMessage _response) =>
 			{
 				MessageGetMagicalGachaListResponse response = _response as MessageGetMagicalGachaListResponse;
-				if (response.Result == ServerConnection.RESULT_OK)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					//情報保存、パネル更新
 					UpdateMagicalGachaData(response);
@@ -438,7 +438,7 @@ public class GachaMenu : GachaMenuBase
 			(BaseMessage _response) =>
 			{
 				MessageGetGachaListResponse response = _response as MessageGetGachaListResponse;
-				if (response.Result == ServerConnection.RESULT_OK)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					//情報更新、パネル更新
 					this.UpdateGachaData(response);

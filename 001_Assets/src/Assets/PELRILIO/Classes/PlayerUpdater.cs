@@ -125,17 +125,17 @@ public static class PlayerUpdater
 		var resourcesList =
 			new List<int>()
 			{
-				(int)ResourceType.CoinRainbow,
-				(int)ResourceType.CoinGold,
-				(int)ResourceType.CoinPurple,
-				(int)ResourceType.CoinArena,
-				(int)ResourceType.CoinFriend,
-				(int)ResourceType.GachaTicketBasic,
-				(int)ResourceType.GachaTicketSuperNoble,
-				(int)ResourceType.GachaTicketDeluxe,
-				(int)ResourceType.ConsumptionItemRevival,
-				(int)ResourceType.ConsumptionItemStamina,
-				(int)ResourceType.ConsumptionItemGuts,
+				ConstResourceType.RAINBOW_COIN,
+				ConstResourceType.GOLD_COIN,
+				ConstResourceType.PURPLE_COIN,
+				ConstResourceType.PVP_COIN,
+				ConstResourceType.FRIENDSHIP_COIN,
+				ConstResourceType.GACHA_TICKET,
+				ConstResourceType.MIRACLE_TICKET,
+				ConstResourceType.DELUXE_TICKET,
+				ConstResourceType.REVIVAL_MEDICINE,
+				ConstResourceType.STAMINA_MEDICINE,
+				ConstResourceType.GUTS_MEDICINE,
 			};
 		var message = new MessageGetResourcesRequest(resourcesList);
 		NetworkManager.Controller.AddRequest(message, ResponseCallbackGetResources);

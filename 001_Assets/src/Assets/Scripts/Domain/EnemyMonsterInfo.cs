@@ -128,7 +128,7 @@ public class EnemyMonsterInfo : AbstractMonsterInfo {
 	/// </summary>
 	/// <value>The monster skill desc.</value>
 	public override string EnemySkillDesc {
-		get { return HasEnemySkill ? EnemySkill.info_mission : string.Empty; }
+		get { return HasEnemySkill ? EnemySkill.info_text : string.Empty; }
 	}
 	/// <summary>
 	/// モンスターに設定されているスキルの効果１

@@ -311,7 +311,7 @@ public class PartyMissionMapTile : MonoBehaviour
             innerObj.transform.parent = gameObject.transform;
             //アイテム使用の通信
             PlayerUseItem request = innerObj.AddComponent("PlayerUseItem") as PlayerUseItem;
-            request.UseItemId = MasterDataTable.ConsumeItemId.Stamina;
+            request.UseItemId = ConstResourceType.STAMINA_MEDICINE;
             request.OnReceiveResponse += delegate(MessageUseItemResponse response)
             {
                 MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
@@ -371,9 +371,9 @@ public class PartyMissionMapTile : MonoBehaviour
                     {
                         foreach (MessageResourceInfo info in response.GetBonusItems)
                         {
-                            if (info.ResType != MasterDataTable.CommonConsumeItem.PuNum
-                                && info.ResType != MasterDataTable.CommonConsumeItem.HPNum
-                                && info.ResType != MasterDataTable.CommonConsumeItem.Rare)
+                            if (info.ResType != ConstResourceType.PARTY_POWER_UP
+                                && info.ResType != ConstResourceType.PARTY_HEALTH_UP
+                                && info.ResType != ConstResourceType.PARTY_RARE_GEM)
                             {
                                 str.Append(StaticMessage.GetMessage("$_PARTYMISSION_GET_ITEMS"));
                                 str.Append("\n");
@@ -384,15 +384,15 @@ public class PartyMissionMapTile : MonoBehaviour
                             {
                                 switch (info.ResType)
                                 {
-                                    case MasterDataTable.CommonConsumeItem.PuNum:
+                                    case ConstResourceType.PARTY_POWER_UP:
                                         str.Append(string.Format(StaticMessage.GetMessage("$_PARTYMISSION_POWER_UP"), info.Num));
                                         str.Append("\n");
                                         break;
-                                    case MasterDataTable.CommonConsumeItem.HPNum:
+                                    case ConstResourceType.PARTY_HEALTH_UP:
                                         str.Append(string.Format(StaticMessage.GetMessage("$_PARTYMISSION_HEALTH_UP"), info.Num));
                                         str.Append("\n");
                                         break;
-                                    case MasterDataTable.CommonConsumeItem.Rare:
+                                    case ConstResourceType.PARTY_RARE_GEM:
                                         str.Append(StaticMessage.GetMessage("$_PARTYMISSION_RARE_DROP"));
                                         str.Append("\n");
                                         break;

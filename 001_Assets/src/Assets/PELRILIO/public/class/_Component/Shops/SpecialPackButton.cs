@@ -5,7 +5,6 @@ using System.Linq;
 
 using UnityEngine;
 
-using DataTable;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 public class SpecialPackButton : MonoBehaviour

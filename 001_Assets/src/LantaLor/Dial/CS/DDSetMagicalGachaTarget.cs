@@ -11,16 +11,16 @@ public class DDSetMagicalGachaTarget : DDBase {
 
 	void OnEZDragDrop( EZDragDropParams param ){
 
-		if( param.evt == EZDragDropEvent.EnterDrag ){
+		if( param.evt == EZDragDropEvent.DragEnter ){
 			if( !IsDragDropAvailable(MonsterButton, param.dragObj.gameObject) ){ return; }
 			SetDragEnterMarker( gameObject.transform.position + new Vector3(0, 0, -0.2f) );
 		}
-		else if( param.evt == EZDragDropEvent.LeaveDrag ||
-				 param.evt == EZDragDropEvent.DropCancel		)	{
+		else if( param.evt == EZDragDropEvent.DragExit ||
+				 param.evt == EZDragDropEvent.Cancelled		)	{
 
 			ResetDragEnterMarker();
 
-		}else if( param.evt == EZDragDropEvent.Drop ){
+		}else if( param.evt == EZDragDropEvent.Dropped ){
 
 			ResetDragEnterMarker();
 

@@ -24,11 +24,11 @@ public class DDSetSellTarget : DDBase
 
 			SetDragEnterMarker(this.gameObject.transform.position + new Vector3(0, 0, -0.2f));
 		}
-		else if (param.evt == EZDragDropEvent.DragExit || param.evt == EZDragDropEvent.DragEnd)
+		else if (param.evt == EZDragDropEvent.DragExit || param.evt == EZDragDropEvent.Cancelled)
 		{
 			ResetDragEnterMarker();
 		}
-		else if (param.evt == EZDragDropEvent.Drop)
+		else if (param.evt == EZDragDropEvent.Dropped)
 		{
 			ResetDragEnterMarker();
 

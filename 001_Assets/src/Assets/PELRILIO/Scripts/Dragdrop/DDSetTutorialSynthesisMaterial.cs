@@ -24,11 +24,11 @@ public class DDSetTutorialSynthesisMaterial : DDBase
 
 			TutorialMissionMenu.Instance.SetDragEnterMarker(this.gameObject.transform.position + MenuVector.localPos);
 		}
-		else if (param.evt == EZDragDropEvent.DragExit || param.evt == EZDragDropEvent.DragEnd)
+		else if (param.evt == EZDragDropEvent.DragExit || param.evt == EZDragDropEvent.Cancelled)
 		{
 			TutorialMissionMenu.Instance.ResetDragEnterMarker();
 		}
-		else if (param.evt == EZDragDropEvent.Drop)
+		else if (param.evt == EZDragDropEvent.Dropped)
 		{
 			if (IsTeamMember(param.dragObj.gameObject))
 			{

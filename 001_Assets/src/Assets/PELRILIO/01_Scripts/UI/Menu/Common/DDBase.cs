@@ -1,5 +1,4 @@
 using System;
-using UICamera_Ref;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UICamera_Ref;
 using UnityEngine;
 
 public class DDSetEvolveTarget : DDBase
@@ -15,7 +14,7 @@ public class DDSetEvolveTarget : DDBase
 
     void OnEZDragDrop(EZDragDropParams param)
     {
-        if (param.evt == EZDragDropEvent.HOVER)
+        if (param.evt == EZDragDropEvent.DragEnter)
         {
             if (!IsDragDropAvailable(this.MonsterButton, param.dragObj.gameObject))
             {
@@ -25,13 +24,13 @@ public class DDSetEvolveTarget : DDBase
             // ドロップ対象の近くに居る時はマーカーのみ更新.
             SetDragEnterMarker(this.gameObject.transform.position + new Vector3(0f, 0f, -0.2f));
         }
-        else if ((param.evt == EZDragDropEvent.LEAVE_TIMEOUT) ||
-                 (param.evt == EZDragDropEvent.LEAVE_OUT))
+        else if ((param.evt == EZDragDropEvent.DragExit) ||
+                 (param.evt == EZDragDropEvent.DragExit))
         {
             // ドロップ対象から離れた場合はマーカーリセット.
             ResetDragEnterMarker();
         }
-        else if (param.evt == EZDragDropEvent.DROP)
+        else if (param.evt == EZDragDropEvent.Dropped)
         {
             // ドロップ対象から離れた場合はマーカーリセット.
             ResetDragEnterMarker();

@@ -27,7 +27,7 @@ public static class MissionUtils
     public static bool IsPvpMissionSelected()
     {
         MessageAreaInfo selectedArea = MessageCacheData.SelectedArea;
-        return selectedArea != null && selectedArea.AreaType == (int)AREA_TYPE.AreaPvp;
+        return selectedArea != null && selectedArea.AreaType == (int)AreaType.Arena;
     }
 
     public static void SetSelectedMission(string key, MessageMissionInfo missionInfo)
@@ -70,7 +70,7 @@ public static class MissionUtils
                 MessageGetMissionDetailResponse response = _response as MessageGetMissionDetailResponse;
                 if (response != null)
                 {
-                    if (response.Result == (int)RESULT_CODE.RESULT_OK)
+                    if (response.Result == (int)ResultCode.SUCCESS)
                     {
                         response.Rounds.Sort(
                             delegate(MessageRoundInfo x, MessageRoundInfo y)
@@ -97,7 +97,7 @@ public static class MissionUtils
                     }
                     else
                     {
-                        if (response.Result == (int)RESULT_CODE.ERR_RANK_RANGE)
+                        if (response.Result == (int)ResultCode.PVP_OPPONENT_NOT_FOUND)
                         {
                             // ランク差が条件を満たしていなかったので、常時変化系のデータを更新しておく.
                             PlayerPvpInfo.FlushMissions();

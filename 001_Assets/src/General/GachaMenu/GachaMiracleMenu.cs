@@ -188,7 +188,7 @@ public class GachaMiracleMenu : GachaMenuBase
 		
 		PlayerUpdater.AddRequestMonsterStatus(delegate(bool success)
 		{
-			bool deducted = this.RequestBak.ServiceType == GachaServiceType.POSSESSION
+			bool deducted = this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.NONE
 							&& !(this.RequestBak.Price > PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType));
 			
 			// パネルビューの更新
@@ -196,7 +196,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			if (responseBak.Result == ResultCode.SUCCESS)
 			{
 				// ガチャ演出を開始する
-				gachaEvent.Setup(gachaBak.GachaType, responseBak.Monsters);
+				gachaEvent.Setup(gachaBak.GachaType, responseBak.Monsters, null, false);
 				
 				// リストを更新する
 				UpdateMonsterList(responseBak);

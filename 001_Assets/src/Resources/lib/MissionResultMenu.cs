@@ -1146,7 +1146,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 					GetJewel[i].transform.FindChild("AnimationObject").gameObject.SetActive(false);
 					
 					EffectJewelBreak eff = Instantiate(effectjewelbreak) as EffectJewelBreak;
-					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.BlueNormalType : EffectJewelBreak.BreakJewelType.RedNormalType);
+					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.Blue : EffectJewelBreak.BreakJewelType.Red);
 					eff.ShowBreakJewelEffect(type, GetJewel[i].transform);
 					
 					

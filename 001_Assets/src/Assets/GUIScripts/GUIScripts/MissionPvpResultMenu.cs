@@ -93,7 +93,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		if(missionResult.PvpCoin > 0)
 		{
 			pvpCoinList.Add(new MessageResourceInfo(
-				MessageResourceInfo.eResType.PVP_COIN, 
+				(int)ResourceType.CoinArena, 
 				missionResult.PvpCoin));
 		}
 
@@ -115,7 +115,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 				response.Result == 0)
 			{
 				finishResponse = response;
-				pvpCoins = finishResponse.GetResources.Find(obj=>obj.ResType == MessageResourceInfo.eResType.PVP_COIN);
+				pvpCoins = finishResponse.GetResources.Find(obj=>obj.ResType == (int)ResourceType.CoinArena);
 			}
 		});
 
@@ -126,7 +126,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu)
 	{
-		GoToMenu (initialMenu, missionAccomplished ? TipsType.MISSION_COMP : TipsType.MISSION_FAILED);
+		GoToMenu (initialMenu, missionAccomplished ? Tips.TipsType.MissionSuccess : Tips.TipsType.MissionFailure);
 	}
 	 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu, int tipsType)
@@ -141,7 +141,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		System.Action onClick = delegate()
 		{
 			SceneLoader.Instance.RequestInitialMenu = initialMenu;
-			SceneLoader.Instance.RequestLoadLevel(SceneLoader.HOME_SCENE, true, tipsType);
+			SceneLoader.Instance.RequestLoadLevel("Home", true, tipsType);
 		};
 
 		if(missionAccomplished == false || PlayerPvpInfo.IsTestMission())
@@ -174,7 +174,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 	{
 		if(PlayerPvpInfo.IsTestMission())
 		{
-			GoToMenu(HomeMenuController.MenuType.MonsterPvp, TipsType.GOTO_MONSTER_VARIATION);
+			GoToMenu(HomeMenuController.MenuType.MonsterPvp, Tips.TipsType.Menu);
 		}
 		else
 		{
@@ -206,7 +206,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		else
 		{
 			SceneLoader.Instance.RequestInitialMenu = HomeMenuController.MenuType.Home;
-			SceneLoader.Instance.RequestLoadLevel(SceneLoader.HOME_SCENE, true, 4);
+			SceneLoader.Instance.RequestLoadLevel("Home", true, 4);
 		}
 	}
 }

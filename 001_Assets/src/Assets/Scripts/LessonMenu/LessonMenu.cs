@@ -132,7 +132,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResponseCode.OK)
+			if (response.Result == (int)ResultCode.SUCCESS)
 			{
 				clearButton.SetToggleState("Active");
 				clearButton.controlIsEnabled = true;
@@ -325,7 +325,7 @@ public class LessonMenu : MenuBase
 			NetworkManager.Controller.AddRequest(new MessageReceiveLessonRewardRequest(lessonItem.Lesson.LessonId), delegate(BaseMessage _response)
 			                                       {
 				MessageReceiveLessonRewardResponse response = _response as MessageReceiveLessonRewardResponse;
-				if (response.Result == (int)ResponseCode.OK)
+				if (response.Result == (int)ResultCode.SUCCESS)
 				{
 					// Analyticsレッスン完了を送信
 					AnalyticsManager.LessonCompleted(lessonItem.Lesson.LessonId);
@@ -476,7 +476,7 @@ public class LessonMenu : MenuBase
 		MessageGetStatusResponse newsData = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
 		if (null != newsData)
 		{
-			int maskLessonFlags = ~(int)(NewsFlags.Lesson);
+			int maskLessonFlags = ~((1 << (int)Def.NOTIFY_KIND.LESSON_NEW) | (1 << (int)Def.NOTIFY_KIND.LESSON_CLEAR) | (1 << (int)Def.NOTIFY_KIND.LESSON_CLEAR_LAST));
 			int newsDataFlags = newsData.Flags & maskLessonFlags;
 			newsData.Flags = newsDataFlags | lessonFlags;
 		}
@@ -485,7 +485,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResponseCode.OK)
+			if (response.Result == (int)ResultCode.SUCCESS)
 			{
 				MessageCacheData.Add(MessageCacheData.Key.Lessons, response);
 			}

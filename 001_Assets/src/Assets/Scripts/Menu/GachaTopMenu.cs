@@ -132,7 +132,7 @@ public class GachaTopMenu : MenuBase
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetGachaListResponse response
                         = _response as Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetGachaListResponse;
 
-                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.MessageResult.Success)
+                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.ResultCode.SUCCESS)
                     {
                         MessageCacheData.Add(MessageCacheData.Key.Gacha, response);
                         this.response = response;
@@ -146,7 +146,7 @@ public class GachaTopMenu : MenuBase
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetMagicalGachaListResponse response
                         = _response as Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetMagicalGachaListResponse;
 
-                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.MessageResult.Success)
+                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.ResultCode.SUCCESS)
                     {
                         MessageCacheData.Add(MessageCacheData.Key.MagicalGacha, response);
                         magicalResponse = response;
@@ -160,7 +160,7 @@ public class GachaTopMenu : MenuBase
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetBoxGachaListResponse response
                         = _response as Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetBoxGachaListResponse;
 
-                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.MessageResult.Success)
+                    if (response.Result == Dorbetor.PELRILIO.DragonFever.Protocol.ResultCode.SUCCESS)
                     {
                         MessageCacheData.Add(MessageCacheData.Key.BoxGacha, response);
                         boxResponse = response;
@@ -190,8 +190,8 @@ public class GachaTopMenu : MenuBase
             MessageCacheData.Get<Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetStatusResponse>(MessageCacheData.Key.News);
         if (statusResponse != null)
         {
-            changeFlag = BitUtility.Test(statusResponse.Flags, (int)Dorbetor.PELRILIO.DragonFever.Protocol.MessageResParam.GachaMenu);
-            statusResponse.Flags = BitUtility.Reset(statusResponse.Flags, (int)Dorbetor.PELRILIO.DragonFever.Protocol.MessageResParam.GachaMenu);
+            changeFlag = BitUtility.Test(statusResponse.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
+            statusResponse.Flags = BitUtility.Reset(statusResponse.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
         }
         tickerMessage.Callback = () => { isBusy = false; };
         tickerMessage.ReceiveMessage(changeFlag, (int)TickerMessageType.Gacha);
@@ -274,7 +274,7 @@ public class GachaTopMenu : MenuBase
                     break;
                 case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Special:
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageBoxGachaInfo specialBox =
-                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Special).FirstOrDefault();
+                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxSpecial).FirstOrDefault();
 
                     this.isBoxGacha[0] = false;
                     gachaCountObj[CountTypeSpecial].SetActive(false);
@@ -325,7 +325,7 @@ public class GachaTopMenu : MenuBase
                     break;
                 case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.Deluxe:
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageBoxGachaInfo deluxeBox =
-                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Deluxe).FirstOrDefault();
+                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxDeluxe).FirstOrDefault();
 
                     this.isBoxGacha[1] = false;
                     ChangeActiveGachaText(Deluxe, isBoxGacha);
@@ -393,20 +393,20 @@ public class GachaTopMenu : MenuBase
         }
 
         int type = this.response.TimeService;
-        if (type == (int)Dorbetor.PELRILIO.DragonFever.Protocol.FreeType.None)
+        if (type == (int)StaticGacha.ServiceType.NONE)
         {
             return;
         }
 
         switch (type)
         {
-            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.FreeType.Lunch:
+            case (int)StaticGacha.ServiceType.LUNCH:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_LUNCH_TOP");
                 break;
-            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.FreeType.Dinner:
+            case (int)StaticGacha.ServiceType.DINNER:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DINNER_TOP");
                 break;
-            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.FreeType.Daily:
+            case (int)StaticGacha.ServiceType.DAILY:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DAILY_TOP");
                 break;
             default:
@@ -456,7 +456,7 @@ public class GachaTopMenu : MenuBase
     {
         if (this.isBoxGacha[0] == true)
         {
-            this.RequestGachaPanelMenu((int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Special);
+            this.RequestGachaPanelMenu((int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxSpecial);
         }
         else
         {
@@ -471,7 +471,7 @@ public class GachaTopMenu : MenuBase
     {
         if (this.isBoxGacha[1] == true)
         {
-            this.RequestGachaPanelMenu((int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Deluxe);
+            this.RequestGachaPanelMenu((int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxDeluxe);
         }
         else
         {

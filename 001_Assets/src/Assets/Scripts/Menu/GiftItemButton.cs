@@ -24,8 +24,8 @@ public class GiftItemButton : MonoBehaviour
         string iconName;
         switch (itemInfo.ResourceType)
         {
-            case (int)MessageResType.HOT_WATER:
-            case (int)MessageResType.SPELL_LIGHT:
+            case (int)ResourceType.GiftHotWater:
+            case (int)ResourceType.GiftSpellLight:
                 iconName = "guts";
                 break;
             default:

@@ -1,4 +1,3 @@
-using Dorbetor.PELRILIO.DragonFever.Protocol.Constants;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -99,10 +98,10 @@ public class GachaMenu : GachaMenuBase
 		UIListItemContainer gPanelMagical = UnityEngine.Object.Instantiate(
 			this.gachaPanelMagicalPrefab,
 			Vector3.zero, Quaternion.identity) as UIListItemContainer;
-		this.cacheGachaPanels[GachaType.GT_MAGICAL] = gPanelMagical;
+		this.cacheGachaPanels[(int)GachaType.Magic] = gPanelMagical;
 
 		//神降臨、チャレンジ、プレミアム、デラックス
-		int[] gachaTypes = new int[] { GachaType.GT_DIVINITY, GachaType.GT_CHALLENGE, GachaType.GT_PREMIUM, GachaType.GT_DELUXE };
+		int[] gachaTypes = new int[] { (int)GachaType.Special, (int)GachaType.Big, (int)GachaType.Premium, (int)GachaType.Deluxe };
 		foreach (int gachaType in gachaTypes)
 		{
 			UIListItemContainer gPanel = UnityEngine.Object.Instantiate(
@@ -115,7 +114,7 @@ public class GachaMenu : GachaMenuBase
 		UIListItemContainer gPanelNormal = UnityEngine.Object.Instantiate(
 			this.gachaPanelNormalPrefab,
 			Vector3.zero, Quaternion.identity) as UIListItemContainer;
-		this.cacheGachaPanels[GachaType.GT_NORMAL] = gPanelNormal;
+		this.cacheGachaPanels[(int)GachaType.Normal] = gPanelNormal;
 
 		this.cacheGachaInfo = UnityEngine.Object.Instantiate(
 			this.gachaInformationPrefab,
@@ -171,7 +170,7 @@ public class GachaMenu : GachaMenuBase
 				(BaseMessage _response) =>
 				{
 					MessageGetMagicalGachaListResponse response = _response as MessageGetMagicalGachaListResponse;
-					if (response.Result == ServerConnection.RESULT_OK)
+					if (response.Result == ResultCode.SUCCESS)
 					{
 						MessageCacheData.Add(MessageCacheData.Key.MagicalGacha, response);
 						this.magicalResponse = response;
@@ -183,7 +182,7 @@ public class GachaMenu : GachaMenuBase
 				(BaseMessage _response) =>
 				{
 					MessageGetGachaListResponse response = _response as MessageGetGachaListResponse;
-					if (response.Result == ServerConnection.RESULT_OK)
+					if (response.Result == ResultCode.SUCCESS)
 					{
 						MessageCacheData.Add(MessageCacheData.Key.Gacha, response);
 						this.response = response;
@@ -319,7 +318,7 @@ public class GachaMenu : GachaMenuBase
 		if ( mMessageGacha != null )
 		{
 			//魔法召喚
-			var gachaPanelMagical = this.cacheGachaPanels[GachaType.GT_MAGICAL];
+			var gachaPanelMagical = this.cacheGachaPanels[(int)GachaType.Magic];
 
 			GachaPanelMagical panelM = gachaPanelMagical.GetComponentInChildren<GachaPanelMagical>();
 			panelM.Setup(this, mMessageGacha);
@@ -329,7 +328,7 @@ public class GachaMenu : GachaMenuBase
 		}
 		
 		//神降臨、チャレンジ、プレミアム、デラックス
-		int[] gachaTypes = new int[] { GachaType.GT_DIVINITY, GachaType.GT_CHALLENGE, GachaType.GT_PREMIUM, GachaType.GT_DELUXE };
+		int[] gachaTypes = new int[] { (int)GachaType.Special, (int)GachaType.Big, (int)GachaType.Premium, (int)GachaType.Deluxe };
 		foreach (int gachaType in gachaTypes)
 		{
 			MessageGachaInfo gachaInfo = this.response.Gachas.Where(gacha => gacha.GachaType == gachaType).FirstOrDefault();
@@ -348,11 +347,11 @@ public class GachaMenu : GachaMenuBase
 		}
 
 		//ノーマル召喚
-		MessageGachaInfo gachaInfoNormal = this.response.Gachas.Where(gacha => gacha.GachaType == GachaType.GT_NORMAL).FirstOrDefault();
+		MessageGachaInfo gachaInfoNormal = this.response.Gachas.Where(gacha => gacha.GachaType == (int)GachaType.Normal).FirstOrDefault();
 
 		if (gachaInfoNormal != null)
 		{
-			var gachaPanelNormal = this.cacheGachaPanels[GachaType.GT_NORMAL];
+			var gachaPanelNormal = this.cacheGachaPanels[(int)GachaType.Normal];
 
 			GachaPanelNormal panelN = gachaPanelNormal.GetComponentInChildren<GachaPanelNormal>();
 			panelN.Setup(this, gachaInfoNormal);
@@ -425,7 +424,7 @@ public class GachaMenu : GachaMenuBase
 			(BaseMessage _response) =>
 			{
 				MessageGetMagicalGachaListResponse response = _response as MessageGetMagicalGachaListResponse;
-				if (response.Result == ServerConnection.RESULT_OK)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					//情報保存、パネル更新
 					UpdateMagicalGachaData(response);
@@ -438,7 +437,7 @@ public class GachaMenu : GachaMenuBase
 			(BaseMessage _response) =>
 			{
 				MessageGetGachaListResponse response = _response as MessageGetGachaListResponse;
-				if (response.Result == ServerConnection.RESULT_OK)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					//情報更新、パネル更新
 					this.UpdateGachaData(response);
@@ -450,13 +449,13 @@ public class GachaMenu : GachaMenuBase
 			(bool success) =>
 			{
 				// 魔法召喚では持ってるか持ってないかわからないので、同じ処理で回しちゃいけない。
-				bool isEnoughMoney = this.RequestBak.ServiceType == ServiceType.SVT_ROLL &&
+				bool isEnoughMoney = this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.NONE &&
 					this.RequestBak.Price <= PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType);
 
 				//パネル更新
 				this.UpdatePanelView();
 
-				if (this.responseBak.Result == ServerConnection.RESULT_OK)
+				if (this.responseBak.Result == ResultCode.SUCCESS)
 				{
 					//抽選成功時は演出を準備
 					GachaUtility.Demo.Setup(
@@ -468,10 +467,10 @@ public class GachaMenu : GachaMenuBase
 					MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
 					MessageCacheData.SetExpired(MessageCacheData.Key.ScCharge);
 
-					bool isMagical = this.RequestBak.ServiceType == ServiceType.SVT_MAGICAL_COIN ||
-					this.RequestBak.ServiceType == ServiceType.SVT_MAGICAL_POINT_0 ||
-					this.RequestBak.ServiceType == ServiceType.SVT_MAGICAL_POINT_1 ||
-					this.RequestBak.ServiceType == ServiceType.SVT_MAGICAL_POINT;
+					bool isMagical = this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.MAGICAL_COIN ||
+					this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.MAGICAL_POINT_0 ||
+					this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.MAGICAL_POINT_1 ||
+					this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.MAGICAL_POINT;
 
 					if (isMagical)
 					{
@@ -480,7 +479,7 @@ public class GachaMenu : GachaMenuBase
 						{
 							mMesgetStatusResponse.Flags = BitUtility.Reset(
 							mMesgetStatusResponse.Flags, 
-							ClientDataType.CDT_MAGICAL_INFO_AVAIL);
+							(int)Def.NOTIFY_KIND.MAGICAL_INFO);
 						}
 					}
 				}
@@ -515,7 +514,7 @@ public class GachaMenu : GachaMenuBase
 			MessageGachaInfo targetGachaInfo = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == gachaPanel.Gacha.GachaType).FirstOrDefault();
 			
 			//デラックス限定召喚で、排出可能モンスターが0になっているか
-			if (gachaPanel.Gacha.GachaType == GachaType.GT_DELUXE && targetGachaInfo == null)
+			if (gachaPanel.Gacha.GachaType == (int)GachaType.Deluxe && targetGachaInfo == null)
 			{
 				this.isDeluxeGachaSoldOut = true;
 			}
@@ -531,7 +530,7 @@ public class GachaMenu : GachaMenuBase
 		GachaPanelNormal gachaPanelNormal = this.scrollList.GetComponentInChildren<GachaPanelNormal>();
 		if (gachaPanelNormal != null)
 		{
-			MessageGachaInfo targetGachaInfoNormal = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == GachaType.GT_NORMAL).FirstOrDefault();
+			MessageGachaInfo targetGachaInfoNormal = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == (int)GachaType.Normal).FirstOrDefault();
 			if (targetGachaInfoNormal != null)
 			{
 				gachaPanelNormal.UpdateGachaInfo(targetGachaInfoNormal);
@@ -572,7 +571,7 @@ public class GachaMenu : GachaMenuBase
 		foreach (GachaPanel gachaPanel in this.scrollList.GetComponentsInChildren<GachaPanel>())
 		{
 			//デラックスが0排出で完売した場合は、送られて来るボタン情報にデラックスが無いので、このパネルを削除する
-			if (this.isDeluxeGachaSoldOut && gachaPanel.Gacha.GachaType == GachaType.GT_DELUXE)
+			if (this.isDeluxeGachaSoldOut && gachaPanel.Gacha.GachaType == (int)GachaType.Deluxe)
 			{
 				this.scrollList.RemoveItem(panelItemIndex, false);
 				this.isDeluxeGachaSoldOut = false;
@@ -619,7 +618,7 @@ public class GachaMenu : GachaMenuBase
 			int guideImageId = -1;
 			foreach (var info in menu.GuideList)
 			{
-				if (info.A.GuideType == GuideType.GT_MIRACLE_SUMMON)
+				if (info.A.GuideType == (int)GUIDE_TYPE.MIRACLE_SUMMON)
 				{
 					guideImageId = info.A.Id;
 					break;

@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using Dorbetor.DataDef;
 using E = Dorbetor.Shared.CodeEnumerators;
-using T = Dorbetor.PELRILIO.DragonFever.Protocol.MessageTypes;
 
 public class MissionMenu : MenuBase
 {
@@ -258,7 +256,7 @@ public class MissionMenu : MenuBase
     {
         if(MessageCacheData.IsPlayPartyMission)
         {
-            SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission,E.SceneLabel.PartyMission);
+            SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission,Tips.TipsType.ToPartyMission);
 
             yield break;
         }
@@ -364,7 +362,7 @@ public class MissionMenu : MenuBase
 
         foreach (MessageAreaInfo areaInfo in response.Areas)
         {
-            if (areaInfo.AreaType == E.AreaType.Normal)
+            if (areaInfo.AreaType == (int)AreaType.Normal)
             {
                 normalAreas.Add(areaInfo);
             }
@@ -787,9 +785,9 @@ public class MissionMenu : MenuBase
             yield return StartCoroutine(TextureManager.Instance.Load(backgrounds, monsters));
 
             int[] searchTypeList = new int[] {
-                           E.AreaId.Party1,
-                           E.AreaId.Party2,
-                           E.AreaId.Party3,
+                           (int)SEARCH_TYPE.SEARCHTYPE_LOCAL,
+                           (int)SEARCH_TYPE.SEARCHTYPE_FRIEND,
+                           (int)SEARCH_TYPE.SEARCHTYPE_GLOBAL,
                           };
 
             int cnt = 0;

@@ -35,11 +35,11 @@ public static class GachaUtility
                 // 豪華召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BIG");
 
-            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Deluxe:
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxDeluxe:
                 // 豪華召喚(BOX)
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
 
-            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.BoxGachaType.Special:
+            case (int)Dorbetor.PELRILIO.DragonFever.Protocol.GachaType.BoxSpecial:
                 // 特別召喚(BOX)
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_SPECIAL");
 

@@ -65,7 +65,7 @@ public class FriendMenu : EtcMenu.Base {
 			MessageGetFriendListRequest request = new MessageGetFriendListRequest();
 			NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 				MessageGetFriendListResponse response = _response as MessageGetFriendListResponse;
-				if (response.Result == (int)Result.SUCCESS) {
+				if (response.Result == (int)ResultCode.SUCCESS) {
 					if (CanClearSendGreetingFriends) {
 						this.sendGreetingFriends.Clear ();
 					} else {
@@ -122,7 +122,7 @@ public class FriendMenu : EtcMenu.Base {
 
 	public void ReceiveRequestFriendResponse(FriendButton friendButton, int requestType, MessageRequestFriendResponse response)
 	{
-		if (response.Result == (int)Result.SUCCESS) {
+		if (response.Result == (int)ResultCode.SUCCESS) {
 			if (requestType != (int)FriendActionRequestType.SEND_ACCEPT &&
 				requestType != (int)FriendActionRequestType.SEND_INVITE) {
 				// フレンドリストから削除
@@ -143,7 +143,7 @@ public class FriendMenu : EtcMenu.Base {
 			canSendFriendGreetingForAll = false;
 			friendNum.Text = string.Format(StaticMessage.GetMessage("$_FRIEND_NUM"), friends.Count, this.maxNum);
 			foreach (MessageFriendInfo friendInfo in friends) {
-				if (friendInfo.State == (int)FriendState.APPROVED && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
+				if (friendInfo.State == (int)FriendState.Enum.Friend && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
 					canSendFriendGreetingForAll = true;
 				}
 			}
@@ -216,7 +216,7 @@ public class FriendMenu : EtcMenu.Base {
 			scrollList.AddItem (item);
 			cnt++;
 
-			if (friendInfo.State == (int)FriendState.APPROVED && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
+			if (friendInfo.State == (int)FriendState.Enum.Friend && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
 				canSendFriendGreetingForAll = true;
 			}
 		}

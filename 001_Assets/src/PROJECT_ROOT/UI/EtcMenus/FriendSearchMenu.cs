@@ -75,7 +75,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		MessageSearchUserRequest request = new MessageSearchUserRequest(name);
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageSearchUserResponse response = _response as MessageSearchUserResponse;
-			if( response.Result == (int)Result.SUCCESS ) {
+			if( response.Result == (int)ResultCode.SUCCESS ) {
 				friendInfo = response.Friend;
 				friendSearchDialog.SetActive(false);
 				friendSearchResultDialog.SetActive(true);
@@ -136,7 +136,7 @@ public class FriendSearchMenu : FriendMenu.Base
 	// 確認
 	private void OnRequestResponse(MessageRequestFriendResponse response)
 	{
-		if (response.Result == (int)Result.SUCCESS) {
+		if (response.Result == (int)ResultCode.SUCCESS) {
 			MessageCacheData.SetExpired(MessageCacheData.Key.FriendList);
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Friend);
 		}
@@ -172,7 +172,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		discover = false;
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageShakeFriendsResponse response = _response as MessageShakeFriendsResponse;
-			if( response.Result == (int)Result.SUCCESS) {
+			if( response.Result == (int)ResultCode.SUCCESS) {
 				if (response.Friends.Count > 0) {
 					discover = true;
 					viewFriends(response.Friends);
@@ -218,7 +218,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		scrollList.ClearList(false);
 		foreach (MessageFriendInfo fInfo in friends) {
 			poolItems[i].gameObject.SetActive(true);
-			fInfo.State = (int)FriendState.UNKNOWN;
+			fInfo.State = (int)FriendState.Enum.Refuse;
 			if(!friendList[i].requestButton.controlIsEnabled) {
 				friendList[i].requestButton.controlIsEnabled = true;
 			}

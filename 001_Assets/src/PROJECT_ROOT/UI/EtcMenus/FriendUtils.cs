@@ -42,7 +42,7 @@ public static void SendRequest(int requestType, string confirmMsg, string okMsg,
 		MessageRequestFriendRequest request = new MessageRequestFriendRequest(friendUserIdentifier, requestType, isResult);
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageRequestFriendResponse response = _response as MessageRequestFriendResponse;
-			if( response.Result == (int)Result.SUCCESS) {
+			if( response.Result == (int)ResultCode.SUCCESS) {
 				if (requestType == (int)FriendActionRequestType.SEND_INVITE) {
 					AnalyticsManager.FriendRequestSent(friendUserIdentifier);
 				} else if (requestType == (int)FriendActionRequestType.SEND_ACCEPT) {

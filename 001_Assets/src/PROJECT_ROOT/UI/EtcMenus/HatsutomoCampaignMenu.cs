@@ -19,7 +19,7 @@ public class HatsutomoCampaignMenu : MenuBase {
 		MessageGetHatsutomoCandidateRequest request = new MessageGetHatsutomoCandidateRequest();
 		NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 			MessageGetHatsutomoCandidateResponse response = _response as MessageGetHatsutomoCandidateResponse;
-			if (response.Result == (int)Result.SUCCESS) {
+			if (response.Result == (int)ResultCode.SUCCESS) {
 				UserIdentifiers.Clear();
 				List<MessageFriendInfo> friends = response.Friends;
 				foreach (MessageFriendInfo friend in friends) {
@@ -48,7 +48,7 @@ public class HatsutomoCampaignMenu : MenuBase {
 		request.UserIdentifiers = UserIdentifiers;
 		NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 			MessageBulkRequestHatsutomoResponse response = _response as MessageBulkRequestHatsutomoResponse;
-			if (response.Result == (int)Result.SUCCESS) {
+			if (response.Result == (int)ResultCode.SUCCESS) {
 				ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter("$_HATSUTOMO_CAMPAIGN_REQUEST_SENDED",
 					() => {
 					RequestButton.controlIsEnabled = false;

@@ -44,7 +44,7 @@ public class PresentBoxMenu : MenuBase
 		var request = new MessageReceivePresentRequest(presentIDList);
 		NetworkManager.Controller.AddRequest(request, response => {
 				MessageReceivePresentResponse deliverHistoryResponse = response as MessageReceivePresentResponse;
-				if (deliverHistoryResponse.Result == NetworkError.NO_ERROR)
+				if (deliverHistoryResponse.Result == ResultCode.SUCCESS)
 				{
 					
 					string mes = string.Empty;
@@ -325,7 +325,7 @@ public class PresentBoxMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetPresentListRequest(), _response =>
 			{
 				MessageGetPresentListResponse response = _response as MessageGetPresentListResponse;
-				if (response.Result == NetworkError.NO_ERROR)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					List<MessagePresentInfo> msgProvideItemList = response.Presents;
 

@@ -9,6 +9,7 @@ public class MissionListItem : BaseMissionListItem
 	private const int StatusBlueJewel = 1;
 	private const int StatusRedJewel = 2;
 	private const int StatusMonster = 3;
+	private const int TotalStamp = 4;	// 宝石・獲得モンスターの枠の数(最後の枠はボーナスモンスター)
 	public SpriteText missionName;
 	public SpriteText roundNum;
 	public SpriteText needStamina;
@@ -90,7 +91,7 @@ public class MissionListItem : BaseMissionListItem
 		}
 
 		//クリアミッションは新着を出さない
-		if (area.AreaType == (int)MissionAreaInfo.AreaType.NORMAL)
+		if (area.AreaType == (int)AreaType.Normal)
 		{
 			//ミッションクリアした時
 			//クリア時にミッションLISTを更新していないので一時的にクリアした時でも新着は出さない
@@ -146,12 +147,12 @@ public class MissionListItem : BaseMissionListItem
 				monsterImage[i].transform.localScale = Vector3.zero;
 				break;
 			case StatusBlueJewel:
-				jewelImage[i].SetState((int)EventMissionRecord.MissionRewardType.StatusBlueJewel);
+				jewelImage[i].SetState(StatusBlueJewel);
 				jewelImage[i].transform.localScale = Vector3.one;
 				monsterImage[i].transform.localScale = Vector3.zero;
 				break;
 			case StatusRedJewel:
-				jewelImage[i].SetState((int)EventMissionRecord.MissionRewardType.StatusRedJewel);
+				jewelImage[i].SetState(StatusRedJewel);
 				jewelImage[i].transform.localScale = Vector3.one;
 				monsterImage[i].transform.localScale = Vector3.zero;
 				break;

@@ -160,7 +160,7 @@ public class GachaPanel : MonoBehaviour {
 	
 	private void OnClickLarge()
 	{
-		var multiCount = (Gacha.GachaType == EnumGachaType.BigPickup) ? Gacha.BigSummonCount : 1;
+		var multiCount = (Gacha.GachaType == (int)GachaType.Big) ? Gacha.BigSummonCount : 1;
 		CheckRollGacha (multiCount);
 	}
 
@@ -172,10 +172,10 @@ public class GachaPanel : MonoBehaviour {
 	private void OnClickMulti()
 	{
 		var multiCount = 0;
-		if (Gacha.GachaType == EnumGachaType.SpecialPickup) {
+		if (Gacha.GachaType == (int)GachaType.Special) {
 			multiCount = GetSpecialMultiCount ();
 		}
-		else if (Gacha.GachaType == EnumGachaType.DeluxePickup) {
+		else if (Gacha.GachaType == (int)GachaType.Deluxe) {
 			var rainbow = PlayerDataUtility.PlayerParameter.RainbowCoin;
 			multiCount = GetDeluxeMultiCount(rainbow, Gacha.RollRest);
 			
@@ -201,13 +201,13 @@ public class GachaPanel : MonoBehaviour {
 		}
 
 		var price = Gacha.Price;
-		if (resourceType == (int)EnumResourceType.PremiumTicket || resourceType == (int)EnumResourceType.DeluxeTicket)
+		if (resourceType == (int)ResourceType.GachaTicketBasic || resourceType == (int)ResourceType.GachaTicketDeluxe)
 			price = 1;
 		if (serviceType == 1)
 			price = Gacha.FirstPrice;
 		var totalPrice = price * count;
 		
-		if (Gacha.GachaType == EnumGachaType.DeluxePickup && count != 1 && Gacha.LuckyPackage == 1) {
+		if (Gacha.GachaType == (int)GachaType.Deluxe && count != 1 && Gacha.LuckyPackage == 1) {
 			totalPrice -= price;
 		}
 		
@@ -215,7 +215,7 @@ public class GachaPanel : MonoBehaviour {
 		{
 			switch ( resourceType )
 			{
-			case (int)EnumResourceType.RainbowCoin:
+			case (int)ResourceType.CoinRainbow:
 				var rainbowCoin = new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo, 
 					StaticMessage.GetMessage("$_GACHA_LACK_RAINBOW_COIN"),
@@ -231,7 +231,7 @@ public class GachaPanel : MonoBehaviour {
 				);
 				ModalDialog.Small.Open( rainbowCoin );
 				break;
-			case (int)EnumResourceType.PurpleCoin:
+			case (int)ResourceType.CoinPurple:
 				var lackPurpleCoin = new ModalDialog.ResponseParameter(
 					StaticMessage.GetMessage("$_GACHA_LACK_PURPLE_COIN"),
 					delegate () {
@@ -249,10 +249,10 @@ public class GachaPanel : MonoBehaviour {
 		{
 			switch ( resourceType )
 			{
-			case (int)EnumResourceType.PremiumTicket:
-			case (int)EnumResourceType.DeluxeTicket:
-			case (int)EnumResourceType.RainbowCoin:
-			case (int)EnumResourceType.PurpleCoin:
+			case (int)ResourceType.GachaTicketBasic:
+			case (int)ResourceType.GachaTicketDeluxe:
+			case (int)ResourceType.CoinRainbow:
+			case (int)ResourceType.CoinPurple:
 				string confirm = string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(resourceType)));
 				var rainbowCoin = new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo,
@@ -382,23 +382,23 @@ public class GachaPanel : MonoBehaviour {
 		System.DateTime endDate = DateTimeUtility.FromUnixTimeToLocalTime (Gacha.EndAt);
 		limitText = string.Format (StaticMessage.GetMessage ("$_GACHA_TIME_LIMIT"), CommonUtils.FormatDate (endDate));
 		switch (Gacha.GachaType) {
-		case EnumGachaType.PremiumPickup:
+		case (int)GachaType.Premium:
 			caption.SetStateByName ("premium");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_PREMIUM");
 			serviceType = 0;
 			Hide (gachaCount);
 			Hide (dualButton);
 			if(PlayerDataUtility.PlayerParameter.GachaTicket > 0) {
-				resourceType = (int)EnumResourceType.PremiumTicket;
+				resourceType = (int)ResourceType.GachaTicketBasic;
 				var price = CommonUtils.FormatPrice(1, "$_GACHA_TICKET");
 				largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 			} else if (0 < gachaMenu.response.FirstService) {
 					serviceType = 1;
-					resourceType = (int)EnumResourceType.RainbowCoin;
+					resourceType = (int)ResourceType.CoinRainbow;
 					var price = CommonUtils.FormatPrice(Gacha.FirstPrice, "$_RAINBOW_COIN");
 					largeButtonText.Text = string.Format( StaticMessage.GetMessage( "$_GACHA_BUTTON_FIRST" ), price );
 				} else {
-					resourceType = (int)EnumResourceType.RainbowCoin;
+					resourceType = (int)ResourceType.CoinRainbow;
 					var price = CommonUtils.FormatPrice(Gacha.Price, "$_RAINBOW_COIN");
 					largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 				}
@@ -408,12 +408,12 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinDualTextRainbowCoin.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;
 			ownCoinDualTextPremiumTicket.Text = PlayerDataUtility.PlayerParameter.GachaTicket.ToString();
 			break;
-		case EnumGachaType.BigPickup:
+		case (int)GachaType.Big:
 			caption.SetStateByName ("big");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_BIG");
 			Hide (gachaCount);
 			Hide(dualButton);
-			resourceType = (int)EnumResourceType.RainbowCoin;
+			resourceType = (int)ResourceType.CoinRainbow;
 			var multiCount = Gacha.BigSummonCount;
 			var bigPrice = CommonUtils.FormatPrice(Gacha.Price * multiCount, "$_RAINBOW_COIN");
 			largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), bigPrice);
@@ -422,7 +422,7 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinSingleImage.SetStateByName("RainbowCoin");
 			ownCoinSingleText.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;
 			break;
-		case EnumGachaType.SpecialPickup:
+		case (int)GachaType.Special:
 			caption.SetStateByName ("special");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_SPECIAL");
 			Gacha.ExplainList.Insert(0, limitText);
@@ -430,7 +430,7 @@ public class GachaPanel : MonoBehaviour {
 			Hide (gachaCount);
 			var remain = PlayerDataUtility.PlayerParameter.PurpleCoin;
 			var multiCountSpecial = GetMultiCount(remain);
-			resourceType = (int)EnumResourceType.PurpleCoin;
+			resourceType = (int)ResourceType.CoinPurple;
 			var unit = StaticMessage.GetMessage("$_PURPLE_COIN");
 
 			if (1 < multiCountSpecial) {
@@ -453,7 +453,7 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinSingleImage.SetStateByName("PurpleCoin");
 			ownCoinSingleText.Text = remain.ToString();
 			break;
-		case EnumGachaType.DeluxePickup:
+		case (int)GachaType.Deluxe:
 			caption.SetStateByName ("deluxe");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_DELUXE");
 			Gacha.ExplainList.Insert(0, limitText);
@@ -464,7 +464,7 @@ public class GachaPanel : MonoBehaviour {
 				Hide (gachaCount);
 			}
 			if(PlayerDataUtility.PlayerParameter.DeluxeTicket > 0) {
-				resourceType = (int)EnumResourceType.DeluxeTicket;
+				resourceType = (int)ResourceType.GachaTicketDeluxe;
 				var price = StaticMessage.GetMessage ("$_DELUXE_GACHA_TICKET") + "1";
 				Hide (dualButton);
 				Show(largeButton);
@@ -473,7 +473,7 @@ public class GachaPanel : MonoBehaviour {
 			} else {
 				var deluxeCoin = PlayerDataUtility.PlayerParameter.RainbowCoin;
 				var multiCountDeluxe = GetDeluxeMultiCount(deluxeCoin, Gacha.RollRest);
-				resourceType = (int)EnumResourceType.RainbowCoin;
+				resourceType = (int)ResourceType.CoinRainbow;
 				var unit = StaticMessage.GetMessage("$_RAINBOW_COIN");
 
 				if (1 < multiCountDeluxe) {
@@ -627,7 +627,7 @@ public class GachaPanel : MonoBehaviour {
 
 	private void ChangeGachaMessage ()
 	{
-		if (Gacha.GachaType == EnumGachaType.PremiumPickup) {
+		if (Gacha.GachaType == (int)GachaType.Premium) {
 			gachaMenu.canChangeNormalGachaMessage = true;
 		}
 		if(Gacha.ExplainList.Count - 1 > gachaMessageIndex) {

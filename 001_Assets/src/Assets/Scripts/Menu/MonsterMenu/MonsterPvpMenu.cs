@@ -303,7 +303,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 			var team = pvpTeamManager.teamsByRound[round];
 			foreach(var monster in team.GetMonsters())
 			{
-				monstersArray.Add(new MessagePvpTeamMonsterInfo(round, monster.BattlePos, monster.Uid));
+				monstersArray.Add(new MessagePvpTeamMonsterInfo(round, ((MonsterInfo)monster).BattlePos, monster.Uid));
 			}
 		}
 		

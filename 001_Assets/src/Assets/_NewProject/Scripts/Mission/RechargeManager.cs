@@ -5,8 +5,6 @@ using UnityEngine;
 
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
-using Item = MNM.ItemDefine.Item;
-
 // ----------------------------------------------------------------------------
 // Prompts user to recharge their stamina/guts. Spawned/Destroyed at runtime.
 // ----------------------------------------------------------------------------
@@ -54,7 +52,7 @@ public class RechargeManager : MonoBehaviour
 		ModalDialog.ResponseParameter parameter =
 			new ModalDialog.ResponseParameter(
 				ModalDialog.Button.YesNo, string.Format(
-					StaticMessage.GetMessage(useItemId == (int)Item.MissionStamina
+					StaticMessage.GetMessage(useItemId == (int)ResourceType.ConsumptionItemStamina
 						? "$_MISSION_LACK_STAMINA"
 						: "$_RAIDBOSS_LACK_GUTS"),
 					itemCount),
@@ -96,7 +94,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo,
 					StaticMessage.GetMessage(
-						useItemId == (int)Item.MissionStamina
+						useItemId == (int)ResourceType.ConsumptionItemStamina
 							? "$_MISSION_NONE_STAMINA"
 							: "$_RAIDBOSS_BUY_GUTS"),
 					StaticMessage.GetMessage("$_BUY"), StaticMessage.GetMessage("$_CANCEL"),
@@ -127,7 +125,7 @@ public class RechargeManager : MonoBehaviour
 			callback();
 			return;
 		} else {
-			OfferToPurchase((int)Item.MissionGuts, callback);
+			OfferToPurchase((int)ResourceType.ConsumptionItemGuts, callback);
 		}
 	}
 
@@ -148,7 +146,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					StaticMessage.GetMessage("$_NEVER_ENOUGH_STAMINA")));
 		} else { // recharging can make it enough
-			OfferToPurchase((int)Item.MissionStamina, callback);
+			OfferToPurchase((int)ResourceType.ConsumptionItemStamina, callback);
 		}
 	}
 }

@@ -181,7 +181,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				}
 				break;
 			//無料ガチャ
-			case (int)StaticGacha.GachaType.TIME:
+			case (int)GachaType.Normal:
 				if(response != null) {
 					Setup(gacha, response.TimeService);
 				}
@@ -259,47 +259,47 @@ public class GachaPanelMenu : GachaMenuBase {
 
 		switch (this.Gacha.GachaType) {
 			//プレミアムチケットガチャ
-			case (int)StaticGacha.GachaType.TICKET:
+			case (int)GachaType.Premium:
 				SetGachaCaption("caption_premium");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_PREMIUM");
 				Hide(gachaCount);
 				Hide(dualButton);
 				if (PlayerDataUtility.PlayerParameter.GachaTicket > 0) {
-					resourceType = (int)StaticResource.Type.GACHA_TICKET;
+					resourceType = (int)global::ResourceType.GachaTicketBasic;
 					var ticket = CommonUtils.FormatPrice(1, "$_GACHA_TICKET");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), ticket);
 				} else if (this.serviceType == (int)StaticGacha.ServiceType.DISCOUNT) {
-					resourceType = (int)StaticResource.Type.RAINBOW_COIN;
+					resourceType = (int)global::ResourceType.CoinRainbow;
 					var price = CommonUtils.FormatPrice(this.Gacha.FirstPrice, "$_RAINBOW_COIN");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_FIRST"), price);
 				} else {
-					resourceType = (int)StaticResource.Type.RAINBOW_COIN;
+					resourceType = (int)global::ResourceType.CoinRainbow;
 					var price = CommonUtils.FormatPrice(this.Gacha.Price, "$_RAINBOW_COIN");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 				}
 				largeButtonDoText.Text	= StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				Hide(ownCoinSingle);
-				SetTicketImage((int)StaticGacha.GachaType.TICKET);															//ガチャチケット画像
+				SetTicketImage((int)GachaType.Premium);															//ガチャチケット画像
 				ownCoinDualTextRainbowCoin.Text	= PlayerDataUtility.PlayerParameter.RainbowCoinString;						//虹コイン所持数
 				ownCoinDualTextPremiumTicket.Text	= PlayerDataUtility.PlayerParameter.GachaTicket.ToString();	//ガチャチケット所持数
 				break;
 			//豪華ガチャ
-			case (int)StaticGacha.GachaType.BIG:
+			case (int)GachaType.Big:
 				SetGachaCaption("caption_big");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BIG");
 				Hide(gachaCount);
 				Hide(dualButton);
-				resourceType = (int)StaticResource.Type.RAINBOW_COIN;
+				resourceType = (int)global::ResourceType.CoinRainbow;
 				var num = this.Gacha.BigSummonCount;
 				var price2 = CommonUtils.FormatPrice(this.Gacha.Price * num, "$_RAINBOW_COIN");
 				largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price2);
 				largeButtonDoText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_DO_MULTI"), num);
 				Hide(ownCoinDual);
-				SetCoinImage((int)StaticGacha.GachaType.BIG);															//虹コイン画像
+				SetCoinImage((int)GachaType.Big);															//虹コイン画像
 				ownCoinSingleText.Text	= PlayerDataUtility.PlayerParameter.RainbowCoinString;							//虹コイン所持数
 				break;
 			//伝説ガチャ
-			case (int)StaticGacha.GachaType.SPECIAL:
+			case (int)GachaType.Special:
 				SetGachaCaption("caption_special");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_SPECIAL");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -307,7 +307,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				Hide(gachaCount);
 				var purpleCoin = PlayerDataUtility.PlayerParameter.PurpleCoin;											//伝説コイン所持数
 				int gachaMaxCount = this.GetGachaMultiCount(this.Gacha.GachaType);											//Set max count of multi gacha
-				resourceType = (int)StaticResource.Type.PURPLE_COIN;
+				resourceType = (int)global::ResourceType.CoinPurple;
 				var name = StaticMessage.GetMessage("$_PURPLE_COIN");
 				if (1 < gachaMaxCount) {
 					Hide(largeButton);
@@ -323,11 +323,11 @@ public class GachaPanelMenu : GachaMenuBase {
 					largeButtonDoText.Text		= StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)StaticGacha.GachaType.SPECIAL);															//伝説コイン画像
+				SetCoinImage((int)GachaType.Special);															//伝説コイン画像
 				ownCoinSingleText.Text	= purpleCoin.ToString();														//伝説コイン所持数
 				break;
 			//モンスタースペシャルガチャ
-			case (int)StaticGacha.GachaType.MONSTERSPECIAL:
+			case (int)GachaType.BoxSpecial:
 				SetGachaCaption("caption_event");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BOX_SPECIAL");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -337,7 +337,7 @@ public class GachaPanelMenu : GachaMenuBase {
 
 				var monsMedal = PlayerDataUtility.PlayerParameter.PurpleCoin;											//伝説コイン所持数
 				int monsMedalMaxCount = this.GetBoxSpecialGachaMultiCount(monsMedal);											//Set max count of multi gacha
-				resourceType = (int)StaticResource.Type.PURPLE_COIN;
+				resourceType = (int)global::ResourceType.CoinPurple;
 				var medalName = StaticMessage.GetMessage("$_PURPLE_COIN");
 				if (1 < monsMedalMaxCount) {
 					Hide(largeButton);
@@ -353,18 +353,18 @@ public class GachaPanelMenu : GachaMenuBase {
 					largeButtonDoText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)StaticGacha.GachaType.SPECIAL);															//伝説コイン画像
+				SetCoinImage((int)GachaType.Special);															//伝説コイン画像
 				ownCoinSingleText.Text = monsMedal.ToString();														//伝説コイン所持数
 				break;
 			//無料ガチャ
-			case (int)StaticGacha.GachaType.TIME:
+			case (int)GachaType.Normal:
 				SetGachaCaption("caption_normal");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_NORMAL");
 				Hide(gachaCount);
 				var friendCoin = PlayerDataUtility.PlayerParameter.FriendshipCoin;										//友情コイン所持数
-				this.resourceType = (int)StaticResource.Type.FRIENDSHIP_COIN;
+				this.resourceType = (int)global::ResourceType.CoinFriend;
 				if (this.serviceType == (int)StaticGacha.ServiceType.NONE) {															//友情コインガチャ
-					int friendMaxCount = this.GetGachaMultiCount((int)StaticGacha.GachaType.TIME);											//Set max count of multi gacha
+					int friendMaxCount = this.GetGachaMultiCount((int)GachaType.Normal);											//Set max count of multi gacha
 					var name2 = StaticMessage.GetMessage("$_FRIENDSHIP_COIN");
 
 					string friendPrice = CommonUtils.FormatPrice(this.Gacha.Price, name2);
@@ -396,11 +396,11 @@ public class GachaPanelMenu : GachaMenuBase {
 					}
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)StaticGacha.GachaType.TIME);															//友情コイン画像
+				SetCoinImage((int)GachaType.Normal);															//友情コイン画像
 				ownCoinSingleText.Text	= friendCoin.ToString();														//友情コイン所持数
 				break;
 			//デラックス煌きのガチャ
-			case (int)StaticGacha.GachaType.DELUXE:
+			case (int)GachaType.Deluxe:
 				SetGachaCaption("caption_deluxe");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_DELUXE");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -411,7 +411,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					Hide(gachaCount);
 				}
 				if (PlayerDataUtility.PlayerParameter.DeluxeTicket > 0) {							//デラックスガチャチケット
-					resourceType			= (int)StaticResource.Type.DELUXE_TICKET;
+					resourceType			= (int)global::ResourceType.GachaTicketDeluxe;
 					string ticket		= StaticMessage.GetMessage("$_DELUXE_GACHA_TICKET")
 										+ 1;
 					Hide(dualButton);
@@ -420,7 +420,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				} else {
 					var rainbowCoin			= PlayerDataUtility.PlayerParameter.RainbowCoin;					//ITS所持数
 					var deluxeMaxCount		= this.GetDeluxeGachaMultiCount(rainbowCoin, this.Gacha.RollRest);		//Set max count of multi gacha
-					resourceType			= (int)StaticResource.Type.RAINBOW_COIN;
+					resourceType			= (int)global::ResourceType.CoinRainbow;
 					var rainbowName			= StaticMessage.GetMessage("$_RAINBOW_COIN");
 					if (1 < deluxeMaxCount) {
 						Hide(largeButton);
@@ -442,24 +442,24 @@ public class GachaPanelMenu : GachaMenuBase {
 					}
 				}
 				Hide(ownCoinSingle);
-				SetTicketImage((int)StaticGacha.GachaType.DELUXE);														//デラックスガチャチケット画像
+				SetTicketImage((int)GachaType.Deluxe);														//デラックスガチャチケット画像
 				ownCoinDualTextRainbowCoin.Text		= PlayerDataUtility.PlayerParameter.RainbowCoinString;				//虹コイン所持数
 				ownCoinDualTextPremiumTicket.Text	= PlayerDataUtility.PlayerParameter.DeluxeTicket.ToString();		//デラックスガチャチケット所持数
 				break;
 			//幸運の煌きのガチャ
-			case (int)StaticGacha.GachaType.BOXDELUXE:
+			case (int)GachaType.BoxDeluxe:
 				SetGachaCaption("caption_miracle");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
 				Gacha.ExplainList.Insert(0, limitText);
 				this.RemoveEmptyMessage();
 				this.Hide(this.gachaCount);
 				Hide(dualButton);
-				resourceType = (int)StaticResource.Type.RAINBOW_COIN;
+				resourceType = (int)global::ResourceType.CoinRainbow;
 				string price5 = CommonUtils.FormatPrice(this.Gacha.Price, "$_RAINBOW_COIN");
 				this.largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price5);
 				this.largeButtonDoText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				Hide(ownCoinDual);
-				SetCoinImage((int)StaticGacha.GachaType.BOXDELUXE);														//虹コイン画像
+				SetCoinImage((int)GachaType.BoxDeluxe);														//虹コイン画像
 				ownCoinSingleText.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;                           //虹コイン所持数
 				break;
 			//対象のガチャタイプが無い場合、処理を通らなくする
@@ -639,19 +639,19 @@ public class GachaPanelMenu : GachaMenuBase {
 
 		int price = this.Gacha.Price;
 		var isFriendshipDiscount = false;
-		if (this.resourceType == (int)StaticResource.Type.GACHA_TICKET || this.resourceType == (int)StaticResource.Type.DELUXE_TICKET) {
+		if (this.resourceType == (int)global::ResourceType.GachaTicketBasic || this.resourceType == (int)global::ResourceType.GachaTicketDeluxe) {
 			price = 1;
 		} else if (this.serviceType == (int)StaticGacha.ServiceType.DISCOUNT) {
 			price = this.Gacha.FirstPrice; 
 		}
-		if (this.Gacha.GachaType == (int)StaticGacha.GachaType.TIME && this.serviceType != 0) {
+		if (this.Gacha.GachaType == (int)GachaType.Normal && this.serviceType != 0) {
 			price = 0;
 			isFriendshipDiscount = true;
 		}
 
 		int totalPrice = (price * count);
 		//Multiではラッキーパッケージを利用可能時は、一個を除いた金額を払う
-		if ((StaticGacha.GachaType)this.Gacha.GachaType == StaticGacha.GachaType.DELUXE && count != 1 &&(this.Gacha.LuckyPackage == 1))
+		if (this.Gacha.GachaType == (int)GachaType.Deluxe && count != 1 &&(this.Gacha.LuckyPackage == 1))
 		{
 			totalPrice = totalPrice - price;
 		}
@@ -659,7 +659,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		if(PlayerDataUtility.PlayerParameter.GetNumResources(resourceType) < totalPrice && !isFriendshipDiscount) {
 			switch (this.resourceType) {
 				//虹コイン
-				case (int)StaticResource.Type.RAINBOW_COIN:
+				case (int)global::ResourceType.CoinRainbow:
 					ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(ModalDialog.Button.YesNo,
 																							StaticMessage.GetMessage("$_GACHA_LACK_RAINBOW_COIN"),
 																							StaticMessage.GetMessage("$_GACHA_BUY"), StaticMessage.GetMessage("$_CANCEL"),
@@ -675,7 +675,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					ModalDialog.Small.Open(param);
 					break;
 				//友情コイン
-				case (int)StaticResource.Type.FRIENDSHIP_COIN:
+				case (int)global::ResourceType.CoinFriend:
 					ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GACHA_LACK_FRIENDSHIP_COIN"), 
 					() => 
 					{
@@ -683,7 +683,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					}));
 					break;
 				//伝説コイン
-				case (int)StaticResource.Type.PURPLE_COIN:
+				case (int)global::ResourceType.CoinPurple:
 					ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GACHA_LACK_PURPLE_COIN"), 
 					() => 
 					{
@@ -699,10 +699,10 @@ public class GachaPanelMenu : GachaMenuBase {
 		string message;
 		switch (this.resourceType) {
 			//虹コイン・伝説コイン・ガチャチケット
-			case (int)StaticResource.Type.RAINBOW_COIN:
-			case (int)StaticResource.Type.PURPLE_COIN:
-			case (int)StaticResource.Type.GACHA_TICKET:
-			case (int)StaticResource.Type.DELUXE_TICKET:
+			case (int)global::ResourceType.CoinRainbow:
+			case (int)global::ResourceType.CoinPurple:
+			case (int)global::ResourceType.GachaTicketBasic:
+			case (int)global::ResourceType.GachaTicketDeluxe:
 				message				= string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), 
 												CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(this.resourceType)));
 				ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(ModalDialog.Button.YesNo,
@@ -721,7 +721,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				ModalDialog.Small.Open(param);
 				break;
 			//友情コイン
-			case (int)StaticResource.Type.FRIENDSHIP_COIN:
+			case (int)global::ResourceType.CoinFriend:
 				if (0 < totalPrice) {
 					message				= string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), 
 											CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(this.resourceType)));
@@ -863,7 +863,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				if (isNewsIcon) {
 					var news = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
 					if (news != null) {
-						news.Flags			= BitUtility.Reset(news.Flags, (int)StaticUser.FlagIndex.FRIENDSHIP_GACHA);
+						news.Flags			= BitUtility.Reset(news.Flags, (int)Def.NOTIFY_KIND.GACHA);
 					}
 				}
 			} else {
@@ -884,7 +884,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		}
 
 		//Reload to force show new box gacha thumbnails when successfully finished box gachas with remaining quantity
-		if (responseParamBak.Result == (int)StaticResult.Code.MONSTER_BOX_GACHA_EMPTY && Gacha.GachaType == 9) {
+		if (responseParamBak.Result == (int)ResultCode.ROLL_GACHA_MONSTER_EMPTY && Gacha.GachaType == 9) {
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Gacha);
 		}
 	}
@@ -987,10 +987,10 @@ public class GachaPanelMenu : GachaMenuBase {
 		
 		switch(gachaType)
 		{
-			case (int)StaticGacha.GachaType.TICKET:
+			case (int)GachaType.Premium:
 				this.ownCoinDualImage.SetState(0);
 				break;
-			case (int)StaticGacha.GachaType.DELUXE:
+			case (int)GachaType.Deluxe:
 				this.ownCoinDualImage.SetState(1);
 				break;
 			default:
@@ -1002,14 +1002,14 @@ public class GachaPanelMenu : GachaMenuBase {
 	{
 		switch(gachaType)
 		{
-			case (int)StaticGacha.GachaType.BIG:
-			case (int)StaticGacha.GachaType.BOXDELUXE:
+			case (int)GachaType.Big:
+			case (int)GachaType.BoxDeluxe:
 				this.ownCoinSingleImage.SetState(0);
 				break;
-			case (int)StaticGacha.GachaType.SPECIAL:
+			case (int)GachaType.Special:
 				this.ownCoinSingleImage.SetState(1);
 				break;
-			case (int)StaticGacha.GachaType.TIME:
+			case (int)GachaType.Normal:
 				this.ownCoinSingleImage.SetState(2);
 				break;
 			default:

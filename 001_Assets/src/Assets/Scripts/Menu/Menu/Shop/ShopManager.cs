@@ -32,7 +32,7 @@ public class ShopManager
             int waitingFor = 2;
             NetworkManager.Controller.AddRequest(new MessageGetShopItemListRequest(), delegate(BaseMessage _response) {
                 MessageGetShopItemListResponse response = _response as MessageGetShopItemListResponse;
-                if(response.Result == (int)MessageResult.SUCCESS){
+                if(response.Result == (int)ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.Shop, response);
                     MessageCacheData.ShopListItems = response;
                 }
@@ -42,7 +42,7 @@ public class ShopManager
             });
             NetworkManager.Controller.AddRequest(new MessageGetScChargeListRequest(), delegate(BaseMessage _response) {
                 MessageGetScChargeListResponse response = _response as MessageGetScChargeListResponse;
-                if(response.Result == (int)MessageResult.SUCCESS){
+                if(response.Result == (int)ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.ScCharge, response);
                 }
                 waitingFor --;

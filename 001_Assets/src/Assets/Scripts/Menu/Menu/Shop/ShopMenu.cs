@@ -93,7 +93,7 @@ public class ShopMenu : MenuBase
         NetworkManager.Controller.AddRequest(new MessageBuyShopItemRequest(shopItemId), (BaseMessage _response) =>
         {
             MessageBuyShopItemResponse response = _response as MessageBuyShopItemResponse;
-            if(response.Result == (int)MessageResult.SUCCESS)
+            if(response.Result == (int)ResultCode.SUCCESS)
                 callback();
             isBusy = false;
             
@@ -108,13 +108,13 @@ public class ShopMenu : MenuBase
         InputBlocker.Instance.TimerLock(0.5f);
         NetworkManager.Controller.AddRequest(new MessageBuyCampaignShopItemRequest(itemType, shopItemId, price), (BaseMessage _response) => {
             MessageBuyCampaignShopItemResponse response = _response as MessageBuyCampaignShopItemResponse;
-            if(response.Result == (int)MessageResult.SUCCESS){
+            if(response.Result == (int)ResultCode.SUCCESS){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = response.BuyNum;
                 callback();
-            }else if(response.Result == (int)TimeMessageResult.END){
+            }else if(response.Result == (int)ResultCode.BUY_CAMPAIGN_SHOP_ITEM_OVER){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = 999999;
                 timeout();
-            }else if(response.Result == (int)TimeMessageResult.TIME_OUT){
+            }else if(response.Result == (int)ResultCode.BUY_CAMPAIGN_SHOP_ITEM_TIMEOUT){
                 timeout();
             }
             isBusy = false;

@@ -25,7 +25,7 @@ public class PopupNewsReader : MonoBehaviour
             {
 				MessageGetNotificationPopupsResponse response = _response as MessageGetNotificationPopupsResponse;
 
-				if (response.Result == (int)BaseMessage.ErrorCode.OK)
+				if (response.Result == (int)ResultCode.SUCCESS)
 				{
 					messageResponse = response;
 				}

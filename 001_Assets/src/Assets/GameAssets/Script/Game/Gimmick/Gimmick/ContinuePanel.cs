@@ -156,7 +156,7 @@ public class ContinuePanel : MonoBehaviour
 		MessageUseItemRequest request = new MessageUseItemRequest(200);
 		NetworkManager.Controller.AddRequest(request, delegate(Dorbetor.PELRILIO.DragonFever.Protocol.BaseMessage _response) {
 			MessageUseItemResponse response = _response as MessageUseItemResponse;
-			if(response.Result == ServerError.NONE) {
+			if(response.Result == ResultCode.SUCCESS) {
 				state = ContinueState.UpdateUserDataBeforeContinue;
 			}
 			else {
@@ -207,7 +207,7 @@ public class ContinuePanel : MonoBehaviour
 	
 	private void _ShowAppleDialog(MessageGetShopItemListResponse shopItems, MessageGetScChargeListResponse scChargeList)
 	{
-		if(scChargeList == null || scChargeList.Result != ServerError.NONE || scChargeList.ScChargeInfos.Count < 1)
+		if(scChargeList == null || scChargeList.Result != ResultCode.SUCCESS || scChargeList.ScChargeInfos.Count < 1)
 		{
 			state = ContinueState.Start;
 			return;
@@ -232,7 +232,7 @@ public class ContinuePanel : MonoBehaviour
 		MessageBuyServiceRequest request = new MessageBuyServiceRequest(1);
 		NetworkManager.Controller.AddRequest(request, delegate(Dorbetor.PELRILIO.DragonFever.Protocol.BaseMessage _response) {
 			MessageBuyServiceResponse response = _response as MessageBuyServiceResponse;
-			if(response.Result == ServerError.NONE) {
+			if(response.Result == ResultCode.SUCCESS) {
 				AnalyticsManager.ConsumablePurchaseCompleted(200, 1, REVIVAL_COST);
 				state = ContinueState.UpdateUserDataBeforeContinue;
 			}

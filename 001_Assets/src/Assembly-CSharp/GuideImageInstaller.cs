@@ -1,12 +1,13 @@
 using Dorbetor.PELRILIO.DragonFever.Protocol;
+using Dorbetor.PELRILIO.DragonFever.Protocol.Constants;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// 案内画像を GuideImageManager のキャッシュに入れる. 端末に保存済みの画像はそれを読み、無ければダウンロードして保存する.
-/// 全部終わったら自分のゲームオブジェクトを消す(GuideImageManager は残っている間は次の要求を受けない).
+/// ガイド画像（バナー）を端末のキャッシュから読み、なければダウンロードしてキャッシュに保存し、
+/// GuideImageManager に登録する。GuideImageManager が子オブジェクトに作り、終わると消える。
 /// </summary>
 public class GuideImageInstaller : MonoBehaviour
 {
@@ -25,39 +26,43 @@ public class GuideImageInstaller : MonoBehaviour
 
     private IEnumerator Install(List<MessageGuideImageInfo> infos)
     {
-        GuideImageManager manager = GuideImageManager.Instance;
         foreach (MessageGuideImageInfo info in infos)
         {
+            // GuideImageManager.CleanupStorage と同じくファイル名で保存する
             string path = Path.Combine(FilePathUtility.cacheDataPath, Path.GetFileName(info.ImgUrl));
-            bool saved = File.Exists(path);
-            WWW www = new WWW(saved ? "file://" + path : info.ImgUrl);
-            yield return www;
-
-            if (!string.IsNullOrEmpty(www.error))
+            byte[] data = null;
+            if (File.Exists(path))
             {
-                Debug.LogWarning("GuideImage load error : " + info.ImgUrl + " " + www.error);
-                continue;
-            }
-            if (!saved)
-            {
-                Directory.CreateDirectory(FilePathUtility.cacheDataPath);
-                File.WriteAllBytes(path, www.bytes);
-            }
-
-            Texture2D texture = new Texture2D(2, 2);
-            texture.LoadImage(www.bytes);
-            if (info.GuideType == (int)GUIDE_TYPE.MIRACLE_SUMMON)
-            {
-                manager.CacheMiracleGuideImages[info.Id] = texture;
+                data = File.ReadAllBytes(path);
             }
             else
             {
-                manager.CacheGuideImages[info.Id] = texture;
+                WWW www = new WWW(info.ImgUrl);
+                yield return www;
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    data = www.bytes;
+                    Directory.CreateDirectory(FilePathUtility.cacheDataPath);
+                    File.WriteAllBytes(path, data);
+                }
             }
 
-            if (callback != null)
+            if (data != null)
             {
-                callback(info);
+                Texture2D texture = new Texture2D(2, 2);
+                texture.LoadImage(data);
+                if (info.GuideType == GuideType.GT_MIRACLE_SUMMON)
+                {
+                    GuideImageManager.Instance.CacheMiracleGuideImages[info.Id] = texture;
+                }
+                else
+                {
+                    GuideImageManager.Instance.CacheGuideImages[info.Id] = texture;
+                }
+                if (callback != null)
+                {
+                    callback(info);
+                }
             }
         }
         Destroy(gameObject);

@@ -26,13 +26,13 @@ public class PartyMissionListItem : MonoBehaviour
 		this.searchType = searchType;
 		switch(searchType)
 		{
-			case (int)SEARCH_TYPE.SEARCHTYPE_LOCAL:
+			case Dorbetor.Shared.CodeEnumerators.AreaId.Party1:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_LOCAL");
 				break;
-			case (int)SEARCH_TYPE.SEARCHTYPE_FRIEND :
+			case Dorbetor.Shared.CodeEnumerators.AreaId.Party2:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_FRIEND");
 				break;
-			case (int)SEARCH_TYPE.SEARCHTYPE_GLOBAL :
+			case Dorbetor.Shared.CodeEnumerators.AreaId.Party3:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_WORLD");
 				break;
 			default:

@@ -1,11 +1,14 @@
-/// <summary>
-/// SNS 投稿の定義.
-/// </summary>
-public class SNSPostManager
+namespace Dorbetor.PELRILIO.DragonFever.Client
 {
-	/// <summary>投稿元(MessageSnsPostRequest の post_type). 1:お知らせ 2:召喚結果 は数値で送られる.</summary>
-	public static class POST_SOURCE
+	/// <summary>
+	/// SNS投稿 (MessageSnsPostRequest.PostType) の投稿元
+	/// (1: お知らせ, 2: ガチャ は呼び出し側が数値で渡している)
+	/// </summary>
+	public static class SNSPostManager
 	{
-		public const int GOHAN_GACHA = 3;	// うちゅう召喚のモンスター一覧
+		public static class POST_SOURCE
+		{
+			public const int GOHAN_GACHA = 3;
+		}
 	}
 }

@@ -126,7 +126,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu)
 	{
-		GoToMenu (initialMenu, missionAccomplished ? Tips.TipsType.MissionSuccess : Tips.TipsType.MissionFailure);
+		GoToMenu (initialMenu, missionAccomplished ? Tips.TipsType.PartySuccess : Tips.TipsType.PartyFailure);
 	}
 	 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu, int tipsType)
@@ -141,7 +141,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		System.Action onClick = delegate()
 		{
 			SceneLoader.Instance.RequestInitialMenu = initialMenu;
-			SceneLoader.Instance.RequestLoadLevel("Home", true, tipsType);
+			SceneLoader.Instance.RequestLoadLevel(SceneLoader.HOME_SCENE, true, tipsType);
 		};
 
 		if(missionAccomplished == false || PlayerPvpInfo.IsTestMission())
@@ -206,7 +206,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		else
 		{
 			SceneLoader.Instance.RequestInitialMenu = HomeMenuController.MenuType.Home;
-			SceneLoader.Instance.RequestLoadLevel("Home", true, 4);
+			SceneLoader.Instance.RequestLoadLevel(SceneLoader.HOME_SCENE, true, 4);
 		}
 	}
 }

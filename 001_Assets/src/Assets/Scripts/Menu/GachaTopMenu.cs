@@ -194,7 +194,7 @@ public class GachaTopMenu : MenuBase
             statusResponse.Flags = BitUtility.Reset(statusResponse.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
         }
         tickerMessage.Callback = () => { isBusy = false; };
-        tickerMessage.ReceiveMessage(changeFlag, (int)TickerMessageType.Gacha);
+        tickerMessage.ReceiveMessage(changeFlag, (int)Constant.Defined.TickerScreenID.Gacha);
         while (isBusy)
         {
             yield return null;

@@ -1,3 +1,4 @@
+using Dorbetor.PELRILIO.DragonFever.Protocol.Constants;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -618,7 +619,7 @@ public class GachaMenu : GachaMenuBase
 			int guideImageId = -1;
 			foreach (var info in menu.GuideList)
 			{
-				if (info.A.GuideType == (int)GUIDE_TYPE.MIRACLE_SUMMON)
+				if (info.A.GuideType == GuideType.GT_MIRACLE_SUMMON)
 				{
 					guideImageId = info.A.Id;
 					break;

@@ -785,9 +785,9 @@ public class MissionMenu : MenuBase
             yield return StartCoroutine(TextureManager.Instance.Load(backgrounds, monsters));
 
             int[] searchTypeList = new int[] {
-                           (int)SEARCH_TYPE.SEARCHTYPE_LOCAL,
-                           (int)SEARCH_TYPE.SEARCHTYPE_FRIEND,
-                           (int)SEARCH_TYPE.SEARCHTYPE_GLOBAL,
+                           E.AreaId.Party1,
+                           E.AreaId.Party2,
+                           E.AreaId.Party3,
                           };
 
             int cnt = 0;

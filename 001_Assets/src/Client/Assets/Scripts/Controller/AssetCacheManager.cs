@@ -36,10 +36,9 @@ public class AssetCacheManager : MonoBehaviour
         return (CacheUsed.ContainsKey(key))? CacheUsed[key] : 0;
     }
 
-    // キャッシュ済みのアセットを返す(未ロードなら null)
     public T Load<T>(string key) where T : UnityEngine.Object
     {
-        UnityEngine.Object asset;
-        return Cache.TryGetValue(key, out asset) ? asset as T : null;
+        UnityEngine.Object obj;
+        return Cache.TryGetValue(key, out obj) ? obj as T : null;
     }
 }

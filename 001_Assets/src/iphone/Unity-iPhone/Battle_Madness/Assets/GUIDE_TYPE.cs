@@ -18,6 +18,5 @@ namespace Dorbetor.PELRILIO.DragonFever.Protocol
 		EVENTSHOP = 11,			// イベントプリズム交換
 		SYNTHESIS = 12,			// モンスター合成画面
 		PVP_MISSION = 13,		// ミッション(PVP)
-		MIRACLE_SUMMON = 14,	// うちゅう召喚の画像(召喚メニューに出す)
 	}
 }

@@ -314,7 +314,7 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ホーム画面）
 		if (this.hasTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)TickerMessageType.Home),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Home),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
 				if (response != null && response.Result == (int)ResultCode.SUCCESS)
@@ -336,7 +336,7 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ガシャメニュー）
 		if (this.hasGachaTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)TickerMessageType.Gacha),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Gacha),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
 				if (response != null && response.Result == (int)ResultCode.SUCCESS)

@@ -26,13 +26,13 @@ public class PartyMissionListItem : MonoBehaviour
 		this.searchType = searchType;
 		switch(searchType)
 		{
-			case Dorbetor.Shared.CodeEnumerators.AreaId.Party1:
+			case ConstPartyMission.SEARCH_TYPE_LOCAL:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_LOCAL");
 				break;
-			case Dorbetor.Shared.CodeEnumerators.AreaId.Party2:
+			case ConstPartyMission.SEARCH_TYPE_FRIEND:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_FRIEND");
 				break;
-			case Dorbetor.Shared.CodeEnumerators.AreaId.Party3:
+			case ConstPartyMission.SEARCH_TYPE_WORLD:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_WORLD");
 				break;
 			default:

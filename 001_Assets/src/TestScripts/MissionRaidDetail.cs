@@ -143,8 +143,8 @@ public class MissionRaidDetailMenu : MenuBase
 		limitTime.Text = DateTimeUtility.ToDateTimeString(span);
 		isTimeOver = span.Ticks <= 0;
 
-		useGutsActive.Text = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.AGGRESSIVE].UseActionResourceNum.ToString();
-		useGutsNegative.Text = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.NORMAL].UseActionResourceNum.ToString();
+		useGutsActive.Text = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_AGGRESSIVE].UseActionResourceNum.ToString();
+		useGutsNegative.Text = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_PASSIVE].UseActionResourceNum.ToString();
 	}
 
 	private void OnLogButton()
@@ -165,7 +165,7 @@ public class MissionRaidDetailMenu : MenuBase
 
 	private void OnAggressiveAttackButton()
 	{
-		int useGutsActive = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.AGGRESSIVE].UseActionResourceNum;
+		int useGutsActive = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_AGGRESSIVE].UseActionResourceNum;
 		int playerGutsActive = PlayerDataUtility.PlayerParameter.Guts;
 
 		if (playerGutsActive >= useGutsActive) {
@@ -197,7 +197,7 @@ public class MissionRaidDetailMenu : MenuBase
 
 	private void OnAttackButton()
 	{
-		int useGutsNegative = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.NORMAL].UseActionResourceNum;
+		int useGutsNegative = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_PASSIVE].UseActionResourceNum;
 		int playerGutsNegative = PlayerDataUtility.PlayerParameter.Guts;
 
 		if (playerGutsNegative >= useGutsNegative) {

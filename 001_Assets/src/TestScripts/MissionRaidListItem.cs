@@ -235,7 +235,7 @@ public class MissionRaidListItem : MonoBehaviour
 
 	private void OnAttackButton()
 	{
-		int useGutsNegative = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.NORMAL].UseActionResourceNum;
+		int useGutsNegative = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_PASSIVE].UseActionResourceNum;
 		RechargeManager.EnsureCourage(useGutsNegative, () => {
 			OpenFriendSelectMenu(false);
 		});
@@ -243,7 +243,7 @@ public class MissionRaidListItem : MonoBehaviour
 
 	private void OnAggressiveAttackButton()
 	{
-		int useGutsActive = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.AGGRESSIVE].UseActionResourceNum;
+		int useGutsActive = MessageCacheData.RaidAttackTypeInfo[ConstRaidBoss.ATTACK_AGGRESSIVE].UseActionResourceNum;
 		RechargeManager.EnsureCourage(useGutsActive, () => {
 			OpenFriendSelectMenu(true);
 		});

@@ -121,12 +121,18 @@ public static class ConstGacha
     public const int MAGICAL_SUPER_RARE_PLUS_RAINBOW    = 7;
     public const int MAGICAL_SUPER_RARE_PLUS_GOLD       = 8;
 
+    public const int SERVICE_NONE						        = 0; 	// 所持リソースで引く
     public const int SERVICE_PREMIUM_FIRST				        = 1; 
     public const int SERVICE_DAILY						        = 2; 
     public const int SERVICE_LUNCH						        = 3; 
     public const int SERVICE_DINNER						        = 4; 
     public const int SERVICE_LIMIT_DELUXE_GACHA_PACKAGE         = 5; 
     public const int SERVICE_BOX_SPECIAL_GACHA_PACKAGE 	        = 6; 
+    // 魔法召喚(GachaMenu が引いた後にお知らせフラグを落とす種別)
+    public const int SERVICE_MAGICAL_COIN				        = 7;
+    public const int SERVICE_MAGICAL_POINT_0			        = 8;
+    public const int SERVICE_MAGICAL_POINT_1			        = 9;
+    public const int SERVICE_MAGICAL_POINT				        = 10;
 
     // ガチャ売り切れ判定
     public const int SOLDOUT_NONE				        = 1;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 /// <summary>
@@ -188,7 +187,7 @@ public class GachaMiracleMenu : GachaMenuBase
 		
 		PlayerUpdater.AddRequestMonsterStatus(delegate(bool success)
 		{
-			bool deducted = this.RequestBak.ServiceType == (int)StaticGacha.ServiceType.NONE
+			bool deducted = this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_NONE
 							&& !(this.RequestBak.Price > PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType));
 			
 			// パネルビューの更新

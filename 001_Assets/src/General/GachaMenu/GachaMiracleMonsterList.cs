@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using Dorbetor.PELRILIO.DragonFever.Client;
 
 /// <summary>
 /// 奇跡のガチャ画面のモンスター一覧部分
@@ -91,7 +90,7 @@ public class GachaMiracleMonsterList : MonoBehaviour
 			bool enableTwitter = info.UsedFlagTwitter == 0;
 			bool enableFacebook = info.UsedFlagFacebook == 0;
 			string message = StaticMessage.GetMessage( "$_SNSPOST_MIRACLE_GACHA" );
-			this.snsPostWindow.Setup(enableTwitter, enableFacebook, message, SNSPostManager.POST_SOURCE.GOHAN_GACHA, info.GachaId);
+			this.snsPostWindow.Setup(enableTwitter, enableFacebook, message, ConstSns.POST_TYPE_MIRACLE_GACHA, info.GachaId);
 		}
 	}
 	

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 /// <summary>

@@ -59,37 +59,37 @@ public class PlayerParameter
 	public int GutsMax { get { return guts.MaxNum; } }
 
 	/// <summary>にじ(プレミアム)</summary>
-	public int RainbowCoin { get { return GetNumResources((int)ResourceType.CoinRainbow); } }
+	public int RainbowCoin { get { return GetNumResources((int)ConstResourceType.RAINBOW_COIN); } }
 	
 	/// <summary>きん</summary>
-	public int GoldCoin { get { return GetNumResources((int)ResourceType.CoinGold); } }
+	public int GoldCoin { get { return GetNumResources((int)ConstResourceType.GOLD_COIN); } }
 
 	/// <summary>むらさき</summary>
-	public int PurpleCoin { get { return GetNumResources((int)ResourceType.CoinPurple); } }
+	public int PurpleCoin { get { return GetNumResources((int)ConstResourceType.PURPLE_COIN); } }
 
 	/// <summary>ランキングコイン</summary>
-	public int PvpCoin { get { return GetNumResources((int)ResourceType.CoinArena); } }
+	public int PvpCoin { get { return GetNumResources((int)ConstResourceType.PVP_COIN); } }
 	
 	/// <summary>友情</summary>
-	public int FriendshipCoin { get { return GetNumResources((int)ResourceType.CoinFriend); } }
+	public int FriendshipCoin { get { return GetNumResources((int)ConstResourceType.FRIENDSHIP_COIN); } }
 
 	/// <summary>召喚券</summary>
-	public int GachaTicket { get { return GetNumResources((int)ResourceType.GachaTicketBasic); } }
+	public int GachaTicket { get { return GetNumResources((int)ConstResourceType.GACHA_TICKET); } }
 
 	/// <summary>うちゅう召喚券</summary>
-	public int MiracleTicket { get { return GetNumResources((int)ResourceType.GachaTicketSuperNoble); } }
+	public int MiracleTicket { get { return GetNumResources((int)ConstResourceType.MIRACLE_TICKET); } }
 
 	/// <summary>でらっくす召喚券</summary>
-	public int DeluxeTicket { get { return GetNumResources((int)ResourceType.GachaTicketDeluxe); } }
+	public int DeluxeTicket { get { return GetNumResources((int)ConstResourceType.DELUXE_TICKET); } }
 
 	/// <summary>復活薬</summary>
-	public int RevivalMedicine { get { return GetNumResources((int)ResourceType.ConsumptionItemRevival); } }
+	public int RevivalMedicine { get { return GetNumResources((int)ConstResourceType.REVIVAL_MEDICINE); } }
 
 	/// <summary>ガッツ回復薬</summary>
-	public int GutsMedicine { get { return GetNumResources((int)ResourceType.ConsumptionItemGuts); } }
+	public int GutsMedicine { get { return GetNumResources((int)ConstResourceType.GUTS_MEDICINE); } }
 
 	/// <summary>スタミナ回復薬</summary>
-	public int StaminaMedicine { get { return GetNumResources((int)ResourceType.ConsumptionItemStamina); } }
+	public int StaminaMedicine { get { return GetNumResources((int)ConstResourceType.STAMINA_MEDICINE); } }
 
 	public int CostMax {
 		get {
@@ -232,8 +232,8 @@ public class PlayerParameter
 		Setup(actionStatus);
 		
 		var resourceStatus = new List<MessageResourceInfo>();
-		resourceStatus.Add(new MessageResourceInfo((int)ResourceType.CoinRainbow, 100));
-		resourceStatus.Add(new MessageResourceInfo((int)ResourceType.CoinGold, 200));
+		resourceStatus.Add(new MessageResourceInfo((int)ConstResourceType.RAINBOW_COIN, 100));
+		resourceStatus.Add(new MessageResourceInfo((int)ConstResourceType.GOLD_COIN, 200));
 		var resource = new MessageGetResourcesResponse(0, resourceStatus);
 		Setup(resource);
 	}

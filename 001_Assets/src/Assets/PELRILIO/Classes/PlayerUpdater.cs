@@ -125,17 +125,17 @@ public static class PlayerUpdater
 		var resourcesList =
 			new List<int>()
 			{
-				(int)ResourceType.CoinRainbow,
-				(int)ResourceType.CoinGold,
-				(int)ResourceType.CoinPurple,
-				(int)ResourceType.CoinArena,
-				(int)ResourceType.CoinFriend,
-				(int)ResourceType.GachaTicketBasic,
-				(int)ResourceType.GachaTicketSuperNoble,
-				(int)ResourceType.GachaTicketDeluxe,
-				(int)ResourceType.ConsumptionItemRevival,
-				(int)ResourceType.ConsumptionItemStamina,
-				(int)ResourceType.ConsumptionItemGuts,
+				(int)ConstResourceType.RAINBOW_COIN,
+				(int)ConstResourceType.GOLD_COIN,
+				(int)ConstResourceType.PURPLE_COIN,
+				(int)ConstResourceType.PVP_COIN,
+				(int)ConstResourceType.FRIENDSHIP_COIN,
+				(int)ConstResourceType.GACHA_TICKET,
+				(int)ConstResourceType.MIRACLE_TICKET,
+				(int)ConstResourceType.DELUXE_TICKET,
+				(int)ConstResourceType.REVIVAL_MEDICINE,
+				(int)ConstResourceType.STAMINA_MEDICINE,
+				(int)ConstResourceType.GUTS_MEDICINE,
 			};
 		var message = new MessageGetResourcesRequest(resourcesList);
 		NetworkManager.Controller.AddRequest(message, ResponseCallbackGetResources);

@@ -119,36 +119,36 @@ public class FriendButton : MonoBehaviour
 		greetingButton.transform.localScale = Vector3.zero;
 		requestButton.transform.localScale = Vector3.zero;
 
-		switch ((FriendState.Enum)state)
+		switch (state)
 		{
 			// フレンド
-			case FriendState.Enum.Friend:
+			case ConstFriend.STATE_ACCEPTED:
 				deleteButton.transform.localScale = Vector3.one;
 				greetingButton.transform.localScale = Vector3.one;
 				greetingButton.controlIsEnabled = CanSendFriendGreeting(friendInfo);
 				break;
 			// 申請して承認待ち
-			case FriendState.Enum.Waiting:
+			case ConstFriend.STATE_SEND_REQUEST:
 				applyIcon.transform.localScale = Vector3.one;
 				cancelButton.transform.localScale = Vector3.one;
 				break;
 			// 申請中の人からお前を承認する承認待ち
-			case FriendState.Enum.Wait:
+			case ConstFriend.STATE_RECV_REQUEST:
 				newIcon.transform.localScale = Vector3.one;
 				acceptButton.transform.localScale = Vector3.one;
 				refuseButton.transform.localScale = Vector3.one;
 				break;
 			// 拒否された
-			case FriendState.Enum.Reject:
+			case ConstFriend.STATE_RECV_READ:
 				acceptButton.transform.localScale = Vector3.one;
 				refuseButton.transform.localScale = Vector3.one;
 				break;
 			// お前が拒否をした案件
-			case FriendState.Enum.Refuse:
+			case ConstFriend.STATE_NONE:
 				requestButton.transform.localScale = Vector3.one;
 				break;
 			// 関係なし
-			case FriendState.Enum.Nothing:
+			case ConstFriend.STATE_SELF:
 				break;
 			default:
 				break;

@@ -123,8 +123,8 @@ public class FriendMenu : EtcMenu.Base {
 	public void ReceiveRequestFriendResponse(FriendButton friendButton, int requestType, MessageRequestFriendResponse response)
 	{
 		if (response.Result == (int)ResultCode.SUCCESS) {
-			if (requestType != (int)FriendActionRequestType.SEND_ACCEPT &&
-				requestType != (int)FriendActionRequestType.SEND_INVITE) {
+			if (requestType != (int)ConstFriend.REQUEST_TYPE_ACCEPT &&
+				requestType != (int)ConstFriend.REQUEST_TYPE_REQUEST) {
 				// フレンドリストから削除
 				scrollList.RemoveItem(friendButton.transform.parent.GetComponent<UIListItemContainer>(), false, true);
 
@@ -143,7 +143,7 @@ public class FriendMenu : EtcMenu.Base {
 			canSendFriendGreetingForAll = false;
 			friendNum.Text = string.Format(StaticMessage.GetMessage("$_FRIEND_NUM"), friends.Count, this.maxNum);
 			foreach (MessageFriendInfo friendInfo in friends) {
-				if (friendInfo.State == (int)FriendState.Enum.Friend && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
+				if (friendInfo.State == (int)ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == (int)ConstFriend.GREETING_STATE_OK) {
 					canSendFriendGreetingForAll = true;
 				}
 			}
@@ -216,7 +216,7 @@ public class FriendMenu : EtcMenu.Base {
 			scrollList.AddItem (item);
 			cnt++;
 
-			if (friendInfo.State == (int)FriendState.Enum.Friend && friendInfo.Greeting == (int)FriendGreetingState.NOTHING) {
+			if (friendInfo.State == (int)ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == (int)ConstFriend.GREETING_STATE_OK) {
 				canSendFriendGreetingForAll = true;
 			}
 		}

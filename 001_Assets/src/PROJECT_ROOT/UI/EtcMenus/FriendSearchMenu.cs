@@ -128,7 +128,7 @@ public class FriendSearchMenu : FriendMenu.Base
 
 	private void OnYesButton() {
 
-		FriendUtils.SendRequest((int)FriendActionRequestType.SEND_INVITE, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED",
+		FriendUtils.SendRequest((int)ConstFriend.REQUEST_TYPE_REQUEST, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED",
 							    friendInfo.Name, friendInfo.UserIdentifier, OnRequestResponse);
 
 	}
@@ -164,7 +164,7 @@ public class FriendSearchMenu : FriendMenu.Base
 	private void RequestRegist() {
 		string latitude  = Input.location.lastData.latitude.ToString();
 		string longitude = Input.location.lastData.longitude.ToString();
-		MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)FriendSearchStatus.REQUEST, latitude, longitude);
+		MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)ConstFriend.REQUEST_SHAKE_REGISTER, latitude, longitude);
 		SendProtocol(request);
 	}
 
@@ -178,7 +178,7 @@ public class FriendSearchMenu : FriendMenu.Base
 					viewFriends(response.Friends);
 				}
 				else {
-					if ((int)FriendSearchStatus.REQUEST == request.Status) {
+					if ((int)ConstFriend.REQUEST_SHAKE_REGISTER == request.Status) {
 						StartCoroutine(RetryRequest());
 					}
 					if (connectionError) {
@@ -218,7 +218,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		scrollList.ClearList(false);
 		foreach (MessageFriendInfo fInfo in friends) {
 			poolItems[i].gameObject.SetActive(true);
-			fInfo.State = (int)FriendState.Enum.Refuse;
+			fInfo.State = (int)ConstFriend.STATE_NONE;
 			if(!friendList[i].requestButton.controlIsEnabled) {
 				friendList[i].requestButton.controlIsEnabled = true;
 			}
@@ -244,7 +244,7 @@ public class FriendSearchMenu : FriendMenu.Base
 			}
 			//条件クリアするまでループ
 			if (!responseWait && waitCount >= 5) {
-				MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)FriendSearchStatus.SEARCH, "0", "0");
+				MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)ConstFriend.REQUEST_SHAKE_GET_LIST_ONLY, "0", "0");
 				SendProtocol(request);
 				waitCount = 0;
 				responseWait = true;

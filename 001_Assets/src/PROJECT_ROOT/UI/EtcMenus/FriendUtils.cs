@@ -43,9 +43,9 @@ public static void SendRequest(int requestType, string confirmMsg, string okMsg,
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageRequestFriendResponse response = _response as MessageRequestFriendResponse;
 			if( response.Result == (int)ResultCode.SUCCESS) {
-				if (requestType == (int)FriendActionRequestType.SEND_INVITE) {
+				if (requestType == (int)ConstFriend.REQUEST_TYPE_REQUEST) {
 					AnalyticsManager.FriendRequestSent(friendUserIdentifier);
-				} else if (requestType == (int)FriendActionRequestType.SEND_ACCEPT) {
+				} else if (requestType == (int)ConstFriend.REQUEST_TYPE_ACCEPT) {
 					AnalyticsManager.FriendRequestAccepted(friendUserIdentifier);
 				}
 				ModalDialog.ResponseParameter param2 = new ModalDialog.ResponseParameter(string.Format(StaticMessage.GetMessage(okMsg), friendName),

@@ -118,14 +118,14 @@ public class PartyMissionMapTile : MonoBehaviour
             button.SetColor(Color.white);
             clearButton.gameObject.SetActive(false);
         }
-        else if (tile.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Tut)
+        else if (tile.Status == ConstPartyMission.PANEL_SEMIOPEN)
         {
             number.Text = tile.No.ToString();
             button.gameObject.SetActive(true);
             button.SetColor(new Color(1f, 0.5f, 0.5f));
             clearButton.gameObject.SetActive(false);
         }
-        else if (tile.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Goal)
+        else if (tile.Status == ConstPartyMission.PANEL_CLEAR)
         {
             button.gameObject.SetActive(false);
             clearButton.gameObject.SetActive(true);
@@ -336,7 +336,7 @@ public class PartyMissionMapTile : MonoBehaviour
 
     private void ShareTreasure()
     {
-        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapSetAction.Share),
+        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, ConstPartyMission.REQUEST_SHARE),
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
@@ -344,7 +344,7 @@ public class PartyMissionMapTile : MonoBehaviour
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
-            else if (response.Result == (int)ResultCode.PARTY_MAP_CHAll_END)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
@@ -355,13 +355,13 @@ public class PartyMissionMapTile : MonoBehaviour
     // 宝箱開ける
     private void GetTreasure()
     {
-        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapSetAction.Use),
+        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, ConstPartyMission.REQUEST_OPEN),
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
             if (response.Result == 0)//成功
             {
-                if (response.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapGetStatus.Success)
+                if (response.Status == ConstPartyMission.PANEL_STATUS_OK)
                 {
                     StringBuilder str = new StringBuilder();
                     str.Append(StaticMessage.GetMessage("$_PARTYMISSION_OPEND_TREASURE"));
@@ -427,30 +427,30 @@ public class PartyMissionMapTile : MonoBehaviour
                     ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(str.ToString()
                         , new ModalDialog.ResponseCallback(() =>
                         {
-                            tileInfo.Status = (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Monster_Defeated;
+                            tileInfo.Status = ConstPartyMission.PANEL_TREASURE_OPEN;
                             UpdateTile(tileInfo);
                         })
                     );
                     ModalDialog.Small.Open(param);
                 }
-                else if (response.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapGetStatus.Other)
+                else if (response.Status == ConstPartyMission.PANEL_STATUS_USED)
                 {
                     //他の人に使用された
                     ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(string.Format(StaticMessage.GetMessage("$_PARTYMISSION_OPEND_TREASURE_OTHER"), response.Name), () =>
                     {
-                        tileInfo.Status = (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Monster_Defeated;
+                        tileInfo.Status = ConstPartyMission.PANEL_TREASURE_OPEN;
                         UpdateTile(tileInfo);
                     }
                     );
                     ModalDialog.Small.Open(param);
                 }
             }
-            else if (response.Result == (int)ResultCode.PARTY_MAP_CHAll_END)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 //終了チェックした
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
-            else if (response.Result == (int)ResultCode.PARTYMAP_INVALID_POINTS)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
             {
                 //他の人に戦闘状態になっていた
                 PartyMissionMenu.Instance.UpdateMapInfo();
@@ -463,7 +463,7 @@ public class PartyMissionMapTile : MonoBehaviour
 
     private void ShareCureLake()
     {
-        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapSetAction.Share),
+        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, ConstPartyMission.REQUEST_SHARE),
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
@@ -471,7 +471,7 @@ public class PartyMissionMapTile : MonoBehaviour
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
-            else if (response.Result == (int)ResultCode.PARTY_MAP_CHAll_END)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
@@ -486,41 +486,41 @@ public class PartyMissionMapTile : MonoBehaviour
             ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GIFT_ITEM_BUY_MAX")));
             return;
         }
-        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapSetAction.Use),
+        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, ConstPartyMission.REQUEST_OPEN),
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
             if (response.Result == 0)//成功
             {
-                if (response.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapGetStatus.Success)
+                if (response.Status == ConstPartyMission.PANEL_STATUS_OK)
                 {
                     ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(string.Format(StaticMessage.GetMessage("$_PARTYMISSION_USE_CURELAKE"), response.GetBonusItems[0].Num)
                         , new ModalDialog.ResponseCallback(() =>
                         {
-                            tileInfo.Status = (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Treasure_Opened;
+                            tileInfo.Status = ConstPartyMission.PANEL_CURELAKE_EMPTY;
                             UpdateTile(tileInfo);
                         })
                     );
                     ModalDialog.Small.Open(param);
                 }
-                else if (response.Status == (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapGetStatus.Other)
+                else if (response.Status == ConstPartyMission.PANEL_STATUS_USED)
                 {
                     //他の人に使用された
                     ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(string.Format(StaticMessage.GetMessage("$_PARTYMISSION_USED_CURELAKE_OTHER"), response.Name), () =>
                     {
-                        tileInfo.Status = (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapStatus.Treasure_Opened;
+                        tileInfo.Status = ConstPartyMission.PANEL_CURELAKE_EMPTY;
                         UpdateTile(tileInfo);
                     }
                     );
                     ModalDialog.Small.Open(param);
                 }
             }
-            else if (response.Result == (int)ResultCode.PARTY_MAP_CHAll_END)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 //終了チェックした
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
-            else if (response.Result == (int)ResultCode.PARTYMAP_INVALID_POINTS)
+            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
             {
                 //他の人に戦闘状態になっていた
                 PartyMissionMenu.Instance.UpdateMapInfo();
@@ -536,7 +536,7 @@ public class PartyMissionMapTile : MonoBehaviour
     private void NextFloor()
     {
         inputBlock = true;
-        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, (int)Dorbetor.PELRILIO.DragonFever.Protocol.PartyMapSetAction.Use)
+        NetworkManager.Controller.AddRequest(new MessageSetPartyMissionPanelRequest(tileInfo.No, ConstPartyMission.REQUEST_OPEN)
         , delegate(BaseMessage response)
         {
             MessageSetPartyMissionPanelResponse result = (MessageSetPartyMissionPanelResponse)response;
@@ -544,7 +544,7 @@ public class PartyMissionMapTile : MonoBehaviour
             {
                 PartyMissionMenu.Instance.GetMapInfo();
             }
-            else if (result.Result == (int)ResultCode.PARTY_MAP_CHAll_END)
+            else if (result.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }

@@ -24,6 +24,6 @@ public class GachaRareInfo : MonoBehaviour {
   }
 
   private void OnClick() {
-    FriendUtils.SendRequest((int)FriendActionRequestType.SEND_INVITE, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED", gachaRareInfo.Name, gachaRareInfo.UserIdentifier, null);
+    FriendUtils.SendRequest(ConstFriend.REQUEST_TYPE_REQUEST, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED", gachaRareInfo.Name, gachaRareInfo.UserIdentifier, null);
   }
 }

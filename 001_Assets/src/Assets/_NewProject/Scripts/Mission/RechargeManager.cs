@@ -52,7 +52,7 @@ public class RechargeManager : MonoBehaviour
 		ModalDialog.ResponseParameter parameter =
 			new ModalDialog.ResponseParameter(
 				ModalDialog.Button.YesNo, string.Format(
-					StaticMessage.GetMessage(useItemId == (int)ResourceType.ConsumptionItemStamina
+					StaticMessage.GetMessage(useItemId == (int)ConstResourceType.STAMINA_MEDICINE
 						? "$_MISSION_LACK_STAMINA"
 						: "$_RAIDBOSS_LACK_GUTS"),
 					itemCount),
@@ -94,7 +94,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo,
 					StaticMessage.GetMessage(
-						useItemId == (int)ResourceType.ConsumptionItemStamina
+						useItemId == (int)ConstResourceType.STAMINA_MEDICINE
 							? "$_MISSION_NONE_STAMINA"
 							: "$_RAIDBOSS_BUY_GUTS"),
 					StaticMessage.GetMessage("$_BUY"), StaticMessage.GetMessage("$_CANCEL"),
@@ -125,7 +125,7 @@ public class RechargeManager : MonoBehaviour
 			callback();
 			return;
 		} else {
-			OfferToPurchase((int)ResourceType.ConsumptionItemGuts, callback);
+			OfferToPurchase((int)ConstResourceType.GUTS_MEDICINE, callback);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					StaticMessage.GetMessage("$_NEVER_ENOUGH_STAMINA")));
 		} else { // recharging can make it enough
-			OfferToPurchase((int)ResourceType.ConsumptionItemStamina, callback);
+			OfferToPurchase((int)ConstResourceType.STAMINA_MEDICINE, callback);
 		}
 	}
 }

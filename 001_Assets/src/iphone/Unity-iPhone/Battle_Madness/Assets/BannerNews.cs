@@ -60,16 +60,16 @@ public class BannerNews : BannerBase
 				{
 					E.MessageGetNotificationDetailResponse response = _response as E.MessageGetNotificationDetailResponse;
 				
-					if( response.Result == E.ResultCode.SUCCESS )
+					if( response.Result == ResultCode.SUCCESS )
 					{
 						// SNS投稿を使用する場合
-						if( response.IsOutside == (int)E.MessageNotificationInfo.OutSideTarget.IsOutsideOnly )
+						if( response.IsOutside == ConstSns.POST_TYPE_NOTIFICATION )
 						{
 							ModalDialogSNS.ResponseParameterSNS param = new ModalDialogSNS.ResponseParameterSNS(
 							                                                                                    response.Title,
 							                                                                                    response.Body );
 						
-							param.SetOutsideInfo( (int)E.MessageNotificationInfo.OutSideTarget.IsOutsideOnly,
+							param.SetOutsideInfo( ConstSns.POST_TYPE_NOTIFICATION,
 						                        messageHeader.Id,
 					                        	response.OutsideBody,
 					                        	response.UsedFlagTwitter == (int)E.MessageNotificationInfo.ExternalSharingTarget.UseFlagTwitter,

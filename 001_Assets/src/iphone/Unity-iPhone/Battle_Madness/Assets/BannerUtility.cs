@@ -7,7 +7,7 @@ public class BannerUtility
 	public static void Guide( E.MessageGuideImageInfo info )
 	{
 		// URL遷移はイベントWebViewを使用
-		if( info.GuideType != ( int ) E.GUIDE_TYPE.OPENURL && !string.IsNullOrEmpty( info.RedirectUrl ) )
+		if( info.GuideType != ConstGuideImage.REDIRECT && !string.IsNullOrEmpty( info.RedirectUrl ) )
 		{
 			EventWebView webView = UnityEngine.Object.FindObjectOfType( typeof( EventWebView ) ) as EventWebView;
 			if( webView != null )
@@ -25,56 +25,56 @@ public class BannerUtility
 	{
 		switch( info.GuideType )
 		{
-		case ( int ) E.GUIDE_TYPE.GACHA:
-		case ( int ) E.GUIDE_TYPE.MULTI_GACHA:
+		case ConstGuideImage.GACHA:
+		case ConstGuideImage.MIRACLE_GACHA:
 			//ガチャ画面
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Gacha );
 			break;
-		case ( int ) E.GUIDE_TYPE.SPECIAL_MISSION:
+		case ConstGuideImage.SPECIAL_MISSION:
 			//ミッション(スペシャル)
 			ParamBank.Put( ParamBank.Key.SpecialMission, true );
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Mission );
 			break;
-		case ( int ) E.GUIDE_TYPE.QUIZ:
+		case ConstGuideImage.QUIZ:
 			//クイズ
 			int quizId = info.GuideTypeId;
 			ParamBank.Put( ParamBank.Key.QuizSetId, quizId );
 			SceneLoader.Instance.RequestLoadLevel( HomeMenuController.MenuType.Quiz );
 			break;
-		case ( int ) E.GUIDE_TYPE.VERSUS:
+		case ConstGuideImage.FIRST_FRIEND:
 			//フレンド画面
 			SceneLoader.Instance.RequestLoadLevel( HomeMenuController.MenuType.Friend, HomeMenuController.MenuType.FriendHatsutomo);
 			break;
-		case ( int ) E.GUIDE_TYPE.OPENURL:
+		case ConstGuideImage.REDIRECT:
 			//URL
 			Application.OpenURL( BannerUtility.RedirectURL( info.RedirectUrl ) );
 			break;
-		case ( int ) E.GUIDE_TYPE.GIFT:
+		case ConstGuideImage.GREETING_CARD:
 			//トレジャーメニュー
 			SceneLoader.Instance.RequestLoadLevel( HomeMenuController.MenuType.Gift );
 			break;
-		case ( int ) E.GUIDE_TYPE.TWITTER:
+		case ConstGuideImage.SNS:
 			//SNSの連携メニュー
 			SceneLoader.Instance.RequestLoadLevel( HomeMenuController.MenuType.SNSConnect );
 			break;
-		case ( int ) E.GUIDE_TYPE.PVE_MISSION:
+		case ConstGuideImage.RAID_EVENT:
 			//ミッション(バトル陣)
 			ParamBank.Put( ParamBank.Key.RaidMission, true );
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Mission );
 			break;
-		case ( int ) E.GUIDE_TYPE.HATSUTOMO_CAMPAIGN:
+		case ConstGuideImage.HATSUTOMO_CAMP:
 			//hatsutomoキャンペーン受付
 			SceneLoader.Instance.RequestLoadLevel( HomeMenuController.MenuType.HatsutomoCampaign );
 			break;
-		case ( int ) E.GUIDE_TYPE.EVENTSHOP:
+		case ConstGuideImage.SHOP:
 			//イベントプリズム交換
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Shop );
 			break;
-		case ( int ) E.GUIDE_TYPE.SYNTHESIS:
+		case ConstGuideImage.FUSION:
 			//モンスター合成画面
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.MonsterSynthesis );
 			break;
-		case ( int )E.GUIDE_TYPE.PVP_MISSION:
+		case ConstGuideImage.PVP:
 			//ミッション(PVP)
 			ParamBank.Put( ParamBank.Key.SelectPvpMission, new object() );
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Mission );

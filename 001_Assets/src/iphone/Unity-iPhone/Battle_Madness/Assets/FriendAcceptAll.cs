@@ -71,7 +71,7 @@ public class FriendAcceptAll : UnityEngine.MonoBehaviour
 		});
 		yield return this.StartCoroutine(ServerConnection.PostRequest() );
 
-		if( response != null && response.Result == E.ResultCode.SUCCESS )
+		if( response != null && response.Result == ResultCode.SUCCESS )
 		{
 			// 全承認が成功したら、リストを生成し、メッセージと共にダイアログを表示（タップで閉じる）
 			StringBuilder sb = new StringBuilder();

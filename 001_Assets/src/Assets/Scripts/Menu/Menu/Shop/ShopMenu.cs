@@ -111,10 +111,10 @@ public class ShopMenu : MenuBase
             if(response.Result == (int)ResultCode.SUCCESS){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = response.BuyNum;
                 callback();
-            }else if(response.Result == (int)ResultCode.BUY_CAMPAIGN_SHOP_ITEM_OVER){
+            }else if(response.Result == (int)ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_OVER){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = 999999;
                 timeout();
-            }else if(response.Result == (int)ResultCode.BUY_CAMPAIGN_SHOP_ITEM_TIMEOUT){
+            }else if(response.Result == (int)ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_TIMEOUT){
                 timeout();
             }
             isBusy = false;

@@ -1,5 +1,5 @@
 /// <summary>
-/// アクションリソース種別(MessageActionResourceInfo の action_resource_type).
+/// 時間で回復するリソースの種別 (action_resource_type)
 /// </summary>
 public enum ActionResourceType
 {

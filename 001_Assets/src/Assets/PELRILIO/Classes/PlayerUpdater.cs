@@ -125,17 +125,17 @@ public static class PlayerUpdater
 		var resourcesList =
 			new List<int>()
 			{
-				(int)ConstResourceType.RAINBOW_COIN,
-				(int)ConstResourceType.GOLD_COIN,
-				(int)ConstResourceType.PURPLE_COIN,
-				(int)ConstResourceType.PVP_COIN,
-				(int)ConstResourceType.FRIENDSHIP_COIN,
-				(int)ConstResourceType.GACHA_TICKET,
-				(int)ConstResourceType.MIRACLE_TICKET,
-				(int)ConstResourceType.DELUXE_TICKET,
-				(int)ConstResourceType.REVIVAL_MEDICINE,
-				(int)ConstResourceType.STAMINA_MEDICINE,
-				(int)ConstResourceType.GUTS_MEDICINE,
+				ConstResourceType.RAINBOW_COIN,
+				ConstResourceType.GOLD_COIN,
+				ConstResourceType.PURPLE_COIN,
+				ConstResourceType.PVP_COIN,
+				ConstResourceType.FRIENDSHIP_COIN,
+				ConstResourceType.GACHA_TICKET,
+				ConstResourceType.MIRACLE_TICKET,
+				ConstResourceType.DELUXE_TICKET,
+				ConstResourceType.REVIVAL_MEDICINE,
+				ConstResourceType.STAMINA_MEDICINE,
+				ConstResourceType.GUTS_MEDICINE,
 			};
 		var message = new MessageGetResourcesRequest(resourcesList);
 		NetworkManager.Controller.AddRequest(message, ResponseCallbackGetResources);

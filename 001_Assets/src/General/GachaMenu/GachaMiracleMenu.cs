@@ -73,7 +73,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			{
 				// ガチャリストを破棄
 				FinalizeLists();
-				SceneLoader.Instance.RequestLoadLevel("Home");
+				SceneLoader.Instance.RequestLoadLevel("Home", true, Tips.TipsType.Menu);
 			}
 		});
 		NetworkManager.Controller.PostRequest();
@@ -203,7 +203,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			else
 			{
 				gachaEvent.ReturnCameraPos();
-				SceneLoader.Instance.RequestLoadLevel("Home");
+				SceneLoader.Instance.RequestLoadLevel("Home", true, Tips.TipsType.Menu);
 			}
 			
 			isBusy = false;

@@ -1083,7 +1083,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 			GetMonsters[i].gameObject.SetActive(false);
 			
 			MissionResultGetJewel jewel = GetJewel[i].GetComponent<MissionResultGetJewel>();
-			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.BlueJewel : DropObjectType.RedJewel);
+			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.SphereBlue : DropObjectType.SphereRed);
 			jewel.SetIconType( type );
 			
 			jewel.animationObject.animation.Play("jewel_bonus_entry");

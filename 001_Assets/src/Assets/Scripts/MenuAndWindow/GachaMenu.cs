@@ -460,7 +460,7 @@ public class GachaMenu : GachaMenuBase
 					//抽選成功時は演出を準備
 					GachaUtility.Demo.Setup(
 						this.gachaBak.GachaType,
-						this.responseBak.Monsters);
+						this.responseBak.Monsters, null, false);
 
 					//だいたい更新要求
 					MessageCacheData.SetExpired(MessageCacheData.Key.Gacha);

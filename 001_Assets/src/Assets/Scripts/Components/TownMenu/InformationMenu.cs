@@ -637,7 +637,7 @@ public class InformationMenu : MenuBase
 						resultText.AppendLine(StaticMessage.GetMessage("$_PVP_RESULTS_HINT"));
 						resultText.AppendLine();
 					}
-					RankingUtils.AppendRankingResults(resultText, ranking);
+					RankingUtils.AppendRankingResults(resultText, ranking, false);
 					ModalDialog.Small.Open(
 						new ModalDialog.ResponseParameter(resultText.ToString(), RequestMenuOpen));
 				} else {

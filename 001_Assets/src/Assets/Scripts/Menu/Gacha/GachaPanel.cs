@@ -474,7 +474,7 @@ public class GachaPanel : MonoBehaviour {
 				var deluxeCoin = PlayerDataUtility.PlayerParameter.RainbowCoin;
 				var multiCountDeluxe = GetDeluxeMultiCount(deluxeCoin, Gacha.RollRest);
 				resourceType = (int)ConstResourceType.RAINBOW_COIN;
-				var unit = StaticMessage.GetMessage("$_RAINBOW_COIN");
+				unit = StaticMessage.GetMessage("$_RAINBOW_COIN");
 
 				if (1 < multiCountDeluxe) {
 					Hide (largeButton);

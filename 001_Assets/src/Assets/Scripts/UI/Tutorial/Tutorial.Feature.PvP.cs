@@ -424,7 +424,7 @@ public class TutorialPvp : TutorialMenuBase
             }
             
             // If the first monster had no enemy skill (uh oh), check all the monsters.
-            MonsterInfo[] monsters = PlayerDataUtility.PlayerData.PlayerMyMonster.AllMember;
+            var monsters = PlayerDataUtility.PlayerData.PlayerMyMonster.AllMember;
             foreach (MonsterInfo monster in monsters)
             {
                 if (monster.HasEnemySkill)

@@ -63,7 +63,7 @@ public abstract class AbstractMissionResultMenu : MonoBehaviour
 	protected IEnumerator AnimateCoinsCollected(MessageResourceInfo coinInfo, bool newRecord)
 	{
 		if (coinInfo != null && coinInfo.Num > 0) {
-			yield return StartCoroutine(ResultCountup.CountUpDirection(CoinText, coinInfo.Num));
+			yield return StartCoroutine(ResultCountup.CountUpDirection(CoinText, coinInfo.Num, string.Empty));
 			if (newRecord) {
 				if (!skip) {
 					yield return new WaitForSeconds(NEW_RECORD_WAIT_SEC);

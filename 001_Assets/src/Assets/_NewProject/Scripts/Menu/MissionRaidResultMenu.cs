@@ -158,7 +158,7 @@ public class MissionRaidResultMenu : AbstractMissionResultMenu
 			SetMissionCleared();
 		}
 
-		yield return StartCoroutine(ResultCountup.CountUpDirection(CoinText, result.PurpleCoin));
+		yield return StartCoroutine(ResultCountup.CountUpDirection(CoinText, result.PurpleCoin, string.Empty));
 
 		if (result.MissionAccomplished && messageResponse != null) {
 			yield return StartCoroutine(ResultCountup.CountUpTimer(TimeText, messageResponse.AttackTime * 1000));

@@ -95,7 +95,7 @@ public class PvpMissionListItem : BaseMissionListItem
 					null);
 			} else {
 				parameter = new ModalDialog.ResponseParameter(
-					string.Format(StaticMessage.GetMessage("$_PVP_RUSH_CONFIRM"), CommonUtils.FormatPrice(price)),
+					string.Format(StaticMessage.GetMessage("$_PVP_RUSH_CONFIRM"), CommonUtils.FormatPrice(price, "$_RAINBOW_COIN")),
 					delegate() {
 						StartCoroutine(DoRecharge());
 					});

@@ -452,7 +452,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
 				Gacha.ExplainList.Insert(0, limitText);
 				this.RemoveEmptyMessage();
-				this.Hide(this.gachaCount);
+				Hide(this.gachaCount);
 				Hide(dualButton);
 				resourceType = (int)ConstResourceType.RAINBOW_COIN;
 				string price5 = CommonUtils.FormatPrice(this.Gacha.Price, "$_RAINBOW_COIN");

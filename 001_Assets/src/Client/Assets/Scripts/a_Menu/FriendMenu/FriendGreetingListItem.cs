@@ -121,7 +121,7 @@ public class FriendGreetingListItem : MonoBehaviour {
     /// </summary>
     private void DeleteMessage()
     {
-        long greetingId = friendGreetingInfo.FriendGreetingId;
+        int greetingId = friendGreetingInfo.FriendGreetingId;
         MessageRequestFriendGreetingRequest request = new MessageRequestFriendGreetingRequest(greetingId, 1);
         NetworkManager.Controller.AddRequest(request, delegate(BaseMessage _response)
         {

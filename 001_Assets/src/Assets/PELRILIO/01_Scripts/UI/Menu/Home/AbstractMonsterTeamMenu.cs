@@ -404,7 +404,7 @@ public abstract class AbstractMonsterTeamMenu : MonsterMenuBase
 
         Dictionary<int, int> dic = team.GetAttackPointByAverage();
         Dictionary<int, int> prevDic = prevTeam.GetAttackPointByAverage();
-        for (int i = (int)AttributeType.Type.MIN; i <= (int)AttributeType.Type.MAX; i++)
+        for (int i = MonsterDefines.Attribute.A_FIRE; i <= MonsterDefines.Attribute.A_NONE; i++)
         {
             MonsterMenuUtility.SetColorPtText(this.attrAttackText[i], this.attrArrowkText[i], prevDic[i], dic[i]);
         }

@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MonsterBoxTests
+{
+	// Job 9: the box sorted by level puts the highest level first; equal levels go by rarity, then the newest.
+	[Fact]
+	public void LevelOrderPutsHighestLevelFirstThenRarity()
+	{
+		TestPlayer.Start();
+		MenuPlayer.LoadTables();
+		var box = MenuPlayer.WithMonsters(
+			new long[] { 1, 1001, 5, 100 }, new long[] { 2, 1001, 12, 100 }, new long[] { 3, 6019, 5, 100 }).PlayerMyMonster;
+		Assert.True(box.MyMonsterInfoList[3].Rarity > box.MyMonsterInfoList[1].Rarity);
+
+		var list = new List<MonsterInfo>(box.MyMonsterInfoList.Values);
+		MonsterMenuUtility.Sort(list, MonsterMenuSortOrder.Level);
+
+		Assert.Equal(new long[] { 2, 3, 1 }, list.ConvertAll(m => m.Uid).ToArray());
+	}
+
+	// Job 9: favourites outlive a restart, but those of monsters no longer in the box are dropped on saving.
+	[Fact]
+	public void FavouritesAreSavedForMonstersStillInTheBox()
+	{
+		TestPlayer.Start();
+		MenuPlayer.LoadTables();
+		MenuPlayer.WithMonsters(new long[] { 1, 1001, 5, 100 }, new long[] { 2, 2001, 5, 100 });
+		new GameObject("Observer").AddComponent<Observer>();
+		MonsterFavoriteUtility.Add(2);
+		MonsterFavoriteUtility.Add(99);
+		MonsterFavoriteUtility.Save();
+
+		UnityPlayer.Restart();
+		new GameObject("Observer").AddComponent<Observer>();
+
+		Assert.True(MonsterFavoriteUtility.Contains(2));
+		Assert.False(MonsterFavoriteUtility.Contains(99));
+		Assert.False(MonsterFavoriteUtility.Contains(1));
+	}
+
+	// Job 10: the ten teams are written and read back; a damaged file gives no teams rather than wrong ones.
+	[Fact]
+	public void TeamsAreSavedAndADamagedFileIsIgnored()
+	{
+		TestPlayer.Start();
+		string path = Path.Combine(FilePathUtility.persistentDataPath, "teams.txt");
+		var teams = new MonsterTeamCollection();
+		for (int i = 0; i < MonsterTeamUtility.MAX_TEAM_NUM; i++)
+			teams.Data.Add(i, new GenericPair<long, List<long>>(i + 1, new List<long> { i + 1, 0, 7, 0, 0 }));
+		teams.Save(path);
+
+		MonsterTeamCollection loaded = MonsterTeamCollection.Load(path);
+		Assert.Equal(MonsterTeamUtility.MAX_TEAM_NUM, loaded.Data.Count);
+		Assert.Equal(4L, loaded.Data[3].A);
+		Assert.Equal(new List<long> { 4, 0, 7, 0, 0 }, loaded.Data[3].B);
+
+		File.WriteAllLines(path, new[] { "1,2,3,0,0,1" });
+		Assert.Null(MonsterTeamCollection.Load(path));
+	}
+
+	// Job 11: the synthesis preview adds each material's experience and costs 70 gold a target level plus 100 a material.
+	[Fact]
+	public void SynthesisPreviewSumsMaterialsAndPricesByLevel()
+	{
+		TestPlayer.Start();
+		MenuPlayer.LoadTables();
+		var box = MenuPlayer.WithMonsters(
+			new long[] { 1, 1001, 8, 100 }, new long[] { 2, 1001, 3, 100 }, new long[] { 3, 2001, 1, 100 }).PlayerMyMonster;
+
+		int one = box.PreviewExp(1, new List<long> { 2 });
+		int two = box.PreviewExp(1, new List<long> { 2, 3 });
+		Assert.True(one > 0);
+		Assert.Equal(one + box.PreviewExp(1, new List<long> { 3 }), two);
+		Assert.Equal(8 * 70 + 2 * 100, box.PreviewGoldCoin(1, new List<long> { 2, 3 }));
+		Assert.Equal(0, box.PreviewGoldCoin(1, new List<long>()));
+	}
+}
+
+public class PvpTeamTests
+{
+	// Job 10 (PvP team): a monster in the PvP team counts as a team member in the box, and keeps its place when it evolves.
+	[Fact]
+	public void PvpTeamMemberIsKeptThroughEvolution()
+	{
+		TestPlayer.Start();
+		MenuPlayer.LoadTables();
+		var box = MenuPlayer.WithMonsters(new long[] { 1, 1001, 5, 100 }, new long[] { 2, 2001, 5, 100 }).PlayerMyMonster;
+		new GameObject("Observer").AddComponent<Observer>();
+		MessageCacheData.MyFormation = new Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetFormationResponse();
+		PlayerPvpInfo.ResetTeam();
+		PlayerPvpInfo.WithPvpTeamInfo(team => team.Monsters.Add(new Dorbetor.PELRILIO.DragonFever.Protocol.MessagePvpTeamMonsterInfo(0, 0, 2)));
+
+		Assert.True(box.AllMember.Find(m => m.Uid == 2).TeamMember);
+		Assert.False(box.AllMember.Find(m => m.Uid == 1).TeamMember);
+
+		PlayerPvpInfo.MonsterEvolved(2, 7);
+		Assert.True(PlayerPvpInfo.IsTeamMember(7));
+		Assert.False(PlayerPvpInfo.IsTeamMember(2));
+	}
+}

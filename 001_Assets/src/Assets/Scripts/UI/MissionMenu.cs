@@ -879,7 +879,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnNormalButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionNormal);
 	}
 
@@ -888,7 +888,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnSpecialButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionSpecial);
     }
 
@@ -897,7 +897,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnPartyButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionParty);
     }
 
@@ -906,7 +906,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     public void OnPvpButton()
     {
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionPvp);
     }
 

@@ -46,6 +46,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 
 	public void RemoveItem(int index, bool destroy) { RemoveItem(GetItem(index), destroy, false); }
 	public void RemoveItem(int index, bool destroy, bool doEasing) { RemoveItem(GetItem(index), destroy, doEasing); }
+	public void RemoveItem(IUIListObject item, bool destroy) { RemoveItem(item, destroy, false); }
 	public void RemoveItem(IUIListObject item, bool destroy, bool doEasing)
 	{
 		if (item == null || !items.Remove(item)) return;

@@ -755,7 +755,7 @@ public class MissionMenu : MenuBase
     private IEnumerator MissionExpiredAsync(PvpMissionListItem pvpListItem)
     {
         IUIListObject listObj = (IUIListObject)pvpListItem.transform.parent.gameObject.GetComponent(typeof(IUIListObject));
-        pvpMissionList.RemoveItem(listObj, calcDimensions: false, reposition: true);
+        pvpMissionList.RemoveItem(listObj, false, true);
         yield return new WaitForSeconds(pvpMissionList.positionEaseDuration);
         PlayerPvpInfo.RemoveExpiredMission(pvpListItem.pvpMissionInfo);
         pvpListItem.Release();

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SpriteText = Dorbetor.PELRILIO.DragonFever.Client.SpriteText;
 
 /// <summary>
 /// ModalDialogSNS.

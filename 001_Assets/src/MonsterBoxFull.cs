@@ -1,6 +1,5 @@
 using System.Linq;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using SpriteText = Dorbetor.PELRILIO.DragonFever.Client.SpriteText;
 using UnityEngine;
 
 /// <summary>

@@ -56,7 +56,7 @@ public class GetRareMonster : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		
 		//Particleがひろがるのと同時に爆発音
-		SeHandler.Instance.Play(SeType.Bomb_Iwa_01_L );
+		SeHandler.Instance.Play(SeID.RareMonster);
 	}
 	
 	

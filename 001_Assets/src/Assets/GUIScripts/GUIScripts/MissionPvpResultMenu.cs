@@ -126,7 +126,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu)
 	{
-		GoToMenu (initialMenu, missionAccomplished ? TipsType.MISSION_COMP : TipsType.MISSION_FAILED);
+		GoToMenu (initialMenu, missionAccomplished ? Tips.TipsType.PartySuccess : Tips.TipsType.PartyFailure);
 	}
 	 
 	private void GoToMenu(HomeMenuController.MenuType initialMenu, int tipsType)
@@ -174,7 +174,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 	{
 		if(PlayerPvpInfo.IsTestMission())
 		{
-			GoToMenu(HomeMenuController.MenuType.MonsterPvp, TipsType.GOTO_MONSTER_VARIATION);
+			GoToMenu(HomeMenuController.MenuType.MonsterPvp, Tips.TipsType.Menu);
 		}
 		else
 		{

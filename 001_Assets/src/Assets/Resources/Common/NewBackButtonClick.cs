@@ -72,7 +72,7 @@ public class BackButtonClick : MonoBehaviour, BackButtonHandler {
 		Animation thisAnim = gameObject.GetComponent<Animation> ();
 		if (thisAnim != null) {
 			thisAnim.Play (playAnim);
-			SeHandler.Instance.Play (SeHandler.SeType.Menu_Push);
+			SeHandler.Instance.Play (SeID.Decide);
 
 			InputBlocker.Instance.TimerLock (0.5f);
             InputBlocker.Instance.SetMenuTransitioning(0.5f);

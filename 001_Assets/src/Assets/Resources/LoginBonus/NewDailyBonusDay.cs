@@ -61,7 +61,7 @@ public class DailyBonusDay : MonoBehaviour
         if (info != null)
         {
             animation.Play("ButtonClick");
-            SeHandler.Instance.Play(SeHandler.SeType.Menu_Push);
+            SeHandler.Instance.Play(SeID.Decide);
 
             string detailFormat = StaticMessage.GetMessage("$_DAILYBONUS_NEXT_DETAIL");
             string details = PresentUtils.FormatContents(info.PresentInfo);

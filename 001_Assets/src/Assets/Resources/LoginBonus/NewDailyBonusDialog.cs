@@ -24,7 +24,7 @@ public class DailyBonusDialog : BetterDialog
 	protected override void OnBeforeBringIn ()
 	{
 		if (isBigDaily) {
-			SeHandler.Instance.Play (SeHandler.SeType.Mai_LevelUp_Present_Gatya);
+			SeHandler.Instance.Play (SeID.RankUp);
 		}
 	}
 

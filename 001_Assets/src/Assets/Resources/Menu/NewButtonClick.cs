@@ -66,7 +66,7 @@ public class ButtonClick : MonoBehaviour
             if (thisAnim != null){
 
                 thisAnim.Play(this.playAnim);
-                SeHandler.Instance.Play(SeHandler.SeType.Menu_Push);
+                SeHandler.Instance.Play(SeID.Decide);
 
                 if (this.inputBlockSecond > 0) {
                     InputBlocker.Instance.TimerLock(this.inputBlockSecond);

@@ -44,7 +44,7 @@ public class ButtonNoAnimClick : MonoBehaviour
         isBusy = true;
         if (scriptWithMethodToInvoke != null && !methodToInvoke.Equals(string.Empty))
         {
-            SeHandler.Instance.Play(SeHandler.SeType.Menu_Push);
+            SeHandler.Instance.Play(SeID.Decide);
             scriptWithMethodToInvoke.SendMessage(methodToInvoke);
         }
 

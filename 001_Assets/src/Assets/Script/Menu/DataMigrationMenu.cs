@@ -96,7 +96,7 @@ public class DataMigrationMenu : EtcMenu.Base
 		{
 			MessageGetSwitchStatusResponse response = _response as MessageGetSwitchStatusResponse;
 			if (response != null
-			    && response.Result == Result.Success)
+			    && response.Result == ResultCode.SUCCESS)
 			{
 				// 登録済みフラグを更新
 				registFlag = response.Status == (int)SwitchStatus.Enum.Password ? true : false;
@@ -252,7 +252,7 @@ public class DataMigrationMenu : EtcMenu.Base
 		{
 			MessageSetSwitchResponse response = _response as MessageSetSwitchResponse;
 			if (response != null
-			    && response.Result == Result.Success)
+			    && response.Result == ResultCode.SUCCESS)
 			{
 				StartCoroutine("openPanelViewPassword");
 			}
@@ -354,7 +354,7 @@ public class DataMigrationMenu : EtcMenu.Base
 			MessageRestoreSwitchResponse response = _response as MessageRestoreSwitchResponse;
 			if (response != null)
 			{
-				if (response.Result == Result.Success)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 				// 成功時は入力エリアを無効に
 				foreach (var idArea in inputIDArea)

@@ -68,7 +68,7 @@ public class ModalDialogParty : ModalDialog
 		}
 		icon.SetState(iconId);
 		fireworks.StartFireworks();
-		SeHandler.Instance.Play(SoundAssignmentGlobalEnums.UI_SE.Party_Gacha);
+		SeHandler.Instance.Play(SeID.Gacha);
 		OpenDialog (new OpenMethod (DoOpen), param);
 	}
 	

@@ -5,6 +5,8 @@ using System;
 
 public class SceneLoader : MonoBehaviour
 {
+	public const string HOME_SCENE = "Home";
+
 	public Camera cameraGUI;
 	CameraClearFlags cameraClearFlags;
 	float cameraDepth;

@@ -225,7 +225,7 @@ public class LessonMenu : MenuBase
 	/// <param name="anotherButton">Another button.</param>
 	private void ButtonClick(UIStateToggleBtn pushButton, UIStateToggleBtn anotherButton)
 	{
-		SeHandler.Instance.Play(SeList.MENU_CONFIRM);
+		SeHandler.Instance.Play(SeID.Decide);
 
 		lessonList.ScrollListTo(0);
 
@@ -363,7 +363,7 @@ public class LessonMenu : MenuBase
 
 					ModalDialog.Bonus.Open(prms);
 
-					SeHandler.Instance.Play(SeList.BONUS);
+					SeHandler.Instance.Play(SeID.Lucky);
 				}
 			                                       });
 			PlayerUpdater.AddResources();

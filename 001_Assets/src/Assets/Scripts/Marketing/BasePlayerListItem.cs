@@ -110,7 +110,7 @@ public abstract class BasePlayerListItem : MonoBehaviour
 			}
 
 			// SE再生
-			SeHandler.Instance.Play(SeList.MENU_CONFIRM);
+			SeHandler.Instance.Play(SeID.Decide);
 			// 画面ロック開始
 			InputBlocker.Instance.ColliderLock(inputLockKey);
 			// ボタンアニメーション
@@ -171,7 +171,7 @@ public abstract class BasePlayerListItem : MonoBehaviour
 			MonsterDetailDialog.Instance.ShowDialog(prms);
 
 			// SE再生
-			SeHandler.Instance.Play(SeList.MENU_CONFIRM);
+			SeHandler.Instance.Play(SeID.Decide);
 		}
 	}
 

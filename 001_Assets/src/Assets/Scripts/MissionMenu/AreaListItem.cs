@@ -160,10 +160,10 @@ public class AreaListItem : BaseMissionListItem
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			SeHandler.Instance.Play(SeList.MENU_CONFIRM);
+			SeHandler.Instance.Play(SeID.Decide);
 
 			MessageCacheData.PartyMissionSearchType = partySearchType;
-			SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission, SeList.MENU_OPEN);
+			SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission, Tips.TipsType.Menu);
 		}
 	}
 

@@ -3,9 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using Dorbetor.DataDef;
 using E = Dorbetor.Shared.CodeEnumerators;
-using T = Dorbetor.PELRILIO.DragonFever.Protocol.MessageTypes;
 
 public class MissionMenu : MenuBase
 {
@@ -258,7 +256,7 @@ public class MissionMenu : MenuBase
     {
         if(MessageCacheData.IsPlayPartyMission)
         {
-            SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission,E.SceneLabel.PartyMission);
+            SceneLoader.Instance.RequestLoadLevel(HomeMenuController.MenuType.PartyMission,Tips.TipsType.ToPartyMission);
 
             yield break;
         }
@@ -364,7 +362,7 @@ public class MissionMenu : MenuBase
 
         foreach (MessageAreaInfo areaInfo in response.Areas)
         {
-            if (areaInfo.AreaType == E.AreaType.Normal)
+            if (areaInfo.AreaType == (int)AreaType.Normal)
             {
                 normalAreas.Add(areaInfo);
             }
@@ -882,7 +880,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnNormalButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionNormal);
 	}
 
@@ -891,7 +889,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnSpecialButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionSpecial);
     }
 
@@ -900,7 +898,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     private void OnPartyButton()
 	{
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionParty);
     }
 
@@ -909,7 +907,7 @@ public class MissionMenu : MenuBase
     /// </summary>
     public void OnPvpButton()
     {
-        SeHandler.Instance.Play((int)SeLabel.MenuChangeTab);
+        SeHandler.Instance.Play((int)SeID.Decide);
         ButtonChanged(SelectMissionPvp);
     }
 

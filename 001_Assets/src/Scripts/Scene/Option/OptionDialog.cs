@@ -119,7 +119,7 @@ public class OptionDialog : ModalDialog
             PushNotification.Instance.AddSetPushTokenRequest(_response =>
             {
                 var res = _response as MessageSetPushNotificationsResponse;
-                if (res.Result == (int)Protocol.Result.SUCCESS)
+                if (res.Result == (int)ResultCode.SUCCESS)
                 {
                     if (!enabled)
                     {
@@ -227,7 +227,7 @@ public class OptionDialog : ModalDialog
             SeHandler.Instance.SeVolume = value;
             if (playSEInterval <= 0)
             {
-                SeHandler.Instance.Play((int)SESetID.UI, value);
+                SeHandler.Instance.Play((int)SeID.Decide, value);
                 playSEInterval = DefaultPlaySEInterval;
             }
         }
@@ -237,7 +237,7 @@ public class OptionDialog : ModalDialog
     {
         if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
         {
-            SeHandler.Instance.Play((int)SESetID.UI, seSlider.Value);
+            SeHandler.Instance.Play((int)SeID.Decide, seSlider.Value);
         }
     }
 }

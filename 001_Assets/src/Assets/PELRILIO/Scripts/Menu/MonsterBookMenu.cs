@@ -121,19 +121,19 @@ public class MonsterBookMenu : MenuBase
 
 	private void OnFocusAttribute()
 	{
-		SeHandler.Instance.Play(SE.TapCancelButton);
+		SeHandler.Instance.Play(SeID.Cancel);
 		MonsterFocusDialog.Instance.Open(new MonsterFocusDialog.ResponseParameter(focusAttribute, MonsterFocusDialog.Focus.Attribute, FocusAttribute));
 	}
 
 	private void OnFocusSpecies()
 	{
-		SeHandler.Instance.Play(SE.TapCancelButton);
+		SeHandler.Instance.Play(SeID.Cancel);
 		MonsterFocusDialog.Instance.Open(new MonsterFocusDialog.ResponseParameter(focusSpecies, MonsterFocusDialog.Focus.Species, FocusSpecies));
 	}
 
 	private void OnFocusRarity()
 	{
-		SeHandler.Instance.Play(SE.TapCancelButton);
+		SeHandler.Instance.Play(SeID.Cancel);
 		MonsterFocusDialog.Instance.Open(new MonsterFocusDialog.ResponseParameter(focusRarity, MonsterFocusDialog.Focus.Rarity, FocusRarity));
 	}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Dorbetor.PELRILIO.Temporary.Common.Collection;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 public class PlayerMyMonsterInfo

@@ -136,7 +136,7 @@ public class InformationMenu : MenuBase
 		{	
 			PopupNewsChecker news = GameObjectUtility.CreateWithComponent<PopupNewsChecker>(gameObject);
 			news.OnReceiveResponse += (response, responseFromServer) => {
-				if (response.Result == (int)Def.STATUS.SUCCESS) {
+				if (response.Result == (int)ResultCode.SUCCESS) {
 					// ステータスフラグを分解
 					int flags = response.Flags;
 					for (int i = 0 ; i < (int)Def.NOTIFY_KIND.NUM ; i++) {
@@ -629,8 +629,8 @@ public class InformationMenu : MenuBase
 						CommonUtils.FormatPrice(total, "$_PVP_TIME"),
 						CommonUtils.FormatPrice(received.Wins, "$_PVP_BATTLE"),
 						CommonUtils.FormatPrice(received.Losses, "$_PVP_BATTLE"),
-						CommonUtils.FormatPrice(received.CoinsWon, Def.ITEM_SUBCATEGORY_ID.PREMIUM_COINT),
-						CommonUtils.FormatPrice(received.CoinsLost, Def.ITEM_SUBCATEGORY_ID.PREMIUM_COINT)
+						CommonUtils.FormatPrice(received.CoinsWon, (int)ResourceType.CoinPurple),
+						CommonUtils.FormatPrice(received.CoinsLost, (int)ResourceType.CoinPurple)
 					));
 					resultText.AppendLine();
 					if (received.Losses >= received.Wins) {

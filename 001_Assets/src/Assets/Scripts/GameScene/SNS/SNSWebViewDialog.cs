@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using Dorbetor.PELRILIO.DragonFever.Protocol.DataCache;
 
 public class SNSWebViewDialog : BaseWebView
 {

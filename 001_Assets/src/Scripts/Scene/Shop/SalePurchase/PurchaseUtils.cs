@@ -41,7 +41,7 @@ public class PresentUtils
         }
         if (playSound)
         {
-            SeHandler.Instance.Play((int)SESetID.RECEIVE_PRESENT);
+            SeHandler.Instance.Play((int)SeID.RankUp);
         }
     }
 }

@@ -35,7 +35,7 @@ public class BannerBase : MonoBehaviour
 		{
 			if( !InputBlock && this.OnButtonClick!= null)
 			{
-				SeHandler.Instance.Play( SeEnum.TAP );
+				SeHandler.Instance.Play( SeID.Decide );
 				OnButtonClick();
 			}
 		}

@@ -52,7 +52,7 @@ public class BannerNews : BannerBase
 	{
 		if( ptr.evt == POINTER_INFO.INPUT_EVENT.TAP && !InputBlock )
 		{
-			SeHandler.Instance.Play( SeEnum.TAP );
+			SeHandler.Instance.Play( SeID.Decide );
 
 			NetworkManager.Controller.AddRequest(
 				new E.MessageGetNotificationDetailRequest( messageHeader.Id ),

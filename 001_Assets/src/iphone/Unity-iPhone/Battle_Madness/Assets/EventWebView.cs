@@ -71,7 +71,7 @@ public class EventWebView : BaseWebView
 		}
 		
 		this.buttonAnimation.Play( this.playAnim );
-		SeHandler.Instance.Play( SeEnum.TAP );
+		SeHandler.Instance.Play( SeID.Decide );
 		
 		// ボタン入力を切る
 		if( this.inputBlockSecond > 0 )

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Text;
 using System.Collections.Generic;
 using E = Dorbetor.PELRILIO.DragonFever.Protocol;
-using Network = Dorbetor.PELRILIO.DragonFever.Network;
 
 /// <summary>
 /// フレンドリクエストを一括承認するクラス.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using E = Dorbetor.PELRILIO.DragonFever.Protocol;
-using Network = Dorbetor.PELRILIO.DragonFever.Network;
 
 /// <summary>
 /// フレンドへの挨拶一括送信に使用するクラス

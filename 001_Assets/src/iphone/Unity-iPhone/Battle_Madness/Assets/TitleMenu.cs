@@ -75,7 +75,7 @@ public class TitleMenu : MonoBehaviour
 	private IEnumerator StartButtonAnim()
 	{
 		// SE
-		SeHandler.Instance.Play( SeEnum.TAP );
+		SeHandler.Instance.Play( SeID.Decide );
 
 		//初回ログイン情報取得処理を開始しきるまで、少し回転させる
 		float buttonAnimSpd = 0;

@@ -36,7 +36,7 @@ public class LoginBonusReader : MonoBehaviour
 		var request = new MessageGetLoginBonusRequest();
 		NetworkManager.Controller.AddRequest(request, (response) => {
 			MessageGetLoginBonusResponse bonus = response as MessageGetLoginBonusResponse;
-			if (bonus.Result == (int)Def.STATUS.SUCCESS) {
+			if (bonus.Result == (int)ResultCode.SUCCESS) {
 				messageResponse = bonus;
 			} 
 			else {

@@ -157,7 +157,7 @@ public class ShopButtonHandler : MonoBehaviour
 
     // Called when RainbowCoin button is selected.
     void OnRainbowCoinButton(){
-        SeHandler.Instance.Play((int)SoundName.SOUND_015);
+        SeHandler.Instance.Play((int)SeID.Decide);
         int resType = (int)StaticResourceType.RAINBOW_COIN;
         int itemNum = 0;
         PlayerParameter playerParameter = PlayerDataUtility.PlayerParameter;
@@ -259,7 +259,7 @@ public class ShopButtonHandler : MonoBehaviour
     void OnMonsterBoxButton(){
         if(ShopMenu.isBusy)
             return;
-        SeHandler.Instance.Play((int)SoundName.SOUND_015);
+        SeHandler.Instance.Play((int)SeID.Decide);
         int resType = (int)StaticResourceType.MONSTER_BOX;
         MessageShopItemInfo itemInfo = (from info in shopItemList.ShopItems where (info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == resType) select info).First();
         MessageResourceInfo resInfo = itemInfo.PresentGroupInfo.Items[0];
@@ -288,7 +288,7 @@ public class ShopButtonHandler : MonoBehaviour
     }
 
     void OnReturnButton(){
-        SeHandler.Instance.Play((int)SoundName.SOUND_015);
+        SeHandler.Instance.Play((int)SeID.Decide);
         MoveReturnPanel();
     }
 

@@ -176,7 +176,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)Constant.Defined.Result.Success)
+			if (response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Lessons, response);
@@ -187,14 +187,14 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetStatusRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetStatusResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// ログインボーナス有効設定
-				this.hasLoginBonus = BitUtility.Test(response.Flags, (int)Constant.Defined.Flag.LoginBonus);
-				this.hasTicker = BitUtility.Test(response.Flags, (int)Constant.Defined.Flag.Ticker);
-				this.hasGachaTicker = BitUtility.Test(response.Flags, (int)Constant.Defined.Flag.GachaTicker);
-				response.Flags = BitUtility.Reset(response.Flags, (int)Constant.Defined.Flag.Ticker);
-				response.Flags = BitUtility.Reset(response.Flags, (int)Constant.Defined.Flag.GachaTicker);
+				this.hasLoginBonus = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.LOGIN_BONUS);
+				this.hasTicker = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.TICKER_END);
+				this.hasGachaTicker = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
+				response.Flags = BitUtility.Reset(response.Flags, (int)Def.NOTIFY_KIND.TICKER_END);
+				response.Flags = BitUtility.Reset(response.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
 
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.News, response);
@@ -205,7 +205,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetGuideImagesRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetGuideImagesResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.GuideImage, response);
@@ -216,7 +216,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetHelpersRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetHelpersResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Helpers, response);
@@ -233,7 +233,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetMagicalGachaListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetMagicalGachaListResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.MagicalGacha, response);
@@ -244,7 +244,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetBoxGachaListRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetBoxGachaListResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.BoxGacha, response);
@@ -255,7 +255,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetMonsterCollectionsRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetMonsterCollectionsResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Book, response);
@@ -266,7 +266,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetSynthesisCampaignTimeRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetSynthesisCampaignTimeResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.SynthesisEvent, response);
@@ -277,7 +277,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetRankingEventMonsterRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetRankingEventMonsterResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.EventMonster, response);
@@ -294,7 +294,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetAreaListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetAreaListResponse;
-			if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// 受け取ったリストを Priority でソートしておく（降順 大きい方が上）
 				System.Collections.Generic.List<MessageAreaInfo> areas = response.Areas;
@@ -317,7 +317,7 @@ public class HomeMenu : HomeMenuBase
 			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Home),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
-				if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+				if (response != null && response.Result == (int)ResultCode.SUCCESS)
 				{
 					// メッセージが空の場合は null を格納
 					if (response.Message.Equals(string.Empty) == true)
@@ -339,7 +339,7 @@ public class HomeMenu : HomeMenuBase
 			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Gacha),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
-				if (response != null && response.Result == (int)Constant.Defined.Result.Success)
+				if (response != null && response.Result == (int)ResultCode.SUCCESS)
 				{
 					// メッセージが空の場合は null を格納
 					if (response.Message.Equals(string.Empty) == true)

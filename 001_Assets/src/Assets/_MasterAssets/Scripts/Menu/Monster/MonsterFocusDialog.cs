@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.Network;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 public class MonsterFocusDialog : ModalDialog {
 	public enum Focus {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.ClientModel;
-using Dorbetor.PELRILIO.DragonFever.Network;
 
 public class MonsterMenu : MenuBase {
 

@@ -130,8 +130,8 @@ public class DebugMenu : MonoBehaviour{
 		NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){});
 		
 		List<int> phpCategoryList = new List<int>();
-		phpCategoryList.Add((int)PhpCategoryType.PHP_CATEGORY_PLAYER);
-		phpCategoryList.Add((int)PhpCategoryType.PHP_CATEGORY_ACTIONPOINT);
+		phpCategoryList.Add((int)ActionResourceType.Stamina);
+		phpCategoryList.Add((int)ActionResourceType.Guts);
 		
 		NetworkManager.Controller.AddRequest(new MessageGetPlayerActionStatusRequest(phpCategoryList), delegate(BaseMessage _response){
 			MessageGetPlayerActionStatusResponse response = _response as MessageGetPlayerActionStatusResponse;
@@ -157,8 +157,8 @@ public class DebugMenu : MonoBehaviour{
 		NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){});
 		
 		List<int> phpCategoryList = new List<int>();
-		phpCategoryList.Add((int)PhpCategoryType.PHP_CATEGORY_PLAYER);
-		phpCategoryList.Add((int)PhpCategoryType.PHP_CATEGORY_ACTIONPOINT);
+		phpCategoryList.Add((int)ActionResourceType.Stamina);
+		phpCategoryList.Add((int)ActionResourceType.Guts);
 		
 		NetworkManager.Controller.AddRequest(new MessageGetPlayerActionStatusRequest(phpCategoryList), delegate(BaseMessage _response){
 			MessageGetPlayerActionStatusResponse response = _response as MessageGetPlayerActionStatusResponse;
@@ -278,7 +278,7 @@ public class DebugMenu : MonoBehaviour{
 				NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){});
 				
 				List<int> resourcesTypeList = new List<int>();
-				resourcesTypeList.Add((int)ResourcesCategoryType.RESOURCES_CATEGORY_COIN);
+				resourcesTypeList.Add((int)ResourceType.CoinRainbow);
 				
 				NetworkManager.Controller.AddRequest(new MessageGetResourcesRequest(resourcesTypeList), delegate(BaseMessage _response){
 					MessageGetResourcesResponse response = _response as MessageGetResourcesResponse;
@@ -545,7 +545,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.friendCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ResourcesCategoryType.RESOURCES_CATEGORY_FRIENDPOINT, amount);
+				RequestAddResource((int)ResourceType.CoinFriend, amount);
 			}
 		} catch {
 			//'まあ、つぶす
@@ -557,7 +557,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.purpleCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ResourcesCategoryType.RESOURCES_CATEGORY_JEWEL, amount);
+				RequestAddResource((int)ResourceType.CoinPurple, amount);
 			}
 		} catch {
 			//'まあ、つぶす

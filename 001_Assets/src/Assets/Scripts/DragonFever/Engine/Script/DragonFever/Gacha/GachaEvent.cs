@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.MiscCommonScript;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 public partial class GachaEvent : MonoBehaviour

@@ -87,7 +87,7 @@ public class ParamBank {
 	/// <param name="specifier">Specifier.</param>
 	/// <param name="defaultVal">Default value (if the value is undefined, use default value)</param>
 	/// <typeparam name="T">The 1st type parameter.</typeparam>
-	public static T Retrieve<T>(string specifier, T defaultVal) {
+	public static T Retrieve<T>(string specifier, T defaultVal = default(T)) {
 		object obj = table[specifier];
 		if( obj == null ){
 			return defaultVal;
@@ -110,7 +110,7 @@ public class ParamBank {
 	/// <param name="specifier">Specifier.</param>
 	/// <param name="defaultVal">Default value.</param>
 	/// <typeparam name="T">The 1st type parameter.</typeparam>
-	public static T Peek<T>(string specifier, T defaultVal) {
+	public static T Peek<T>(string specifier, T defaultVal = default(T)) {
 		object obj = table[specifier];
 		if( obj == null ){
 			return defaultVal;

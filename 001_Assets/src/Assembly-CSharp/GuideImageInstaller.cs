@@ -1,5 +1,4 @@
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using Dorbetor.PELRILIO.DragonFever.Protocol.Constants;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -51,7 +50,7 @@ public class GuideImageInstaller : MonoBehaviour
             {
                 Texture2D texture = new Texture2D(2, 2);
                 texture.LoadImage(data);
-                if (info.GuideType == GuideType.GT_MIRACLE_SUMMON)
+                if (info.GuideType == ConstGuideImage.MIRACLE_GACHA)
                 {
                     GuideImageManager.Instance.CacheMiracleGuideImages[info.Id] = texture;
                 }

@@ -9,23 +9,10 @@ namespace Dorbetor.PELRILIO.DragonFever.Protocol
 	/// <para>Notification info</para>
 	public class MessageNotificationInfo : BaseMessage
 	{
-		/// <summary>表示頻度 (Frequency)。それ以外の値は毎回表示</summary>
-		public enum Condition
-		{
-			Daily = 1,
-			Once = 2,
-		}
-
 		/// <summary>一回表示したことを記録する値</summary>
 		public enum IsDisp
 		{
 			Disp = 1,
-		}
-
-		/// <summary>外部共有対象 (IsOutside)</summary>
-		public enum OutSideTarget
-		{
-			IsOutsideOnly = 1,
 		}
 
 		/// <summary>外部共有の使用済みフラグ (UsedFlagTwitter / UsedFlagFacebook)</summary>

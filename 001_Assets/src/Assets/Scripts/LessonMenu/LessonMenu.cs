@@ -132,7 +132,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResponseCode.OK)
+			if (response.Result == (int)ResultCode.SUCCESS)
 			{
 				clearButton.SetToggleState("Active");
 				clearButton.controlIsEnabled = true;
@@ -276,7 +276,7 @@ public class LessonMenu : MenuBase
 			if (0 < this.clearLessons.Count)
 			{
 				// 受取可能もしくは未受取
-				if (lesson.LessonState == (int)LessonState.Unlocked || lesson.LessonState == (int)LessonState.Cleared)
+				if (lesson.LessonState == (int)ConstLesson.STATE_NEW || lesson.LessonState == (int)ConstLesson.STATE_CLEARED)
 				{
 					this.ClickItem(lessonItem);
 					break;
@@ -305,7 +305,7 @@ public class LessonMenu : MenuBase
 	public void UpdateView(List<MessageLessonInfo> lessons, List<int> clearLessonIds)
 	{
 		this.lessons = lessons;
-		this.clearLessons = new List<MessageLessonInfo>(clearLessonIds.Select(lessonId => new MessageLessonInfo(lessonId, (int)LessonState.Received)));
+		this.clearLessons = new List<MessageLessonInfo>(clearLessonIds.Select(lessonId => new MessageLessonInfo(lessonId, (int)ConstLesson.STATE_COMPLETED)));
 
 		UpdateView();
 	}
@@ -319,13 +319,13 @@ public class LessonMenu : MenuBase
 		switch (lessonItem.Lesson.LessonState)
 		{
 		// 受取可能 or 未受取
-		case (int)LessonState.Unlocked:
-		case (int)LessonState.Cleared:
+		case (int)ConstLesson.STATE_NEW:
+		case (int)ConstLesson.STATE_CLEARED:
 			// 未受取報酬
 			NetworkManager.Controller.AddRequest(new MessageReceiveLessonRewardRequest(lessonItem.Lesson.LessonId), delegate(BaseMessage _response)
 			                                       {
 				MessageReceiveLessonRewardResponse response = _response as MessageReceiveLessonRewardResponse;
-				if (response.Result == (int)ResponseCode.OK)
+				if (response.Result == (int)ResultCode.SUCCESS)
 				{
 					// Analyticsレッスン完了を送信
 					AnalyticsManager.LessonCompleted(lessonItem.Lesson.LessonId);
@@ -368,7 +368,7 @@ public class LessonMenu : MenuBase
 			                                       });
 			PlayerUpdater.AddResources();
 			NetworkManager.Controller.PostRequest();
-			lessonItem.Lesson.LessonState = (int)LessonState.Received;
+			lessonItem.Lesson.LessonState = (int)ConstLesson.STATE_COMPLETED;
 			break;
 		default:
 			this.SelectItem(lessonItem);
@@ -436,12 +436,12 @@ public class LessonMenu : MenuBase
 		bool isEnableLesson2 = false;
 		for (int i = 0; i < this.lessons.Count; i++)
 		{
-			if (this.lessons[i].LessonId == (int)LessonType.Lesson_1)
+			if (this.lessons[i].LessonId == (int)ConstLesson.ID_START)
 			{
 				isEnableLesson1 = true;
 				break;
 			}
-			else if (this.lessons[i].LessonId == (int)LessonType.Lesson_2)
+			else if (this.lessons[i].LessonId == (int)ConstLesson.ID_CLEAR_MISSION)
 			{
 				isEnableLesson2 = true;
 				break;
@@ -476,7 +476,7 @@ public class LessonMenu : MenuBase
 		MessageGetStatusResponse newsData = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
 		if (null != newsData)
 		{
-			int maskLessonFlags = ~(int)(NewsFlags.Lesson);
+			int maskLessonFlags = ~((1 << (int)ConstStatusFlag.LESSON_NEW) | (1 << (int)ConstStatusFlag.LESSON_CLEARED) | (1 << (int)ConstStatusFlag.LESSON));
 			int newsDataFlags = newsData.Flags & maskLessonFlags;
 			newsData.Flags = newsDataFlags | lessonFlags;
 		}
@@ -485,7 +485,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResponseCode.OK)
+			if (response.Result == (int)ResultCode.SUCCESS)
 			{
 				MessageCacheData.Add(MessageCacheData.Key.Lessons, response);
 			}

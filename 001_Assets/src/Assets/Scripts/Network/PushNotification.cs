@@ -9,6 +9,7 @@ public class PushNotification : MonoBehaviour
     public enum NotificationType
     {
         DAILY_BONUS,
+        STAMINA_FULL,
     }
 
     class LocalNotification
@@ -57,6 +58,18 @@ public class PushNotification : MonoBehaviour
     public void CancelPendingLocalNotifications(NotificationType type)
     {
         pendingNotifications.RemoveAll(notification => notification.type == type);
+    }
+
+    // 体力の状態が更新されたら、全回復する時刻の通知を予約し直す
+    public void SetupPlayerActionStatus()
+    {
+        CancelPendingLocalNotifications(NotificationType.STAMINA_FULL);
+        PlayerParameter param = PlayerDataUtility.PlayerParameter;
+        if (param.Stamina < param.StaminaMax)
+        {
+            string message = string.Format(StaticMessage.GetMessage("$_PUSH_STAMINA_FULL"), param.DisplayName);
+            ScheduleLocalNotification(NotificationType.STAMINA_FULL, message, param.FullStaminaLocalTime);
+        }
     }
 
     public void CancelAllPendingLocalNotifications()

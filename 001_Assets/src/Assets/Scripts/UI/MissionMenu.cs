@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
-using E = Dorbetor.Shared.CodeEnumerators;
 
 public class MissionMenu : MenuBase
 {
@@ -321,8 +320,8 @@ public class MissionMenu : MenuBase
         }
         if (ParamBank.Retrieve<object>(ParamBank.Key.UpdateEmergencyListItem) != null && emergencyListItem != null)
         {
-            bool raidFight = BitUtility.Test(response.Flags, E.OccurrenceFlag.Fight);	//緊急討伐開催フラグ
-            bool raidBonus = BitUtility.Test(response.Flags, E.OccurrenceFlag.Bonus);	//討伐ボーナス開催フラグ
+            bool raidFight = BitUtility.Test(response.Flags, ConstMission.BIT_RAID_BATTLE);	//緊急討伐開催フラグ
+            bool raidBonus = BitUtility.Test(response.Flags, ConstMission.BIT_RAID_BONUS);	//討伐ボーナス開催フラグ
             emergencyListItem.SetWarning(raidFight || raidBonus);
         }
 
@@ -362,7 +361,7 @@ public class MissionMenu : MenuBase
 
         foreach (MessageAreaInfo areaInfo in response.Areas)
         {
-            if (areaInfo.AreaType == (int)AreaType.Normal)
+            if (areaInfo.AreaType == (int)ConstMission.TYPE_NORMAL)
             {
                 normalAreas.Add(areaInfo);
             }
@@ -503,10 +502,10 @@ public class MissionMenu : MenuBase
 
         normalAreaList.ClearList(false);
 
-        bool raidEvent = BitUtility.Test(ResponseFlags, E.EventFlag.Raid);	//開催フラグ
-        bool raidFight = BitUtility.Test(ResponseFlags, E.OccurrenceFlag.Fight);	//緊急討伐開催フラグ
-        bool raidBonus = BitUtility.Test(ResponseFlags, E.OccurrenceFlag.Bonus);	//討伐ボーナス開催フラグ
-        bool raidExist = BitUtility.Test(ResponseFlags, E.OccurrenceFlag.Exist);	//討伐有効期限
+        bool raidEvent = BitUtility.Test(ResponseFlags, ConstMission.BIT_RAID_OPEN);	//開催フラグ
+        bool raidFight = BitUtility.Test(ResponseFlags, ConstMission.BIT_RAID_BATTLE);	//緊急討伐開催フラグ
+        bool raidBonus = BitUtility.Test(ResponseFlags, ConstMission.BIT_RAID_BONUS);	//討伐ボーナス開催フラグ
+        bool raidExist = BitUtility.Test(ResponseFlags, ConstMission.BIT_RAID_EXISTS);	//討伐有効期限
 
         int startIndex = selectAreaInfoList[pageIndex].startAreaIndex;
         int endIndex = Mathf.Min(startIndex + selectAreaInfoList[pageIndex].areaNum, normalAreas.Count) - 1;
@@ -772,7 +771,7 @@ public class MissionMenu : MenuBase
 
         partyMissionList.ClearList(false);
 
-        bool partyMissionEvent = BitUtility.Test(ResponseFlags, E.EventFlag.Party);		//開催フラグ
+        bool partyMissionEvent = BitUtility.Test(ResponseFlags, ConstMission.BIT_PARTY_OPEN);		//開催フラグ
 
         if (partyMissionEvent)
         {
@@ -785,9 +784,9 @@ public class MissionMenu : MenuBase
             yield return StartCoroutine(TextureManager.Instance.Load(backgrounds, monsters));
 
             int[] searchTypeList = new int[] {
-                           E.AreaId.Party1,
-                           E.AreaId.Party2,
-                           E.AreaId.Party3,
+                           ConstPartyMission.SEARCH_TYPE_LOCAL,
+                           ConstPartyMission.SEARCH_TYPE_FRIEND,
+                           ConstPartyMission.SEARCH_TYPE_WORLD,
                           };
 
             int cnt = 0;

@@ -37,7 +37,7 @@ public class SNSConnectCheckButton : MonoBehaviour
 	
 	private bool IsEnabled()
 	{
-		return snsType == MessageSnsPostRequest.TWITTER ? PlayerDataUtility.PlayerParameter.IsTwitterEnable : PlayerDataUtility.PlayerParameter.IsFacebookEnable;
+		return snsType == ConstSns.SNS_TYPE_TWITTER ? PlayerDataUtility.PlayerParameter.IsTwitterEnable : PlayerDataUtility.PlayerParameter.IsFacebookEnable;
 	}
 	
 	private void UpdateCheckBox()

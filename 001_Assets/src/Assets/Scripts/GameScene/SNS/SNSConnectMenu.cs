@@ -13,8 +13,8 @@ public class SNSConnectMenu : MenuBase
 	public override void RequestMenuOpen()
 	{
 		OpenMenu(HomeMenuController.MenuType.SNSConnect);
-		checkButtonTwitter.Setup(MessageSnsPostRequest.TWITTER);
-		checkButtonFacebook.Setup(MessageSnsPostRequest.FACEBOOK);
+		checkButtonTwitter.Setup(ConstSns.SNS_TYPE_TWITTER);
+		checkButtonFacebook.Setup(ConstSns.SNS_TYPE_FACEBOOK);
 	}
 
 	public override void RequestMenuClose(HomeMenuController.ResponseParameter param)

@@ -33,11 +33,11 @@ public class SNSPostWindow : MonoBehaviour
 
 		if(!PlayerDataUtility.PlayerParameter.IsTwitterEnable)
 		{
-			AuthSns(MessageSnsPostRequest.TWITTER);
+			AuthSns(ConstSns.SNS_TYPE_TWITTER);
 		}
 		else
 		{
-			PostSns(MessageSnsPostRequest.TWITTER);
+			PostSns(ConstSns.SNS_TYPE_TWITTER);
 		}
 	}
 	private void OnPostFacebook()
@@ -54,11 +54,11 @@ public class SNSPostWindow : MonoBehaviour
 
 		if(!PlayerDataUtility.PlayerParameter.IsFacebookEnable)
 		{
-			AuthSns(MessageSnsPostRequest.FACEBOOK);
+			AuthSns(ConstSns.SNS_TYPE_FACEBOOK);
 		}
 		else
 		{
-			PostSns(MessageSnsPostRequest.FACEBOOK);
+			PostSns(ConstSns.SNS_TYPE_FACEBOOK);
 		}
 	}
 
@@ -83,7 +83,7 @@ public class SNSPostWindow : MonoBehaviour
 		Vector3 pos = Camera.main.transform.position;
 		pcDialog.transform.position = new Vector3(pos.x, pos.y, gameObject.transform.position.z);
 		string message = this.message + " " + StaticMessage.GetMessage("$_SNSPOST_FOOTER");
-		if (snsType == MessageSnsPostRequest.TWITTER)
+		if (snsType == ConstSns.SNS_TYPE_TWITTER)
 			message += " " + StaticMessage.GetMessage("$_SNSPOST_HASHTAG");
 
 		MessageSnsPostRequest request = new MessageSnsPostRequest(message, snsType, postType, postTypeId);
@@ -121,11 +121,11 @@ public class SNSPostWindow : MonoBehaviour
 	{
 		switch(snsType)
 		{
-			case MessageSnsPostRequest.TWITTER:
+			case ConstSns.SNS_TYPE_TWITTER:
 				faderTw.transform.localScale = enable ? Vector3.zero : Vector3.one;
 				twEnabled = enable;
 				break;
-			case MessageSnsPostRequest.FACEBOOK:
+			case ConstSns.SNS_TYPE_FACEBOOK:
 				faderFb.transform.localScale = enable ? Vector3.zero : Vector3.one;
 				fbEnabled = enable;
 				break;

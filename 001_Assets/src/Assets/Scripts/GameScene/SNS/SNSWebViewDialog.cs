@@ -93,7 +93,7 @@ public class SNSWebViewDialog : BaseWebView
 		if(sendFirstMessage)
 		{
 			string message2 = StaticMessage.GetMessage("$_SNSPOST_START") + " " + StaticMessage.GetMessage("$_SNSPOST_FOOTER");
-			if (snsType == MessageSnsPostRequest.TWITTER)
+			if (snsType == ConstSns.SNS_TYPE_TWITTER)
 				message2 += " " + StaticMessage.GetMessage("$_SNSPOST_HASHTAG");
 			NetworkManager.Controller.AddRequest(new MessageSnsPostRequest(
 				message2, snsType, 0, 0), delegate(BaseMessage _response) {});

@@ -60,20 +60,20 @@ public class BannerNews : BannerBase
 				{
 					E.MessageGetNotificationDetailResponse response = _response as E.MessageGetNotificationDetailResponse;
 				
-					if( response.Result == E.RESULT_CODE.SUCCESS )
+					if( response.Result == ResultCode.SUCCESS )
 					{
 						// SNS投稿を使用する場合
-						if( response.IsOutside == E.SNS_POST.SNSPOST_ON )
+						if( response.IsOutside == ConstSns.POST_TYPE_NOTIFICATION )
 						{
 							ModalDialogSNS.ResponseParameterSNS param = new ModalDialogSNS.ResponseParameterSNS(
 							                                                                                    response.Title,
 							                                                                                    response.Body );
 						
-							param.SetOutsideInfo( E.SNS_POST.SNSPOST_ON,
+							param.SetOutsideInfo( ConstSns.POST_TYPE_NOTIFICATION,
 						                        messageHeader.Id,
 					                        	response.OutsideBody,
-					                        	response.UsedFlagTwitter == E.SNS_USE.USE_ON,
-					                        	response.UsedFlagFacebook == E.SNS_USE.USE_ON );
+					                        	response.UsedFlagTwitter == (int)E.MessageNotificationInfo.ExternalSharingTarget.UseFlagTwitter,
+					                        	response.UsedFlagFacebook == (int)E.MessageNotificationInfo.ExternalSharingTarget.UseFlagFacebook );
 
 							if( !string.IsNullOrEmpty( response.LinkBody ) && !string.IsNullOrEmpty( response.Url ) )
 							{

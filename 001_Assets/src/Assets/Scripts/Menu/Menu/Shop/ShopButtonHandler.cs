@@ -106,7 +106,7 @@ public class ShopButtonHandler : MonoBehaviour
         this.itemNameKey = itemNameKey;
         this.itemNum = itemNum;
         this.messageBoxKey = messageBoxKey;
-        if(resType == (int)ResourceType.MonsterBox){
+        if(resType == (int)ConstResourceType.MONSTER_BOX_EXPAND){
             this.returnMenuTitle.Text = StaticMessage.GetMessage(itemNameKey);
             this.returnMenuNum.Text = string.Format(StaticMessage.GetMessage("$_SHOP_NUM_MSG_MONSTER_BOX_2"), itemNum);
         }else{
@@ -122,7 +122,7 @@ public class ShopButtonHandler : MonoBehaviour
     void InitializeItemList(int resType){
         float scrollPosition = this.itemList.ScrollPosition;
         this.itemList.ClearList(true);
-        if(resType == (int)ResourceType.CoinRainbow){
+        if(resType == (int)ConstResourceType.RAINBOW_COIN){
             int index = 0;
             foreach(MessageScChargeInfo scChargeInfo in this.scChargeList.ScChargeInfos){
                 if(!string.IsNullOrEmpty(Binding.Instance.GetProductInfoPrice(scChargeInfo.ProductId))){
@@ -158,7 +158,7 @@ public class ShopButtonHandler : MonoBehaviour
     // Called when RainbowCoin button is selected.
     void OnRainbowCoinButton(){
         SeHandler.Instance.Play((int)SeID.Decide);
-        int resType = (int)ResourceType.CoinRainbow;
+        int resType = (int)ConstResourceType.RAINBOW_COIN;
         int itemNum = 0;
         PlayerParameter playerParameter = PlayerDataUtility.PlayerParameter;
         if(playerParameter != null)
@@ -235,7 +235,7 @@ public class ShopButtonHandler : MonoBehaviour
 
     // Called when stamina medicine button is selected.
     void OnStaminaButton(){
-        int resType = (int)ResourceType.ConsumptionItemStamina;
+        int resType = (int)ConstResourceType.STAMINA_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_STAMINA_MEDICINE", itemNum, "$_SHOP_MSG_STAMINA_MEDICINE");
         InitializeItemList(resType);
@@ -243,14 +243,14 @@ public class ShopButtonHandler : MonoBehaviour
 
     // Called when guts medicine button is selected.
     void OnGutsButton(){
-        int resType = (int)ResourceType.ConsumptionItemGuts;
+        int resType = (int)ConstResourceType.GUTS_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_GUTS_MEDICINE", itemNum, "$_SHOP_MSG_GUTS_MEDICINE");
         InitializeItemList(resType);
     }
 
     void OnRevivalButton(){
-        int resType = (int)ResourceType.ConsumptionItemRevival;
+        int resType = (int)ConstResourceType.REVIVAL_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_REVIVAL_MEDICINE", itemNum, "$_SHOP_MSG_REVIVAL_MEDICINE");
         InitializeItemList(resType);
@@ -260,7 +260,7 @@ public class ShopButtonHandler : MonoBehaviour
         if(ShopMenu.isBusy)
             return;
         SeHandler.Instance.Play((int)SeID.Decide);
-        int resType = (int)ResourceType.MonsterBox;
+        int resType = (int)ConstResourceType.MONSTER_BOX_EXPAND;
         MessageShopItemInfo itemInfo = (from info in shopItemList.ShopItems where (info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == resType) select info).First();
         MessageResourceInfo resInfo = itemInfo.PresentGroupInfo.Items[0];
         if(PlayerDataUtility.PlayerParameter.RainbowCoin < itemInfo.Price){

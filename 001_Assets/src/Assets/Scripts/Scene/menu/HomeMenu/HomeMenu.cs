@@ -190,11 +190,11 @@ public class HomeMenu : HomeMenuBase
 			if (response != null && response.Result == (int)ResultCode.SUCCESS)
 			{
 				// ログインボーナス有効設定
-				this.hasLoginBonus = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.LOGIN_BONUS);
-				this.hasTicker = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.TICKER_END);
-				this.hasGachaTicker = BitUtility.Test(response.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
-				response.Flags = BitUtility.Reset(response.Flags, (int)Def.NOTIFY_KIND.TICKER_END);
-				response.Flags = BitUtility.Reset(response.Flags, (int)Def.NOTIFY_KIND.GACHA_TICKER);
+				this.hasLoginBonus = BitUtility.Test(response.Flags, (int)ConstStatusFlag.LOGIN_BONUS);
+				this.hasTicker = BitUtility.Test(response.Flags, (int)ConstStatusFlag.TICKER);
+				this.hasGachaTicker = BitUtility.Test(response.Flags, (int)ConstStatusFlag.GACHA_TICKER);
+				response.Flags = BitUtility.Reset(response.Flags, (int)ConstStatusFlag.TICKER);
+				response.Flags = BitUtility.Reset(response.Flags, (int)ConstStatusFlag.GACHA_TICKER);
 
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.News, response);
@@ -314,7 +314,7 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ホーム画面）
 		if (this.hasTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Home),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)ConstTicker.TYPE_HOME),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
 				if (response != null && response.Result == (int)ResultCode.SUCCESS)
@@ -336,7 +336,7 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ガシャメニュー）
 		if (this.hasGachaTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)Constant.Defined.TickerScreenID.Gacha),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)ConstTicker.TYPE_GACHA),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
 				if (response != null && response.Result == (int)ResultCode.SUCCESS)

@@ -120,8 +120,8 @@ public class DebugMenu : MonoBehaviour{
 	private void OnRecoverStaminaButton(){
 		//'体力回復
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)DebugRequestType.STAMINA_RECOVERY);
-		debugTypeList.Add((int)DebugRequestType.ACTIONPOINT_RECOVERY);
+		debugTypeList.Add((int)ConstDebug.RECOVER_STAMINA);
+		debugTypeList.Add((int)ConstDebug.RECOVER_GATS);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);
@@ -147,8 +147,8 @@ public class DebugMenu : MonoBehaviour{
 	private void OnReduceStaminaButton(){
 		//'体力削減
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)DebugRequestType.STAMINA_REDUCE);
-		debugTypeList.Add((int)DebugRequestType.ACTIONPOINT_REDUCE);
+		debugTypeList.Add((int)ConstDebug.USE_STAMINA);
+		debugTypeList.Add((int)ConstDebug.USE_GUTS);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(5);
@@ -173,7 +173,7 @@ public class DebugMenu : MonoBehaviour{
 	private void OnUpdateHelperButton(){
 		//'ヘルパー更新
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)DebugRequestType.HELPER_UPDATE);
+		debugTypeList.Add((int)ConstDebug.HELPER_CLEAR);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);
@@ -241,7 +241,7 @@ public class DebugMenu : MonoBehaviour{
 			if(exp > 0){
 				//'経験値
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)DebugRequestType.PLAYERINFO_EXP);
+				debugTypeList.Add((int)ConstDebug.ADD_EXP);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(exp);
@@ -270,7 +270,7 @@ public class DebugMenu : MonoBehaviour{
 			if(amount > 0){
 				//'SC
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)DebugRequestType.PLAYER_COIN);
+				debugTypeList.Add((int)ConstDebug.ADD_SC);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(amount);
@@ -278,7 +278,7 @@ public class DebugMenu : MonoBehaviour{
 				NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){});
 				
 				List<int> resourcesTypeList = new List<int>();
-				resourcesTypeList.Add((int)ResourceType.CoinRainbow);
+				resourcesTypeList.Add((int)ConstResourceType.RAINBOW_COIN);
 				
 				NetworkManager.Controller.AddRequest(new MessageGetResourcesRequest(resourcesTypeList), delegate(BaseMessage _response){
 					MessageGetResourcesResponse response = _response as MessageGetResourcesResponse;
@@ -299,10 +299,10 @@ public class DebugMenu : MonoBehaviour{
 	private void OnTutorialSkipButton(){
 		if(TutorialPvp.IsInProgress){
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int) DebugRequestType.PLAYER_TUTORIALSEQNO);
+			debugTypeList.Add((int) ConstDebug.SKIP_TUTORIAL);
 			
 			List<int> debugValueList = new List<int>();
-			debugValueList.Add((int) DebugRequestValue.TUTORIAL_PVP_ENDED);
+			debugValueList.Add((int) ConstTutorial.TUTORIAL_19_PVP_END);
 
 			ServerConnection.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), (response) => {
 				if(response.Result == (int)ResultCode.SUCCESS){
@@ -310,7 +310,7 @@ public class DebugMenu : MonoBehaviour{
 					this.OnOpenCloseButton();
 					SceneLoader.Instance.RequestLoadLevel("Home", true, 2);
 
-					Observer.TutorialStatus.Step = (int)DebugRequestValue.TUTORIAL_PVP_ENDED;
+					Observer.TutorialStatus.Step = (int)ConstTutorial.TUTORIAL_19_PVP_END;
 				}
 			});
 
@@ -323,7 +323,7 @@ public class DebugMenu : MonoBehaviour{
 				this.OnOpenCloseButton();
 				SceneLoader.Instance.RequestLoadLevel("Home", true, 2);
 
-				Observer.TutorialStatus.Step = (int)DebugRequestValue.TUTORIAL_SUCCESS;
+				Observer.TutorialStatus.Step = (int)ConstTutorial.TUTORIAL_12_END;
 			};
 		}
 	}
@@ -331,10 +331,10 @@ public class DebugMenu : MonoBehaviour{
 	private void OnTutorialReplayButton(){
 		try{
 			int seqNo = int.Parse(this.tutorialSeqNo.Text);
-			seqNo = Mathf.Clamp(seqNo,(int)DebugRequestValue.TUTORIAL_IN_PROGRESS,(int)DebugRequestValue.TUTORIAL_TUTORIALSEQNO12);
+			seqNo = Mathf.Clamp(seqNo,(int)ConstTutorial.TUTORIAL_01_START,(int)ConstTutorial.TUTORIAL_12_END);
 			
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)DebugRequestType.PLAYER_TUTORIALSEQNO);
+			debugTypeList.Add((int)ConstDebug.SKIP_TUTORIAL);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(seqNo);
@@ -359,7 +359,7 @@ public class DebugMenu : MonoBehaviour{
 			int num = int.Parse(this.gachaTicket.Text);
 			
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)DebugRequestType.ADDITIONAL_GACHA_DUMMYTICKET);
+			debugTypeList.Add((int)ConstDebug.ADD_GACHA_TICKET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(num);
@@ -383,7 +383,7 @@ public class DebugMenu : MonoBehaviour{
 		//'図鑑
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)DebugRequestType.ADDITIONAL_COMPLETE_BOOK);
+			debugTypeList.Add((int)ConstDebug.COMPLETE_MONSTER_COLLECTIONS);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
@@ -406,7 +406,7 @@ public class DebugMenu : MonoBehaviour{
 		//'ギフトカード送信抑制
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)DebugRequestType.ADDITIONAL_RESET_SENDGIFTCARDINFO);
+			debugTypeList.Add((int)ConstDebug.GIFT_CARD_SEND_TIME_RESET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
@@ -429,7 +429,7 @@ public class DebugMenu : MonoBehaviour{
 		//'フレンドあいさつ
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)DebugRequestType.ADDITIONAL_FRIEND_GREETING);
+			debugTypeList.Add((int)ConstDebug.FRIEND_GREETING_RESET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
@@ -456,7 +456,7 @@ public class DebugMenu : MonoBehaviour{
 			if(areaNo >= 0)
 			{
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)DebugRequestType.ADDITIONAL_STAGE_CLEAR);
+				debugTypeList.Add((int)ConstDebug.MISSION_ALL_CLEAR);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(areaNo);
@@ -513,7 +513,7 @@ public class DebugMenu : MonoBehaviour{
 			int point = int.Parse(this.feverText.Text);
 			if(point > 0){
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)DebugRequestType.FEVERPOINT_ADD);
+				debugTypeList.Add((int)ConstDebug.ADD_FEVER_POINT);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(point);
@@ -545,7 +545,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.friendCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ResourceType.CoinFriend, amount);
+				RequestAddResource((int)ConstResourceType.FRIENDSHIP_COIN, amount);
 			}
 		} catch {
 			//'まあ、つぶす
@@ -557,7 +557,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.purpleCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ResourceType.CoinPurple, amount);
+				RequestAddResource((int)ConstResourceType.PURPLE_COIN, amount);
 			}
 		} catch {
 			//'まあ、つぶす
@@ -758,8 +758,8 @@ public class DebugMenu : MonoBehaviour{
 		this.OnOpenCloseButton();
 		
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)DebugRequestType.NEWS);
-		debugTypeList.Add((int)DebugRequestType.TRIBUTE_STORE);
+		debugTypeList.Add((int)ConstDebug.HEROIC_MISSION);
+		debugTypeList.Add((int)ConstDebug.HEROIC_MISSION);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);

@@ -1206,16 +1206,6 @@ namespace Dorbetor.PELRILIO.DragonFever.Protocol {
     /// </summary>
     public class MessageSnsPostRequest : BaseMessage {
         /// <summary>
-        /// SNS種別: Twitter.
-        /// </summary>
-        public const int TWITTER = 1;
-
-        /// <summary>
-        /// SNS種別: Facebook.
-        /// </summary>
-        public const int FACEBOOK = 2;
-
-        /// <summary>
         /// デフォルトコンストラクタ.
         /// </summary>
         public MessageSnsPostRequest() {

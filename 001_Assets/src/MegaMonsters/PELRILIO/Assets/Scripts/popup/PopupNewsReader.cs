@@ -68,7 +68,7 @@ public class PopupNewsReader : MonoBehaviour
 
 					switch (info.Frequency)
 					{
-					case (int)MessageNotificationInfo.Condition.Daily:
+					case ConstNotification.DAILY:
 
 						// 確認した総ログイン日数が記録されていない or 総ログイン日数より記録された日数が小さい場合はニュースを表示
 						if (totalLoginDaysPref == 0 || totalLoginDaysPref < totalLoginDays)
@@ -82,7 +82,7 @@ public class PopupNewsReader : MonoBehaviour
 						}
 						break;
 
-					case (int)MessageNotificationInfo.Condition.Once:
+					case ConstNotification.ONCE:
 
 						// 記録されていない場合は表示する
 						if (totalLoginDaysPref == 0)
@@ -100,7 +100,7 @@ public class PopupNewsReader : MonoBehaviour
 					}
 					if (dispFlag == true)
 					{
-						if(info.IsOutside == (int)MessageNotificationInfo.OutSideTarget.IsOutsideOnly)
+						if(info.IsOutside == ConstSns.POST_TYPE_NOTIFICATION)
 						{
                             //外部共有対象ならSNS共有クラスに切り替える
 							ModalDialogSNS.ResponseParameterSNS param = new ModalDialogSNS.ResponseParameterSNS(info.Title, info.Body, delegate ()
@@ -108,7 +108,7 @@ public class PopupNewsReader : MonoBehaviour
 								NextMessage();
 							}
 							);
-							param.SetOutsideInfo((int)MessageNotificationInfo.OutSideTarget.IsOutsideOnly
+							param.SetOutsideInfo(ConstSns.POST_TYPE_NOTIFICATION
 													, info.Id
 													, info.OutsideBody
 													, info.UsedFlagTwitter == (int)MessageNotificationInfo.ExternalSharingTarget.UseFlagTwitter

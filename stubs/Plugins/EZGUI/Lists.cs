@@ -46,13 +46,13 @@ public class UIScrollList : MonoBehaviour, IUIObject
 
 	public void RemoveItem(int index, bool destroy) { RemoveItem(GetItem(index), destroy, false); }
 	public void RemoveItem(int index, bool destroy, bool doEasing) { RemoveItem(GetItem(index), destroy, doEasing); }
-	public void RemoveItem(IUIListObject item, bool destroy, bool doEasing)
+	public void RemoveItem(IUIListObject item, bool destroy = false, bool doEasing = false, bool calcDimensions = true, bool reposition = true)
 	{
 		if (item == null || !items.Remove(item)) return;
 		if (item is UIListItemContainer c) c.list = null;
 		if (selectedItem == item) selectedItem = null;
 		if (destroy) Destroy(item.gameObject);
-		PositionItems();
+		if (reposition) PositionItems();
 	}
 
 	public void ClearList(bool destroy)

@@ -50,6 +50,11 @@ public class SimpleSprite : SpriteRoot
 		lowerLeftPixel = lowerLeft;
 		pixelDimensions = pixelDim;
 	}
+	public void Setup(float w, float h, Vector2 lowerLeft, Vector2 pixelDim, Material material)
+	{
+		Setup(w, h, lowerLeft, pixelDim);
+		SetMaterial(material);
+	}
 	public void SetOffset(Vector3 o) { offset = o; }
 	public void SetMaterial(Material m) { if (renderer != null) renderer.material = m; }
 	/// <summary>The texture coordinates follow the atlas cell kept above; nothing is drawn.</summary>

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
+using SpriteText = Dorbetor.PELRILIO.DragonFever.Client.SpriteText;
 
 public class ModalDialogResult : ModalDialog
 {	

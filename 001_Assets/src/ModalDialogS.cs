@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using SpriteText = Dorbetor.PELRILIO.DragonFever.Client.SpriteText;
 
 /// <summary>
 /// ModalDialogS.

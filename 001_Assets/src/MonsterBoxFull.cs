@@ -1,5 +1,6 @@
 using System.Linq;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
+using SpriteText = Dorbetor.PELRILIO.DragonFever.Client.SpriteText;
 using UnityEngine;
 
 /// <summary>

@@ -212,6 +212,29 @@ public class HomeTests
 		Assert.Equal(new[] { "yes" }, calls);
 	}
 
+	// A dialog asked for from another dialog's callback waits until that one has closed, then opens.
+	[Fact]
+	public void DialogOpenedFromACallbackOpensAfterTheFirstCloses()
+	{
+		TestPlayer.Start();
+		StaticMessage.Init("ja");
+		Residents();
+		var dialog = SmallDialog();
+		UnityPlayer.RunFrames(2);
+		var text = dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>();
+
+		ModalDialog.Small.Open(new ModalDialog.ResponseParameter("First", () => {
+			ModalDialog.Small.Open(new ModalDialog.ResponseParameter("Second"));
+			Assert.Equal("First", text.Text);
+		}));
+		Assert.True(UnityPlayer.RunUntil(() => !dialog.panel.IsTransitioning));
+		Tap(dialog.buttons[0]);
+		Assert.True(UnityPlayer.RunUntil(() => text.Text == "Second" && dialog.IsOpen && !dialog.panel.IsTransitioning));
+		Assert.True(dialog.buttonObj[0].activeSelf);
+		Tap(dialog.buttons[0]);
+		Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
+	}
+
 	static OptionDialog Options()
 	{
 		var dialog = Add<OptionDialog>("OptionDialog");

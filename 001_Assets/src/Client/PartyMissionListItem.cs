@@ -26,13 +26,13 @@ public class PartyMissionListItem : MonoBehaviour
 		this.searchType = searchType;
 		switch(searchType)
 		{
-			case (int)SEARCH_TYPE.SEARCHTYPE_LOCAL:
+			case ConstPartyMission.SEARCH_TYPE_LOCAL:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_LOCAL");
 				break;
-			case (int)SEARCH_TYPE.SEARCHTYPE_FRIEND :
+			case ConstPartyMission.SEARCH_TYPE_FRIEND:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_FRIEND");
 				break;
-			case (int)SEARCH_TYPE.SEARCHTYPE_GLOBAL :
+			case ConstPartyMission.SEARCH_TYPE_WORLD:
 				MissionDetailText.Text = StaticMessage.GetMessage("$_PARTYMISSION_BANNER_WORLD");
 				break;
 			default:

@@ -9,6 +9,19 @@ namespace Dorbetor.PELRILIO.DragonFever.Protocol
 	/// <para>Notification info</para>
 	public class MessageNotificationInfo : BaseMessage
 	{
+		/// <summary>一回表示したことを記録する値</summary>
+		public enum IsDisp
+		{
+			Disp = 1,
+		}
+
+		/// <summary>外部共有の使用済みフラグ (UsedFlagTwitter / UsedFlagFacebook)</summary>
+		public enum ExternalSharingTarget
+		{
+			UseFlagTwitter = 1,
+			UseFlagFacebook = 1,
+		}
+
 		public MessageNotificationInfo()
 			:base()
 		{

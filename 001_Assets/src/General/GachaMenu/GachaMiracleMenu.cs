@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 /// <summary>
@@ -74,7 +73,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			{
 				// ガチャリストを破棄
 				FinalizeLists();
-				SceneLoader.Instance.RequestLoadLevel("Home");
+				SceneLoader.Instance.RequestLoadLevel("Home", true, Tips.TipsType.Menu);
 			}
 		});
 		NetworkManager.Controller.PostRequest();
@@ -188,7 +187,7 @@ public class GachaMiracleMenu : GachaMenuBase
 		
 		PlayerUpdater.AddRequestMonsterStatus(delegate(bool success)
 		{
-			bool deducted = this.RequestBak.ServiceType == GachaServiceType.POSSESSION
+			bool deducted = this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_NONE
 							&& !(this.RequestBak.Price > PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType));
 			
 			// パネルビューの更新
@@ -196,7 +195,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			if (responseBak.Result == ResultCode.SUCCESS)
 			{
 				// ガチャ演出を開始する
-				gachaEvent.Setup(gachaBak.GachaType, responseBak.Monsters);
+				gachaEvent.Setup(gachaBak.GachaType, responseBak.Monsters, null, false);
 				
 				// リストを更新する
 				UpdateMonsterList(responseBak);
@@ -204,7 +203,7 @@ public class GachaMiracleMenu : GachaMenuBase
 			else
 			{
 				gachaEvent.ReturnCameraPos();
-				SceneLoader.Instance.RequestLoadLevel("Home");
+				SceneLoader.Instance.RequestLoadLevel("Home", true, Tips.TipsType.Menu);
 			}
 			
 			isBusy = false;

@@ -1014,15 +1014,15 @@ public class MissionResultMenu : AbstractMissionResultMenu
 			MessageCacheData.OpenTileNo = messagePartyResponse.PanelNo;
 			//ステータスに合わせてメッセージ表現はここで書く。
 			string message = string.Empty;
-			if( messagePartyResponse.PanelStatus == (int)PanelState.GetItem ) //アイテム
+			if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_TREASURE_CLOSE ) //アイテム
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_TREASURE"),messagePartyResponse.PanelNo );
 			}
-			else if( messagePartyResponse.PanelStatus == (int)PanelState.GetHeal ) //回復
+			else if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_CURELAKE ) //回復
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_CURELAKE"),messagePartyResponse.PanelNo );
 			}
-			else if( messagePartyResponse.PanelStatus == (int)PanelState.PartyClear || messagePartyResponse.PanelStatus == (int)PanelState.StairsFound ) //踏破or階段
+			else if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_CLEAR || messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_DOWNSTAIRS ) //踏破or階段
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_STAIRS"),messagePartyResponse.PanelNo );
 			}
@@ -1083,7 +1083,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 			GetMonsters[i].gameObject.SetActive(false);
 			
 			MissionResultGetJewel jewel = GetJewel[i].GetComponent<MissionResultGetJewel>();
-			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.BlueJewel : DropObjectType.RedJewel);
+			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.SphereBlue : DropObjectType.SphereRed);
 			jewel.SetIconType( type );
 			
 			jewel.animationObject.animation.Play("jewel_bonus_entry");
@@ -1146,7 +1146,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 					GetJewel[i].transform.FindChild("AnimationObject").gameObject.SetActive(false);
 					
 					EffectJewelBreak eff = Instantiate(effectjewelbreak) as EffectJewelBreak;
-					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.BlueNormalType : EffectJewelBreak.BreakJewelType.RedNormalType);
+					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.Blue : EffectJewelBreak.BreakJewelType.Red);
 					eff.ShowBreakJewelEffect(type, GetJewel[i].transform);
 					
 					

@@ -37,11 +37,11 @@ public class PresentUtils
         var responseGetStatus = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
         if (responseGetStatus != null)
         {
-            responseGetStatus.Flags = BitUtility.Set(responseGetStatus.Flags, NEWS_FLAG.PRESENT);
+            responseGetStatus.Flags = BitUtility.Set(responseGetStatus.Flags, (int)ConstStatusFlag.PRESENT);
         }
         if (playSound)
         {
-            SeHandler.Instance.Play((int)SESetID.RECEIVE_PRESENT);
+            SeHandler.Instance.Play((int)SeID.RankUp);
         }
     }
 }

@@ -33,7 +33,7 @@ public class HomeTests
 	}
 
 	// The first scene's managers: scene loader, fade, sound, input blocker, back-button stack, push settings, player.
-	static (SceneLoader loader, FadeManager fade) Residents()
+	internal static (SceneLoader loader, FadeManager fade) Residents()
 	{
 		var root = new GameObject("Observer");
 		Object.DontDestroyOnLoad(root);
@@ -153,7 +153,7 @@ public class HomeTests
 
 	// The small dialog of ModalDialogHolder as the scenes hold it: its panel, the OK / Yes-No / A-B-C button groups,
 	// the text in a scroll list with its scroll bar, and the fader behind it.
-	static ModalDialogS SmallDialog()
+	internal static ModalDialogS SmallDialog()
 	{
 		var dialog = Add<ModalDialogS>("ModalDialogS");
 		dialog.panel = Add<UIPanel>("Panel", dialog.transform);

@@ -359,7 +359,7 @@ public class SlipperSkill : AbstractSkillController {
   public override bool HasSkill(MonsterSkillInfo skillInfo) {
     int id = skillInfo.GetId();
 
-    if (id == (int)SkillIDs.Slipper) return true;
+    if (id == (int)SkillIds.SlipperTime) return true;
 
     return false;
   }
@@ -380,7 +380,7 @@ public class SlipperSkill : AbstractSkillController {
           MonsterSkillInfo skillInfo = queues.Dequeue();
           int id = skillInfo.GetId();
 
-          if (id == (int)SkillIDs.Slipper) {
+          if (id == (int)SkillIds.SlipperTime) {
             timeSlipperBoard.Add(skillInfo);
           }
         }
@@ -423,7 +423,7 @@ public class SpecialSkill : AbstractSkillController {
 
   public override bool HasSkill(MonsterSkillInfo skillInfo) {
     int id = skillInfo.GetId();
-    if (id == (int)SkillIDs.CopySkill) return true;
+    if (id == (int)SkillIds.Copy) return true;
     return false;
   }
 
@@ -445,7 +445,7 @@ public class SpecialSkill : AbstractSkillController {
           int id = skillInfo.GetId();
 
           switch (id) {
-            case (int)SkillIDs.CopySkill:
+            case (int)SkillIds.Copy:
               MissionGlobal.Skill.StartCopySkill(skillInfo);
               skillInfo.SetRemainingTime(0f);
               break;
@@ -483,12 +483,12 @@ public class StateSkill : AbstractSkillController {
   public override bool HasSkill(MonsterSkillInfo skillInfo) {
     int id = skillInfo.GetId();
 
-    if (id == (int)SkillIDs.Confusion ||
-        id == (int)SkillIDs.ConfusionOnly ||
-        id == (int)SkillIDs.SleepEnemyAll ||
-        id == (int)SkillIDs.SleepEnemyAllOnly ||
-        id == (int)SkillIDs.StopEnemySkill ||
-        id == (int)SkillIDs.StopEnemySkillOnly) {
+    if (id == (int)SkillIds.Confusion ||
+        id == (int)SkillIds.IM_Confusion ||
+        id == (int)SkillIds.SleepAll ||
+        id == (int)SkillIds.IM_SleepAll ||
+        id == (int)SkillIds.StopEnemySkill ||
+        id == (int)SkillIds.IM_StopEnemySkill) {
       return true;
     }
     return false;
@@ -501,7 +501,7 @@ public class StateSkill : AbstractSkillController {
     lock (queues) {
       queues.Enqueue(skillInfo);
     }
-    if (skillInfo.GetId() == (int)SkillIDs.SleepEnemyAll || skillInfo.GetId() == (int)SkillIDs.SleepEnemyAllOnly) {
+    if (skillInfo.GetId() == (int)SkillIds.SleepAll || skillInfo.GetId() == (int)SkillIds.IM_SleepAll) {
       skillInfo.SetRemainingTime(0f);
     }
   }
@@ -513,22 +513,22 @@ public class StateSkill : AbstractSkillController {
           MonsterSkillInfo skillInfo = queues.Dequeue();
           int id = skillInfo.GetId();
 
-          if (id == (int)SkillIDs.Confusion || id == (int)SkillIDs.ConfusionOnly) {
+          if (id == (int)SkillIds.Confusion || id == (int)SkillIds.IM_Confusion) {
             MonsterSkillInfo add = timeConfusion.MergeTime(skillInfo);
             if (add != skillInfo) {
               AddActiveSkill(add, skillInfo.GetOwner());
             }
             PutBuildUpEffect2Monster(skillInfo.GetOwner());
-            MissionGlobal.EnemySkill.ForceCancel((int)SkillIDs.EnemySkillClear);
+            MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.LockOnLimit);
 
             MissionGlobal.Stage.GUI2D.AutoLockOnLeft();
           }
 
-          if (id == (int)SkillIDs.SleepEnemyAll || id == (int)SkillIDs.SleepEnemyAllOnly) {
+          if (id == (int)SkillIds.SleepAll || id == (int)SkillIds.IM_SleepAll) {
             MissionMessageProxy.SendToEnemies(MissionMessage.OnSleepSkill, skillInfo);
           }
 
-          if (id == (int)SkillIDs.StopEnemySkill || id == (int)SkillIDs.StopEnemySkillOnly) {
+          if (id == (int)SkillIds.StopEnemySkill || id == (int)SkillIds.IM_StopEnemySkill) {
             timeStopEnemySkill.Add(skillInfo);
             PutBuildUpEffect2Monster(skillInfo.GetOwner());
             AddEffectSkillEnemyAll(skillInfo);
@@ -596,7 +596,7 @@ public class SweepSkill : AbstractSkillController {
   public override bool HasSkill(MonsterSkillInfo skillInfo) {
     int id = skillInfo.GetId();
 
-    return (id == (int)SkillIDs.Sweep || id == (int)SkillIDs.AllSweep);
+    return (id == (int)SkillIds.Sweep || id == (int)SkillIds.AllSweep);
   }
 
   public override void InitSkill() {
@@ -615,11 +615,11 @@ public class SweepSkill : AbstractSkillController {
           MonsterSkillInfo skillInfo = queues.Dequeue();
           int id = skillInfo.GetId();
 
-          if (id == (int)SkillIDs.AllSweep) {
+          if (id == (int)SkillIds.AllSweep) {
             timeAllSweep.Add(skillInfo);
             PutBuildUpEffect2MonsterAll();
           }
-          if (id == (int)SkillIDs.Sweep) {
+          if (id == (int)SkillIds.Sweep) {
             MonsterSkillInfo add = timeSweep.MergeTime(skillInfo);
             if (add != skillInfo) {
               AddActiveSkill(add, skillInfo.GetOwner());
@@ -679,9 +679,9 @@ public class WallSkill : AbstractSkillController {
   public override bool HasSkill(MonsterSkillInfo skillInfo) {
     int id = skillInfo.GetId();
 
-    if (id == (int)SkillIDs.GuardMix ||
-        id == (int)SkillIDs.GuardLeft ||
-        id == (int)SkillIDs.GuardRight) {
+    if (id == (int)SkillIds.GreatWall ||
+        id == (int)SkillIds.LeftWall ||
+        id == (int)SkillIds.RightWall) {
       return true;
     }
     return false;
@@ -704,13 +704,13 @@ public class WallSkill : AbstractSkillController {
           MonsterSkillInfo skillInfo = queues.Dequeue();
           int id = skillInfo.GetId();
 
-          if (id == (int)SkillIDs.GuardMix) {
+          if (id == (int)SkillIds.GreatWall) {
             timeMix.Add(skillInfo);
           }
-          if (id == (int)SkillIDs.GuardLeft) {
+          if (id == (int)SkillIds.LeftWall) {
             timeLeft.Add(skillInfo);
           }
-          if (id == (int)SkillIDs.GuardRight) {
+          if (id == (int)SkillIds.RightWall) {
             timeRight.Add(skillInfo);
           }
         }

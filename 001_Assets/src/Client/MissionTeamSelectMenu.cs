@@ -236,14 +236,14 @@ public class MissionTeamSelectMenu : MenuBase
 			if (selectRaidMission.AggressiveAttack)
 			{
 				// 積極攻撃
-				useSpNum = MessageCacheData.RaidAttackTypeInfo[(int)EnumRaidAttackMode.MODE_AGGRESSIVE].UseActionResourceNum;
-				limitSec = MessageCacheData.RaidAttackTypeInfo[(int)EnumRaidAttackMode.MODE_AGGRESSIVE].TimeLimit;
+				useSpNum = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.AGGRESSIVE].UseActionResourceNum;
+				limitSec = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.AGGRESSIVE].TimeLimit;
 			}
 			else
 			{
 				// 通常攻撃
-				useSpNum = MessageCacheData.RaidAttackTypeInfo[(int)EnumRaidAttackMode.MODE_NORMAL].UseActionResourceNum;
-				limitSec = MessageCacheData.RaidAttackTypeInfo[(int)EnumRaidAttackMode.MODE_NORMAL].TimeLimit;
+				useSpNum = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.NORMAL].UseActionResourceNum;
+				limitSec = MessageCacheData.RaidAttackTypeInfo[RaidAttackType.NORMAL].TimeLimit;
 			}
 			
 			System.TimeSpan limitTime = new System.TimeSpan(0, 0, limitSec);

@@ -52,7 +52,7 @@ public class EnemyAttackSequence : AbstractAttackSequence {
                 break;
             }
             
-            MissionGlobal.Stage.SE.Play(SeDefines.ePlayerDamage);
+            MissionGlobal.Stage.SE.Play(SeID.EnemyAttack);
             
             // ミラーチェック
             mirror = MissionGlobal.Skill.Mirror.GetEnableMirrorSkill();

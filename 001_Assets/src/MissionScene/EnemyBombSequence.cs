@@ -115,7 +115,7 @@ public class EnemyBombSequence : AbstractAttackSequence {
                 
                 // ダメージカウンター
                 Color color = FontDefines.DamageColorFire;
-                if (attribute != AttributeDefine.eAttributeNone) {
+                if (attribute != 0) {
                     color = AttackLogic.GetDamageFont(attribute, false);
                 }
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutCounterEffect(

@@ -50,7 +50,7 @@ public class EnemyConfusionSequence : AbstractAttackSequence {
                 break;
             }
             
-            MissionGlobal.Stage.SE.Play(SeDefines.ePlayerDamage);
+            MissionGlobal.Stage.SE.Play(SeID.EnemyAttack);
             
             // バレットへ
             this.bullet = MissionGlobal.Stage.GUI2D.EffectObjectPool.PutEnemyBullet(attackerPanel.transform.position, this.attackerPanel, EnemyBullet.BulletAnimationType.Confusion, EffectScale.Normal);

@@ -191,7 +191,7 @@ public class SkillIcons : MonoBehaviour {
 		}
 		if(Shield == icon && EffectShield != null) {
 			if(Shield.gameObject.activeSelf) {
-				if(EffectShield.state == ParticleParentManual.State.IDLE) {
+				if(EffectShield.state == ParticleParentManual.State.Ready) {
 					if(ParentPanel != null) {
 						EffectShield.transform.position = ParentPanel.GetCenterPosition();
 					}

@@ -1083,7 +1083,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 			GetMonsters[i].gameObject.SetActive(false);
 			
 			MissionResultGetJewel jewel = GetJewel[i].GetComponent<MissionResultGetJewel>();
-			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.BlueJewel : DropObjectType.RedJewel);
+			DropObjectType type = (( i < missionData.Result.BlueJewel ) ? DropObjectType.SphereBlue : DropObjectType.SphereRed);
 			jewel.SetIconType( type );
 			
 			jewel.animationObject.animation.Play("jewel_bonus_entry");
@@ -1146,7 +1146,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 					GetJewel[i].transform.FindChild("AnimationObject").gameObject.SetActive(false);
 					
 					EffectJewelBreak eff = Instantiate(effectjewelbreak) as EffectJewelBreak;
-					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.BlueNormalType : EffectJewelBreak.BreakJewelType.RedNormalType);
+					EffectJewelBreak.BreakJewelType type = ((i < missionData.Result.BlueJewel) ? EffectJewelBreak.BreakJewelType.Blue : EffectJewelBreak.BreakJewelType.Red);
 					eff.ShowBreakJewelEffect(type, GetJewel[i].transform);
 					
 					

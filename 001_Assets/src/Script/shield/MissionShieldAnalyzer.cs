@@ -75,32 +75,32 @@ public class MissionAnalyzer
                 {
                     switch (monster.EnemySkillId)
                     {
-                        case (int)MonsterSkillServerId.Bomb:
+                        case EnemySkillId.Bomber:
                             {
                                 Bomb = true;
                                 break;
                             }
-                        case (int)MonsterSkillServerId.BombHalfDeath:
+                        case EnemySkillId.BomberHalfDeath:
                             {
                                 BombHalfDeath = true;
                                 break;
                             }
-                        case (int)MonsterSkillServerId.BombConfusion:
+                        case EnemySkillId.Confusion:
                             {
                                 BombConfusion = true;
                                 break;
                             }
-                        case (int)MonsterSkillServerId.BombPoison:
+                        case EnemySkillId.Poison:
                             {
                                 BombPoison = true;
                                 break;
                             }
-                        case (int)MonsterSkillServerId.BombHighPoison:
+                        case EnemySkillId.HighPoison:
                             {
                                 BombHighPoison = true;
                                 break;
                             }
-                        case (int)MonsterSkillServerId.BombSleep:
+                        case EnemySkillId.Sleep:
                             {
                                 BombSleep = true;
                                 break;
@@ -119,32 +119,32 @@ public class MissionAnalyzer
             MonsterInfo monster = team.GetMonster(i);
             switch (monster.Attribute)
             {
-                case (int)MONSTER_ATTRIBUTE.FIRE:
+                case MonsterDefines.Attribute.A_FIRE:
                     {
                         MonsterFire = true;
                         break;
                     }
-                case (int)MONSTER_ATTRIBUTE.WATER:
+                case MonsterDefines.Attribute.A_WATER:
                     {
                         MonsterWater = true;
                         break;
                     }
-                case (int)MONSTER_ATTRIBUTE.TREE:
+                case MonsterDefines.Attribute.A_WOOD:
                     {
                         MonsterTree = true;
                         break;
                     }
-                case (int)MONSTER_ATTRIBUTE.LIGHT:
+                case MonsterDefines.Attribute.A_LIGHT:
                     {
                         MonsterLight = true;
                         break;
                     }
-                case (int)MONSTER_ATTRIBUTE.DARK:
+                case MonsterDefines.Attribute.A_DARK:
                     {
                         MonsterShadow = true;
                         break;
                     }
-                case (int)MONSTER_ATTRIBUTE.NONE:
+                case MonsterDefines.Attribute.A_NONE:
                     {
                         MonsterNothing = true;
                         break;

@@ -103,7 +103,7 @@ public class MonsterPoisonSequence : AbstractAttackSequence
 
     private bool CheckValidation()
     {
-        if(attackerPanel != null && !attackerPanel.StateMachine.IsStateEnable(MonsterPanel2DState.Normal))
+        if(attackerPanel != null && !attackerPanel.StateMachine.IsStateEnable(MonsterStateIds.Poison))
         {
             return false;
         }

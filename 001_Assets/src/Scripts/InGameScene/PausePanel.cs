@@ -55,7 +55,7 @@ public class PausePanel : MonoBehaviour
 		if(stage == null || stage.GUI2D.SkillCutIn.IsAnimation())	return;
 
 		MissionGlobal.Main.PauseGame(true);
-		MissionGlobal.Stage.SE.Play(SEPattern.MISSION_PAUSE);
+		MissionGlobal.Stage.SE.Play(SeID.Decide);
 		SetVisible(true);
 		animLogo.StartAnimation(AnimationObject.SimpleBig);
 		ModalDialog.Small.Open(dialogPause);

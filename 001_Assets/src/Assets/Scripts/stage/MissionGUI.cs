@@ -268,7 +268,7 @@ public class MissionGUI : MonoBehaviour
 
 			if (panel != null && panel.GetMonsterInfo().GetHP() > 0)
 			{
-				MissionGlobal.Stage.SE.Play(EffectSE.EnemyLockOn);
+				MissionGlobal.Stage.SE.Play(SeID.Decide);
 				panel.LockOn(true);
 				LockOnCursor.ShowOnEnemy(panel.GetCenterPosition());
 			}

@@ -40,11 +40,11 @@ public class EnemySkillAttribute : AbstractEnemySkill
 	public static int GetAttributeBySkillId(int skillId) {
 		int attribute = 0;
 		switch(skillId) {
-		case EnemySkillId.WEAK_LIGHT: attribute = (int)Attribute.Light; break;
-		case EnemySkillId.WEAK_FIRE: attribute = (int)Attribute.Fire; break;
-		case EnemySkillId.WEAK_THUNDER: attribute = (int)Attribute.Thunder; break;
-		case EnemySkillId.WEAK_DARKNESS: attribute = (int)Attribute.Darkness; break;
-		case EnemySkillId.WEAK_WATER: attribute = (int)Attribute.Water; break;
+		case EnemySkillId.AllLight: attribute = MonsterDefines.Attribute.A_LIGHT; break;
+		case EnemySkillId.AllFlare: attribute = MonsterDefines.Attribute.A_FIRE; break;
+		case EnemySkillId.AllTree: attribute = MonsterDefines.Attribute.A_WOOD; break;
+		case EnemySkillId.AllDark: attribute = MonsterDefines.Attribute.A_DARK; break;
+		case EnemySkillId.AllAqua: attribute = MonsterDefines.Attribute.A_WATER; break;
 		}
 		return attribute;
 	}
@@ -118,7 +118,7 @@ public class EnemySkillBlind : AbstractEnemySkill
 			break;
 		case MissionMessage.OnUpdate:
 			if ( IsEnable ) {
-				if(this.SkillId==EnemySkillId.BLINDNESS_HEAVY) PoisonProc();
+				if(this.SkillId==EnemySkillId.PoisonBlind) PoisonProc();
 			}
 			break;
 		case MissionMessage.OnContinue:
@@ -131,7 +131,7 @@ public class EnemySkillBlind : AbstractEnemySkill
 	public override void ForceCancel() {
 		if(IsEnable) {
 			IsEnable = false;
-			if(MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillId.BLINDNESS)==false && MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillId.BLINDNESS_HEAVY)==false)
+			if(MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillId.Blind)==false && MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillId.PoisonBlind)==false)
 				MissionGlobal.Stage.GUI2D.BlindEraserManager.Disable();
 		}
 	}
@@ -371,7 +371,7 @@ public class EnemySkillCoinTower : AbstractEnemySkill {
 	
 	public void EndCutInAnimation() {
 		switch (SkillId) {
-		case EnemySkillId.COIN_TOWER_TYPE2:
+		case EnemySkillId.CoinTowerLR:
 			{
 				CoinTowerManager ctm = MissionGlobal.Stage.Stage3D.DropObjectPool.CoinTower;
 
@@ -706,7 +706,7 @@ public class EnemySkillDisableLeaderSkill : AbstractEnemySkill
 		if(IsEnable)
 		{
 			IsEnable = false;
-			if(!Parent.HasEnableSkill(EnemySkillId.DISABLE_LEADER_SKILL))
+			if(!Parent.HasEnableSkill(EnemySkillId.DisableLeaderSkill))
 			{
 				MissionGlobal.LeaderSkill.SetEnableLeaderSkills(true);
 			}
@@ -778,7 +778,7 @@ public class EnemySkillEject : AbstractEnemySkill {
 		var monsterPanels = MissionGlobal.Stage.GUI2D.MonsterPanels;
 		var monsterLiveStack = new Stack<MonsterPanel2D>();
 		for(var i = 0; i < monsterPanels.Count; i++) {
-			if(!monsterPanels[i].StateMachine.IsStateEnable(MonsterStatusMachineEvent.Disable)) {
+			if(!monsterPanels[i].StateMachine.IsStateEnable(MonsterStateIds.Eject)) {
 				monsterLiveStack.Push(monsterPanels[i]);
 			}
 		}
@@ -812,130 +812,130 @@ public class EnemySkillFactory
 		AbstractEnemySkill instance = null;
 		switch (skillId)
 		{
-		case EnemySkillId.WEAK_LIGHT:
-		case EnemySkillId.WEAK_FIRE:
-		case EnemySkillId.WEAK_THUNDER:
-		case EnemySkillId.WEAK_DARKNESS:
-		case EnemySkillId.WEAK_WATER:
+		case EnemySkillId.AllLight:
+		case EnemySkillId.AllFlare:
+		case EnemySkillId.AllTree:
+		case EnemySkillId.AllDark:
+		case EnemySkillId.AllAqua:
 			instance = new EnemySkillAttribute();
 			break;
-		case EnemySkillId.BOMBER:
+		case EnemySkillId.Bomber:
 			instance = new EnemySkillBomber();
 			break;
-		case EnemySkillId.CHAMELEON:
+		case EnemySkillId.Chameleon:
 			instance = new EnemySkillChameleon();
 			break;
-		case EnemySkillId.CONFUSION:
+		case EnemySkillId.Confusion:
 			instance = new EnemySkillConfusion();
 			break;
-		case EnemySkillId.DELAY:
+		case EnemySkillId.Delay:
 			instance = new EnemySkillDelay();
 			break;
-		case EnemySkillId.EJECT:
+		case EnemySkillId.Eject:
 			instance = new EnemySkillEject();
 			break;
-		case EnemySkillId.GOLD_THIEF:
+		case EnemySkillId.GoldThief:
 			instance = new EnemySkillGoldThief();
 			break;
-		case EnemySkillId.NO_COIN:
+		case EnemySkillId.NoCoin:
 			instance = new EnemySkillNoCoin();
 			break;
-		case EnemySkillId.POISON:
-		case EnemySkillId.POISON_HEAVY:
+		case EnemySkillId.Poison:
+		case EnemySkillId.HighPoison:
 			instance = new EnemySkillPoison();
 			break;
-		case EnemySkillId.POWER_DOWN:
+		case EnemySkillId.PowerDown:
 			instance = new EnemySkillPowerDown();
 			break;
-		case EnemySkillId.POWER_UP:
+		case EnemySkillId.PowerUp:
 			instance = new EnemySkillPowerUp();
 			break;
-		case EnemySkillId.POWER_UP_BOTH:
+		case EnemySkillId.PowerUpBoth:
 			instance = new EnemySkillPowerUpBoth();
 			break;
-		case EnemySkillId.POWER_UP_ON_DAMAGED:
+		case EnemySkillId.PowerUpOnDamaged:
 			instance = new EnemySkillPowerUpOnDamaged();
 			break;
-		case EnemySkillId.POWER_ZERO:
+		case EnemySkillId.PowerZeroAttribute:
 			instance = new EnemySkillPowerZeroAttribute();
 			break;
-		case EnemySkillId.REANIMATION:
+		case EnemySkillId.Revive:
 			instance = new EnemySkillRevive();
 			break;
-		case EnemySkillId.SHOT_LIMIT:
+		case EnemySkillId.LockOnLimit:
 			instance = new EnemySkillLockOnLimit();
 			break;
-		case EnemySkillId.SKILL_CANCEL:
+		case EnemySkillId.SkillCancel:
 			instance = new EnemySkillSkillCancel();
 			break;
-		case EnemySkillId.TIMER_BOMB:
+		case EnemySkillId.TimerBomb:
 			instance = new EnemySkillTimerBomb();
 			break;
-		case EnemySkillId.TIMER_HEAL:
+		case EnemySkillId.TimerHeal:
 			instance = new EnemySkillTimerHeal();
 			break;
-		case EnemySkillId.SLEEP:
+		case EnemySkillId.Sleep:
 			instance = new EnemySkillSleep();
 			break;
-		case EnemySkillId.SMALL_COIN:
+		case EnemySkillId.SmallSilver:
 			instance = new EnemySkillSmallCoin();
 			break;
-		case EnemySkillId.COIN_TOWER_TYPE2:
+		case EnemySkillId.CoinTowerLR:
 			instance = new EnemySkillCoinTower();
 			break;
-		case EnemySkillId.CHANGE_COMMAND:
+		case EnemySkillId.Shuffle:
 			instance = new EnemySkillShuffle();
 			break;
-		case EnemySkillId.POWER_ZERO_OTHER:
+		case EnemySkillId.PowerZeroOther:
 			instance = new EnemySkillPowerZeroOther();
 			break;
-		case EnemySkillId.ONE_FOR_ALL:
+		case EnemySkillId.OneForAll:
 			instance = new EnemySkillOneForAll();
 			break;
-		case EnemySkillId.ATTACK_SPEED_UP:
+		case EnemySkillId.AttackSpeedUp:
 			instance = new EnemySkillAttackSpeedUp();
 			break;
-		case EnemySkillId.PANEL_SHIFT:
+		case EnemySkillId.ShortPusher:
 			instance = new EnemySkillShortPusher();
 			break;
-		case EnemySkillId.STOP_CRITICAL:
+		case EnemySkillId.StopCritical:
 			instance = new EnemySkillStopCritical();
 			break;
-		case EnemySkillId.COMBO_LIMIT:
+		case EnemySkillId.ComboLimit:
 			instance = new EnemySkillComboLimit();
 			break;
-		case EnemySkillId.COIN_HEAL_WEAK:
+		case EnemySkillId.CureCoinWeak:
 			instance = new EnemySkillCureCoinWeak();
 			break;
-		case EnemySkillId.DISABLE_LEADER_SKILL:
+		case EnemySkillId.DisableLeaderSkill:
 			instance = new EnemySkillDisableLeaderSkill();
 			break;
-		case EnemySkillId.GOLD_THIEF_HIGH:
+		case EnemySkillId.GoldThiefHigh:
 			instance = new EnemySkillGoldThiefHigh();
 			break;
-		case EnemySkillId.BLINDNESS:
-		case EnemySkillId.BLINDNESS_HEAVY:
+		case EnemySkillId.Blind:
+		case EnemySkillId.PoisonBlind:
 			instance = new EnemySkillBlind();
 			break;
-		case EnemySkillId.BOMBER_HALF:
+		case EnemySkillId.BomberHalfDeath:
 			instance = new EnemySkillBomberHalfDeath();
 			break;
-		case EnemySkillId.PANEL_QUAKE:
+		case EnemySkillId.PusherShake:
 			instance = new EnemySkillPusherShake();
 			break;
-		case EnemySkillId.AT_DOWN:
+		case EnemySkillId.FallAT:
 			instance = new EnemySkillFallAT();
 			break;
-		case EnemySkillId.DISABLE_CONTROL:
+		case EnemySkillId.LowComboBlock:
 			instance = new EnemySkillLowComboBlock();
 			break;
-		case EnemySkillId.HP_SMALL_COIN:
+		case EnemySkillId.AttackForHeal:
 			instance = new EnemySkillAttackForHeal();
 			break;
-		case EnemySkillId.SIDE_ATTACKER:
+		case EnemySkillId.SideAttacker:
 			instance = new EnemySkillSideAttacker();
 			break;
-		case EnemySkillId.DAMAGE_LIMIT:
+		case EnemySkillId.DamageLimit:
 			instance = new EnemySkillDamageLimit();
 			break;
 		default:

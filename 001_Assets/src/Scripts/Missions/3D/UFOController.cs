@@ -187,7 +187,7 @@ public class UFOController : MonoBehaviour
 			UFOParam.HP--;
 		
 		// Sound
-		MissionGlobal.Stage.SE.Play(SoundManager.SEType.MISSION_SE_UFOHIT);
+		MissionGlobal.Stage.SE.Play(SeID.Hit);
 
 		// Disp
 		AnimationStateHit.StartAnimation(UFOParam.AnimationFileHit);

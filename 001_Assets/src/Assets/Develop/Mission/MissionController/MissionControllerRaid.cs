@@ -371,7 +371,7 @@ public class MissionControllerRaid : MissionControllerBase
 					}
 
 					//	通知
-					MissionMessageProxy.SendToAll( MissionMessage.OnRoundInit );
+					MissionMessageProxy.SendToAll( MissionMessage.OnRoundInit, null );
 
 					ChangeState(0.0f, State.RaidStart);
 				}
@@ -400,7 +400,7 @@ public class MissionControllerRaid : MissionControllerBase
 					MissionGlobal.Stage.GUI2D.InformationPanel.ShowFight();
 
 					//	通知
-					MissionMessageProxy.SendToAll( MissionMessage.OnRoundStart );
+					MissionMessageProxy.SendToAll( MissionMessage.OnRoundStart, null );
 
 
 					ChangeState(0.0f, State.RoundPlaying);
@@ -411,18 +411,18 @@ public class MissionControllerRaid : MissionControllerBase
 					MissionGlobal.Stage.GUI2D.CheckEnableLockOn();
 					if (CheckRaidBossEscape()) {
 						//	敗北
-						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd );
+						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd, null );
 						ChangeState(0.0f, State.RaidBossEscape);
 
 					} else if (CheckRaidBossDefeated()) {
 
 						//	勝利
-						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd );
+						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd, null );
 						ChangeState(0.0f, State.RoundClear);
 					} else if (CheckDeadMyMonsters(false)) {
 
 					// ボスを経由しない敗北
-						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd );
+						MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd, null );
 						ChangeState(0.0f, State.RaidBossEscape);
 					}
 				}
@@ -547,7 +547,7 @@ public class MissionControllerRaid : MissionControllerBase
 				{
 					MissionGlobal.Log.Log("GameOver");
 
-					MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd );
+					MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd, null );
 
 					//	計測結果
 					MissionGlobal.Mission.Result.ElapsedTime = MissionGlobal.Stage.GUI2D.StopWatch.StopTimer();
@@ -581,7 +581,7 @@ public class MissionControllerRaid : MissionControllerBase
 					MissionGlobal.Mission.Result.LeftoverPurpleCoin += MissionGlobal.Stage.Stage3D.DropObjectPool.Scatter.GetStockNumByType(DropObjectType.CoinPurple);	//	飛び散ったラベルメダル
 
 					//	# 演出が全部終わった時点で通知
-					MissionMessageProxy.SendToAll( MissionMessage.OnCleanUp );
+					MissionMessageProxy.SendToAll( MissionMessage.OnCleanUp, null );
 
 					//	解析
 					MissionGlobal.Auditor.OnGameEnd();
@@ -622,7 +622,7 @@ public class MissionControllerRaid : MissionControllerBase
 
 			MissionGlobal.Stage.GUI2D.GoldCoinCounter.SetCounterText(MissionGlobal.Mission.Result.PurpleCoin);
 
-			MissionMessageProxy.SendToAll( MissionMessage.OnUpdate );
+			MissionMessageProxy.SendToAll( MissionMessage.OnUpdate, null );
 
 			//	解析
 			MissionGlobal.Auditor.OnUpdate();
@@ -689,7 +689,7 @@ public class MissionControllerRaid : MissionControllerBase
 	public override void OnTimeUp()
 	{
 		if (IsRoundPlaying()) {
-			MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd );
+			MissionMessageProxy.SendToAll( MissionMessage.OnRoundEnd, null );
 			ChangeState(0.0f, State.RaidBossEscape);
 		}
 	}

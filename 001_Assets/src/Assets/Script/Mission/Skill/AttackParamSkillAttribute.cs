@@ -17,40 +17,40 @@ public class AttackParamSkillAttribute : AbstractSkillController
 		int id = skillInfo.GetId();
 
 		if(
-			SkillFilter.CHANGE_ATTRIBUTE_BURN_A                 == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_B              == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUID_A            == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUID_B            == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_A              == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_B              == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_SHINE_A             == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_SHINE_B             == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_SHADE_A             == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_SHADE_B             == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_NONE_A              == id 
-			|| SkillFilter.CHANGE_ATTRIBUTE_NONE_B              == id 
+			SkillIds.FlareBoost                 == id 
+			|| SkillIds.FlareFever              == id 
+			|| SkillIds.AquaBoost            == id 
+			|| SkillIds.AquaFever            == id 
+			|| SkillIds.TreeBoost              == id 
+			|| SkillIds.TreeFever              == id 
+			|| SkillIds.LightBoost             == id 
+			|| SkillIds.LightFever             == id 
+			|| SkillIds.DarkBoost             == id 
+			|| SkillIds.DarkFever             == id 
+			|| SkillIds.ClearBoost              == id 
+			|| SkillIds.ClearFever              == id 
 
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_A_SHINE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_A_WOOD         == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_A_SHADE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_A_NONE         == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_SHINE      == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_SHADE      == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_NONE       == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_SHINE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_SHADE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_NONE         == id
+			|| SkillIds.FireWaterBoost        == id
+			|| SkillIds.FireTreeBoost         == id
+			|| SkillIds.FireShadowBoost        == id
+			|| SkillIds.FireLightBoost         == id
+			|| SkillIds.WaterTreeBoost      == id
+			|| SkillIds.WaterShadowBoost      == id
+			|| SkillIds.WaterLightBoost       == id
+			|| SkillIds.TreeShadowBoost        == id
+			|| SkillIds.TreeLightBoost        == id
+			|| SkillIds.ShadowLightBoost         == id
 
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_X_SHINE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_X_WOOD         == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_X_SHADE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_BURN_X_NONE         == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_SHINE      == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_SHADE      == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_NONE       == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_SHINE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_SHADE        == id
-			|| SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_NONE         == id
+			|| SkillIds.FireWaterFever        == id
+			|| SkillIds.FireTreeFever         == id
+			|| SkillIds.FireShadowFever        == id
+			|| SkillIds.FireLightFever         == id
+			|| SkillIds.WaterTreeFever      == id
+			|| SkillIds.WaterShadowFever      == id
+			|| SkillIds.WaterLightFever       == id
+			|| SkillIds.TreeShadowFever        == id
+			|| SkillIds.TreeLightFever        == id
+			|| SkillIds.ShadowLightFever         == id
 		)
 		{
 			return true;

@@ -14,12 +14,12 @@ public class AttributeFlagSet
 	{
 		switch (attribute)
 		{
-		case AttackLogic.ATTR_FIRE  : return Fire  ;
-		case AttackLogic.ATTR_WATER : return Water ;
-		case AttackLogic.ATTR_TREE  : return Tree  ;
-		case AttackLogic.ATTR_SHADOW: return Shadow;
-		case AttackLogic.ATTR_LIGHT : return Light ;
-		case AttackLogic.ATTR_NOTHING             : return Nothing;
+		case MonsterDefines.Attribute.A_FIRE: return Fire  ;
+		case MonsterDefines.Attribute.A_WATER: return Water ;
+		case MonsterDefines.Attribute.A_WOOD: return Tree  ;
+		case MonsterDefines.Attribute.A_DARK: return Shadow;
+		case MonsterDefines.Attribute.A_LIGHT: return Light ;
+		case MonsterDefines.Attribute.A_NONE            : return Nothing;
 		default: return false;
 		}
 	}
@@ -55,50 +55,50 @@ public class AttributeFlagSet
 	{
 		switch (skillId)
 		{
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_A        :
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_B        :
+			case SkillIds.FlareBoost        :
+			case SkillIds.FlareFever        :
 				Fire = true; break;
 				
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUID_A      :
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUID_B      :
+			case SkillIds.AquaBoost      :
+			case SkillIds.AquaFever      :
 				Water = true; break;
 				
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_A        :
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_B        :
+			case SkillIds.TreeBoost        :
+			case SkillIds.TreeFever        :
 				Tree = true; break;
 				
-			case SkillFilter.CHANGE_ATTRIBUTE_SHADE_A       :
-			case SkillFilter.CHANGE_ATTRIBUTE_SHADE_B       :
+			case SkillIds.DarkBoost       :
+			case SkillIds.DarkFever       :
 				Shadow= true; break;
 
-			case SkillFilter.CHANGE_ATTRIBUTE_SHINE_A       :
-			case SkillFilter.CHANGE_ATTRIBUTE_SHINE_B       :
+			case SkillIds.LightBoost       :
+			case SkillIds.LightFever       :
 				Light = true; break;
 
-			case SkillFilter.CHANGE_ATTRIBUTE_NONE_A        :
-			case SkillFilter.CHANGE_ATTRIBUTE_NONE_B        :
+			case SkillIds.ClearBoost        :
+			case SkillIds.ClearFever        :
 				Nothing = true; break;
 
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_A_SHINE  :
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_X_SHINE  : Fire = true; Water = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_A_WOOD   :
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_X_WOOD   : Fire = true; Tree  = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_A_SHADE  :
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_X_SHADE  : Fire = true; Shadow= true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_A_NONE   :
-			case SkillFilter.CHANGE_ATTRIBUTE_BURN_X_NONE   : Fire = true; Light = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_SHINE:
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_SHINE: Water= true; Tree  = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_SHADE:
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_SHADE: Water= true; Shadow= true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_A_NONE :
-			case SkillFilter.CHANGE_ATTRIBUTE_LIQUIT_X_NONE : Water= true; Light = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_SHINE  :
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_SHINE  : Tree = true; Shadow= true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_SHADE  :
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_SHADE  : Tree = true; Light = true; break;
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_A_NONE   :
-			case SkillFilter.CHANGE_ATTRIBUTE_WOOD_X_NONE   : Shadow=true; Light = true; break;
+			case SkillIds.FireWaterBoost  :
+			case SkillIds.FireWaterFever  : Fire = true; Water = true; break;
+			case SkillIds.FireTreeBoost   :
+			case SkillIds.FireTreeFever   : Fire = true; Tree  = true; break;
+			case SkillIds.FireShadowBoost  :
+			case SkillIds.FireShadowFever  : Fire = true; Shadow= true; break;
+			case SkillIds.FireLightBoost   :
+			case SkillIds.FireLightFever   : Fire = true; Light = true; break;
+			case SkillIds.WaterTreeBoost:
+			case SkillIds.WaterTreeFever: Water= true; Tree  = true; break;
+			case SkillIds.WaterShadowBoost:
+			case SkillIds.WaterShadowFever: Water= true; Shadow= true; break;
+			case SkillIds.WaterLightBoost :
+			case SkillIds.WaterLightFever : Water= true; Light = true; break;
+			case SkillIds.TreeShadowBoost  :
+			case SkillIds.TreeShadowFever  : Tree = true; Shadow= true; break;
+			case SkillIds.TreeLightBoost  :
+			case SkillIds.TreeLightFever  : Tree = true; Light = true; break;
+			case SkillIds.ShadowLightBoost   :
+			case SkillIds.ShadowLightFever   : Shadow=true; Light = true; break;
 		}
 	}
 }

@@ -147,7 +147,7 @@ public class SkillCutIn : MonoBehaviour
 
 			StartFadeIn();
 
-			MissionGlobal.Stage.SE.Play(EffectSE.Start);
+			MissionGlobal.Stage.SE.Play(SeID.Skill);
 
 			if (param != null)
 			{

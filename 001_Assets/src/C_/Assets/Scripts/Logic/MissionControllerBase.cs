@@ -490,7 +490,7 @@ public abstract class MissionControllerBase : MissionController
 			this.ProceedMonsterAttackTurn( panel, realObject, drop ); // プラスした分は自キャラにだけ適用
 		}
 
-		MissionMessageProxy.SendToMonsters( MissionMessage.OnStatusChanged );
+		MissionMessageProxy.SendToMonsters( MissionMessage.OnStatusChanged, null );
 	}
 	
 	// 攻撃タイミングを進める
@@ -733,7 +733,7 @@ public abstract class MissionControllerBase : MissionController
 			}
 			
 			// その他のアクションスキル系
-			MissionMessageProxy.SendToAll( MissionMessage.OnDropUserCoin );
+			MissionMessageProxy.SendToAll( MissionMessage.OnDropUserCoin, null );
 		}
 	}
 	

@@ -1,4 +1,3 @@
-using ShopDataContext;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using ShopDataContext;
 
 /// <summary>バトル開始初期化処理</summary>
 public class MissionInitializer

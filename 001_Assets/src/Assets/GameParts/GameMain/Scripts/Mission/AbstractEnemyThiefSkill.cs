@@ -39,7 +39,7 @@ public abstract class AbstractEnemyThiefSkill : AbstractEnemySkill
         get
         {
             CurrentMissionData mission = MissionGlobal.Mission;
-            return mission.MissionInfo.IsPvpEvent ? DropObjectType.PvpCoin : DropObjectType.GoldCoin;
+            return mission.MissionInfo.IsPvpEvent ? DropObjectType.CoinPvp : DropObjectType.CoinGold;
         }
     }
 }

@@ -43,7 +43,7 @@ public class EnemySuicideSequence : AbstractAttackSequence {
                     break;
                 }
 
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Enemy_Suicide);
+                MissionGlobal.Stage.SE.Play(SeID.EnemyAttack);
 
                 mirror = MissionGlobal.Skill.Mirror.GetEnableMirrorSkill();
                 EffectScale effectScale = EffectScale.Normal;
@@ -74,7 +74,7 @@ public class EnemySuicideSequence : AbstractAttackSequence {
                     break;
                 }
 
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Enemy_DirectDamage);
+                MissionGlobal.Stage.SE.Play(SeID.EnemyHit);
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutMyMonsterDamageEffect();
 
                 WaitNextState(0.01f, AttackState.VibeEnemy);
@@ -106,7 +106,7 @@ public class EnemySuicideSequence : AbstractAttackSequence {
 
                 // damage to monster
                 MissionGlobal.Mission.MyMonsterTeam.MinusHP(point);
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Enemy_DirectDamage);
+                MissionGlobal.Stage.SE.Play(SeID.EnemyHit);
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutJumpCounterEffect(CalcPlayerDamageCounterPosition(attackerPanel.transform.position, MissionGlobal.Stage.GUI2D.MonsterPosition, 0), point, FontDefines.DamageColorFire, false);
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutMyMonsterDamageEffect();
 
@@ -117,7 +117,7 @@ public class EnemySuicideSequence : AbstractAttackSequence {
                 WaitNextState(0.5f, AttackState.Finalize);
                 break;
             case AttackState.BarrierBump:
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Enemy_DirectDamage);
+                MissionGlobal.Stage.SE.Play(SeID.EnemyHit);
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutEffect(bullet.GetBarrierEffectWrap().transform.position, MissionGlobal.Stage.GUI2D.EffectObjectPool.effectMirrorDamage);
 
                 MissionMessageProxy.SendToEnemy(MissionMessage.OnAttackSuicideFailedByMirror, null, attackerPanel);

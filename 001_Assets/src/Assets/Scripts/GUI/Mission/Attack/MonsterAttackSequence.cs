@@ -64,7 +64,7 @@ public class MonsterAttackSequence : AbstractAttackSequence {
 
         switch (state) {
             case AttackState.MoveOneStep:
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Damage_Shot);
+                MissionGlobal.Stage.SE.Play(SeID.Attack);
 
                 locus = CheckLocus(sequence);
 

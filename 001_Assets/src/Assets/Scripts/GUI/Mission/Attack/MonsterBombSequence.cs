@@ -40,7 +40,7 @@ public class MonsterBombSequence : AbstractAttackSequence {
                 WaitNextState(0.3f, AttackState.VibeEnemy);
                 break;
             case AttackState.VibeEnemy:
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Ability_Bomb);
+                MissionGlobal.Stage.SE.Play(SeID.BombGet);
                 MissionGlobal.Stage.GUI2D.EffectObjectPool.PutMyMonsterDamageEffect();
 
                 // vibe monster panel

@@ -51,7 +51,7 @@ public class MonsterConfusionSequence : AbstractAttackSequence {
 
         switch (state) {
             case AttackState.MoveOneStep:
-                MissionGlobal.Stage.SE.Play((int)SEDefines.Damage_Shot);
+                MissionGlobal.Stage.SE.Play(SeID.Attack);
 
                 // bullet trigger
                 EffectScale effectScale = AttackLogic.GetEffectScale(attacker, damageRatio);

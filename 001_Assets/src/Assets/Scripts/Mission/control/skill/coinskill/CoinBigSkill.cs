@@ -59,7 +59,7 @@ public class CoinBigSkill : AbstractSkillController
 						    drop = DropObjectType.CoinSilverGiga;
 						    break;
 					}
-					MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakSilverCoin);
+					MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.SmallSilver);
 					MissionGlobal.Stage.Stage3D.DropObjectPool.DropObject(drop,MissionGlobal.Stage.Stage3D.DropObjectPool.GetDropUserCoinPosition(),true,"BigSilver");
 				}
 			}

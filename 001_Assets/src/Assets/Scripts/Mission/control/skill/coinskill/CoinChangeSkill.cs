@@ -80,7 +80,7 @@ public class CoinChangeSkill : AbstractSkillController
 	// コインをグリーンに変える.
 	void DoCureChange(int ratio)
 	{
-		MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakSilverCoin);
+		MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.SmallSilver);
 		var dropObjs = MissionGlobal.Stage.Stage3D.DropObjectPool.GetAllObject();
 		coins.Clear();
 		for (int i = 0; i < dropObjs.Count; i++)

@@ -157,8 +157,8 @@ public class CoinFallSkill : AbstractSkillController
 		var addCoin = Mathf.CeilToInt(MissionGlobal.Mission.Result.GoldCoin * ratio * 0.01f);
 		if(addCoin <= 0) return;
 		
-		MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakGoldCoin);
-		MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakUserCoin);
+		MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.GoldThiefHigh);
+		MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.GoldThief);
 
 		// 数値決定
 		MissionGlobal.Mission.Result.GoldCoin -= addCoin;

@@ -54,7 +54,7 @@ public class CoinHealSkill : AbstractSkillController
 					if(id == 124) timeHealAll.Add(info);
                     if(id == 160 || id == 161) timeHealRatio.Add(info);
                     PutBuildUpEffect2MonsterAll();
-                    MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakCureCoin);
+                    MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.CureCoinWeak);
                 }
             }
         }
@@ -81,7 +81,7 @@ public class CoinHealSkill : AbstractSkillController
 			    break;
 
             case DropObjectType.CoinGreen:
-		        if (MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillID.WeakCureCoin))
+		        if (MissionGlobal.EnemySkill.HasEnableSkill(EnemySkillId.CureCoinWeak))
 			        ratio = EnemySkillCureCoinWeak.RatioWeak;
 		        else
 		        {

@@ -55,7 +55,7 @@ public class CoinLampSkill : AbstractSkillController
 					{
 						case 213:	// クイックシューズ.
 							// 遅延を打ち消す.
-							MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakWalk,
+							MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.Delay,
 							         MissionGlobal.Stage.GUI2D.GetMonsterPanel(info.GetOwner()));
 							MergeSkill(info,timeQuick);
 							SyncQuickSkill();
@@ -64,7 +64,7 @@ public class CoinLampSkill : AbstractSkillController
 						case 214: // 固定時間クイックシューズ
 						case 1002:
 							// 遅延を打ち消す.
-							MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakWalk);
+							MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.Delay);
 							AddSkillAndEffectAll(info,timeQuickAll);
 							SyncQuickSkill();
 							break;

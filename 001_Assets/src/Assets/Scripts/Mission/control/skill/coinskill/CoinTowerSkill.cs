@@ -76,7 +76,7 @@ public class CoinTowerSkill : AbstractSkillController
 						pool.CoinTower.AddCoin(pool.CoinTower.CoinTowerWest,DropObjectType.CoinSilver,info.GetSkillValue());						
 						break;
 					case 113:	// 上層塔.
-						MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakCoinTower);
+						MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.CoinTowerLR);
 						pool.CoinTower.AddCoin(pool.CoinTower.CoinTowerCentral,DropObjectType.CoinSilver,info.GetSkillValue());						
 						break;
 					case 112:	// 後援塔.
@@ -110,7 +110,7 @@ public class CoinTowerSkill : AbstractSkillController
 						pool.CoinTower.AddCoin(pool.CoinTower.BigTwinTower,DropObjectType.CoinSilverBig,info.GetSkillValue());						
 						break;
 					case 222:	// キュアタワー
-						MissionGlobal.EnemySkill.ForceCancel(EnemySkillID.WeakCoinTower);
+						MissionGlobal.EnemySkill.ForceCancel(EnemySkillId.CoinTowerLR);
 						pool.CoinTower.AddCoin(pool.CoinTower.CoinTowerCentral,DropObjectType.CoinGreen,info.GetSkillValue());						
 						break;
 				}

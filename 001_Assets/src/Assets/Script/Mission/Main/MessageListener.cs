@@ -1,0 +1,7 @@
+/// <summary>
+/// MissionMessage を受け取るもの（スキル、ギミック、モンスターのステート）
+/// </summary>
+public interface MessageListener
+{
+	void OnMessage(MissionMessage type, object msg);
+}

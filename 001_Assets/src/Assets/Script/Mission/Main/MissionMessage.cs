@@ -1,0 +1,35 @@
+/// <summary>
+/// MissionMessageProxy が配るメッセージの種類
+/// </summary>
+public enum MissionMessage
+{
+	OnUpdate,
+	OnRoundInit,
+	OnRoundStart,
+	OnRoundEnd,
+	OnRoundDropBonusGem,
+	OnCleanUp,
+	OnContinue,
+	OnStatusChanged,
+	OnAttackStart,
+	OnAttackEndSuccess,
+	OnAttackCancel,
+	OnAttackFailedByMirror,
+	OnAttackSuicideStart,
+	OnAttackSuicideCancel,
+	OnAttackSuicideFailedByMirror,
+	OnDamaged,
+	OnDamagedOtherEnemy,
+	OnPoisonDamaged,
+	OnDead,
+	OnDeadEnemy,
+	OnEject,
+	OnEjectCancel,
+	OnSleepSkill,
+	OnDropUserCoin,
+	OnDropSideArea,
+	OnDropPoisonBomb,
+	OnDropPoisonBombBig,
+	OnDropConfusionBomb,
+	OnDropSleepBomb,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// ステージのドロップオブジェクトを盗むもの（盗んだら true）
+/// </summary>
+public interface DropObjectThief
+{
+	bool Thief(AbstractDropObject obj);
+}

@@ -321,6 +321,9 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode) { if (mode == ForceMode.VelocityChange) velocity += force; else if (mode == ForceMode.Impulse) velocity += force / mass; sleeping = false; }
 		public void AddTorque(Vector3 torque) { sleeping = false; }
 		public void AddTorque(Vector3 torque, ForceMode mode) { sleeping = false; }
+		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
+		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z)); }
+		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { sleeping = false; }
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { sleeping = false; }
 		public bool IsSleeping() { return sleeping; }

@@ -144,7 +144,7 @@ public class MissionControllerTutorial : MissionControllerBase
 // Round 01
 		case State.Round01Init:
 			MissionGlobal.Stage.Stage3D.CoinSetupper.SetupFloor(CoinSetupPattern.PatternTutorialCoin, CoinSetupPattern.PatternTutorialSkillBox, 0);
-			MissionGlobal.Stage.Stage3D.DropObjectPool.SetPause(false);
+			MissionGlobal.Stage.Stage3D.DropObjectPool.SetPause(false, false);
 
 			MissionGlobal.Stage.GUI2D.LockOnEnemy(null);
 			MissionGlobal.Stage.GUI2D.RoundNumber.SetRoundNumber(MissionGlobal.Mission.CurrentRoundId + 1, MissionGlobal.Mission.TotalRoundNum);

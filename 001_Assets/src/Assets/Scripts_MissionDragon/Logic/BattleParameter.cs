@@ -457,7 +457,7 @@ public class EnemySkillComboLimit : AbstractEnemySkill {
 				MissionGlobal.Attack.StartAttack(new ProcAttack(
 					ProcAttack.ProcType.EnemyToMonsters,
 					Owner,
-					1.0f
+					1.0f, null
 					));
 			}
 		}

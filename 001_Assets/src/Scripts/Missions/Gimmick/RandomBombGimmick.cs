@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.UI;
 using Dorbetor.PELRILIO.DragonFever;
 
 public class RandomBombGimmick : AbstractCountDownBombGimmick

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.UI;
 using Dorbetor.PELRILIO.DragonFever;
 
 public class UFOGimmick : AbstractGimmick

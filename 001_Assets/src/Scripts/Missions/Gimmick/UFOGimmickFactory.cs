@@ -1,5 +1,4 @@
 using System;
-using Dorbetor.PELRILIO.DragonFever.UI;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 
 public class UFOGimmickFactory

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dorbetor.PELRILIO.DragonFever.UI;
 using Dorbetor.PELRILIO.DragonFever;
 
 public class UFOGimmickGUI : MonoBehaviour

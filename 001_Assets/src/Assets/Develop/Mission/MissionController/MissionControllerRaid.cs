@@ -338,7 +338,7 @@ public class MissionControllerRaid : MissionControllerBase
 				{
 					MissionGlobal.Log.Log("RaidShowStockPurpleCoin");
 
-					MissionGlobal.Stage.Stage3D.DropObjectPool.SetPause(false);
+					MissionGlobal.Stage.Stage3D.DropObjectPool.SetPause(false, false);
 
 					if (StockPurpleCoin > 0) {
 

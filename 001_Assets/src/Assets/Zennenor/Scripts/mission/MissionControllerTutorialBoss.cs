@@ -77,7 +77,7 @@ public class MissionControllerTutorialBoss : MissionControllerBase
 		case State.Round01Init:
 			MissionGlobal.Stage.GUI2D.LockOnEnemy(null);
 			MissionGlobal.Stage.GUI2D.RoundNumber.SetRoundNumber(MissionGlobal.Mission.CurrentRoundId + 1, MissionGlobal.Mission.TotalRoundNum);
-			MissionInitializer.ShowEnemies(MissionGlobal.Mission.IsFinalRound());
+			MissionInitializer.ShowEnemies(MissionGlobal.Mission.IsFinalRound(), false);
 			MissionGlobal.Stage.GUI2D.SetVisibleEnemyExtentionGUI(true);
 			MissionGlobal.Attack.EnemyHPLimiter = 0.5f;
 		

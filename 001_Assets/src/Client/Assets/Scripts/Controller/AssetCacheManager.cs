@@ -35,4 +35,10 @@ public class AssetCacheManager : MonoBehaviour
     {
         return (CacheUsed.ContainsKey(key))? CacheUsed[key] : 0;
     }
+
+    public T Load<T>(string key) where T : UnityEngine.Object
+    {
+        UnityEngine.Object obj;
+        return Cache.TryGetValue(key, out obj) ? obj as T : null;
+    }
 }

@@ -41,7 +41,7 @@ public class MissionControllerNormal : MissionControllerBase
 	protected virtual int CoinsCollected { get { return MissionGlobal.Mission.Result.GoldCoin; } }
 
 	// ボーナス玉
-	Dorbetor.PELRILIO.DragonFever.Protocol.DropObjectType Gem;
+	DropObjectType Gem;
 
     /// <summary>
     /// ポーズ可能な状態かを取得
@@ -326,7 +326,7 @@ public class MissionControllerNormal : MissionControllerBase
 			MissionGlobal.Stage.Stage3D.DropObjectPool.SetPause(true, true);
 			MissionGlobal.Stage.Stage3D.Dozer.SetPause(true);
 
-			MissionGlobal.Mission.Result.LeftoverPurpleCoin = MissionGlobal.Stage.Stage3D.DropObjectPool.GetStageObjectNum(Dorbetor.PELRILIO.DragonFever.Protocol.DropObjectType.CoinPurple);
+			MissionGlobal.Mission.Result.LeftoverPurpleCoin = MissionGlobal.Stage.Stage3D.DropObjectPool.GetStageObjectNum(DropObjectType.CoinPurple);
 			MissionMessageProxy.SendToAll(MissionMessage.OnCleanUp, null);
 
             MissionGlobal.Auditor.OnGameEnd();

@@ -83,7 +83,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 			result.Add(3, 0);
 			foreach(var team in teamsByRound.Values)
 			{
-				foreach(MonsterInfo monster in team.GetMonsters())
+				foreach(var monster in team.GetMonsters())
 				{
 					result[monster.Attribute] += monster.GetAttackPoint() / monster.DefaultAttackTurn;
 				}
@@ -104,7 +104,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 			var totalAttackPoint = 0;
 			foreach(var team in teamsByRound.Values)
 			{
-				foreach(MonsterInfo monster in team.GetMonsters())
+				foreach(var monster in team.GetMonsters())
 				{
 					totalAttackPoint += monster.GetAttackPoint() / monster.DefaultAttackTurn;
 				}
@@ -116,7 +116,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 			var teamPoint = 0;
 			foreach(var team in teamsByRound.Values)
 			{
-				foreach(MonsterInfo monster in team.GetMonsters())
+				foreach(var monster in team.GetMonsters())
 				{
 					teamPoint += monster.DefaultAttackTurn;
 				}
@@ -128,7 +128,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 			var uids = new System.Collections.Generic.List<long>(monsters.Count);
 			foreach(var team in teamsByRound.Values)
 			{
-				foreach(MonsterInfo monster in team.GetMonsters())
+				foreach(var monster in team.GetMonsters())
 				{
 					uids.Add(monster.Uid);
 				}

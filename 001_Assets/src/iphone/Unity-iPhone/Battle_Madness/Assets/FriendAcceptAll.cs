@@ -2,7 +2,6 @@ using System.Collections;
 using System.Text;
 using System.Collections.Generic;
 using E = Dorbetor.PELRILIO.DragonFever.Protocol;
-using Network = Dorbetor.PELRILIO.DragonFever.Network;
 
 /// <summary>
 /// フレンドリクエストを一括承認するクラス.
@@ -71,7 +70,7 @@ public class FriendAcceptAll : UnityEngine.MonoBehaviour
 		});
 		yield return this.StartCoroutine(ServerConnection.PostRequest() );
 
-		if( response != null && response.Result == E.RESULT_CODE.SUCCESS )
+		if( response != null && response.Result == ResultCode.SUCCESS )
 		{
 			// 全承認が成功したら、リストを生成し、メッセージと共にダイアログを表示（タップで閉じる）
 			StringBuilder sb = new StringBuilder();

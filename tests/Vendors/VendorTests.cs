@@ -104,7 +104,9 @@ public class VendorTests
 			Assert.True(UnityPlayer.RunUntil(() => !ItemButton.IsBusy));
 			Assert.True(dialog.IsOpen);
 			Assert.Equal(StaticMessage.GetMessage("$_BILLING_ERROR_ANDROID"), dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text);
-			UnityPlayer.RunFrames(30);
+			Assert.True(UnityPlayer.RunUntil(() => !dialog.panel.IsTransitioning));
+			Tap(dialog.buttons[0]);
+			Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
 			Assert.Empty(sent);
 			Assert.Equal(string.Empty, PlayerPrefs.GetString("recipt", string.Empty));
 		}

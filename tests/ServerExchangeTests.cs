@@ -5,7 +5,7 @@ using Xunit;
 public class ServerExchangeTests
 {
 	// The first scene's NetworkManager with its ConnectionUtility, pointed at the server stand-in by the game's settings.
-	static GameServer StartServer()
+	internal static GameServer StartServer()
 	{
 		TestPlayer.Start();
 		var server = new GameServer();

@@ -39,4 +39,30 @@ static class JobPlayer
 		NetworkManager.Controller.PostRequest();
 		Xunit.Assert.True(UnityPlayer.RunUntil(() => synced == true));
 	}
+
+	/// <summary>A part of a scene: a component on a child object of the given parent.</summary>
+	public static T Part<T>(string name, Component parent) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>A sprite with no animation states, as the scenes' plain sprites are.</summary>
+	public static SimSprite Sprite(string name, Component parent)
+	{
+		var sprite = Part<SimSprite>(name, parent);
+		sprite.states = new TextureAnim[0];
+		return sprite;
+	}
+
+	/// <summary>An object to be copied with Instantiate, as a prefab is: it never wakes itself, its copies do.</summary>
+	public static GameObject Prefab(string name)
+	{
+		var holder = new GameObject("Prefabs");
+		holder.SetActive(false);
+		var prefab = new GameObject(name);
+		prefab.transform.parent = holder.transform;
+		return prefab;
+	}
 }

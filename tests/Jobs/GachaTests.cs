@@ -5,36 +5,15 @@ using Xunit;
 
 public class GachaTests
 {
-	static GameObject Hidden(string name, Component parent)
-	{
-		GameObject go = JobPlayer.Part<Transform>(name, parent).gameObject;
-		go.SetActive(false);
-		return go;
-	}
-
-	// The summoning demo of the GachaEvent scene, as far as it goes before the player opens the box; its background
-	// and buttons are hidden until a summon.
+	// The summoning demo of the GachaEvent scene, as far as it goes before the player opens the box.
 	static GachaEvent Demo()
 	{
 		var root = new GameObject("GachaEvent");
 		root.SetActive(false);
-		var demo = root.AddComponent<GachaEvent>();
-		demo.rareMonsterTwincle = JobPlayer.Prefab("RareMonsterTwincle");
-		demo.animationBG = Hidden("AnimationBG", demo);
-		demo.boxTwincle = JobPlayer.Part<Animation>("BoxTwincle", demo);
-		demo.boxAnim = JobPlayer.Sprite("BoxAnim", demo);
-		demo.boxAnim.gameObject.AddComponent<Animation>();
-		demo.gachamonAnim = JobPlayer.Sprite("GachamonAnim", demo);
-		demo.gachamonAnim.gameObject.AddComponent<Animation>();
-		demo.boxSprite = JobPlayer.Sprite("Box", demo);
-		demo.gachamonSprite = JobPlayer.Sprite("Gachamon", demo);
-		demo.openButton = Hidden("OpenButton", demo);
-		demo.closeButton = Hidden("CloseButton", demo);
-		demo.retryButton = Hidden("RetryButton", demo);
-		demo.closeOnlyButton = Hidden("CloseOnlyButton", demo);
+		JobPlayer.Fill(root.AddComponent<GachaEvent>());
 		root.SetActive(true);
 		new GameObject("MonsterDetailDialog").AddComponent<MonsterDetailDialog>();
-		return demo;
+		return root.GetComponent<GachaEvent>();
 	}
 
 	// The miracle gacha menu with its panel prefab (texts, the pickup monster panels, the roll button) and the demo.
@@ -46,16 +25,10 @@ public class GachaTests
 		GameObject item = JobPlayer.Prefab("GachaPanelMiracle");
 		item.AddComponent<UIListItemContainer>();
 		var panel = JobPlayer.Part<GachaPanelMiracle>("Panel", item.transform);
-		GameObject monster = JobPlayer.Prefab("MonsterPanel");
-		monster.AddComponent<TutorialMonsterImage>();
-		monster.AddComponent<Animation>();
-		panel.monsterPanelPrefab = monster;
-		panel.monsterPanelContainer = JobPlayer.Part<Transform>("Monsters", panel).gameObject;
-		foreach (string name in new[] { "titleText", "limitText", "largeButtonText", "largeButtonDoText", "monsterNameText",
-			"monsterParameterText", "giftText", "ownCoinDualTextRainbowCoin", "ownCoinDualTextPremiumTicket", "ownCoinSingleText" })
-			typeof(GachaPanelMiracle).GetField(name).SetValue(panel, JobPlayer.Part<SpriteText>(name, panel));
-		foreach (string name in new[] { "gift", "monsterEvolutionBefore", "monsterEvolutionAfter", "ownCoinDual", "ownCoinSingle" })
-			typeof(GachaPanelMiracle).GetField(name).SetValue(panel, JobPlayer.Part<Animation>(name, panel).gameObject);
+		panel.monsterPanelPrefab = JobPlayer.Prefab("MonsterPanel");
+		panel.monsterPanelPrefab.AddComponent<TutorialMonsterImage>();
+		panel.monsterPanelPrefab.AddComponent<Animation>();
+		JobPlayer.Fill(panel);
 		var roll = JobPlayer.Part<UIButton>("LargeButton", panel);
 		roll.gameObject.AddComponent<BoxCollider>();
 		roll.scriptWithMethodToInvoke = panel;

@@ -1,4 +1,5 @@
 using Dorbetor.PELRILIO.DragonFever.Client;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
@@ -64,5 +65,37 @@ static class JobPlayer
 		var prefab = new GameObject(name);
 		prefab.transform.parent = holder.transform;
 		return prefab;
+	}
+
+	/// <summary>
+	/// The parts behind a component's public fields still empty, each a child named after its field: an object for a
+	/// GameObject field (hidden, as the menus show their parts when they come to them; animated, as the scenes' parts
+	/// are), a text, sprite, bar or animation for a field of that type.
+	/// </summary>
+	public static void Fill(Component owner)
+	{
+		foreach (FieldInfo field in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (field.GetValue(owner) as Object != null)
+				continue;
+			if (field.FieldType == typeof(GameObject))
+			{
+				var part = Part<Animation>(field.Name, owner).gameObject;
+				part.SetActive(false);
+				field.SetValue(owner, part);
+			}
+			else if (field.FieldType == typeof(SimSprite))
+			{
+				SimSprite sprite = Sprite(field.Name, owner);
+				sprite.gameObject.AddComponent<Animation>();
+				field.SetValue(owner, sprite);
+			}
+			else if (field.FieldType == typeof(SpriteText) || field.FieldType == typeof(UIProgressBar) || field.FieldType == typeof(Animation))
+			{
+				var part = new GameObject(field.Name);
+				part.transform.parent = owner.transform;
+				field.SetValue(owner, part.AddComponent(field.FieldType));
+			}
+		}
 	}
 }

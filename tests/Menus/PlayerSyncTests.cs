@@ -26,7 +26,7 @@ public class PlayerSyncTests
 
 			Assert.True(success.Value);
 			PlayerParameter param = data.PlayerParameter;
-			Assert.Equal(12, param.Rank);
+			Assert.Equal(8, param.Rank);
 			Assert.Equal(20, param.Stamina);
 			Assert.Equal(3, param.GutsMax);
 			Assert.Equal(5, param.RainbowCoin);

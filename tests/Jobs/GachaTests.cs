@@ -1,5 +1,6 @@
-using Dorbetor.PELRILIO.DragonFever.Client;
 using System.Collections.Generic;
+using Dorbetor.PELRILIO.DragonFever.Client;
+using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -65,6 +66,36 @@ public class GachaTests
 			Assert.True(UnityPlayer.RunUntil(() => menu.gachaEvent.openButton.activeSelf));
 
 			Assert.Equal(new List<int> { 1, -1 }, panel.Gacha.MonsterCounts);
+			Assert.False(menu.isBusy);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	// Job 12: a roll the player can't pay for (rainbow coins short of the price) is not asked for; the panel offers the
+	// shop instead, and declining leaves the gacha ready to roll.
+	[Fact]
+	public void RollShortOfCoinsOffersTheShopInstead()
+	{
+		var server = JobPlayer.Start();
+		try
+		{
+			JobPlayer.SyncPlayer();
+			PlayerDataUtility.PlayerParameter.Setup(new MessageGetResourcesResponse(0, new List<MessageResourceInfo> { new MessageResourceInfo(100, 4) }));
+			ModalDialogS dialog = HomeTests.SmallDialog();
+			GachaMiracleMenu menu = MiracleMenu();
+			UnityPlayer.RunFrames(2);
+			menu.RequestMenuOpen();
+			Assert.True(UnityPlayer.RunUntil(() => menu.scrollList.Count == 2));
+
+			HomeTests.Tap(menu.scrollList.transform.Find("GachaPanelMiracle(Clone)/Panel/LargeButton").GetComponent<UIButton>());
+			Assert.True(UnityPlayer.RunUntil(() => dialog.IsOpen && !dialog.panel.IsTransitioning));
+			Assert.Equal(StaticMessage.GetMessage("$_GACHA_LACK_RAINBOW_COIN"), dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text);
+			HomeTests.Tap(dialog.buttons[2]);
+			Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
+			Assert.True(menu.canRollMiracleGacha);
 			Assert.False(menu.isBusy);
 		}
 		finally

@@ -15,13 +15,13 @@ static class JobPlayer
 		MenuPlayer.LoadTables();
 		Transform observer = HomeTests.Residents().loader.transform.parent;
 		new GameObject("GameDataStrap").AddComponent<GameData>();
-		new GameObject("CurrentMissionData").transform.parent = observer;
-		observer.Find("CurrentMissionData").gameObject.AddComponent<CurrentMissionData>();
+		var data = new GameObject("CurrentMissionData");
+		data.transform.parent = observer;
+		data.AddComponent<CurrentMissionData>();
 		var root = new GameObject("Tips");
 		root.SetActive(false);   // its parts are set before they wake, as in the scene
 		var tips = root.AddComponent<Tips>();
-		tips.panel = new GameObject("Panel");
-		tips.panel.transform.parent = root.transform;
+		tips.panel = Part<Transform>("Panel", tips).gameObject;
 		tips.message = tips.panel.AddComponent<SpriteText>();
 		tips.nowloading = tips.panel.AddComponent<SimpleAtlasSprite>();
 		tips.nowloading.states = new SimpleAtlasSprite.TextureAtlas[0];
@@ -91,11 +91,7 @@ static class JobPlayer
 				field.SetValue(owner, sprite);
 			}
 			else if (field.FieldType == typeof(SpriteText) || field.FieldType == typeof(UIProgressBar) || field.FieldType == typeof(Animation))
-			{
-				var part = new GameObject(field.Name);
-				part.transform.parent = owner.transform;
-				field.SetValue(owner, part.AddComponent(field.FieldType));
-			}
+				field.SetValue(owner, Part<Transform>(field.Name, owner).gameObject.AddComponent(field.FieldType));
 		}
 	}
 }

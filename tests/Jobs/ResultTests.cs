@@ -5,27 +5,18 @@ using Xunit;
 
 public class ResultTests
 {
-	// The MissionResult scene's menu: its texts, buttons and panels, and the experience bar.
-	static T ResultMenu<T>() where T : AbstractMissionResultMenu
+	// The MissionResult scene's menu: its texts, buttons and panels (no jewels won), and the experience bar.
+	static MissionResultMenu ResultMenu()
 	{
 		var root = new GameObject("MissionResultMenu");
 		root.SetActive(false);
-		var menu = root.AddComponent<T>();
+		var menu = root.AddComponent<MissionResultMenu>();
 		menu.ExpBar = JobPlayer.Part<ResultExp>("ResultExp", menu);
 		JobPlayer.Fill(menu.ExpBar);
+		menu.GetJewel = new GameObject[0];
 		JobPlayer.Fill(menu);
+		root.SetActive(true);
 		return menu;
-	}
-
-	// The battle's outcome, as the mission leaves it in CurrentMissionData for the result scene.
-	static MissionResultInfo Cleared(MissionInfo info)
-	{
-		CurrentMissionData mission = GameDataUtility.GetCurrentMissionData();
-		mission.SetupBeforeMission(info, new MonsterTeamInfo());
-		mission.Result.MissionAccomplished = true;
-		mission.Result.ElapsedTime = 83.5f;
-		MessageCacheData.Helper = null;
-		return mission.Result;
 	}
 
 	// Job 17: a cleared mission's result screen sends the finish with what the battle won and shows the answer of
@@ -41,10 +32,14 @@ public class ResultTests
 			server.Log = asked.Enqueue;
 			JobPlayer.SyncPlayer();
 			PlayerDataUtility.PlayerParameter.Setup(new MessageGetPlayerStatusResponse(0, 8, 1000, 50, "Player", false, 0, 5, 30));
-			Cleared(new MissionNormalInfo(new MessageMissionInfo { MissionId = 101, Name = "Mission 1-1" }, new MessageGetMissionDetailResponse())).GoldCoin = 1250;
-			var menu = ResultMenu<MissionResultMenu>();
-			menu.GetJewel = new GameObject[0];
-			menu.gameObject.SetActive(true);
+			// the battle's outcome, as the mission leaves it in CurrentMissionData for the result scene
+			CurrentMissionData mission = GameDataUtility.GetCurrentMissionData();
+			mission.SetupBeforeMission(new MissionNormalInfo(new MessageMissionInfo { MissionId = 101, Name = "Mission 1-1" }, new MessageGetMissionDetailResponse()), new MonsterTeamInfo());
+			mission.Result.MissionAccomplished = true;
+			mission.Result.GoldCoin = 1150;   // the server adds the clear bonus (100)
+			mission.Result.ElapsedTime = 83.5f;
+			MessageCacheData.Helper = null;
+			MissionResultMenu menu = ResultMenu();
 			Assert.True(UnityPlayer.RunUntil(() => menu.ExpBar.expBar.Value > 0f));
 			Assert.Equal("30/287", menu.ExpBar.expText.Text);
 			Assert.True(UnityPlayer.RunUntil(() => menu.ConfirmButton.activeSelf));

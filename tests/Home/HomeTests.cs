@@ -7,7 +7,7 @@ using Xunit;
 // by its back button, the small modal dialog, and the option dialog's settings kept over a restart.
 public class HomeTests
 {
-	static T Add<T>(string name, Transform parent = null) where T : Component
+	internal static T Add<T>(string name, Transform parent = null) where T : Component
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent;
@@ -15,7 +15,7 @@ public class HomeTests
 	}
 
 	// A tap as EZGUI's UIManager delivers it: the control's own input entry hears PRESS, then TAP.
-	static void Tap(AutoSpriteControlBase control)
+	internal static void Tap(AutoSpriteControlBase control)
 	{
 		var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
 		control.OnInput(ref ptr);
@@ -23,7 +23,7 @@ public class HomeTests
 		control.OnInput(ref ptr);
 	}
 
-	static UIButton Button(string name, Transform parent, MonoBehaviour target, string method)
+	internal static UIButton Button(string name, Transform parent, MonoBehaviour target, string method)
 	{
 		var button = Add<UIButton>(name, parent);
 		button.gameObject.AddComponent<BoxCollider>();
@@ -55,7 +55,7 @@ public class HomeTests
 		return (loader, fade);
 	}
 
-	static GameObject Fader(Transform parent)
+	internal static GameObject Fader(Transform parent)
 	{
 		var fader = Add<Fader>("Fader", parent);
 		fader.fadeSprite = Add<SimpleSprite>("FadeSprite", fader.transform);
@@ -142,9 +142,9 @@ public class HomeTests
 		Assert.Contains("HomeMenu: Bring In Forward", shown);
 	}
 
-	static SpriteText Text(string name, Transform parent) { return Add<SpriteText>(name, parent); }
+	internal static SpriteText Text(string name, Transform parent) { return Add<SpriteText>(name, parent); }
 
-	static SimSprite Sprite(string name)
+	internal static SimSprite Sprite(string name)
 	{
 		var sprite = Add<SimSprite>(name);
 		sprite.states = new TextureAnim[0];
@@ -177,13 +177,19 @@ public class HomeTests
 		dialog.scrollListObj = dialog.scrollList.gameObject;
 		Text("TextArea", dialog.scrollList.transform);
 		dialog.fader = Fader(dialog.transform);
-		dialog.scrollBar = Add<ScrollBar>("ScrollBar", dialog.transform);
-		dialog.scrollBar.moveBar = new GameObject("MoveBar");
-		dialog.scrollBar.Bar = new[] { Sprite("BarTop"), Sprite("BarMiddle"), Sprite("BarBottom") };
-		dialog.scrollBar.Base = new[] { Sprite("BaseTop"), Sprite("BaseMiddle"), Sprite("BaseBottom") };
+		dialog.scrollBar = ScrollBar(dialog.transform);
 		dialog.scrollBarParent = p;
 		Add<ModalDialogHolder>("ModalDialogHolder").Small = dialog;
 		return dialog;
+	}
+
+	internal static ScrollBar ScrollBar(Transform parent)
+	{
+		var bar = Add<ScrollBar>("ScrollBar", parent);
+		bar.moveBar = new GameObject("MoveBar");
+		bar.Bar = new[] { Sprite("BarTop"), Sprite("BarMiddle"), Sprite("BarBottom") };
+		bar.Base = new[] { Sprite("BaseTop"), Sprite("BaseMiddle"), Sprite("BaseBottom") };
+		return bar;
 	}
 
 	// ModalDialog.Small opens with the asked text and buttons and takes the back button while it is open; its

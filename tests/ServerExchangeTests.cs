@@ -53,7 +53,7 @@ public class ServerExchangeTests
 			Assert.Equal(ResultCode.SUCCESS, friends.Result);
 			Assert.Equal(2, friends.Friends.Count);
 			Assert.Equal("Friend B", friends.Friends[1].Name);
-			Assert.Equal(5019, friends.Friends[1].Monster.MonsterId);
+			Assert.Equal(5014, friends.Friends[1].Monster.MonsterId);
 			Assert.False(ServerConnection.IsBusy);
 		}
 		finally

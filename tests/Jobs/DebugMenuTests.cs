@@ -48,12 +48,12 @@ public class DebugMenuTests
 			Assert.True(menu.skipTutorialButton.gameObject.activeSelf);
 			Assert.False(menu.dailyBonusButton.gameObject.activeSelf);
 
-			menu.monsterId.Text = "5019";
+			menu.monsterId.Text = "5014";
 			menu.monsterExp.Text = "0";
 			menu.monsterSkillLevel.Text = "1";
 			Tap(addMonster);
 			Assert.True(UnityPlayer.RunUntil(() => !ServerConnection.IsBusy && PlayerDataUtility.PlayerData.PlayerMyMonster.MyMonsterInfoList.Count > 0));
-			Assert.Equal("add!! monster[id:5019,exp:0,skilllv[1]", menu.statusText.Text);
+			Assert.Equal("add!! monster[id:5014,exp:0,skilllv[1]", menu.statusText.Text);
 			lock (asked) Assert.Equal(new[] { "debug_add_monster", "get_monsters" }, asked);
 			Assert.Equal(3, PlayerDataUtility.PlayerData.PlayerMyMonster.MyMonsterInfoList.Count);
 		}

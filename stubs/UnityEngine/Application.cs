@@ -23,7 +23,7 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static string persistentDataPath { get { Directory.CreateDirectory(UnityPlayer.DataFolder); return UnityPlayer.DataFolder; } }
 		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
-		public static string streamingAssetsPath { get { return Path.GetFullPath(UnityPlayer.ResourcesFolder); } }
+		public static string streamingAssetsPath { get { return "file://" + Path.GetFullPath(UnityPlayer.ResourcesFolder); } }
 		public static string dataPath { get { return Path.GetFullPath(UnityPlayer.ResourcesFolder); } }
 
 		public static void LoadLevel(string name) { UnityPlayer.RequestLoad(name, false); }
@@ -155,7 +155,8 @@ namespace UnityEngine
 
 	public static class Caching
 	{
-		public static bool IsVersionCached(string url, int version) { return false; }
-		public static bool CleanCache() { return true; }
+		internal static readonly System.Collections.Concurrent.ConcurrentDictionary<string, int> versions = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
+		public static bool IsVersionCached(string url, int version) { return versions.TryGetValue(url, out int v) && v == version; }
+		public static bool CleanCache() { versions.Clear(); return true; }
 	}
 }

@@ -80,7 +80,7 @@ namespace UnityEngine
 	public class WWW : IDisposable
 	{
 		static readonly HttpClient client = new HttpClient();
-		readonly Task<byte[]> task;
+		Task<byte[]> task;
 		public string url { get; private set; }
 
 		public WWW(string url)
@@ -88,7 +88,13 @@ namespace UnityEngine
 			this.url = url;
 			task = url.StartsWith("file://") ? Task.Run(() => System.IO.File.ReadAllBytes(url.Substring(7))) : client.GetByteArrayAsync(url);
 		}
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
+		/// <summary>A bundle fetched is kept in Caching under its version.</summary>
+		public static WWW LoadFromCacheOrDownload(string url, int version)
+		{
+			var www = new WWW(url);
+			www.task = www.task.ContinueWith(t => { if (t.IsCompletedSuccessfully) Caching.versions[url] = version; return t; }).Unwrap();
+			return www;
+		}
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s.Replace('+', ' ')); }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity player loop. The one stand-in-only class: the host (Launcher, tests) registers a
 // builder per scene, restarts the player and runs frames; the rest of the engine calls in here.
 // Each frame: Start for new behaviours, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
-// destroys that are due, a pending level load; Time then advances a fixed 1/60 s.
+// destroys that are due, the level loads asked for; Time then advances a fixed 1/60 s.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +19,7 @@ namespace UnityEngine
 		static readonly List<string> sceneNames = new List<string>();
 		static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-		static (string name, bool additive, AsyncOperation op)? pendingLoad;
+		static readonly Queue<(string name, bool additive, AsyncOperation op)> pendingLoads = new Queue<(string, bool, AsyncOperation)>();
 
 		/// <summary>Where PlayerPrefs and Application.persistentDataPath live; set by the host.</summary>
 		public static string DataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "DragonFever");
@@ -39,7 +39,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.ToArray()) if (g && g.transform.parent == null) DestroyNow(g);
 			objects.Clear();
 			destroyQueue.Clear();
-			pendingLoad = null;
+			pendingLoads.Clear();
 			Time.Reset();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
@@ -72,7 +72,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live) if (mb.started && Running(mb)) Call(mb, "LateUpdate", null, false);
 			StepCoroutines(true);
 			foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToArray()) { destroyQueue.Remove(d); if (d.obj) DestroyNow(d.obj); }
-			if (pendingLoad.HasValue) LoadPending();
+			for (int n = pendingLoads.Count; n > 0; n--) LoadPending();
 			Time.Advance();
 		}
 
@@ -205,7 +205,7 @@ namespace UnityEngine
 		{
 			var op = new AsyncOperation();
 			if (!sceneNames.Contains(name)) sceneNames.Add(name);
-			pendingLoad = (name, additive, op);
+			pendingLoads.Enqueue((name, additive, op));
 			Application.isLoadingLevel = true;
 			return op;
 		}
@@ -213,15 +213,14 @@ namespace UnityEngine
 
 		static void LoadPending()
 		{
-			var (name, additive, op) = pendingLoad.Value;
-			pendingLoad = null;
+			var (name, additive, op) = pendingLoads.Dequeue();
 			if (!additive)
 				foreach (GameObject g in LiveObjects())
 					if (g && g.transform.parent == null && !g.dontDestroyOnLoad) DestroyNow(g);
 			if (sceneBuilders.TryGetValue(name, out Action build)) build();
 			int index = sceneNames.IndexOf(name);
 			if (!additive) { Application.loadedLevelName = name; Application.loadedLevel = index; }
-			Application.isLoadingLevel = pendingLoad.HasValue;
+			Application.isLoadingLevel = pendingLoads.Count > 0;
 			op.isDone = true;
 			op.progress = 1f;
 			foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnLevelWasLoaded", index, false);

@@ -1,0 +1,252 @@
+// Stands in for the game's scene files on the start path (the first scene, Title, ResidentModule, Tips, ModalDialog,
+// NewEntry, Tutorial, Home): each builder creates that scene's objects with the game's own components and the child
+// objects and fields they look up, as a Unity scene load does: objects inactive while fields are set, then active.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Dorbetor.PELRILIO.DragonFever.Client;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Launcher
+{
+	static class Scenes
+	{
+		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
+		{
+			{ "Title", Title },
+			{ "ResidentModule", ResidentModuleScene },
+			{ "Tips", TipsScene },
+			{ "ModalDialog", ModalDialogScene },
+			{ "NewEntry", NewEntryScene },
+			{ "Tutorial", TutorialScene },
+			{ "Home", Home },
+			{ "InformationMenu", () => MenuRoots("InformationMenu", "LessonMenu", "FriendGreetingShortcutMenu", "PresentBoxMenu") },
+			{ "MissionMenuAll", () => MenuRoots("MissionMenu", "MissionSelectMenu", "MissionFriendMenu", "MissionTeamSelectMenu", "MissionRaidMenu") },
+			{ "MonsterMenuAll", () => MenuRoots("MonsterMenu", "MonsterTeamMenu", "MonsterSelloutMenu", "MonsterSynthesisMenu", "MonsterEvolveMenu", "MonsterBookMenu", "MonsterPvpMenu") },
+			{ "SummonMenu", () => MenuRoots("SummonMenu", "SummonableList") },
+		};
+
+		public static void Register()
+		{
+			foreach (var b in builders) UnityPlayer.RegisterScene(b.Key, b.Value);
+		}
+
+		// ---- helpers: a root made inactive (activated when set up), children under it ----
+
+		static GameObject Root(string name)
+		{
+			var go = new GameObject(name);
+			go.SetActive(false);
+			return go;
+		}
+
+		static GameObject Child(string name, Component parent) { return Child(name, parent.gameObject); }
+		static GameObject Child(string name, GameObject parent)
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go;
+		}
+
+		static T Add<T>(string name, Component parent) where T : Component { return Child(name, parent).AddComponent<T>(); }
+		static T Add<T>(string name, GameObject parent) where T : Component { return Child(name, parent).AddComponent<T>(); }
+
+		static UIButton Button(string name, Component parent, MonoBehaviour target, string method)
+		{
+			var button = Add<UIButton>(name, parent);
+			button.gameObject.AddComponent<BoxCollider>();
+			button.scriptWithMethodToInvoke = target;
+			button.methodToInvoke = method;
+			return button;
+		}
+
+		// ---- the first scene: the managers that stay for the whole run ----
+
+		public static void First()
+		{
+			var root = Root("Player");
+			root.AddComponent<SceneLog>();
+			Object.DontDestroyOnLoad(root);
+			root.SetActive(true);
+
+			// The managers are children of the Observer, which stays over scene loads; the store plugin calls back
+			// NativeObserver on the object named "Observer".
+			var observer = Root("Observer");
+			observer.AddComponent<Observer>();
+			observer.AddComponent<NativeObserver>();
+			Add<SceneLoader>("SceneLoader", observer).cameraGUI = Add<Camera>("CameraGUI", observer);
+			var fade = Add<FadeManager>("FadeManager", observer);
+			fade.fadeSprite = Add<SimpleSprite>("FadeSprite", fade);
+			fade.fence = Child("Fence", fade);
+			var network = Add<NetworkManager>("NetworkManager", observer);
+			network.connectionUtility = network.gameObject.AddComponent<ConnectionUtility>();
+			Add<UnitySeHandler>("SeHandler", observer).control = new UnitySeHandler.Control[0];
+			Add<UnityBgmHandler>("BGMHandler", observer).prefabs = new UnityBgmHandler.BgmInfo[0];
+			Add<PushNotification>("PushNotification", observer);
+			Add<CurrentMissionData>("CurrentMissionData", observer);
+			Add<GameData>("GameDataStrap", observer);
+			Add<PlayerData>("PlayerDataStrap", observer);
+			Add<PlayHavenObserver>("PlayHavenObserver", observer);
+			observer.SetActive(true);
+		}
+
+		// ---- Title ----
+
+		static void Title()
+		{
+			var root = Root("TitleMenu");
+			var menu = root.AddComponent<TitleMenu>();
+			menu.button = Button("StartButton", menu, menu, "OnStartButton");
+			menu.button.gameObject.AddComponent<MeshRenderer>();
+			menu.button.gameObject.AddComponent<Animation>();
+			menu.progressBar = Add<UIProgressBar>("ProgressBar", menu);
+			menu.progressText = Add<SpriteText>("ProgressText", menu);
+			menu.gameIdText = Add<SpriteText>("GameIdText", menu);
+			menu.versionText = new[] { Add<SpriteText>("VersionText", menu) };
+			menu.checkingText = new[] { Add<SpriteText>("CheckingText", menu) };
+			root.SetActive(true);
+		}
+
+		static void ResidentModuleScene()
+		{
+			var root = Root("ResidentModule");
+			root.AddComponent<ResidentModule>().MaterialBank = root.AddComponent<MaterialBank>();
+			root.SetActive(true);
+		}
+
+		static void TipsScene()
+		{
+			var root = Root("Tips");
+			var tips = root.AddComponent<Tips>();
+			tips.panel = Child("Panel", tips);
+			tips.message = Add<SpriteText>("Message", tips.panel);
+			tips.nowloading = Add<SimpleAtlasSprite>("NowLoading", tips.panel);
+			tips.nowloading.states = new SimpleAtlasSprite.TextureAtlas[0];
+			tips.hiddenParts = new GameObject[0];
+			tips.optionalParts = new GameObject[0];
+			root.SetActive(true);
+		}
+
+		static void ModalDialogScene()
+		{
+			var root = Root("ModalDialog");
+			root.AddComponent<DontDestroy>();
+			var holder = root.AddComponent<ModalDialogHolder>();
+			holder.Small = Dialog("ModalDialogS", root);
+			holder.Error = Dialog("ModalDialogError", root);
+			root.SetActive(true);
+		}
+
+		static void NewEntryScene()
+		{
+			var root = Root("NewEntry");
+			var entry = root.AddComponent<NewEntry>();
+			entry.panel = Add<UIPanel>("Panel", entry);
+			entry.textField = Add<UITextField>("NameField", entry.panel);
+			entry.textField.gameObject.AddComponent<BoxCollider>();
+			entry.textField.maxLength = 10;		// a name of 2 to maxLength characters is taken
+			entry.entryName = entry.textField.spriteText = Add<SpriteText>("Text", entry.textField);
+			Button("OkButton", entry.panel, entry, "OnButton");
+			root.SetActive(true);
+		}
+
+		// The tutorial's talk scene (a message, the present panel with the monster before and after evolving) and the
+		// button over the screen that moves the talk on.
+		static void TutorialScene()
+		{
+			var root = Root("Tutorial");
+			var tutorial = root.AddComponent<Tutorial>();
+			var talk = Add<TutorialSceneTalk>("Talk", tutorial);
+			talk.message = Add<SpriteText>("Message", talk);
+			talk.messageSendPanel = Add<UIPanel>("MessageSendPanel", talk);
+			talk.presentPanel = Add<UIPanel>("PresentPanel", talk);
+			talk.monsterPanel = Add<UIPanel>("MonsterPanel", talk.presentPanel);
+			talk.monsterAfterPanel = Add<UIPanel>("MonsterAfterPanel", talk.presentPanel);
+			talk.presentMonster = MonsterImage("Monster", talk.monsterPanel);
+			talk.presentMonsterAfter = MonsterImage("MonsterAfter", talk.monsterAfterPanel);
+			talk.Background = Child("Background", talk);
+			tutorial.scenes = new[] { talk.gameObject };
+			tutorial.button = Button("Button", tutorial, tutorial, "OnButton").gameObject;
+			root.SetActive(true);
+		}
+
+		static TutorialMonsterImage MonsterImage(string name, Component parent)
+		{
+			var image = Add<TutorialMonsterImage>(name, parent);
+			image.monsterImage = Add<SimpleSprite>("Image", image);
+			image.monsterImage.gameObject.AddComponent<MeshRenderer>();
+			return image;
+		}
+
+		// Home: HomeMenu loads the menu scenes and moves their roots under GUI; HomeMenuController takes the taps on the
+		// menu bar's buttons and opens a menu by asking its root.
+		static void Home()
+		{
+			var gui = Root("GUI");
+			var bar = Child("MenuBar", gui);
+			foreach (string name in new[] { "HomeButton", "MissionButton", "MonsterButton", "GachaButton", "ShopButton", "FriendButton" })
+				Button(name, bar.transform, null, null);
+			var controller = Root("HomeMenuController");
+			var home = Root("HomeMenu");
+			home.AddComponent<HomeMenu>().homeMenuController = controller.AddComponent<HomeMenuController>();
+			foreach (GameObject go in new[] { gui, controller, home }) go.SetActive(true);
+		}
+
+		// A menu scene's roots, each with the panel HomeMenuController brings in. The menus' own components are not
+		// built here: asked to open, such a root has no receiver.
+		static void MenuRoots(params string[] names)
+		{
+			foreach (string name in names) Child("Panel", new GameObject(name)).AddComponent<UIPanel>();
+		}
+
+		// The small dialog: its panel, the OK and Yes/No button groups, the text in a scroll list with its scroll bar,
+		// and the fader behind it.
+		static ModalDialogS Dialog(string name, GameObject parent)
+		{
+			var dialog = Add<ModalDialogS>(name, parent);
+			dialog.panel = Add<UIPanel>("Panel", dialog);
+			var ok = Child("Ok", dialog.panel);
+			var yesNo = Child("YesNo", dialog.panel);
+			dialog.buttonObj = new[] { ok, yesNo };
+			dialog.buttons = new[] {
+				Button("OkButton", ok.transform, dialog, "OnYesButton"),
+				Button("YesButton", yesNo.transform, dialog, "OnYesButton"),
+				Button("NoButton", yesNo.transform, dialog, "OnNoButton"),
+			};
+			dialog.buttonText = Add<SpriteText>("OkText", ok);
+			dialog.yesButtonText = Add<SpriteText>("YesText", yesNo);
+			dialog.noButtonText = Add<SpriteText>("NoText", yesNo);
+			dialog.scrollList = Add<UIScrollList>("ScrollList", dialog.panel);
+			dialog.scrollListObj = dialog.scrollList.gameObject;
+			Add<SpriteText>("TextArea", dialog.scrollList);
+			var fader = Add<Fader>("Fader", dialog);
+			fader.fadeSprite = Add<SimpleSprite>("FadeSprite", fader);
+			fader.fence = Child("Fence", fader);
+			dialog.fader = fader.gameObject;
+			dialog.scrollBar = Add<ScrollBar>("ScrollBar", dialog);
+			dialog.scrollBar.moveBar = Child("MoveBar", dialog.scrollBar);
+			dialog.scrollBar.Bar = new[] { Sprite("BarTop", dialog.scrollBar), Sprite("BarMiddle", dialog.scrollBar), Sprite("BarBottom", dialog.scrollBar) };
+			dialog.scrollBar.Base = new[] { Sprite("BaseTop", dialog.scrollBar), Sprite("BaseMiddle", dialog.scrollBar), Sprite("BaseBottom", dialog.scrollBar) };
+			dialog.scrollBarParent = dialog.panel.transform;
+			return dialog;
+		}
+
+		static SimSprite Sprite(string name, Component parent)
+		{
+			var sprite = Add<SimSprite>(name, parent);
+			sprite.states = new TextureAnim[0];
+			return sprite;
+		}
+
+		/// <summary>Prints each scene load: its name, and 'empty' where no builder made it.</summary>
+		class SceneLog : MonoBehaviour
+		{
+			void OnLevelWasLoaded(int level)
+			{
+				var name = (string)typeof(UnityPlayer).GetMethod("SceneName", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { level });
+				Console.WriteLine("scene " + name + (name == Application.loadedLevelName ? "" : " (additive)") + (builders.ContainsKey(name) ? "" : " empty"));
+			}
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class LauncherTests
+{
+	// Job 2: the start through the Launcher's own first scene and scene builders, against the server stand-in: a
+	// player saved on this device taps the title, the service and login answers are handled and Home is loaded.
+	[Fact]
+	public void SavedPlayerLogsInFromTheTitleToHome()
+	{
+		TestPlayer.Start();
+		var server = new GameServer();
+		var answered = new List<string>();
+		server.Log = name => { lock (answered) answered.Add(name); };
+		server.Start(0);
+		try
+		{
+			Launcher.Player.Boot(new Uri("http://127.0.0.1:" + server.Port), UnityPlayer.DataFolder, UnityPlayer.ResourcesFolder);
+			PlayerPrefs.SetString("uuid", "a-saved-uuid");
+			PlayerPrefs.SetString("userIdentifier", "100000000001");
+			Assert.True(UnityPlayer.RunUntil(() => Application.loadedLevelName == "Title" && GameObject.Find("TitleMenu/StartButton").transform.localScale == Vector3.one));
+
+			Launcher.Player.Execute("tap TitleMenu/StartButton");
+			Assert.True(UnityPlayer.RunUntil(() => Application.loadedLevelName == "Home"));
+			lock (answered) Assert.Equal(new[] { "service", "login" }, answered.GetRange(0, 2));
+			Assert.Equal(100000000001L, Observer.UserProfile.userIdentifier);
+			Assert.Equal(12, Observer.TutorialStatus.Step);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+}

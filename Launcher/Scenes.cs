@@ -3,7 +3,6 @@
 // objects and fields they look up, as a Unity scene load does: objects inactive while fields are set, then active.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Dorbetor.PELRILIO.DragonFever.Client;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -29,7 +28,7 @@ namespace Launcher
 
 		public static void Register()
 		{
-			foreach (var b in builders) UnityPlayer.RegisterScene(b.Key, b.Value);
+			foreach (var b in builders) UnityPlayer.RegisterScene(b.Key, () => { b.Value(); built = b.Key; });
 		}
 
 		// ---- helpers: a root made inactive (activated when set up), children under it ----
@@ -239,13 +238,17 @@ namespace Launcher
 			return sprite;
 		}
 
+		static string built;
+
 		/// <summary>Prints each scene load: its name, and 'empty' where no builder made it.</summary>
 		class SceneLog : MonoBehaviour
 		{
 			void OnLevelWasLoaded(int level)
 			{
-				var name = (string)typeof(UnityPlayer).GetMethod("SceneName", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { level });
-				Console.WriteLine("scene " + name + (name == Application.loadedLevelName ? "" : " (additive)") + (builders.ContainsKey(name) ? "" : " empty"));
+				bool additive = level != Application.loadedLevel;
+				string name = built ?? (additive ? "#" + level : Application.loadedLevelName);
+				Console.WriteLine("scene " + name + (additive ? " (additive)" : "") + (built == null ? " empty" : ""));
+				built = null;
 			}
 		}
 	}

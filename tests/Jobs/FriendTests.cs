@@ -16,6 +16,7 @@ public class FriendTests
 		button.newIcon = Button("New", t, button, null);
 		button.beginnerIcon = Button("Beginner", t, button, null);
 		button.applyIcon = Add<SimSprite>("Apply", t);
+		button.applyIcon.states = new TextureAnim[0];
 		button.acceptButton = Button("Accept", t, button, "OnAcceptButton");
 		button.refuseButton = Button("Refuse", t, button, "OnRefuseButton");
 		button.cancelButton = Button("Cancel", t, button, "OnCancelButton");

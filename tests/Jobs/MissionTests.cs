@@ -40,7 +40,7 @@ public class MissionTests
 			Assert.True(team.GetMonster(0).Leader);
 			MonsterInfo helperMonster = team.GetMonster(4);
 			Assert.True(helperMonster.Helper && helperMonster.IsFriend);
-			Assert.Equal(3015, helperMonster.Id);
+			Assert.Equal(7, helperMonster.Id);
 			Assert.Equal(4, helperMonster.BattlePos);
 			Assert.Same(helper, MessageCacheData.Helper);
 		}

@@ -15,7 +15,7 @@ public class HomeTests
 	}
 
 	// A tap as EZGUI's UIManager delivers it: the control's own input entry hears PRESS, then TAP.
-	static void Tap(AutoSpriteControlBase control)
+	internal static void Tap(AutoSpriteControlBase control)
 	{
 		var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
 		control.OnInput(ref ptr);

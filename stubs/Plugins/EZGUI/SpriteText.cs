@@ -1,5 +1,6 @@
 // Stand-in for EZGUI's SpriteText (the text mesh of every label and control), as far as the game calls it.
-// Nothing is drawn: the text, colour, size and hidden state are kept; widths count characters of one size.
+// Nothing is drawn: the text, colour, size and hidden state are kept; widths count characters of one size. A text
+// set as a message key ("$_...") shows its translation, as the game's callers expect of it.
 // The game names it both globally and as Dorbetor.PELRILIO.DragonFever.Client.SpriteText: one class, both names.
 global using Dorbetor.PELRILIO.DragonFever.Client;
 using UnityEngine;
@@ -24,7 +25,7 @@ namespace Dorbetor.PELRILIO.DragonFever.Client
 		public string Text
 		{
 			get { return text; }
-			set { text = value ?? ""; dialogue = null; }
+			set { text = StaticMessage.GetMessage(value ?? ""); dialogue = null; }
 		}
 
 		public Color Color { get { return color; } set { SetColor(value); } }

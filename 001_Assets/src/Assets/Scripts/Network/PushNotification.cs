@@ -53,6 +53,7 @@ public class PushNotification : MonoBehaviour
     public void ScheduleLocalNotification(NotificationType type, string message, DateTime scheduled)
     {
         pendingNotifications.Add(new LocalNotification { type = type, message = message, scheduled = scheduled });
+        AndroidNotificationManager.ScheduleLocalNotification(string.Empty, message, ((int)(scheduled - DateTime.Now).TotalSeconds).ToString());
     }
 
     public void CancelPendingLocalNotifications(NotificationType type)

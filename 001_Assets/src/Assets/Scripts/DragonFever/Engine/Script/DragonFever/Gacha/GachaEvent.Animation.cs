@@ -65,6 +65,14 @@ public partial class GachaEvent
 			{
 				yield return null;
 			}
+
+			// レアを召喚したらアプリ評価をお願いする(評価ポップアップが閉じたら続ける)
+			bool isRating = true;
+			UniRateObserver.Instance.RareSummoned(delegate () { isRating = false; });
+			while (isRating)
+			{
+				yield return null;
+			}
 		}
 
 		// 高レアが出たら SNS 投稿を勧める

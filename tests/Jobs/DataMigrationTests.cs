@@ -6,19 +6,7 @@ using Xunit;
 // Job 21 (data migration): a player takes over the game data of another device through DataMigrationMenu.
 public class DataMigrationTests
 {
-	static T Add<T>(string name, Component parent) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static SimSprite Sprite(string name, Component parent)
-	{
-		var sprite = Add<SimSprite>(name, parent);
-		sprite.states = new TextureAnim[0];
-		return sprite;
-	}
+	static T Add<T>(string name, Component parent) where T : Component { return HomeTests.Add<T>(name, parent.transform); }
 
 	// The menu as its scene holds it: its panel, the three buttons, the panel to enter the other device's ID (three
 	// fields of four digits) and password with its OK button, the panels to make and view a password (with the scroll
@@ -42,10 +30,7 @@ public class DataMigrationTests
 		var password = Add<UITextField>("Password", menu.panelInputPassword);
 		password.gameObject.AddComponent<BoxCollider>();
 		password.spriteText = menu.inputPassword = Add<SpriteText>("Text", password);
-		var ok = Add<UIButton>("OkButton", menu.panelInputPassword);
-		ok.gameObject.AddComponent<BoxCollider>();
-		ok.scriptWithMethodToInvoke = menu;
-		ok.methodToInvoke = "OnInputOkButton";
+		HomeTests.Button("OkButton", menu.panelInputPassword.transform, menu, "OnInputOkButton");
 		menu.panelMakePassword = Add<UIPanel>("MakePassword", menu);
 		menu.inputPasswordField = Add<UITextField>("PasswordField", menu.panelMakePassword);
 		menu.makePassword = Add<SpriteText>("MakePasswordText", menu.panelMakePassword);
@@ -54,11 +39,7 @@ public class DataMigrationTests
 		menu.viewUserID = Add<SpriteText>("UserID", menu.panelViewPassword);
 		menu.viewPassword = Add<SpriteText>("Password", menu.panelViewPassword);
 		menu.scrollList = Add<UIScrollList>("ScrollList", menu.panelViewPassword);
-		menu.scrollBar = Add<ScrollBar>("ScrollBar", menu);
-		menu.scrollBar.moveBar = new GameObject("MoveBar");
-		menu.scrollBar.moveBar.transform.parent = menu.scrollBar.transform;
-		menu.scrollBar.Bar = new[] { Sprite("BarTop", menu.scrollBar), Sprite("BarMiddle", menu.scrollBar), Sprite("BarBottom", menu.scrollBar) };
-		menu.scrollBar.Base = new[] { Sprite("BaseTop", menu.scrollBar), Sprite("BaseMiddle", menu.scrollBar), Sprite("BaseBottom", menu.scrollBar) };
+		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
 		return menu;
 	}
 

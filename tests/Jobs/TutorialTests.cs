@@ -7,20 +7,11 @@ using Xunit;
 // continuing at a step in its scene, and a tutorial sequence moved on by the tutorial's button.
 public class TutorialTests
 {
-	static T Add<T>(string name, Component parent) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
+	static T Add<T>(string name, Component parent) where T : Component { return HomeTests.Add<T>(name, parent.transform); }
 
 	static UIButton Button(string name, Component parent, MonoBehaviour target, string method)
 	{
-		var button = Add<UIButton>(name, parent);
-		button.gameObject.AddComponent<BoxCollider>();
-		button.scriptWithMethodToInvoke = target;
-		button.methodToInvoke = method;
-		return button;
+		return HomeTests.Button(name, parent.transform, target, method);
 	}
 
 	static UIPanel[] Panels(string name, Component parent, int count)
@@ -72,10 +63,7 @@ public class TutorialTests
 
 		var partner = Add<TutorialScenePartnerSelect>("PartnerSelect", tutorial);
 		partner.panel = Add<UIPanel>("Panel", partner);
-		partner.fader = Add<Fader>("Fader", partner);
-		partner.fader.fadeSprite = Add<SimpleSprite>("FadeSprite", partner.fader);
-		partner.fader.fence = new GameObject("Fence");
-		partner.fader.fence.transform.parent = partner.fader.transform;
+		partner.fader = HomeTests.Fader(partner.transform).GetComponent<Fader>();
 		var select = partner.partnerSelect = Add<TutorialPartnerSelect>("Partners", partner);
 		select.panelBefore = Panels("Before", select, 3);
 		select.panelAfter = Panels("After", select, 3);

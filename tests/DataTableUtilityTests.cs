@@ -9,15 +9,7 @@ public class DataTableUtilityTests
 	public void GameBeginBuildsTheLookUpsFromTheShippedTables()
 	{
 		TestPlayer.Start();
-		var assets = new Dictionary<string, Object>();
-		foreach (string name in new[] { "data_monster", "data_skill", "data_evolution", "data_enemy_skill", "data_leader_skill",
-			"data_monster_level", "data_growth", "data_special_effect", "data_special_effect_condition", "data_bgm", "data_player_rank" })
-			assets.Add(name, Resources.Load(name));
-		DynamicDataTable.Load(assets);
-		DataTableInitializer.RequestReload();
-		DataTableInitializer.OnApplicationBegin();
-		DataTableInitializer.OnGameBegin();
-		DynamicDataTable.Unload();
+		MenuPlayer.LoadTables();
 
 		DataMonsterRow monster = DataTableUtility.GetMonsterData(5019);
 		Assert.Equal("$_SKILL_NAME_129", DataTableUtility.GetSkillData(monster.skill_id).name_ja);

@@ -4,15 +4,6 @@ using Xunit;
 
 public class EzguiTests
 {
-	// A tap as EZGUI's UIManager delivers it: the control's own input entry hears PRESS, then TAP.
-	static void Tap(AutoSpriteControlBase control)
-	{
-		var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
-		control.OnInput(ref ptr);
-		ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		control.OnInput(ref ptr);
-	}
-
 	// The tutorial window of a menu: its panel comes in, its message types itself out, and its button (which
 	// invokes OnButton) closes it only once the message is out; the window goes when the panel has left.
 	[Fact]
@@ -32,11 +23,11 @@ public class EzguiTests
 
 		UnityPlayer.RunFrames(3);
 		Assert.True(window.panel.IsTransitioning);
-		Tap(button);
+		HomeTests.Tap(button);
 		Assert.True(UnityPlayer.RunUntil(() => window.message.Text == "TUTORIAL_DESC_ATTR3" && !window.message.IsDialogueUpdating));
 		Assert.True(window);
 
-		Tap(button);
+		HomeTests.Tap(button);
 		Assert.True(window.panel.IsTransitioning);
 		Assert.True(UnityPlayer.RunUntil(() => !window));
 	}

@@ -20,15 +20,7 @@ static class Battle
 		TestPlayer.Start();
 		MissionGlobal.MissionState = MissionGlobal.State.WaitForLoadLevel;
 		StaticMessage.Init("ja");
-		var assets = new Dictionary<string, Object>();
-		foreach (string name in new[] { "data_monster", "data_skill", "data_evolution", "data_enemy_skill", "data_leader_skill",
-			"data_monster_level", "data_growth", "data_special_effect", "data_special_effect_condition", "data_bgm", "data_player_rank" })
-			assets.Add(name, Resources.Load(name));
-		DynamicDataTable.Load(assets);
-		DataTableInitializer.RequestReload();
-		DataTableInitializer.OnApplicationBegin();
-		DataTableInitializer.OnGameBegin();
-		DynamicDataTable.Unload();
+		MenuPlayer.LoadTables();
 
 		monsters.Clear();
 		var team = new MonsterTeamInfo();

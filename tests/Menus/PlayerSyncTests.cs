@@ -7,16 +7,9 @@ public class PlayerSyncTests
 	[Fact]
 	public void AllStatusFillsThePlayerFromTheServer()
 	{
-		TestPlayer.Start();
-		var server = new GameServer();
-		server.Start(0);
+		var server = ServerExchangeTests.StartServer();
 		try
 		{
-			GameContext.Instance.UseProxy = true;
-			GameContext.Instance.ProxyHost = "127.0.0.1";
-			GameContext.Instance.proxyPort = server.Port;
-			var network = new GameObject("NetworkManager");
-			network.AddComponent<NetworkManager>().connectionUtility = network.AddComponent<ConnectionUtility>();
 			PlayerData data = new GameObject("PlayerDataStrap").AddComponent<PlayerData>();
 
 			bool? success = null;

@@ -60,36 +60,20 @@ public class VendorTests
 		return shop;
 	}
 
-	// A tap as EZGUI's UIManager delivers it: the control's own input entry hears PRESS, then TAP.
-	static void Tap(AutoSpriteControlBase control)
-	{
-		var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
-		control.OnInput(ref ptr);
-		ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
-		control.OnInput(ref ptr);
-	}
-
 	// Job 13: the shop lists the store's coin packs; buying one asks the store, which answers that nothing was paid:
 	// the billing error is shown, the shop takes taps again, no purchase is committed to the server and none is kept to retry.
 	[Fact]
 	public void RainbowCoinPurchaseEndsUnpaidAndSendsNoBuyRequest()
 	{
-		TestPlayer.Start();
+		var server = ServerExchangeTests.StartServer();
 		StaticMessage.Init("ja");
 		HomeTests.Residents();
 		GameObject.Find("Observer").AddComponent<NativeObserver>();
 		var dialog = HomeTests.SmallDialog();
-		var server = new GameServer();
-		server.Start(0);
 		var sent = new List<string>();
 		server.Log = name => { lock (sent) sent.Add(name); };
 		try
 		{
-			GameContext.Instance.UseProxy = true;
-			GameContext.Instance.ProxyHost = "127.0.0.1";
-			GameContext.Instance.proxyPort = server.Port;
-			var network = new GameObject("NetworkManager");
-			network.AddComponent<NetworkManager>().connectionUtility = network.AddComponent<ConnectionUtility>();
 			var packs = new List<MessageScChargeInfo> { new MessageScChargeInfo("coin.pack.6", 6, 0, null, 0) };
 			ShopButtonHandler shop = Shop(new MessageGetScChargeListResponse(0, packs));
 			UnityPlayer.RunFrames(2);
@@ -99,13 +83,13 @@ public class VendorTests
 			var coin = ((UIListItemContainer)shop.itemList.GetItem(0)).GetComponentInChildren<RainbowCoinButton>();
 			Assert.Equal("-", coin.priceLabel.Text);
 
-			Tap(coin.GetComponent<UIButton>());
+			HomeTests.Tap(coin.GetComponent<UIButton>());
 			Assert.True(ItemButton.IsBusy);
 			Assert.True(UnityPlayer.RunUntil(() => !ItemButton.IsBusy));
 			Assert.True(dialog.IsOpen);
 			Assert.Equal(StaticMessage.GetMessage("$_BILLING_ERROR_ANDROID"), dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text);
 			Assert.True(UnityPlayer.RunUntil(() => !dialog.panel.IsTransitioning));
-			Tap(dialog.buttons[0]);
+			HomeTests.Tap(dialog.buttons[0]);
 			Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
 			Assert.Empty(sent);
 			Assert.Equal(string.Empty, PlayerPrefs.GetString("recipt", string.Empty));

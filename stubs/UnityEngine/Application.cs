@@ -7,27 +7,22 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown }
+	public enum RuntimePlatform { Android = 11 }
+	public enum SystemLanguage { French, German, Japanese, Spanish }
 
 	public static class Application
 	{
 		public static bool isLoadingLevel { get; internal set; }
 		public static string loadedLevelName { get; internal set; } = "";
 		public static int loadedLevel { get; internal set; } = -1;
-		public static bool isPlaying { get { return true; } }
-		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.Japanese; } }
 		public static int targetFrameRate { get; set; } = 60;
-		public static bool runInBackground { get; set; }
 		public static string persistentDataPath { get { Directory.CreateDirectory(UnityPlayer.DataFolder); return UnityPlayer.DataFolder; } }
 		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 		public static string streamingAssetsPath { get { return "file://" + Path.GetFullPath(UnityPlayer.ResourcesFolder); } }
-		public static string dataPath { get { return Path.GetFullPath(UnityPlayer.ResourcesFolder); } }
 
 		public static void LoadLevel(string name) { UnityPlayer.RequestLoad(name, false); }
-		public static void LoadLevel(int index) { LoadLevel(UnityPlayer.SceneName(index)); }
 		public static void LoadLevelAdditive(string name) { UnityPlayer.RequestLoad(name, true); }
 		public static AsyncOperation LoadLevelAsync(string name) { return UnityPlayer.RequestLoad(name, false); }
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return UnityPlayer.RequestLoad(name, true); }
@@ -40,11 +35,8 @@ namespace UnityEngine
 		public const float frameTime = 1f / 60f;
 		public static float time { get; private set; }
 		public static float deltaTime { get { return frameTime * timeScale; } }
-		public static float unscaledDeltaTime { get { return frameTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static int frameCount { get; private set; }
 		internal static void Advance() { time += deltaTime; realtimeSinceStartup += frameTime; frameCount++; }
 		internal static void Reset() { time = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1f; }
@@ -86,7 +78,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void Save()
 		{
 			if (values == null) return;
@@ -100,7 +91,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type type)
 		{
 			if (typeof(Texture).IsAssignableFrom(type)) return new Texture2D(1, 1) { name = Path.GetFileName(path) };
@@ -110,14 +100,12 @@ namespace UnityEngine
 			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
 		}
 		public static Object LoadAssetAtPath(string assetPath, Type type) { return Load(assetPath, type); }
-		public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfType(type); }
 		public static void UnloadAsset(Object assetToUnload) { }
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -127,29 +115,25 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown, AutoRotation }
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 640;
 		public static int height { get; set; } = 1136;
-		public static float dpi { get { return 320f; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 		public static bool autorotateToPortrait { get; set; }
 		public static bool autorotateToPortraitUpsideDown { get; set; }
 		public static bool autorotateToLandscapeLeft { get; set; }
 		public static bool autorotateToLandscapeRight { get; set; }
-		public static int sleepTimeout { get; set; }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceModel { get { return "Desktop"; } }
 		public static string deviceName { get { return Environment.MachineName; } }
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
 		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 

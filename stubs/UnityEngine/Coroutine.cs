@@ -20,8 +20,6 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -102,7 +100,6 @@ namespace UnityEngine
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : task.IsCanceled ? "canceled" : null; } }
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public AssetBundle assetBundle { get { return task.IsCompletedSuccessfully ? new AssetBundle { name = url } : null; } }
 		public void Dispose() { }
 	}

@@ -2,19 +2,17 @@
 // the player's taps reach EZGUI controls through their own input entry (see stubs/Plugins/EZGUI).
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum IMECompositionMode { Auto, On, Off }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
-	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+	public enum KeyCode { Escape = 27, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+	public enum TouchPhase { Began, Ended }
+	public enum IMECompositionMode { On }
+	public enum TouchScreenKeyboardType { NumberPad }
+	public enum LocationServiceStatus { Stopped, Initializing, Failed }
 
 	public struct Touch
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 
 	public struct LocationInfo
@@ -55,14 +53,7 @@ namespace UnityEngine
 		public static int touchCount { get { return 0; } }
 		public static bool multiTouchEnabled { get; set; }
 		public static IMECompositionMode imeCompositionMode { get; set; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
-		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
-		public static bool GetMouseButtonDown(int button) { return false; }
-		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Touch GetTouch(int index) { return touches[index]; }
 	}
 }

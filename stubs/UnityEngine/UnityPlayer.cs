@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop. The one stand-in-only class: the host (Launcher, tests) registers a
 // builder per scene, restarts the player and runs frames; the rest of the engine calls in here.
-// Each frame: Start for new behaviours, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
+// Each frame: Start for new behaviours, Update, coroutines, LateUpdate, end-of-frame coroutines,
 // destroys that are due, the level loads asked for; Time then advances a fixed 1/60 s.
 using System;
 using System.Collections;
@@ -12,8 +12,6 @@ namespace UnityEngine
 {
 	public static class UnityPlayer
 	{
-		internal class Invocation { public string methodName; public float at, repeat; }
-
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
 		static readonly List<string> sceneNames = new List<string>();
@@ -68,7 +66,6 @@ namespace UnityEngine
 				if (!mb.started && Running(mb)) { mb.started = true; Call(mb, "Start", null, true); }
 			foreach (MonoBehaviour mb in live) if (mb.started && Running(mb)) Call(mb, "Update", null, false);
 			StepCoroutines(false);
-			foreach (MonoBehaviour mb in live) RunInvocations(mb);
 			foreach (MonoBehaviour mb in live) if (mb.started && Running(mb)) Call(mb, "LateUpdate", null, false);
 			StepCoroutines(true);
 			foreach (var d in destroyQueue.Where(d => d.at <= Time.time).ToArray()) { destroyQueue.Remove(d); if (d.obj) DestroyNow(d.obj); }
@@ -165,14 +162,13 @@ namespace UnityEngine
 			{
 				if (mb.enabledCalled) { mb.enabledCalled = false; Call(mb, "OnDisable", null, false); }
 				foreach (Coroutine co in mb.coroutines.ToArray()) co.Stop();
-				mb.invocations.Clear();
 				if (mb.awoken) Call(mb, "OnDestroy", null, false);
 			}
 			if (obj is Component c && !(obj is Transform)) c.gameObject.components.Remove(c);
 			obj.OnDestroyNow();
 		}
 
-		// ---- coroutines and Invoke ----
+		// ---- coroutines ----
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
@@ -189,16 +185,6 @@ namespace UnityEngine
 				if (!co.done && co.Ready(endOfFrame)) co.Step();
 		}
 
-		static void RunInvocations(MonoBehaviour mb)
-		{
-			foreach (Invocation i in mb.invocations.Where(i => i.at <= Time.time).ToArray())
-			{
-				if (!mb || !mb.gameObject.activeInHierarchy) return;
-				if (i.repeat > 0) i.at += i.repeat; else mb.invocations.Remove(i);
-				Call(mb, i.methodName, null, false);
-			}
-		}
-
 		// ---- levels ----
 
 		internal static AsyncOperation RequestLoad(string name, bool additive)
@@ -209,7 +195,6 @@ namespace UnityEngine
 			Application.isLoadingLevel = true;
 			return op;
 		}
-		internal static string SceneName(int index) { return index >= 0 && index < sceneNames.Count ? sceneNames[index] : index.ToString(); }
 
 		static void LoadPending()
 		{

@@ -1,6 +1,7 @@
 // Stands in for the game's scene files on the start path (the first scene, Title, ResidentModule, Tips, ModalDialog,
-// NewEntry, Tutorial, Home): each builder creates that scene's objects with the game's own components and the child
-// objects and fields they look up, as a Unity scene load does: objects inactive while fields are set, then active.
+// NewEntry, Tutorial, Home and its first menu, InformationMenu): each builder creates that scene's objects with the
+// game's own components and the child objects and fields they look up, as a Unity scene load does: objects inactive
+// while fields are set, then active; a prefab is an inactive object of its own.
 using System;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Client;
@@ -9,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace Launcher
 {
-	static class Scenes
+	public static class Scenes
 	{
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 		{
@@ -20,7 +21,7 @@ namespace Launcher
 			{ "NewEntry", NewEntryScene },
 			{ "Tutorial", TutorialScene },
 			{ "Home", Home },
-			{ "InformationMenu", () => MenuRoots("InformationMenu", "LessonMenu", "FriendGreetingShortcutMenu", "PresentBoxMenu") },
+			{ "InformationMenu", InformationMenuScene },
 			{ "MissionMenuAll", () => MenuRoots("MissionMenu", "MissionSelectMenu", "MissionFriendMenu", "MissionTeamSelectMenu", "MissionRaidMenu") },
 			{ "MonsterMenuAll", () => MenuRoots("MonsterMenu", "MonsterTeamMenu", "MonsterSelloutMenu", "MonsterSynthesisMenu", "MonsterEvolveMenu", "MonsterBookMenu", "MonsterPvpMenu") },
 			{ "SummonMenu", () => MenuRoots("SummonMenu", "SummonableList") },
@@ -87,6 +88,8 @@ namespace Launcher
 			Add<GameData>("GameDataStrap", observer);
 			Add<PlayerData>("PlayerDataStrap", observer);
 			Add<PlayHavenObserver>("PlayHavenObserver", observer);
+			Add<ApplifierObserver>("ApplifierObserver", observer);
+			Add<GuideImageManager>("GuideImageManager", observer);
 			observer.SetActive(true);
 		}
 
@@ -127,13 +130,14 @@ namespace Launcher
 			root.SetActive(true);
 		}
 
-		static void ModalDialogScene()
+		public static void ModalDialogScene()
 		{
 			var root = Root("ModalDialog");
 			root.AddComponent<DontDestroy>();
 			var holder = root.AddComponent<ModalDialogHolder>();
 			holder.Small = Dialog("ModalDialogS", root);
 			holder.Error = Dialog("ModalDialogError", root);
+			holder.Bonus = BonusDialog("ModalDialogBonus", root);
 			root.SetActive(true);
 		}
 
@@ -199,6 +203,46 @@ namespace Launcher
 			foreach (string name in names) Child("Panel", new GameObject(name)).AddComponent<UIPanel>();
 		}
 
+		// Home's first menu, the news: its panel with the scroll list, the ticker and the scroll bar (both moved under
+		// the panel when it starts), the banners it pools (one for each of its BannerType entries, in that order), the
+		// news and pick-up image banner prefabs it makes ten of each from, and the auto-scrolling image banner. The
+		// scene's other menus are plain roots.
+		static void InformationMenuScene()
+		{
+			var root = Root("InformationMenu");
+			var menu = root.AddComponent<InformationMenu>();
+			menu.panel = Add<UIPanel>("Panel", menu);
+			menu.scrollList = Add<UIScrollList>("ScrollList", menu.panel);
+			menu.tickerMessage = Add<TickerMessage>("TickerMessage", menu);
+			menu.tickerMessage.message = Add<SpriteText>("Message", menu.tickerMessage);
+			menu.scrollBar = ScrollBar(menu);
+			var banners = Child("Banners", root);
+			menu.bannerList = Array.ConvertAll(new[] { "Lesson", "Present", "Friend", "Quiz", "Information", "Gacha", "FriendGreeting",
+				"Gift", "BeginnerPack", "RankingEvent", "MoreGames", "Applifier", "PvpResults" }, name => Banner<BannerBase>(Child(name + "Banner", banners)).gameObject);
+			Add<SpriteText>("Progress", menu.bannerList[0]);		// the lesson banner's second text: lessons cleared of all
+			var news = Banner<BannerNews>(Root("BannerNews"));
+			news.iconObj = Sprite("Icon", news);
+			menu.newsBanner = news.gameObject;
+			menu.pickupImage = Banner<BannerImage>(Root("BannerImage")).gameObject;
+			menu.pickupImage.GetComponent<BannerImage>().bannerImage = Add<SimpleSprite>("Image", menu.pickupImage);
+			menu.autoImage = Child("AutoImage", root);
+			var auto = menu.autoImage.AddComponent<BannerAutoImage>();
+			auto.button = Add<UIButton3D>("Button", auto);
+			auto.image = Add<SimpleSprite>("Image", auto);
+			root.SetActive(true);
+			MenuRoots("LessonMenu", "FriendGreetingShortcutMenu", "PresentBoxMenu");
+		}
+
+		// A banner of the news list: a list item with its button and title.
+		static T Banner<T>(GameObject item) where T : BannerBase
+		{
+			item.AddComponent<UIListItemContainer>();
+			var banner = item.AddComponent<T>();
+			banner.button = Button("Button", banner, null, null);
+			banner.title = Add<SpriteText>("Title", banner);
+			return banner;
+		}
+
 		// The small dialog: its panel, the OK and Yes/No button groups, the text in a scroll list with its scroll bar,
 		// and the fader behind it.
 		static ModalDialogS Dialog(string name, GameObject parent)
@@ -219,16 +263,50 @@ namespace Launcher
 			dialog.scrollList = Add<UIScrollList>("ScrollList", dialog.panel);
 			dialog.scrollListObj = dialog.scrollList.gameObject;
 			Add<SpriteText>("TextArea", dialog.scrollList);
-			var fader = Add<Fader>("Fader", dialog);
-			fader.fadeSprite = Add<SimpleSprite>("FadeSprite", fader);
-			fader.fence = Child("Fence", fader);
-			dialog.fader = fader.gameObject;
-			dialog.scrollBar = Add<ScrollBar>("ScrollBar", dialog);
-			dialog.scrollBar.moveBar = Child("MoveBar", dialog.scrollBar);
-			dialog.scrollBar.Bar = new[] { Sprite("BarTop", dialog.scrollBar), Sprite("BarMiddle", dialog.scrollBar), Sprite("BarBottom", dialog.scrollBar) };
-			dialog.scrollBar.Base = new[] { Sprite("BaseTop", dialog.scrollBar), Sprite("BaseMiddle", dialog.scrollBar), Sprite("BaseBottom", dialog.scrollBar) };
+			dialog.fader = Fader(dialog);
+			dialog.scrollBar = ScrollBar(dialog);
 			dialog.scrollBarParent = dialog.panel.transform;
 			return dialog;
+		}
+
+		// The login bonus dialog: as the small one with the OK button only, the parts its scroll bar's copy goes under,
+		// and the momentum and lesson bonus images.
+		static ModalDialogBonus BonusDialog(string name, GameObject parent)
+		{
+			var dialog = Add<ModalDialogBonus>(name, parent);
+			dialog.panel = Add<UIPanel>("Panel", dialog);
+			Child("ModalDialogL_Parts", dialog.panel);
+			var ok = Child("Ok", dialog.panel);
+			var yesNo = Child("YesNo", dialog.panel);
+			dialog.buttonObj = new[] { ok, yesNo };
+			dialog.buttons = new[] { Button("OkButton", ok.transform, dialog, "OnYesButton") };
+			dialog.buttonText = Add<SpriteText>("OkText", ok);
+			dialog.yesButtonText = Add<SpriteText>("YesText", yesNo);
+			dialog.noButtonText = Add<SpriteText>("NoText", yesNo);
+			dialog.imageObj = new[] { Sprite("Momentum", dialog.panel), Sprite("Lesson", dialog.panel) };
+			dialog.scrollList = Add<UIScrollList>("ScrollList", dialog.panel);
+			dialog.scrollListObj = dialog.scrollList.gameObject;
+			Add<SpriteText>("TextArea", dialog.scrollList);
+			dialog.fader = Fader(dialog);
+			dialog.scrollBar = ScrollBar(dialog);
+			return dialog;
+		}
+
+		static GameObject Fader(Component parent)
+		{
+			var fader = Add<Fader>("Fader", parent);
+			fader.fadeSprite = Add<SimpleSprite>("FadeSprite", fader);
+			fader.fence = Child("Fence", fader);
+			return fader.gameObject;
+		}
+
+		static ScrollBar ScrollBar(Component parent)
+		{
+			var bar = Add<ScrollBar>("ScrollBar", parent);
+			bar.moveBar = Child("MoveBar", bar);
+			bar.Bar = new[] { Sprite("BarTop", bar), Sprite("BarMiddle", bar), Sprite("BarBottom", bar) };
+			bar.Base = new[] { Sprite("BaseTop", bar), Sprite("BaseMiddle", bar), Sprite("BaseBottom", bar) };
+			return bar;
 		}
 
 		static SimSprite Sprite(string name, Component parent)

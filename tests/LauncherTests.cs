@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -7,6 +8,7 @@ public class LauncherTests
 {
 	// Job 2: the start through the Launcher's own first scene and scene builders, against the server stand-in: a
 	// player saved on this device taps the title, the service and login answers are handled and Home is loaded.
+	// Home opens its first menu, the news: the login bonus is shown until its OK, then the server's news fill the list.
 	[Fact]
 	public void SavedPlayerLogsInFromTheTitleToHome()
 	{
@@ -27,6 +29,14 @@ public class LauncherTests
 			lock (answered) Assert.Equal(new[] { "service", "login" }, answered.GetRange(0, 2));
 			Assert.Equal(100000000001L, Observer.UserProfile.userIdentifier);
 			Assert.Equal(12, Observer.TutorialStatus.Step);
+
+			var bonus = ModalDialog.Bonus;
+			Assert.True(UnityPlayer.RunUntil(() => bonus.IsOpen && !bonus.panel.IsTransitioning));
+			Launcher.Player.Execute("tap ModalDialog/ModalDialogBonus/Panel/Ok/OkButton");
+			var list = InformationMenu.Instance.scrollList;
+			Assert.True(UnityPlayer.RunUntil(() => list.Count > 0));
+			Assert.False(bonus.IsOpen);
+			Assert.Equal(new[] { "Welcome", "Maintenance finished" }, list.GetComponentsInChildren<BannerNews>().Select(b => b.title.Text));
 		}
 		finally
 		{

@@ -7,31 +7,6 @@ using static HomeTests;
 // Job 8: what the Home's information menu reads from the server: the login bonus and the ticker.
 public class NewsTests
 {
-	// The bonus dialog of ModalDialogHolder: its panel with the parts the scroll bar goes under, the OK and Yes-No
-	// groups, the momentum and lesson images, the text in a scroll list, and the fader behind it.
-	static ModalDialogBonus BonusDialog()
-	{
-		var dialog = Add<ModalDialogBonus>("ModalDialogBonus");
-		dialog.panel = Add<UIPanel>("Panel", dialog.transform);
-		Transform p = dialog.panel.transform;
-		new GameObject("ModalDialogL_Parts").transform.parent = p;
-		var ok = new GameObject("Ok"); ok.transform.parent = p;
-		var yesNo = new GameObject("YesNo"); yesNo.transform.parent = p;
-		dialog.buttonObj = new[] { ok, yesNo };
-		dialog.buttons = new[] { Button("OkButton", ok.transform, dialog, "OnYesButton") };
-		dialog.buttonText = Text("OkText", ok.transform);
-		dialog.yesButtonText = Text("YesText", yesNo.transform);
-		dialog.noButtonText = Text("NoText", yesNo.transform);
-		dialog.imageObj = new[] { Sprite("Momentum"), Sprite("Lesson") };
-		dialog.scrollList = Add<UIScrollList>("ScrollList", p);
-		dialog.scrollListObj = dialog.scrollList.gameObject;
-		Text("TextArea", dialog.scrollList.transform);
-		dialog.fader = Fader(dialog.transform);
-		dialog.scrollBar = ScrollBar(dialog.transform);
-		Add<ModalDialogHolder>("ModalDialogHolder").Bonus = dialog;
-		return dialog;
-	}
-
 	// Job 8: the login bonus as the information menu starts it (a LoginBonusReader under the menu): the server
 	// stand-in's bonus presents are shown in the bonus dialog; its OK button closes it, the reader tells the menu
 	// it is done and goes.
@@ -44,7 +19,8 @@ public class NewsTests
 			StaticMessage.Init("ja");
 			MenuPlayer.LoadTables();
 			Residents();
-			var dialog = BonusDialog();
+			Launcher.Scenes.ModalDialogScene();
+			var dialog = ModalDialog.Bonus;
 			var menu = new GameObject("InformationMenu");
 			UnityPlayer.RunFrames(2);
 

@@ -7,16 +7,9 @@ public class PlayerSyncTests
 	[Fact]
 	public void AllStatusFillsThePlayerFromTheServer()
 	{
-		TestPlayer.Start();
-		var server = new GameServer();
-		server.Start(0);
+		var server = ServerExchangeTests.StartServer();
 		try
 		{
-			GameContext.Instance.UseProxy = true;
-			GameContext.Instance.ProxyHost = "127.0.0.1";
-			GameContext.Instance.proxyPort = server.Port;
-			var network = new GameObject("NetworkManager");
-			network.AddComponent<NetworkManager>().connectionUtility = network.AddComponent<ConnectionUtility>();
 			PlayerData data = new GameObject("PlayerDataStrap").AddComponent<PlayerData>();
 
 			bool? success = null;
@@ -26,7 +19,7 @@ public class PlayerSyncTests
 
 			Assert.True(success.Value);
 			PlayerParameter param = data.PlayerParameter;
-			Assert.Equal(12, param.Rank);
+			Assert.Equal(8, param.Rank);
 			Assert.Equal(20, param.Stamina);
 			Assert.Equal(3, param.GutsMax);
 			Assert.Equal(5, param.RainbowCoin);

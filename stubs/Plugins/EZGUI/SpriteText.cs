@@ -9,7 +9,7 @@ namespace Dorbetor.PELRILIO.DragonFever.Client
 {
 	public class SpriteText : MonoBehaviour
 	{
-		public enum Alignment_Type { Left, Center, Right }
+		public enum Alignment_Type { Left, Center }
 
 		/// <summary>The language's scale of every font (set by Observer at start).</summary>
 		public static float LanguageFontScale = 1f;

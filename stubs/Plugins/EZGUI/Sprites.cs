@@ -94,7 +94,6 @@ public abstract class AutoSpriteControlBase : SpriteRoot, IUIObject, IEZDragDrop
 	}
 
 	public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
-	public void SetInputDelegate(EZInputDelegate del) { inputDelegate = del; }
 
 	/// <summary>
 	/// The control's input entry: the pointer event UIManager delivers to it (a tap is PRESS then TAP; a drag is

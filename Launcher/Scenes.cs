@@ -160,6 +160,14 @@ namespace Launcher
 		{
 			var root = Root("Tutorial");
 			var tutorial = root.AddComponent<Tutorial>();
+			tutorial.scenes = new[] { Talk(tutorial).gameObject };
+			tutorial.button = Button("Button", tutorial, tutorial, "OnButton").gameObject;
+			root.SetActive(true);
+		}
+
+		/// <summary>The tutorial's talk scene: a message, and the present panel with the monster before and after evolving.</summary>
+		public static TutorialSceneTalk Talk(Tutorial tutorial)
+		{
 			var talk = Add<TutorialSceneTalk>("Talk", tutorial);
 			talk.message = Add<SpriteText>("Message", talk);
 			talk.messageSendPanel = Add<UIPanel>("MessageSendPanel", talk);
@@ -169,12 +177,10 @@ namespace Launcher
 			talk.presentMonster = MonsterImage("Monster", talk.monsterPanel);
 			talk.presentMonsterAfter = MonsterImage("MonsterAfter", talk.monsterAfterPanel);
 			talk.Background = Child("Background", talk);
-			tutorial.scenes = new[] { talk.gameObject };
-			tutorial.button = Button("Button", tutorial, tutorial, "OnButton").gameObject;
-			root.SetActive(true);
+			return talk;
 		}
 
-		static TutorialMonsterImage MonsterImage(string name, Component parent)
+		public static TutorialMonsterImage MonsterImage(string name, Component parent)
 		{
 			var image = Add<TutorialMonsterImage>(name, parent);
 			image.monsterImage = Add<SimpleSprite>("Image", image);

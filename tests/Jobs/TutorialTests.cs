@@ -28,18 +28,10 @@ public class TutorialTests
 		return texts;
 	}
 
-	static TutorialMonsterImage Image(string name, Component parent)
-	{
-		var image = Add<TutorialMonsterImage>(name, parent);
-		image.monsterImage = Add<SimpleSprite>("Image", image);
-		image.monsterImage.gameObject.AddComponent<MeshRenderer>();
-		return image;
-	}
-
 	static TutorialMonsterImage[] Images(string name, Component parent, int count)
 	{
 		var images = new TutorialMonsterImage[count];
-		for (int i = 0; i < count; i++) images[i] = Image(name + i, parent);
+		for (int i = 0; i < count; i++) images[i] = Launcher.Scenes.MonsterImage(name + i, parent);
 		return images;
 	}
 
@@ -50,16 +42,7 @@ public class TutorialTests
 		var root = new GameObject("Tutorial");
 		root.SetActive(false);
 		var tutorial = root.AddComponent<Tutorial>();
-		var talk = Add<TutorialSceneTalk>("Talk", tutorial);
-		talk.message = Add<SpriteText>("Message", talk);
-		talk.messageSendPanel = Add<UIPanel>("MessageSendPanel", talk);
-		talk.presentPanel = Add<UIPanel>("PresentPanel", talk);
-		talk.monsterPanel = Add<UIPanel>("MonsterPanel", talk.presentPanel);
-		talk.monsterAfterPanel = Add<UIPanel>("MonsterAfterPanel", talk.presentPanel);
-		talk.presentMonster = Image("Monster", talk.monsterPanel);
-		talk.presentMonsterAfter = Image("MonsterAfter", talk.monsterAfterPanel);
-		talk.Background = new GameObject("Background");
-		talk.Background.transform.parent = talk.transform;
+		var talk = Launcher.Scenes.Talk(tutorial);
 
 		var partner = Add<TutorialScenePartnerSelect>("PartnerSelect", tutorial);
 		partner.panel = Add<UIPanel>("Panel", partner);
@@ -73,8 +56,8 @@ public class TutorialTests
 		select.partnerStatusText = Texts("Status", select, 3);
 		for (int i = 1; i <= 3; i++) Button("Partner" + i, select, partner, "OnSelectPartner" + i);
 		var confirm = partner.partnerConfirm = Add<TutorialPartnerConfirm>("Confirm", partner.panel);
-		confirm.imageBefore = Image("ImageBefore", confirm);
-		confirm.imageAfter = Image("ImageAfter", confirm);
+		confirm.imageBefore = Launcher.Scenes.MonsterImage("ImageBefore", confirm);
+		confirm.imageAfter = Launcher.Scenes.MonsterImage("ImageAfter", confirm);
 		confirm.partnerName = Add<SpriteText>("Name", confirm);
 		confirm.partnerStatusText = Add<SpriteText>("Status", confirm);
 		confirm.confirmText = Add<SpriteText>("ConfirmText", confirm);

@@ -77,6 +77,36 @@ public class MonsterBoxTests
 		Assert.Equal(8 * 70 + 2 * 100, box.PreviewGoldCoin(1, new List<long> { 2, 3 }));
 		Assert.Equal(0, box.PreviewGoldCoin(1, new List<long>()));
 	}
+
+	// Job 11: a monster dragged over the evolve target moves the drop marker there; a drag cancelled over it (as the
+	// evolve menu cancels one when it closes) puts the marker back on standby.
+	[Fact]
+	public void CancelledDragOverTheEvolveTargetPutsTheMarkerBack()
+	{
+		TestPlayer.Start();
+		var common = new GameObject("MonsterMenuCommon").AddComponent<MonsterMenuCommon>();
+		common.iconButton = new GameObject("MonsterIconButton");
+		common.iconButton.AddComponent<UIButton>();
+		common.iconButton.AddComponent<BoxCollider>();
+		common.friendButton = new GameObject("MonsterFriendIconButton");
+		common.dragEnterMarker = new GameObject("DragEnterMarker");
+		var target = HomeTests.Add<DDSetEvolveTarget>("ButtonTarget");
+		target.gameObject.AddComponent<BoxCollider>();
+		target.transform.position = new Vector3(1f, 2f, 0f);
+		UnityPlayer.RunFrames(1);
+		Transform marker = common.transform.Find("DragEnterMarker(Clone)");
+
+		var button = common.FreeButton.GetComponent<UIButton>();
+		button.IsDraggable = true;
+		var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
+		button.OnInput(ref ptr);
+		ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.DRAG, hitInfo = new RaycastHit { collider = target.collider } };
+		button.OnInput(ref ptr);
+		Assert.Equal(new Vector3(1f, 2f, -0.2f), marker.localPosition);
+
+		MonsterMenuCommon.Instance.CancelDrag();
+		Assert.Equal(MenuVector.standbyPos, marker.localPosition);
+	}
 }
 
 public class PvpTeamTests

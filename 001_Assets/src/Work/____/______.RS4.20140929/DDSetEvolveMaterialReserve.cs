@@ -28,7 +28,7 @@ public class DDSetEvolveMaterialReserve : DDBase
             SetDragEnterMarker(this.gameObject.transform.position + new Vector3(0f, 0f, -0.2f));
         }
         else if ((param.evt == EZDragDropEvent.DragExit) ||
-                 (param.evt == EZDragDropEvent.DragExit))
+                 (param.evt == EZDragDropEvent.Cancelled))
         {
             // ドロップ対象から離れた場合はマーカーリセット.
             ResetDragEnterMarker();

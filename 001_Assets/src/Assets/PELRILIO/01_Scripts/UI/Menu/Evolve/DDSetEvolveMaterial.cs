@@ -25,7 +25,7 @@ public class DDSetEvolveMaterial : DDBase
             SetDragEnterMarker(this.gameObject.transform.position + new Vector3(0f, 0f, -0.2f));
         }
         else if ((param.evt == EZDragDropEvent.DragExit) ||
-                 (param.evt == EZDragDropEvent.DragExit))
+                 (param.evt == EZDragDropEvent.Cancelled))
         {
             // ドロップ対象から離れた場合はマーカーリセット.
             ResetDragEnterMarker();

@@ -27,6 +27,9 @@ namespace UnityEngine
 		}
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
+			// Unity refuses the transform itself or one of its descendants as its parent and keeps the one it has.
+			for (Transform t = p; t != null; t = t.parentTransform)
+				if (t == this) { Debug.LogError("Can't set " + name + "'s parent to itself or one of its children."); return; }
 			Vector3 pos = position; Quaternion rot = rotation;
 			bool wasActive = gameObject.activeInHierarchy;
 			SetParentRaw(p);

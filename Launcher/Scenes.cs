@@ -1,7 +1,8 @@
 // Stands in for the game's scene files on the start path (the first scene, Title, ResidentModule, Tips, ModalDialog,
 // NewEntry, Tutorial, Home and its first menu, InformationMenu): each builder creates that scene's objects with the
 // game's own components and the child objects and fields they look up, as a Unity scene load does: objects inactive
-// while fields are set, then active; a prefab is an inactive object of its own.
+// while fields are set, then active; a prefab is an inactive object of its own, or, where the game does not activate
+// its copies, an active one under an inactive holder.
 using System;
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Client;
@@ -137,7 +138,25 @@ namespace Launcher
 			var holder = root.AddComponent<ModalDialogHolder>();
 			holder.Small = Dialog("ModalDialogS", root);
 			holder.Error = Dialog("ModalDialogError", root);
-			holder.Bonus = BonusDialog("ModalDialogBonus", root);
+			// The prefabs the dialogs copy: active objects under an inactive holder, so that only their copies start, and
+			// resident with the dialogs. The box-full dialog shows the shop's box price and leads to the shop, synthesis
+			// or sell-out; the attribute help has an OK.
+			var prefabs = Child("Prefabs", root);
+			prefabs.SetActive(false);
+			var shells = new[] { Child("MissionClear01", prefabs), Child("MissionClear02", prefabs), Child("MissionClear03", prefabs) };
+			holder.Bonus = BonusDialog("ModalDialogBonus", root, shells);
+			holder.SNS = SnsDialog("ModalDialogSNS", root, prefabs);
+			holder.dailyBonusPrefab = DailyBonus(prefabs, shells);
+			var boxFull = BetterDialog<MonsterBoxFull>("MonsterBoxFull", prefabs);
+			boxFull.price = Add<SpriteText>("Price", boxFull.panel);
+			boxFull.quantity = Add<SpriteText>("Quantity", boxFull.panel);
+			Button("ExpandButton", boxFull.panel, boxFull, "OnExpandButton");
+			Button("FuseButton", boxFull.panel, boxFull, "OnFuseButton");
+			Button("SellButton", boxFull.panel, boxFull, "OnSellButton");
+			holder.monsterBoxFullPrefab = boxFull.gameObject;
+			var attributeHelp = BetterDialog<AttributeHelpPage>("AttributeHelpPage", prefabs);
+			Button("OkButton", attributeHelp.panel, attributeHelp, "OnOkButton");
+			holder.attributeHelpPagePrefab = attributeHelp.gameObject;
 			root.SetActive(true);
 		}
 
@@ -275,9 +294,9 @@ namespace Launcher
 			return dialog;
 		}
 
-		// The login bonus dialog: as the small one with the OK button only, the parts its scroll bar's copy goes under,
-		// and the momentum and lesson bonus images.
-		static ModalDialogBonus BonusDialog(string name, GameObject parent)
+		// The login and lesson bonus dialog: as the small one with the OK button only, the parts its scroll bar's copy
+		// goes under, the momentum and lesson bonus images, and the fireworks for a lesson bonus.
+		static ModalDialogBonus BonusDialog(string name, GameObject parent, GameObject[] shells)
 		{
 			var dialog = Add<ModalDialogBonus>(name, parent);
 			dialog.panel = Add<UIPanel>("Panel", dialog);
@@ -295,7 +314,95 @@ namespace Launcher
 			Add<SpriteText>("TextArea", dialog.scrollList);
 			dialog.fader = Fader(dialog);
 			dialog.scrollBar = ScrollBar(dialog);
+			dialog.fireworks = Fireworks(dialog, shells);
 			return dialog;
+		}
+
+		// The news and notice dialog: as the small one with a title, and the web link and SNS post window it copies
+		// into its list.
+		static ModalDialogSNS SnsDialog(string name, GameObject parent, GameObject prefabs)
+		{
+			var dialog = Add<ModalDialogSNS>(name, parent);
+			dialog.panel = Add<UIPanel>("Panel", dialog);
+			dialog.titleText = Add<SpriteText>("Title", dialog.panel);
+			var ok = Child("Ok", dialog.panel);
+			var yesNo = Child("YesNo", dialog.panel);
+			dialog.buttonObj = new[] { ok, yesNo };
+			dialog.buttons = new[] {
+				Button("OkButton", ok.transform, dialog, "OnYesButton"),
+				Button("YesButton", yesNo.transform, dialog, "OnYesButton"),
+				Button("NoButton", yesNo.transform, dialog, "OnNoButton"),
+			};
+			dialog.buttonText = Add<SpriteText>("OkText", ok);
+			dialog.yesButtonText = Add<SpriteText>("YesText", yesNo);
+			dialog.noButtonText = Add<SpriteText>("NoText", yesNo);
+			dialog.scrollList = Add<UIScrollList>("ScrollList", dialog.panel);
+			dialog.scrollListObj = dialog.scrollList.gameObject;
+			Add<SpriteText>("TextArea", dialog.scrollList);
+			dialog.fader = Fader(dialog);
+			dialog.scrollBar = ScrollBar(dialog);
+			dialog.scrollBarParent = dialog.panel.transform;
+			var link = Add<SNSWebLink>("WebLink", prefabs);
+			link.gameObject.AddComponent<UIListItemContainer>();
+			link.button = Button("Button", link, null, null);
+			link.linkText = Add<SpriteText>("Text", link);
+			dialog.webLinkPrefab = link.gameObject;
+			// The post window: the Twitter and Facebook buttons with the faders over them, and the dialogs it copies to
+			// confirm a post and to sign in.
+			var window = Add<SNSPostWindow>("SNSPostWindow", prefabs);
+			window.gameObject.AddComponent<UIListItemContainer>();
+			Button("TwitterButton", window, window, "OnPostTwitter");
+			Button("FacebookButton", window, window, "OnPostFacebook");
+			window.faderTw = Child("FaderTwitter", window);
+			window.faderFb = Child("FaderFacebook", window);
+			var confirm = Add<SNSPostConfirmDialog>("SNSPostConfirmDialog", prefabs);
+			confirm.panel = Add<UIPanel>("Panel", confirm);
+			confirm.fader = Fader(confirm).GetComponent<Fader>();
+			confirm.postText = Add<UITextField>("PostText", confirm.panel);
+			Button("PostButton", confirm.panel, confirm, "OnPost");
+			Button("CloseButton", confirm.panel, confirm, "OnClose");
+			window.snsPostConfirmDialogPrefab = confirm;
+			var signIn = Add<SNSWebViewDialog>("SNSWebViewDialog", prefabs);
+			signIn.panel = Add<UIPanel>("Panel", signIn);
+			signIn.fader = Fader(signIn).GetComponent<Fader>();
+			window.snsWebViewDialogPrefab = signIn;
+			dialog.snsPostWindowPrefab = window;
+			return dialog;
+		}
+
+		// The daily login bonus dialog: today's prizes, the grid the next days' slots are copied into, the big bonus'
+		// image and fireworks, and its OK.
+		static GameObject DailyBonus(GameObject prefabs, GameObject[] shells)
+		{
+			var dialog = BetterDialog<DailyBonusDialog>("DailyBonusDialog", prefabs);
+			dialog.bonusSprite = Sprite("Bonus", dialog.panel);
+			dialog.prizeText = Add<SpriteText>("PrizeText", dialog.panel);
+			Child("Grid", dialog.panel);
+			var day = Add<DailyBonusDay>("DailyBonusDay", prefabs);
+			day.text = Add<SpriteText>("Text", day);
+			dialog.prizeSlotPrefab = day.gameObject;
+			dialog.fireworks = Fireworks(dialog, shells);
+			Button("OkButton", dialog.panel, dialog, "OnOkButton");
+			return dialog.gameObject;
+		}
+
+		// A dialog made from a prefab: its panel and the fader behind it.
+		static T BetterDialog<T>(string name, GameObject parent) where T : BetterDialog
+		{
+			var dialog = Add<T>(name, parent);
+			dialog.panel = Add<UIPanel>("Panel", dialog);
+			dialog.fader = Fader(dialog);
+			return dialog;
+		}
+
+		// Fireworks: each shot copies the three blank shells.
+		static EffectFireworks Fireworks(Component parent, GameObject[] shells)
+		{
+			var fireworks = Add<EffectFireworks>("Fireworks", parent);
+			fireworks.missionclear01 = shells[0];
+			fireworks.missionclear02 = shells[1];
+			fireworks.missionclear03 = shells[2];
+			return fireworks;
 		}
 
 		static GameObject Fader(Component parent)

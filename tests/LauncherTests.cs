@@ -30,12 +30,12 @@ public class LauncherTests
 			Assert.Equal(100000000001L, Observer.UserProfile.userIdentifier);
 			Assert.Equal(12, Observer.TutorialStatus.Step);
 
-			var bonus = ModalDialog.Bonus;
-			Assert.True(UnityPlayer.RunUntil(() => bonus.IsOpen && !bonus.panel.IsTransitioning));
-			Launcher.Player.Execute("tap ModalDialog/ModalDialogBonus/Panel/Ok/OkButton");
+			DailyBonusDialog bonus = null;
+			Assert.True(UnityPlayer.RunUntil(() => (bonus = UnityEngine.Object.FindObjectOfType<DailyBonusDialog>()) != null
+				&& bonus.transform.localPosition == MenuVector.modalDialogPos && !bonus.panel.IsTransitioning));
+			Launcher.Player.Execute("tap DailyBonusDialog(Clone)/Panel/OkButton");
 			var list = InformationMenu.Instance.scrollList;
-			Assert.True(UnityPlayer.RunUntil(() => list.Count > 0));
-			Assert.False(bonus.IsOpen);
+			Assert.True(UnityPlayer.RunUntil(() => list.Count > 0 && !bonus));
 			Assert.Equal(new[] { "Welcome", "Maintenance finished" }, list.GetComponentsInChildren<BannerNews>().Select(b => b.title.Text));
 		}
 		finally

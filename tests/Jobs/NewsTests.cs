@@ -1,17 +1,19 @@
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Client;
+using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 8: what the Home's information menu reads from the server: the login bonus and the ticker.
+// Job 8: what the Home's information menu reads from the server: the login bonus, the news and the ticker.
 public class NewsTests
 {
-	// Job 8: the login bonus as the information menu starts it (a LoginBonusReader under the menu): the server
-	// stand-in's bonus presents are shown in the bonus dialog; its OK button closes it, the reader tells the menu
-	// it is done and goes.
+	// Job 8: the daily login bonus as the information menu starts it (a LoginBonusReader under the menu): the server
+	// stand-in's bonus presents are shown in the daily bonus dialog over the slots of the next days; its OK closes it,
+	// the reader tells the menu it is done and goes. Then a news banner tapped asks the server for that news and shows
+	// its title and body in the news dialog until its OK.
 	[Fact]
-	public void LoginBonusFromTheServerIsShownUntilOk()
+	public void LoginBonusThenNewsDetailFromTheServer()
 	{
 		var server = ServerExchangeTests.StartServer();
 		try
@@ -20,22 +22,34 @@ public class NewsTests
 			MenuPlayer.LoadTables();
 			Residents();
 			Launcher.Scenes.ModalDialogScene();
-			var dialog = ModalDialog.Bonus;
 			var menu = new GameObject("InformationMenu");
 			UnityPlayer.RunFrames(2);
 
 			bool done = false;
 			var reader = GameObjectUtility.CreateWithComponent<LoginBonusReader>(menu);
 			reader.OnClose += () => done = true;
-			Assert.True(UnityPlayer.RunUntil(() => dialog.IsOpen && !dialog.panel.IsTransitioning));
-			string text = dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text;
-			Assert.Contains("1,000 GOLD_COIN", text);
-			Assert.True(dialog.imageObj[0].gameObject.activeSelf);
+			DailyBonusDialog bonus = null;
+			Assert.True(UnityPlayer.RunUntil(() => (bonus = Object.FindObjectOfType<DailyBonusDialog>()) != null
+				&& bonus.transform.localPosition == MenuVector.modalDialogPos && !bonus.panel.IsTransitioning));
+			Assert.Contains("1,000 GOLD_COIN", bonus.prizeText.Text);
+			Assert.Equal(8, bonus.panel.transform.Find("Grid").childCount);
 			Assert.False(done);
+			Tap(bonus.panel.transform.Find("OkButton").GetComponent<UIButton>());
+			Assert.True(UnityPlayer.RunUntil(() => done && !reader && !bonus));
 
+			var news = Add<BannerNews>("BannerNews", menu.transform);
+			news.button = Button("Button", news.transform, null, null);
+			news.title = Text("Title", news.transform);
+			news.iconObj = Sprite("Icon");
+			news.Setup(new MessageNotificationHeaderInfo(1, 0, "Welcome", 1404950400, 0));
+			UnityPlayer.RunFrames(1);
+			Tap(news.button);
+			var dialog = ModalDialog.SNS;
+			Assert.True(UnityPlayer.RunUntil(() => dialog.IsOpen && !dialog.panel.IsTransitioning));
+			Assert.Equal("Welcome", dialog.titleText.Text);
+			Assert.StartsWith("Thank you for playing", dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text);
 			Tap(dialog.buttons[0]);
-			Assert.True(UnityPlayer.RunUntil(() => done && !reader));
-			Assert.False(dialog.IsOpen);
+			Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
 		}
 		finally
 		{

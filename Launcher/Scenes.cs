@@ -91,6 +91,9 @@ namespace Launcher
 			Add<PlayHavenObserver>("PlayHavenObserver", observer);
 			Add<ApplifierObserver>("ApplifierObserver", observer);
 			Add<GuideImageManager>("GuideImageManager", observer);
+			var blocker = Add<InputBlocker>("InputBlocker", observer);
+			blocker.inputBlockerFence = Child("InputBlockerFence", blocker);
+			blocker.manager = Add<UIManager>("UIManager", observer);
 			observer.SetActive(true);
 		}
 
@@ -215,6 +218,13 @@ namespace Launcher
 			var bar = Child("MenuBar", gui);
 			foreach (string name in new[] { "HomeButton", "MissionButton", "MonsterButton", "GachaButton", "ShopButton", "FriendButton" })
 				Button(name, bar.transform, null, null);
+			// The event pages' web view (the news menu's ranking event and the pick-up banners open it): its panel, the
+			// footer with the close button, and the camera whose size places the footer.
+			Add<Camera>("CameraFader", gui);
+			var web = Add<EventWebView>("EventWebView", gui);
+			web.panel = Add<UIPanel>("Panel", web);
+			web.footer = Sprite("Footer", web.panel);
+			web.buttonAnimation = Button("CloseButton", web.footer, web, "PlayAnimationOnClose").gameObject.AddComponent<Animation>();
 			var controller = Root("HomeMenuController");
 			var home = Root("HomeMenu");
 			home.AddComponent<HomeMenu>().homeMenuController = controller.AddComponent<HomeMenuController>();

@@ -8,7 +8,8 @@ public class LauncherTests
 {
 	// Job 2: the start through the Launcher's own first scene and scene builders, against the server stand-in: a
 	// player saved on this device taps the title, the service and login answers are handled and Home is loaded.
-	// Home opens its first menu, the news: the login bonus is shown until its OK, then the server's news fill the list.
+	// Home opens its first menu, the news: the login bonus is shown until its OK, then the server's news fill the list,
+	// and the ranking event's page opens in the event web view.
 	[Fact]
 	public void SavedPlayerLogsInFromTheTitleToHome()
 	{
@@ -37,6 +38,14 @@ public class LauncherTests
 			var list = InformationMenu.Instance.scrollList;
 			Assert.True(UnityPlayer.RunUntil(() => list.Count > 0 && !bonus));
 			Assert.Equal(new[] { "Welcome", "Maintenance finished" }, list.GetComponentsInChildren<BannerNews>().Select(b => b.title.Text));
+
+			// The ranking event's banner opens the event page in the web view; its close button puts it away.
+			Launcher.Player.Execute("tap GUI/InformationMenu/Panel/ScrollList/RankingEventBanner/Button");
+			UniWebView page = null;
+			Assert.True(UnityPlayer.RunUntil(() => (page = UnityEngine.Object.FindObjectOfType<UniWebView>()) != null && page.shown));
+			Assert.StartsWith("http://localhost/ranking_event", page.url);
+			Launcher.Player.Execute("tap GUI/EventWebView/Panel/Footer/CloseButton");
+			Assert.True(UnityPlayer.RunUntil(() => !page));
 		}
 		finally
 		{

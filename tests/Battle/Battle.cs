@@ -2,27 +2,40 @@ using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
-/// A battle as MissionMain.ProcStart joins it (the mission data, the controller and the managers on MissionGlobal)
-/// over the parts of the MissionGUI / MissionStage scenes the tests reach, built from the shipped master data.
+/// A battle as the game starts it: the mission and team in CurrentMissionData (as the mission start leaves them) and
+/// MissionMain loaded over the first scene; MissionMain's ProcStart creates the controller and managers and loads the
+/// MissionGUI and MissionStage scenes, built here with the parts the game's code reaches (nothing is drawn, no physics
+/// moves the drops), and the controller's states bring the first round to play.
 /// </summary>
 static class Battle
 {
-	/// <summary>A normal mission whose round is under way (the state the controller reaches after the round's entry).</summary>
-	class RoundInPlay : MissionControllerNormal
+	/// <summary>An enemy as the mission's detail names it.</summary>
+	public static MessageEnemyInfo Enemy(int monsterId, int hp, int enemySkillId = 0, int skillValue = 0)
 	{
-		public override bool IsRoundPlaying() { return true; }
+		return new MessageEnemyInfo(monsterId, hp, 100, 3, enemySkillId, skillValue, 0, new List<MessageDischargeInfo>());
 	}
 
-	public static void Begin(params int[] teamMonsterIds)
+	/// <summary>A mission's detail with these rounds of enemies.</summary>
+	public static MessageGetMissionDetailResponse Rounds(params MessageEnemyInfo[][] rounds)
+	{
+		var detail = new MessageGetMissionDetailResponse();
+		for (int i = 0; i < rounds.Length; i++)
+			detail.Rounds.Add(new MessageRoundInfo(i + 1, 0, new List<MessageEnemyInfo>(rounds[i])));
+		return detail;
+	}
+
+	/// <summary>The first scene on the server stand-in, the mission with a team of these monsters started in MissionMain,
+	/// and frames until its first round is in play. The caller stops the server.</summary>
+	public static GameServer Begin(MessageGetMissionDetailResponse detail, params int[] teamMonsterIds)
 	{
 		TestPlayer.Start();
-		MissionGlobal.MissionState = MissionGlobal.State.WaitForLoadLevel;
-		StaticMessage.Init("ja");
-		MenuPlayer.LoadTables();
-
-		monsters.Clear();
+		var server = new GameServer();
+		server.Start(0);
+		FirstScene.Boot(server);
+		Scenes();
 		var team = new MonsterTeamInfo();
 		for (int i = 0; i < teamMonsterIds.Length; i++)
 		{
@@ -30,134 +43,198 @@ static class Battle
 			mi.BattlePos = i;
 			team.AddMonster(mi);
 		}
-		var mission = new GameObject("CurrentMissionData").AddComponent<CurrentMissionData>();
-		mission.SetupBeforeMission(new MissionNormalInfo(new MessageMissionInfo(), new MessageGetMissionDetailResponse()), team);
-
-		MissionGlobal.Log = new MissionLog();
-		MissionGlobal.Mission = mission;
-		Gui().SetActive(true);
-		Stage3D().SetActive(true);
-		new GameObject("ResourcePool").AddComponent<ResourcePool>();
-		MissionGlobal.Stage = new StageComponents();
-		MissionGlobal.Stage.OnUnityUpdateAfterLoadLevel();
-		MissionGlobal.Controller = new RoundInPlay();
-		MissionGlobal.Skill = new SkillManager();
-		MissionGlobal.LeaderSkill = new LeaderSkillManager();
-		MissionGlobal.Attack = new AttackController();
-		MissionGlobal.EnemySkill = new EnemySkillManager();
-		MissionGlobal.Gimmick = new GimmickManager();
-		MissionGlobal.SpecialRule = new SpecialRuleManager();
-
-		for (int i = 0; i < team.Count(); i++)
-			MonsterPanel(team.GetMonster(i));   // before the play state: no icon art to load
-		MissionGlobal.MissionState = MissionGlobal.State.Play;
+		GameDataUtility.GetCurrentMissionData().SetupBeforeMission(new MissionNormalInfo(new MessageMissionInfo(), detail), team);
+		SceneLoader.Instance.RequestLoadLevel("MissionMain", true, Tips.TipsType.ToMission);
+		try
+		{
+			Play();
+		}
+		catch
+		{
+			server.Stop();
+			throw;
+		}
+		return server;
 	}
 
-	static T Part<T>(GameObject parent, bool active = true) where T : Component
+	/// <summary>Runs frames until the MissionMain the game loads has created a controller of its own and that
+	/// controller has its first round in play, with nothing gone wrong in the mission's loop.</summary>
+	public static void Play()
 	{
-		var go = new GameObject(typeof(T).Name);
-		go.SetActive(active);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
+		MissionController before = MissionGlobal.Controller;   // a battle before this one leaves its controller
+		Assert.True(UnityPlayer.RunUntil(() => MissionGlobal.Controller != before && MissionGlobal.Controller.IsRoundPlaying()));
+		Assert.False(MissionGlobal.Log.NeedSend);
 	}
 
-	static AnimationObject Anim(GameObject parent)
+	/// <summary>Registers the builders of MissionMain and the scenes it loads.</summary>
+	public static void Scenes()
 	{
-		var anim = Part<AnimationObject>(parent);
-		anim.gameObject.AddComponent<Animation>();
-		return anim;
+		UnityPlayer.RegisterScene("MissionMain", () => new GameObject("MissionMain").AddComponent<MissionMain>());
+		UnityPlayer.RegisterScene("MissionGUI", Gui);
+		UnityPlayer.RegisterScene("MissionStage", Stage3D);
 	}
 
-	/// <summary>The MissionGUI scene's root, its parts that the tests reach (inactive ones are only looked at).</summary>
-	static GameObject Gui()
+	/// <summary>A part: a component on a child object, its plain fields filled (texts, sprites, objects, animations).</summary>
+	static T Part<T>(string name, Component parent) where T : Component
+	{
+		var part = JobPlayer.Part<T>(name, parent);
+		Fill(part);
+		return part;
+	}
+
+	/// <summary>An object copied with Instantiate (a prefab): a component on an object that never wakes, its fields filled.</summary>
+	static T Prefab<T>(string name) where T : Component
+	{
+		var part = JobPlayer.Prefab(name).AddComponent<T>();
+		Fill(part);
+		return part;
+	}
+
+	// The parts of the battle's panels and effects that sit in other parts' fields, built wherever such a field is empty.
+	static readonly System.Type[] PartTypes = { typeof(AnimationObject), typeof(ParticleParent), typeof(ParticleParentManual),
+		typeof(CoinLamp), typeof(SkillIcons), typeof(AttributeIcons), typeof(UIButton3D), typeof(MonsterPanelTapableEffect) };
+
+	static void Fill(Component part)
+	{
+		JobPlayer.Fill(part);
+		foreach (var field in part.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+		{
+			if (field.GetValue(part) != null && !(field.GetValue(part) is Object o && o == null))
+				continue;
+			if (field.FieldType == typeof(GameObject[]))
+				field.SetValue(part, new GameObject[0]);
+			else if (field.FieldType == typeof(SimSprite[]))
+				field.SetValue(part, new SimSprite[0]);
+			else if (field.FieldType == typeof(SimpleSprite))
+				field.SetValue(part, Sprite(field.Name, part));
+			else if (System.Array.IndexOf(PartTypes, field.FieldType) >= 0)
+			{
+				var child = JobPlayer.Part<Transform>(field.Name, part).gameObject;
+				if (field.FieldType == typeof(AnimationObject)) child.AddComponent<Animation>();
+				var c = child.AddComponent(field.FieldType);
+				Fill(c);
+				if (c is SkillIcons icons) Emit(icons.EffectAnger);
+				field.SetValue(part, c);
+			}
+		}
+	}
+
+	/// <summary>A sprite with its renderer and animation.</summary>
+	static SimpleSprite Sprite(string name, Component parent)
+	{
+		var sprite = JobPlayer.Part<SimpleSprite>(name, parent);
+		sprite.gameObject.AddComponent<Animation>();
+		sprite.gameObject.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Sprite"));
+		return sprite;
+	}
+
+	/// <summary>A prefab of what the pusher drops: a body that physics would move.</summary>
+	static T Drop<T>(string name) where T : Component
+	{
+		var drop = Prefab<T>(name);
+		drop.gameObject.AddComponent<Rigidbody>();
+		return drop;
+	}
+
+	/// <summary>A particle effect: an emitter with its animator (nothing is drawn).</summary>
+	static GameObject Emit(GameObject effect)
+	{
+		effect.AddComponent<ParticleEmitter>();
+		effect.AddComponent<ParticleAnimator>();
+		return effect;
+	}
+
+	/// <summary>The GUI's effect pool with the effects and prefabs that the battle puts on the screen.</summary>
+	static EffectObjectPool Effects(MissionGUI gui)
+	{
+		var effects = Part<EffectObjectPool>("EffectObjectPool", gui);
+		Emit(effects.effectPinch);
+		Emit(effects.effectPoison);
+		effects.healEffect = Part<HealEffect>("HealEffect", effects);
+		Emit(effects.healEffect.mainParticle);
+		effects.healEffect.particle = new[] { Emit(JobPlayer.Prefab("HealParticle")) };
+		effects.skillFlush = Prefab<SkillFlushEffect>("SkillFlush");
+		Emit(effects.skillFlush.effectStart);
+		Emit(effects.skillFlush.effectAlways);
+		effects.startParticleBossBreak = Prefab<StartParticle>("BossBreak");
+		effects.prefabCounter = Prefab<CounterEffect>("Counter");
+		effects.prefabJumpCounter = Prefab<JumpCounterEffect>("JumpCounter");
+		effects.prefabMonsterBullet = Prefab<MonsterBullet>("MonsterBullet");
+		effects.prefabEnemyBullet = Prefab<EnemyBullet>("EnemyBullet");
+		effects.enemyStartAttack = Prefab<EnemyStartAttackEffect>("EnemyStartAttack");
+		Emit(effects.enemyStartAttack.effect);
+		effects.peLocus = Emit(Prefab<ParticleEffectWrap>("Locus").gameObject).GetComponent<ParticleEffectWrap>();
+		effects.flushEffect = Emit(Prefab<ParticleEffectWrap>("Flush").gameObject).GetComponent<ParticleEffectWrap>();
+		effects.attackMyMonster = Emit(Prefab<ParticleEffectWrap>("AttackMyMonster").gameObject).GetComponent<ParticleEffectWrap>();
+		return effects;
+	}
+
+	/// <summary>The MissionGUI scene: its root, the panels and counters the battle shows, the panel prefabs and the effect pool.</summary>
+	static void Gui()
 	{
 		var root = new GameObject("MissionGUI");
 		root.SetActive(false);
 		var gui = root.AddComponent<MissionGUI>();
-		gui.SkillCutIn = Part<SkillCutIn>(root, false);
-		gui.ContinuePanel = Part<ContinuePanel>(root, false);
-		gui.EffectObjectPool = Part<EffectObjectPool>(root, false);
-		gui.EffectObjectPool.DebugNoEffect = true;
-		gui.Barrier = Part<Barrier>(root, false);
-		gui.Barrier.particles = Part<ParticleParentManual>(gui.Barrier.gameObject);
-		gui.Barrier.gameObject.SetActive(true);
-		gui.CountDownBombGimmick = Part<CountDownBombGimmickGUI>(root);
-		gui.CountDownBombGimmick.CountDownBombText = Part<SpriteText>(gui.CountDownBombGimmick.gameObject);
-		gui.CountDownBombGimmick.CountDownIconAnimation = Anim(gui.CountDownBombGimmick.gameObject);
-		return root;
+		JobPlayer.Fill(gui);
+		gui.monsterPosition.SetActive(true);
+		gui.enemyPosition.SetActive(true);
+		gui.StopWatch = Part<StopWatch>("StopWatch", gui);
+		gui.RoundNumber = Part<RoundNumberPanel>("RoundNumber", gui);
+		gui.MissionBackGround = Part<MissionBackGround>("MissionBackGround", gui);
+		gui.TeamHpBar = Part<RichHpBar>("TeamHpBar", gui);
+		gui.InformationPanel = Part<InformationPanel>("InformationPanel", gui);
+		gui.LockOnCursor = Part<LockOnCursor>("LockOnCursor", gui);
+		gui.GoldCoinCounter = Part<GoldCoinCounter>("GoldCoinCounter", gui);
+		gui.ComboCounter = Part<ComboCounter>("ComboCounter", gui);
+		gui.SkillCutIn = Part<SkillCutIn>("SkillCutIn", gui);
+		gui.ContinuePanel = Part<ContinuePanel>("ContinuePanel", gui);
+		gui.BlindEraserManager = Part<BlindEraserManager>("BlindEraserManager", gui);
+		gui.BlindEraserManager.blindEffect = Part<BlindEffect>("BlindEffect", gui.BlindEraserManager);
+		gui.BlindEraserManager.erasers = new BlindEraser[0];
+		gui.Barrier = Part<Barrier>("Barrier", gui);
+		gui.CountDownBombGimmick = Part<CountDownBombGimmickGUI>("CountDownBombGimmick", gui);
+		gui.EffectObjectPool = Effects(gui);
+		var panel = gui.monsterPanelPrefab = Prefab<MonsterPanel2D>("MonsterPanel2D");
+		Object.Destroy(panel.EffectPinch);   // the panel takes its effects from the pool
+		Object.Destroy(panel.EffectPoison);
+		panel.EffectPinch = panel.EffectPoison = null;
+		gui.enemyPanelPrefab = Prefab<EnemyPanel2D>("EnemyPanel2D");
+		var pool = new GameObject("ResourcePool").AddComponent<ResourcePool>();
+		var icon = JobPlayer.Prefab("MonsterIcon").AddComponent<MonsterIcon>();
+		icon.monsterObj = Sprite("Image", icon);   // the panels find their icon's image by name
+		Fill(icon);
+		pool.prefabMonsterIcon = icon.gameObject;
+		var enemyIcon = JobPlayer.Prefab("EnemyIcon").AddComponent<EnemyIcon>();
+		enemyIcon.image = Sprite("Image", enemyIcon);
+		pool.prefabEnemyIcon = enemyIcon.gameObject;
+		root.SetActive(true);
 	}
 
-	/// <summary>The MissionStage scene's root with the drop pool (a bomb prefab) and the side guards.</summary>
-	static GameObject Stage3D()
+	/// <summary>The MissionStage scene: the pusher's root with the drop pool (its prefabs), the dozer, the attack areas and the side guards.</summary>
+	static void Stage3D()
 	{
 		var root = new GameObject("MissionStageRoot");
 		root.SetActive(false);
 		var stage = root.AddComponent<MissionStage3D>();
-		var pool = Part<DropObjectPool>(root);
-		pool.dropCoinPosObj = new GameObject("DropCoinPosition");
-		pool.prefabBomb = Part<Bomb>(root, false);
-		pool.prefabBomb.gameObject.AddComponent<Rigidbody>();
-		stage.DropObjectPool = pool;
-		stage.SideGuardLeft = Part<SideGuard>(root);
-		stage.SideGuardRight = Part<SideGuard>(root);
-		stage.EffectObjectPool = Part<EffectObjectPool3D>(root, false);
-		return root;
-	}
-
-	static void MonsterPanel(MonsterInfo info)
-	{
-		var go = new GameObject("MonsterPanel2D");
-		go.SetActive(false);
-		var panel = go.AddComponent<MonsterPanel2D>();
-		panel.EffectPinch = new GameObject("EffectPinch");
-		panel.lampLeft = Lamp(go); panel.lampCenter = Lamp(go); panel.lampRight = Lamp(go);
-		panel.lampTop = Lamp(go); panel.lampTopLeft = Lamp(go); panel.lampTopRight = Lamp(go);
-		go.SetActive(true);
-		panel.SetMonsterInfo(info);
-		panel.SetPanelPosition(info.BattlePos);
-		monsters.Add(panel);
-	}
-
-	static readonly List<MonsterPanel2D> monsters = new List<MonsterPanel2D>();
-
-	static CoinLamp Lamp(GameObject panel)
-	{
-		var lamp = Part<CoinLamp>(panel, false);
-		lamp.on = Part<SimSprite>(lamp.gameObject);
-		lamp.off = Part<SimSprite>(lamp.gameObject);
-		lamp.anim = Anim(lamp.gameObject);
-		lamp.gameObject.SetActive(true);
-		return lamp;
-	}
-
-	public static MonsterPanel2D Monster(int pos)
-	{
-		return monsters[pos];
-	}
-
-	/// <summary>An enemy of the current round, as the controller's round entry puts it on the field.</summary>
-	public static EnemyPanel2D Enemy(int monsterId, int hp, int enemySkillId = 0, int skillValue = 0)
-	{
-		var info = new MissionDatabase().CreateEnemyMonsterInfo(new MessageEnemyInfo(monsterId, hp, 100, 3, enemySkillId, skillValue, 0, new List<MessageDischargeInfo>()));
-		var go = new GameObject("EnemyPanel2D");
-		go.SetActive(false);
-		var panel = go.AddComponent<EnemyPanel2D>();
-		panel.SkillIcons = Part<SkillIcons>(go);
-		panel.SkillIcons.UpBig = Part<SimSprite>(panel.SkillIcons.gameObject);
-		panel.SkillIcons.UpBig.name = "UpBig";
-		panel.SkillIcons.UpBig.gameObject.AddComponent<Animation>();
-		panel.SkillIcons.IconGroup0 = new[] { panel.SkillIcons.UpBig };
-		panel.SkillIcons.IconGroup1 = panel.SkillIcons.IconGroup2 = panel.SkillIcons.IconGroup3 = panel.SkillIcons.IconGroup4 = new SimSprite[0];
-		go.SetActive(true);
-		MissionGlobal.State state = MissionGlobal.MissionState;
-		MissionGlobal.MissionState = MissionGlobal.State.WaitForLoadLevel;   // no icon art here: the panel takes its monster without one
-		panel.SetMonsterInfo(info);
-		MissionGlobal.MissionState = state;
-		MissionGlobal.Stage.GUI2D.AllEnemyPanels.Add(info, panel);
-		MissionGlobal.Stage.GUI2D.EnemyPanels.Add(panel);
-		panel.IsRoundIn = true;
-		if (enemySkillId != 0)
-			MissionGlobal.EnemySkill.RegistEnemySkill(enemySkillId, skillValue, 0, "skill", "desc", panel, MissionGlobal.Mission.CurrentRoundId);
-		return panel;
+		var pool = stage.DropObjectPool = Part<DropObjectPool>("DropObjectPool", stage);
+		pool.coinPrefabMulti = Drop<CoinMulti>("Coin");
+		pool.coinPrefabMulti.gameObject.AddComponent<MeshRenderer>();
+		pool.spherePrefabBlue = Drop<SphereBlue>("SphereBlue");
+		pool.spherePrefabRed = Drop<SphereRed>("SphereRed");
+		pool.boxPrefabChance = Drop<ChanceBox>("ChanceBox");
+		pool.boxPrefabSkill = Drop<SkillBox>("SkillBox");
+		pool.prefabBomb = Drop<Bomb>("Bomb");
+		stage.Dozer = Part<Dozer>("Dozer", stage);
+		stage.AttackAreas = new AttackArea[5];
+		for (int i = 0; i < 5; i++) stage.AttackAreas[i] = Part<AttackArea>("AttackArea" + i, stage);
+		stage.dozerColliderTop = stage.Dozer.gameObject.AddComponent<BoxCollider>();
+		stage.boardColliderFront = Part<BoxCollider>("BoardFront", stage);
+		var angle = Part<MeshRenderer>("Angle", stage);
+		angle.material = new Material(Shader.Find("Diffuse"));
+		stage.pusherParts = new[] { angle.gameObject };
+		stage.SideGuardLeft = Part<SideGuard>("SideGuardLeft", stage);
+		stage.SideGuardRight = Part<SideGuard>("SideGuardRight", stage);
+		stage.StageController = Part<StageController>("StageController", stage);
+		root.SetActive(true);
 	}
 }

@@ -110,12 +110,8 @@ public class VendorTests
 	[Fact]
 	public void HpRaisedBehindTheAuditorsBackIsReportedAsOverHp()
 	{
-		Battle.Begin(1001, 1002);
-		var network = new GameObject("NetworkManager");
-		network.AddComponent<NetworkManager>().connectionUtility = network.AddComponent<ConnectionUtility>();
-		var watch = new GameObject("StopWatch");
-		watch.SetActive(false);
-		MissionGlobal.Stage.GUI2D.StopWatch = watch.AddComponent<StopWatch>();
+		var server = Battle.Begin(Battle.Rounds(new[] { Battle.Enemy(2001, 300) }), 1001, 1002);
+		server.Stop();   // the audit only queues its report
 		ServerConnection.ResetRequest(0);
 		ServerConnection.ResetRequest(1);
 

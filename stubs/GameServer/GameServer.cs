@@ -1,9 +1,9 @@
 // Stand-in for the game's server (no game rules): listens on 127.0.0.1 only and takes the game's POSTs directly
 // and as an HTTP proxy (absolute URIs; CONNECT, and TLS on a self-signed certificate made at start). It undoes the
 // game's framing with the game's own ProtocolCipher and answers every line "name json", in order, with result 0 and
-// that message's fields from GameServerData.json (names without an entry answer {"result":0}), xor'd and deflated
-// as ServerConnection expects, with the X-DF-Session-Key/Nonce/User-Id headers. The `service` answer's front
-// points at the stand-in itself.
+// that message's fields from GameServerData.json (a name without an entry is answered with the fields it was sent
+// with, so a set_* message's answer carries the values set), xor'd and deflated as ServerConnection expects, with
+// the X-DF-Session-Key/Nonce/User-Id headers. The `service` answer's front points at the stand-in itself.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -154,7 +154,7 @@ public class GameServer
 			string[] parts = line.Split(' ', 2);
 			if (parts.Length == 2)
 			{
-				answer.Append(parts[0]).Append(' ').Append(Response(parts[0]).ToJsonString()).Append('\n');
+				answer.Append(parts[0]).Append(' ').Append(Response(parts[0], parts[1]).ToJsonString()).Append('\n');
 				if (Log != null)
 				{
 					Log(parts[0]);
@@ -168,10 +168,10 @@ public class GameServer
 			"\r\nX-DF-Session-Key: " + sessionKey + "\r\nX-DF-Session-Nonce: " + sessionNonce + "\r\nX-DF-User-Id: 1\r\nConnection: close\r\n\r\n", bytes);
 	}
 
-	JsonObject Response(string name)
+	JsonObject Response(string name, string request)
 	{
 		JsonNode entry;
-		JsonObject response = data.TryGetPropertyValue(name, out entry) ? entry.DeepClone().AsObject() : new JsonObject();
+		JsonObject response = data.TryGetPropertyValue(name, out entry) ? entry.DeepClone().AsObject() : JsonNode.Parse(request) as JsonObject ?? new JsonObject();
 		response["result"] = 0;
 		if (name == "service")
 		{

@@ -49,7 +49,8 @@ public class HomeTests
 		var blocker = Add<InputBlocker>("InputBlocker", root.transform);
 		blocker.inputBlockerFence = new GameObject("InputBlockerFence");
 		blocker.manager = Add<UIManager>("UIManager", root.transform);
-		Add<ResidentModule>("ResidentModule", root.transform);
+		var resident = Add<ResidentModule>("ResidentModule", root.transform);
+		resident.MaterialBank = resident.gameObject.AddComponent<MaterialBank>();
 		Add<PushNotification>("PushNotification", root.transform);
 		Add<PlayerData>("PlayerDataStrap", root.transform);
 		return (loader, fade);

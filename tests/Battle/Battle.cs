@@ -179,6 +179,7 @@ static class Battle
 		gui.monsterPosition.SetActive(true);
 		gui.enemyPosition.SetActive(true);
 		gui.StopWatch = Part<StopWatch>("StopWatch", gui);
+		gui.CountDownTimer = Part<CountDownTimer>("CountDownTimer", gui);
 		gui.RoundNumber = Part<RoundNumberPanel>("RoundNumber", gui);
 		gui.MissionBackGround = Part<MissionBackGround>("MissionBackGround", gui);
 		gui.TeamHpBar = Part<RichHpBar>("TeamHpBar", gui);

@@ -242,7 +242,7 @@ namespace Launcher
 		// the panel when it starts), the banners it pools (one for each of its BannerType entries, in that order), the
 		// news and pick-up image banner prefabs it makes ten of each from, and the auto-scrolling image banner. The
 		// scene's other menus are plain roots.
-		static void InformationMenuScene()
+		public static void InformationMenuScene()
 		{
 			var root = Root("InformationMenu");
 			var menu = root.AddComponent<InformationMenu>();

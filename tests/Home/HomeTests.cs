@@ -93,54 +93,61 @@ public class HomeTests
 		Assert.Equal(Vector3.zero, fade.fence.transform.localScale);
 	}
 
-	// The home panel of the test scene: opening it shows its panel, as the town menu does.
-	class HomePanelMenu : MenuBase
+	static UIPanel MenuPanel(MenuBase menu, List<string> shown, UIPanel panel = null)
 	{
-		public override void RequestMenuOpen() { OpenMenu(HomeMenuController.MenuType.Home); }
-	}
-
-	static UIPanel MenuPanel(MenuBase menu, List<string> shown)
-	{
-		var panel = Add<UIPanel>("Panel", menu.transform);
+		panel = panel ?? Add<UIPanel>("Panel", menu.transform);
 		foreach (string name in new[] { "Bring In Forward", "Dismiss Forward" })
 			panel.GetTransition(name).AddTransitionEndDelegate(t => shown.Add(menu.name + ": " + t.name));
 		return panel;
 	}
 
 	// A menu asked for through HomeMenuObserver is brought in by HomeMenuController; its back button asks for
-	// the home menu, which is brought in as the asked menu is dismissed.
+	// the home menu (the news, InformationMenu), which is brought in as the asked menu is dismissed.
 	[Fact]
 	public void MenuOpensThroughTheObserverAndItsBackButtonClosesIt()
 	{
-		TestPlayer.Start();
-		StaticMessage.Init("ja");
-		Residents();
-		var shown = new List<string>();
-		var gui = new GameObject("GUI");
-		var home = Add<HomePanelMenu>("HomeMenu", gui.transform);
-		MenuPanel(home, shown);
-		var sns = Add<SNSConnectMenu>("SNSConnectMenu", gui.transform);
-		var snsPanel = MenuPanel(sns, shown);
-		sns.checkButtonTwitter = Add<SNSConnectCheckButton>("Twitter", snsPanel.transform);
-		new GameObject("CheckBoxBG").transform.parent = sns.checkButtonTwitter.transform;
-		sns.checkButtonFacebook = Add<SNSConnectCheckButton>("Facebook", snsPanel.transform);
-		new GameObject("CheckBoxBG").transform.parent = sns.checkButtonFacebook.transform;
-		var back = Button("BackButton", snsPanel.transform, null, null);
-		back.gameObject.AddComponent<Animation>();
-		back.gameObject.AddComponent<BackButtonClick>().requestMenu = "Home";
-		var controller = Add<HomeMenuController>("HomeMenuController");
-		UnityPlayer.RunFrames(2);
-		controller.AttachInputDelegate(HomeMenuController.MenuType.Home, "HomeMenu", "HomeMenu/Panel", true);
-		controller.AttachInputDelegate(HomeMenuController.MenuType.SNSConnect, "SNSConnectMenu", "SNSConnectMenu/Panel", true);
+		var server = ServerExchangeTests.StartServer();
+		try
+		{
+			FirstScene.Boot(server);
+			MessageCacheData.Clear();   // as at a start: the news status is asked of the server
+			var shown = new List<string>();
+			var gui = new GameObject("GUI");
+			Launcher.Scenes.InformationMenuScene();
+			var home = InformationMenu.Instance;
+			home.transform.parent = gui.transform;
+			MenuPanel(home, shown, home.panel);
+			var sns = Add<SNSConnectMenu>("SNSConnectMenu", gui.transform);
+			var snsPanel = MenuPanel(sns, shown);
+			sns.checkButtonTwitter = Add<SNSConnectCheckButton>("Twitter", snsPanel.transform);
+			new GameObject("CheckBoxBG").transform.parent = sns.checkButtonTwitter.transform;
+			sns.checkButtonFacebook = Add<SNSConnectCheckButton>("Facebook", snsPanel.transform);
+			new GameObject("CheckBoxBG").transform.parent = sns.checkButtonFacebook.transform;
+			var back = Button("BackButton", snsPanel.transform, null, null);
+			back.gameObject.AddComponent<Animation>();
+			back.gameObject.AddComponent<BackButtonClick>().requestMenu = "Home";
+			var controller = Add<HomeMenuController>("HomeMenuController");
+			UnityPlayer.RunFrames(2);
+			controller.AttachInputDelegate(HomeMenuController.MenuType.Home, "InformationMenu", "InformationMenu/Panel", true);
+			controller.AttachInputDelegate(HomeMenuController.MenuType.SNSConnect, "SNSConnectMenu", "SNSConnectMenu/Panel", true);
 
-		HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.SNSConnect);
-		Assert.True(UnityPlayer.RunUntil(() => shown.Count == 1));
-		Assert.Equal(new[] { "SNSConnectMenu: Bring In Forward" }, shown);
+			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.SNSConnect);
+			Assert.True(UnityPlayer.RunUntil(() => shown.Count == 1));
+			Assert.Equal(new[] { "SNSConnectMenu: Bring In Forward" }, shown);
 
-		Tap(back);
-		Assert.True(UnityPlayer.RunUntil(() => shown.Count == 3));
-		Assert.Contains("SNSConnectMenu: Dismiss Forward", shown);
-		Assert.Contains("HomeMenu: Bring In Forward", shown);
+			Tap(back);
+			// the news menu shows the server's login bonus before it comes in
+			DailyBonusDialog bonus = null;
+			Assert.True(UnityPlayer.RunUntil(() => (bonus = Object.FindObjectOfType<DailyBonusDialog>()) != null && !bonus.panel.IsTransitioning));
+			Tap(bonus.panel.transform.Find("OkButton").GetComponent<UIButton>());
+			Assert.True(UnityPlayer.RunUntil(() => shown.Count == 3));
+			Assert.Contains("SNSConnectMenu: Dismiss Forward", shown);
+			Assert.Contains("InformationMenu: Bring In Forward", shown);
+		}
+		finally
+		{
+			server.Stop();
+		}
 	}
 
 	internal static SpriteText Text(string name, Transform parent) { return Add<SpriteText>(name, parent); }

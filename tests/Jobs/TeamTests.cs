@@ -7,7 +7,7 @@ public class TeamTests
 {
 	// The monster menus' button pool (MonsterMenuCommon) with its prefabs: a monster button with its icon, the friend
 	// button and the drag marker.
-	static MonsterMenuCommon ButtonPool()
+	internal static MonsterMenuCommon ButtonPool()
 	{
 		var button = JobPlayer.Prefab("MonsterIconButton").AddComponent<MonsterIconButton>();
 		button.button = button.gameObject.AddComponent<UIButton>();

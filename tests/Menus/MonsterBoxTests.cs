@@ -84,12 +84,7 @@ public class MonsterBoxTests
 	public void CancelledDragOverTheEvolveTargetPutsTheMarkerBack()
 	{
 		TestPlayer.Start();
-		var common = new GameObject("MonsterMenuCommon").AddComponent<MonsterMenuCommon>();
-		common.iconButton = new GameObject("MonsterIconButton");
-		common.iconButton.AddComponent<UIButton>();
-		common.iconButton.AddComponent<BoxCollider>();
-		common.friendButton = new GameObject("MonsterFriendIconButton");
-		common.dragEnterMarker = new GameObject("DragEnterMarker");
+		MonsterMenuCommon common = TeamTests.ButtonPool();
 		var target = HomeTests.Add<DDSetEvolveTarget>("ButtonTarget");
 		target.gameObject.AddComponent<BoxCollider>();
 		target.transform.position = new Vector3(1f, 2f, 0f);

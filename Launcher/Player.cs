@@ -11,6 +11,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using Dorbetor.PELRILIO.DragonFever.Client;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -109,9 +110,14 @@ namespace Launcher
 				case "type" when target != null && target.GetComponent<UITextField>() is UITextField field:
 					field.SetInputText(words.Length > 2 ? words[2] : "");
 					break;
+				case "text" when target != null:
+					// What the player reads there: each shown text at or under PATH.
+					foreach (SpriteText text in target.GetComponentsInChildren<SpriteText>())
+						Console.WriteLine("text " + text.name + ": " + text.Text);
+					break;
 				default:
-					Console.WriteLine(words[0] == "tap" || words[0] == "type" ? "no control at " + (words.Length > 1 ? words[1] : "")
-						: "commands: tap PATH, type PATH TEXT, frames N, scene, quit");
+					Console.WriteLine(words[0] == "tap" || words[0] == "type" || words[0] == "text" ? "no control at " + (words.Length > 1 ? words[1] : "")
+						: "commands: tap PATH, type PATH TEXT, text PATH, frames N, scene, quit");
 					break;
 			}
 			return true;

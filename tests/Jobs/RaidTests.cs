@@ -57,16 +57,23 @@ public class RaidTests
 	{
 		var root = new GameObject("FriendListItem");
 		root.SetActive(false);
-		var item = root.AddComponent<FriendListItem>();
-		item.selectButton = Part<UIButton3D>("Select", item);
-		item.banner = AtlasSprite("Banner", item);
-		JobPlayer.Fill(item);
+		FriendListItem item = HelperItem(root);
 		root.SetActive(true);
 		return item;
 	}
 
+	// The helper item's parts on an object that does not wake yet (an inactive one, or a prefab).
+	internal static FriendListItem HelperItem(GameObject root)
+	{
+		var item = root.AddComponent<FriendListItem>();
+		item.selectButton = Part<UIButton3D>("Select", item);
+		item.banner = AtlasSprite("Banner", item);
+		JobPlayer.Fill(item);
+		return item;
+	}
+
 	// The team select menu, whose start button runs what the friend's item gave it.
-	static void TeamSelectMenu()
+	internal static void TeamSelectMenu()
 	{
 		var root = new GameObject("MissionTeamSelectMenu");
 		root.SetActive(false);

@@ -2,11 +2,10 @@ using System.Collections.Concurrent;
 using Dorbetor.PELRILIO.DragonFever.Client;
 using UnityEngine;
 using Xunit;
+using static JobPlayer;
 
 public class PartyMissionTests
 {
-	static T Part<T>(string name, Component parent) where T : Component { return JobPlayer.Part<T>(name, parent); }
-
 	// The party mission menu (inactive while its parts are set) as its scene holds it: its panels and lists, the
 	// prefabs it copies (bonus list items with their item icon, room and member items, helper items, map tiles with
 	// their buttons, the map header, the hurry-up arrows) and the floor cut-in; the GUI's background and the

@@ -2,11 +2,10 @@ using System.Collections.Concurrent;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
+using static JobPlayer;
 
 public class RaidTests
 {
-	static T Part<T>(string name, Component parent) where T : Component { return JobPlayer.Part<T>(name, parent); }
-
 	static UIButton3D Button(string name, Component parent, MonoBehaviour target, string method)
 	{
 		var button = Part<UIButton3D>(name, parent);

@@ -195,7 +195,7 @@ public static class MonsterMenuUtility
 			if ( tfm != null && tfm.gameObject != null )
 			{
 				MonsterIconButton iconButton = tfm.gameObject.GetComponent<MonsterIconButton>();
-				if ( iconButton != null && iconButton.MyMonsterInfo.Uid == uid )
+				if ( iconButton != null && iconButton.MyMonsterInfo != null && iconButton.MyMonsterInfo.Uid == uid )
 				{
 					index = count;
 					return tfm.gameObject;

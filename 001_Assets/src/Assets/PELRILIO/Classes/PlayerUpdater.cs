@@ -366,11 +366,12 @@ public static class PlayerUpdater
 		}
 
 		// コールバック.
-		if (responseCallback != null) {
-			responseCallback.Invoke(!isError);
-		}
-
+		var callback = responseCallback;
 		ClearAllMessageCache();
+
+		if (callback != null) {
+			callback.Invoke(!isError);
+		}
 	}
 
 	/// <summary>全てのレスポンスデータをクリアする</summary>

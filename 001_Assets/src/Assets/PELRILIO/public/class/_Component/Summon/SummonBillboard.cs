@@ -496,8 +496,9 @@ public class SummonBillboard : MonoBehaviour
 		{
 			// 左右矢印で「リーダースキル表示」に遷移したときだけこのif文に入る
 			int id = pickupInfos[currentIndex].row.id;
+			manualAdvance = false;
 			// 表示切り替えが無い場合を判定
-			StepLeft();
+			StepRight();
 			return (pickupInfos[currentIndex].row.id == id) ? State.NoAnim : State.ZoomOut; // 同じモンスターなので「表示切り替え」しない
 		}
 		else StepRight();

@@ -145,7 +145,7 @@ public class CommonUtils {
                 string name;
                 if (TryGetItemName(item.ResType, out name))
                 {
-                    var s = FormatQtyAndName(item.Num, name);
+                    var s = FormatPrice(item.Num, item.ResType);
                     list.Add(s);
                 }
             }

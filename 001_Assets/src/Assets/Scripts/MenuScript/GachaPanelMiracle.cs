@@ -112,7 +112,7 @@ public class GachaPanelMiracle : MonoBehaviour
 						gitfText += CommonUtils.NewLine();
 					}
 
-					gitfText += CommonUtils.FormatPrice(gift.Num, itemName);
+					gitfText += CommonUtils.FormatPrice(gift.Num, gift.ResType);
 				}
 			}
 

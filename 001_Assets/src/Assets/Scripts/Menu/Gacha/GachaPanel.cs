@@ -513,7 +513,7 @@ public class GachaPanel : MonoBehaviour {
 					if(i != 0) {
 						gifts += CommonUtils.NewLine();
 					}
-					gifts += CommonUtils.FormatPrice(item.Num, nameUnit);
+					gifts += CommonUtils.FormatPrice(item.Num, item.ResType);
 				}
 			}
 			gifts = string.Format(StaticMessage.GetMessage("$_GACHA_PRESENT_FOOTER"), gifts);

@@ -475,7 +475,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					if (i != 0) {
 						presentName	+= CommonUtils.NewLine();
 					}
-					presentName		+= CommonUtils.FormatPrice(present.Num, itemName);
+					presentName		+= CommonUtils.FormatPrice(present.Num, present.ResType);
 				}
 			}
 			presentName				= string.Format(StaticMessage.GetMessage("$_GACHA_PRESENT_FOOTER"), presentName);

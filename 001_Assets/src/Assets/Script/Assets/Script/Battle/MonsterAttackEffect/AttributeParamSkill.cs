@@ -126,10 +126,12 @@ public class AttributeParamSkill : AbstractSkillController {
 	
 	public override void ForceCancel() {
 		timeAllAttribute.ClearAndSetAllZeroTime();
+		timeSingleAttribute.ClearAndSetAllZeroTime();
 	}
 	
 	public override void ForceCancelByOwner(MonsterInfo mi) {
 		timeAllAttribute.AllCancelByOwner(mi);
+		timeSingleAttribute.AllCancelByOwner(mi);
 	}
 	
 	public override bool IsEnableEffect(MonsterInfo mi) {

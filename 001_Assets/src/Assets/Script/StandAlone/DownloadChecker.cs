@@ -71,11 +71,13 @@ public class DownloadChecker : MonoBehaviour
 				else
 				{
 					Debug.LogError("MountStreamedSceneAsset DID NOT GET THE ASSETBUNDLE");
+					resultCode = Result.Download;
 				}
 			}
 			else
 			{
 				Debug.LogError("MountStreamedSceneAsset download error: " + download.error);
+				resultCode = Result.Download;
 			}
 
 			download.Dispose();
@@ -119,6 +121,7 @@ public class DownloadChecker : MonoBehaviour
 		if (!loader.isDone)
 		{
 			Debug.LogError("datatable load failure");
+			resultCode = Result.Download;
 			yield break;
 		}
 		// 動的DataTableのセットアップ

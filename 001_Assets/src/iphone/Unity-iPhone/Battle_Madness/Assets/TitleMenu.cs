@@ -171,7 +171,7 @@ public class TitleMenu : MonoBehaviour
 		yield return this.StartCoroutine( this.mySequentialControl.Wait() );
 
 		this.hideCheckingText( true );
-		if( resultCode == DownloadChecker.Result.Error )
+		if( resultCode != DownloadChecker.Result.Ok )
 		{
 			AssetBundleUtility.CleanCache();
 			NetworkManager.Instance.ServiceResponse = null;

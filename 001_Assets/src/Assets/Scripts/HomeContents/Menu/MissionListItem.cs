@@ -26,6 +26,7 @@ public class MissionListItem : BaseMissionListItem
 	private List<int> monsterImageStatus = new List<int> { 0, 0, 0, 0, 0 };
 
 	private bool isBusy;
+	private int startStamina;
 
 	public MessageMissionInfo MissionInfo { get; private set; }
 
@@ -55,12 +56,13 @@ public class MissionListItem : BaseMissionListItem
 		roundNum.Text = MissionInfo.Round.ToString();
 		if (area.EventType == 3)
 		{
-			needStamina.Text = MissionInfo.EventStamina.ToString();
+			startStamina = MissionInfo.EventStamina;
 		}
 		else
 		{
-			needStamina.Text = MissionInfo.Stamina.ToString();
+			startStamina = MissionInfo.Stamina;
 		}
+		needStamina.Text = startStamina.ToString();
 
 		if (MissionInfo.ClearTime > 0)
 		{
@@ -221,6 +223,7 @@ public class MissionListItem : BaseMissionListItem
 
     public void SetupToTimeOver()
 	{
+		startStamina = MissionInfo.Stamina;
 		needStamina.Text = MissionInfo.Stamina.ToString();
 	}
 
@@ -234,7 +237,7 @@ public class MissionListItem : BaseMissionListItem
 
 	public virtual void OnStartButton()
 	{
-        RechargeManager.EnsureStamina(MissionInfo.EventStamina, OpenFriendSelectMenu);
+        RechargeManager.EnsureStamina(startStamina, OpenFriendSelectMenu);
 	}
 
 	private void ClickImageButton(Vector3 hitPos)

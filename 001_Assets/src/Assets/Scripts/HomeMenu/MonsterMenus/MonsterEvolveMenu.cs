@@ -442,9 +442,13 @@ public class MonsterEvolveMenu : MonsterMenuBase
 							fusion.Callback += CallbackAfterFusion;
 						} else {
 							isBusy = false;
+							canDoEvolution = true;
+							this.SetButtonActiveSwitch(canDoEvolution);
 						}
 					} else {
 						isBusy = false;
+						canDoEvolution = true;
+						this.SetButtonActiveSwitch(canDoEvolution);
 					}
 				});
 			// データの更新します。

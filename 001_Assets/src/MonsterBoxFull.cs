@@ -42,6 +42,8 @@ public class MonsterBoxFull
         MessageGetShopItemListResponse shopResponse,
         MessageGetScChargeListResponse scResponse)
     {
+        if (shopResponse.Result != ResultCode.SUCCESS)
+            return;
         GameObject o = Instantiate(ModalDialogHolder.Instance.monsterBoxFullPrefab) as GameObject;
         var self = o.GetComponentInChildren<MonsterBoxFull>();
 

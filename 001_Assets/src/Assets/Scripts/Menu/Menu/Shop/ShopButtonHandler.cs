@@ -95,7 +95,8 @@ public class ShopButtonHandler : MonoBehaviour
         ItemButton.IsBusy = false;
         MessageCacheData.SetExpired(MessageCacheData.Key.News);
         ShopManager.WithShopData(delegate(MessageGetShopItemListResponse shopItems, MessageGetScChargeListResponse scItems) {
-            ShopMenu.Instance.SetupItemLists(shopItems, scItems);
+            if (shopItems.Result == ResultCode.SUCCESS && scItems.Result == ResultCode.SUCCESS)
+                ShopMenu.Instance.SetupItemLists(shopItems, scItems);
             UniRateObserver.Instance.InAppPurchaseCompleted(this.MoveReturnPanel);
         });
     }

@@ -30,24 +30,36 @@ public class ShopManager
         bool needRequest = (MessageCacheData.Expired(MessageCacheData.Key.Shop) || MessageCacheData.Expired(MessageCacheData.Key.ScCharge));
         if(needRequest){
             int waitingFor = 2;
+            MessageGetShopItemListResponse shopResponse = null;
+            MessageGetScChargeListResponse scResponse = null;
             NetworkManager.Controller.AddRequest(new MessageGetShopItemListRequest(), delegate(BaseMessage _response) {
                 MessageGetShopItemListResponse response = _response as MessageGetShopItemListResponse;
+                shopResponse = response;
                 if(response.Result == (int)ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.Shop, response);
                     MessageCacheData.ShopListItems = response;
                 }
                 waitingFor --;
-                if(waitingFor <= 0 && listener != null)
-                    WithShopData(listener);
+                if(waitingFor <= 0 && listener != null){
+                    if(shopResponse.Result == (int)ResultCode.SUCCESS && scResponse.Result == (int)ResultCode.SUCCESS)
+                        WithShopData(listener);
+                    else
+                        listener(shopResponse, scResponse);
+                }
             });
             NetworkManager.Controller.AddRequest(new MessageGetScChargeListRequest(), delegate(BaseMessage _response) {
                 MessageGetScChargeListResponse response = _response as MessageGetScChargeListResponse;
+                scResponse = response;
                 if(response.Result == (int)ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.ScCharge, response);
                 }
                 waitingFor --;
-                if(waitingFor <= 0 && listener != null)
-                    WithShopData(listener);
+                if(waitingFor <= 0 && listener != null){
+                    if(shopResponse.Result == (int)ResultCode.SUCCESS && scResponse.Result == (int)ResultCode.SUCCESS)
+                        WithShopData(listener);
+                    else
+                        listener(shopResponse, scResponse);
+                }
             });
             if(postRequest)
                 NetworkManager.Controller.PostRequest();

@@ -56,6 +56,8 @@ public class ShopMenu : MenuBase
     // Request shop item list and open ShopMenu.
     public override void RequestMenuOpen() {
         ShopManager.WithShopData((MessageGetShopItemListResponse shopItems, MessageGetScChargeListResponse scItems) => {
+            if (shopItems.Result != ResultCode.SUCCESS || scItems.Result != ResultCode.SUCCESS)
+                return;
             SetupItemLists(shopItems, scItems);
             this.OpenMenu(HomeMenuController.MenuType.Shop);
         });

@@ -313,7 +313,7 @@ public class GachaMenu : GachaMenuBase
 		StartCoroutine("LoadGachaGuideImage");
 
 		MessageMagicalGachaInfo mMessageGacha = new MessageMagicalGachaInfo();
-		mMessageGacha = this.magicalResponse.MagicalGachas;
+		mMessageGacha = this.magicalResponse != null ? this.magicalResponse.MagicalGachas : null;
 
 		if ( mMessageGacha != null )
 		{

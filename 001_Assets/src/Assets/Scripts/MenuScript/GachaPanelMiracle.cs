@@ -394,6 +394,7 @@ public class GachaPanelMiracle : MonoBehaviour
 	void RollGacha(int count)
 	{
 		if (gachaMenu.isBusy) {
+			gachaMenu.canRollMiracleGacha = true;
 			return;
 		}
 

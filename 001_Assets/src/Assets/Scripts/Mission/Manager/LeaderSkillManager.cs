@@ -388,6 +388,13 @@ public class LeaderSkillManager
 	{
 		if (enable)
 		{
+			for (int i = 0; i < CurrentSkills.Count; i++)
+			{
+				if (LeaderSkillUtil.IsSkillStock(CurrentSkills[i].SkillId))
+				{
+					CurrentSkills[i].Enable = true;
+				}
+			}
 			_SyncMaxHP(false);
 			_SkillStockUp();
 		}

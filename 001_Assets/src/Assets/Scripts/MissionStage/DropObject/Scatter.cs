@@ -108,6 +108,7 @@ public class Scatter
 		{
 			return;
 		}
+		float elapsed = this.scatTime;
 		this.scatTime = 0f;
 		this._empty = true;		
 		lock(this.queueMap)
@@ -134,7 +135,7 @@ public class Scatter
 				ScatterReserve r = this.reserves[i];
 				if (r.DropObject != null)
 				{
-					if (r.CheckTime(Time.deltaTime) && r.CheckOtherDrops(this.queueMap))
+					if (r.CheckTime(elapsed) && r.CheckOtherDrops(this.queueMap))
 					{
 						AbstractDropObject obj = r.DropObject;
 						r.DropObject = null;

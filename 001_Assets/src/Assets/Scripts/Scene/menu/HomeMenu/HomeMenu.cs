@@ -527,7 +527,7 @@ public class HomeMenu : HomeMenuBase
 
 		// 指名できるモンスター一覧メニュー
 		case HomeMenuController.MenuType.SummonableList:
-			this.homeMenuController.AttachInputDelegate(HomeMenuController.MenuType.Gacha, "SummonMenu", "SummonableList/Panel", true);
+			this.homeMenuController.AttachInputDelegate(HomeMenuController.MenuType.SummonableList, "SummonableList", "SummonableList/Panel", true);
 			break;
 
 		// プレゼントボックスメニュー

@@ -139,6 +139,17 @@ public class MissionMenu : MenuBase
             specialAreaListItem.Add(listItem);
         }
 
+        partyAreaListItem = new List<AreaListItem>();
+        for (int i = 0; i < 3; ++i)
+        {
+            GameObject go = Instantiate(areaListItem) as GameObject;
+            go.transform.parent = listItemPoolList.transform;
+            go.transform.localPosition = Vector3.zero;
+
+            AreaListItem listItem = go.GetComponentInChildren<AreaListItem>();
+            partyAreaListItem.Add(listItem);
+        }
+
         GameObject goEmergency = Instantiate(emergencyAreaPrefab) as GameObject;
         goEmergency.transform.parent = listItemPoolList.transform;
         goEmergency.transform.localPosition = Vector3.zero;

@@ -650,6 +650,7 @@ public class PartyMissionMenu : MenuBase
 
 		yield return StartCoroutine(ServerConnection.PostRequest());
 		HomeMenuObserver.ShortcutEnable();
+		buttonLock = false;
 
 		if (response != null && response.Result == 0)
 		{

@@ -220,6 +220,7 @@ public class AttackController
         lock (queue)
         {
             queue.Clear();
+            queueWait.Clear();
         }
 
         lock (sequence)
@@ -365,6 +366,7 @@ public class AttackController
             {
                 sequence.Clear();
                 queue.Clear();
+                queueWait.Clear();
             }
         }
     }

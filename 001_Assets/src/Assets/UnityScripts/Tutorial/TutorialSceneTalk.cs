@@ -222,7 +222,7 @@ public class TutorialSceneTalk : TutorialSceneBase
             stateTime = 0f;
             monsterBeforeOn = true;
         }
-        else if (presentPanelEnabled == true)
+        else if (state != PresentOn && presentPanelEnabled == true)
         {
             presentPanel.Dismiss();
             presentPanelEnabled = false;

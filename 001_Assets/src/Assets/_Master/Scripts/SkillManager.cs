@@ -211,7 +211,7 @@ public class SkillManager : MessageListener
 						tmpSkills.Clear ();
 						for (int i = 0; i < panel.ActiveSkills.Count; i++) {
 								MonsterSkillInfo ski = panel.ActiveSkills [i];
-								if (ski.GetId () == buildUpSkillInfo.GetId ()) {
+								if (ski.GetId () != buildUpSkillInfo.GetId ()) {
 										tmpSkills.Add (ski);
 								}
 						}

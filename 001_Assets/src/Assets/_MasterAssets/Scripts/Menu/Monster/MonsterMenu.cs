@@ -145,6 +145,12 @@ public class MonsterMenu : MenuBase {
 	void SetupTeamMonsters() {
 		MonsterTeamInfo team = PlayerDataUtility.My1stTeam;
 		int count = team.Count();
+		foreach (GameObject pooled in this.button) {
+			pooled.transform.parent = this.listItemRoot.transform;
+			pooled.transform.localPosition = Vector3.zero;
+		}
+		this.buttonFriend.transform.parent = this.listItemRoot.transform;
+		this.buttonFriend.transform.localPosition = Vector3.zero;
 		for (int index = 0; index < count; ++index) {
 			MonsterInfo monsterInfo = team.GetMonster(index);
 			monsterInfo.ClearMenuFlags();

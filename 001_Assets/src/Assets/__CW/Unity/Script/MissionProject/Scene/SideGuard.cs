@@ -115,7 +115,7 @@ public class SideGuard : MonoBehaviour
         switch (state)
         {
             case State.Bottom:
-                if (transform.position.y > startPos.y)
+                if (transform.position.y > startPos.y || wiperOffset > 0f)
                 {
                     offset -= MoveSpeed * Time.deltaTime;
                     if (offset < 0f)
@@ -131,7 +131,7 @@ public class SideGuard : MonoBehaviour
 
             case State.Top:
             case State.ForceTop:
-                if (transform.position.y < startPos.y + UpperRange)
+                if (transform.position.y < startPos.y + UpperRange || wiperOffset < WiperRange)
                 {
                     offset += MoveSpeed * Time.deltaTime;
                     if (offset > UpperRange)

@@ -319,7 +319,7 @@ public class GachaMonsterListMenu : MenuBase
 			}
 			
 			// デモンボックス
-			if (box.GachaType == 8)
+			if (box.GachaType == 8 && GachaInfo.GachaType == 8)
 			{
 				// モンスター補充ボタンを表示する
 				monsterSupplyButton.SetActive(true);

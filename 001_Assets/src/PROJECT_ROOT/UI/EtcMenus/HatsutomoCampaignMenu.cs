@@ -21,6 +21,7 @@ public class HatsutomoCampaignMenu : MenuBase {
 			MessageGetHatsutomoCandidateResponse response = _response as MessageGetHatsutomoCandidateResponse;
 			if (response.Result == (int)ResultCode.SUCCESS) {
 				UserIdentifiers.Clear();
+				scrollList.ClearList(true);
 				List<MessageFriendInfo> friends = response.Friends;
 				foreach (MessageFriendInfo friend in friends) {
 					UIListItemContainer item = Instantiate(FriendButtonItem, Vector3.zero, Quaternion.identity) as UIListItemContainer;

@@ -216,6 +216,7 @@ public class AssetLoaderAssetBundle : AssetLoader
             download = null;
         }
 
+        Obj = ret;
         isDoneInternal = true;
     }
 
@@ -280,6 +281,7 @@ public class AssetLoaderAssetBundle : AssetLoader
                         result.Add(t);
                     }
                 }
+                assetBundle.Unload(false);
             }
             else
             {

@@ -129,7 +129,7 @@ public class AssetLoaderStreamingAssets : AssetLoader
 
         yield return null;
 
-        Obj = null;
+        Obj = result;
 
         isDoneInternal = true;
 

@@ -117,6 +117,7 @@ public class InputBlocker : MonoBehaviour {
 			Destroy(pair.Value);
 		}
 		colliderMap.Clear();
+		colliderLockCounter.Clear();
 	}
 	
 	public void TimerLock(float second) {

@@ -132,7 +132,9 @@ public class MissionRaidDetailMenu : MenuBase
 		getButton.controlIsEnabled = isReceivable;
 
 		// ボス画像設定
-		image.Setup(monsterData.id);
+		if (monsterData != null) {
+			image.Setup(monsterData.id);
+		}
 
 		// HPバー設定
 		hpBar.Value = Mathf.Clamp((float)message.CurHealth / (float)message.MaxHealth, 0.0f, 1.0f);

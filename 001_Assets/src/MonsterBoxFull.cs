@@ -49,7 +49,7 @@ public class MonsterBoxFull
 
         var item
             = shopResponse.ShopItems
-                          .Where(info => info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == 304)
+                          .Where(info => info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == ConstResourceType.MONSTER_BOX_EXPAND)
                           .First();
         var boxes = item.PresentGroupInfo.Items[0];
 

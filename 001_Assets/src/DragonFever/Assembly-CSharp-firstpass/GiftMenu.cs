@@ -420,8 +420,8 @@ public class GiftMenu : MenuBase
     public void BuyItem(MessageGiftCoinItemInfo itemInfo)
     {
         // 最大値にしないか確認
-        if ((itemInfo.ResourceType == 301 && PlayerDataUtility.PlayerParameter.StaminaMax <= PlayerDataUtility.PlayerParameter.Stamina) ||
-            (itemInfo.ResourceType == 302 && PlayerDataUtility.PlayerParameter.GutsMax <= PlayerDataUtility.PlayerParameter.Guts))
+        if ((itemInfo.ResourceType == ConstResourceType.STAMINA_KIT && PlayerDataUtility.PlayerParameter.StaminaMax <= PlayerDataUtility.PlayerParameter.Stamina) ||
+            (itemInfo.ResourceType == ConstResourceType.GUTS_KIT && PlayerDataUtility.PlayerParameter.GutsMax <= PlayerDataUtility.PlayerParameter.Guts))
         {
             ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GIFT_ITEM_BUY_MAX")));
             return;

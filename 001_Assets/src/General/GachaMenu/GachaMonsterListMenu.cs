@@ -285,7 +285,7 @@ public class GachaMonsterListMenu : MenuBase
 			monsterCounts = MessageCacheData.GetGachaMonsterCount(GachaInfo.GachaId);
 			
 			// デモンボックスの時はモンスター補充ボタンを表示する
-			if (GachaInfo.GachaType == 8)
+			if (GachaInfo.GachaType == ConstGacha.TYPE_BOX_SPECIAL)
 			{
 				monsterSupplyButton.SetActive(true);
 			}
@@ -319,7 +319,7 @@ public class GachaMonsterListMenu : MenuBase
 			}
 			
 			// デモンボックス
-			if (box.GachaType == 8 && GachaInfo.GachaType == 8)
+			if (box.GachaType == ConstGacha.TYPE_BOX_SPECIAL && GachaInfo.GachaType == ConstGacha.TYPE_BOX_SPECIAL)
 			{
 				// モンスター補充ボタンを表示する
 				monsterSupplyButton.SetActive(true);
@@ -336,7 +336,7 @@ public class GachaMonsterListMenu : MenuBase
 	private void Setup()
 	{
 		// デモンボックスの時は補充ボタンを更新する
-		if (GachaInfo.GachaType == 8)
+		if (GachaInfo.GachaType == ConstGacha.TYPE_BOX_SPECIAL)
 		{
 			UpdateSupplyMonsterButton(GachaInfo.SupplyButtonEnable);
 		}
@@ -378,7 +378,7 @@ public class GachaMonsterListMenu : MenuBase
 			}
 		}
 
-		if (GachaInfo.GachaType == 7)
+		if (GachaInfo.GachaType == ConstGacha.TYPE_MAGICAL)
 		{
 			monsterIdList.Sort(delegate(int x, int y)
 			{

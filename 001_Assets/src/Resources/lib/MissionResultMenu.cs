@@ -146,7 +146,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 		{
 			messageResponse = null;
 			messagePartyResponse = response;
-			goldCoinInfo = messagePartyResponse.GetResources.Find( ( MessageResourceInfo obj ) => { return obj.ResType == 101; } );
+			goldCoinInfo = messagePartyResponse.GetResources.Find( ( MessageResourceInfo obj ) => { return obj.ResType == ConstResourceType.GOLD_COIN; } );
 			foundRaid = false;
 			isFeverEvent = BitUtility.Test( response.ResultBits, 3 );
 			isFeverStart = BitUtility.Test( response.ResultBits, 4 );
@@ -173,7 +173,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 		{
 			messageResponse = response;
 			messagePartyResponse = null;
-			goldCoinInfo = messageResponse.GetResources.Find( ( MessageResourceInfo obj ) => { return obj.ResType == 101; } );
+			goldCoinInfo = messageResponse.GetResources.Find( ( MessageResourceInfo obj ) => { return obj.ResType == ConstResourceType.GOLD_COIN; } );
 			foundRaid = BitUtility.Test( messageResponse.ResultBits, 2 );
 			isFeverEvent = BitUtility.Test( response.ResultBits, 3 );
 			isFeverStart = BitUtility.Test( response.ResultBits, 4 );

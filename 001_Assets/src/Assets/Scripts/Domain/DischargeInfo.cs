@@ -15,17 +15,17 @@ public class DischargeInfo{
 		this.source = source;
 
 		//GC
-		silver = this.source.Resources.Find(obj => obj.ResType == 501);
+		silver = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.SILVER_COIN);
 		//GP
-		gold = this.source.Resources.Find(obj => obj.ResType == 101);
+		gold = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.GOLD_COIN);
 		//治療薬
-		cure = this.source.Resources.Find(obj => obj.ResType == 502);
+		cure = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.CURE_COIN);
 		//RC
-		purple = this.source.Resources.Find(obj => obj.ResType == 102);
+		purple = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.PURPLE_COIN);
 		//スキルボックス
-		skillbox = this.source.Resources.Find(obj => obj.ResType == 505);
+		skillbox = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.SKILL_BOX);
 		//pvp用ポイント
-		pvp = this.source.Resources.Find(obj => obj.ResType == 106);
+		pvp = this.source.Resources.Find(obj => obj.ResType == ConstResourceType.PVP_COIN);
 
 		//初期化
 		Used = false;

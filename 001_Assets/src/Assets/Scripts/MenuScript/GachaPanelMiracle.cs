@@ -398,7 +398,7 @@ public class GachaPanelMiracle : MonoBehaviour
 			return;
 		}
 
-		int price = (resourceType == 205) ? 1 : Gacha.Price;
+		int price = (resourceType == ConstResourceType.MIRACLE_TICKET) ? 1 : Gacha.Price;
 		int totalPrice = price * count;
 
 		if (PlayerDataUtility.PlayerParameter.GetNumResources(resourceType) < totalPrice)

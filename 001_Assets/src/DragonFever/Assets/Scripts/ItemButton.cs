@@ -68,7 +68,7 @@ public class ItemButton : MonoBehaviour
             return;
         }
 
-        if (resInfo.ResType == 304)
+        if (resInfo.ResType == ConstResourceType.MONSTER_BOX_EXPAND)
         {
             var num = shopItemList.MonsterBoxNum;
             var text = string.Format(

@@ -42,7 +42,7 @@ public class ItemCategoryButton : MonoBehaviour
         case ShopCategory.Guts:
             ItemName.Text = StaticMessage.GetMessage("$_GUTS_MEDICINE");
             Num.Text = string.Format(StaticMessage.GetMessage("$_SHOP_NUM_MSG"),
-                shopResources.Where(res => res.ResType == 202).First().Num);
+                shopResources.Where(res => res.ResType == ConstResourceType.GUTS_MEDICINE).First().Num);
             Icon.SetState(1);
             break;
 
@@ -70,20 +70,20 @@ public class ItemCategoryButton : MonoBehaviour
         case ShopCategory.Stamina:
             ItemName.Text = StaticMessage.GetMessage("$_STAMINA_MEDICINE");
             Num.Text = string.Format(StaticMessage.GetMessage("$_SHOP_NUM_MSG"),
-                shopResources.Where(res => res.ResType == 201).First().Num);
+                shopResources.Where(res => res.ResType == ConstResourceType.STAMINA_MEDICINE).First().Num);
             Icon.SetState(0);
             break;
 
         case ShopCategory.Revival:
             ItemName.Text = StaticMessage.GetMessage("$_REVIVAL_MEDICINE");
             Num.Text = string.Format(StaticMessage.GetMessage("$_SHOP_NUM_MSG"),
-                shopResources.Where(res => res.ResType == 200).First().Num);
+                shopResources.Where(res => res.ResType == ConstResourceType.REVIVAL_MEDICINE).First().Num);
             Icon.SetState(2);
             break;
 
         case ShopCategory.Expand:
             var expandItemInfo = handler.ShopItems
-                .Where(info => info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == 304).First();
+                .Where(info => info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == ConstResourceType.MONSTER_BOX_EXPAND).First();
             var expandResInfo = expandItemInfo.PresentGroupInfo.Items[0];
             ItemName.Text = string.Format(StaticMessage.GetMessage("$_MONSTER_BOX"), expandResInfo.Num);
             Num.Text = CommonUtils.FormatPrice(expandItemInfo.Price, "$_RAINBOW_COIN");

@@ -226,7 +226,7 @@ public class PresentBoxMenu : MenuBase
 		PresentItemView view = new PresentItemView();
 
 		view.isMonster = (0 < presentInfo.Monster.MonsterId);
-		view.isGiftCard = (presentInfo.Item.ResType == 400);
+		view.isGiftCard = (presentInfo.Item.ResType == ConstResourceType.GIFT_CARD);
 		view.monsterInfo = presentInfo.Monster;
 
 		if (!CommonUtils.TryGetItemOrMonsterName(presentInfo.Item.ResType, presentInfo.Monster.MonsterId, out view.itemName))

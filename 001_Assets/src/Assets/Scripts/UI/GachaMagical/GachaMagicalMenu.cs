@@ -371,7 +371,7 @@ public class GachaMagicalMenu : GachaMagicalMenuBase
 
     //ここから魔女ガチャ処理
 	this.isBusy = true;
-    int price = this.gachaInfo.resourceType == 100 ? this.gachaInfo.rainbowCoin : this.gachaInfo.goldCoin;
+    int price = this.gachaInfo.resourceType == ConstResourceType.RAINBOW_COIN ? this.gachaInfo.rainbowCoin : this.gachaInfo.goldCoin;
 	string Monsterrarity = MonsterViewName.Rarity(gachaInfo.rarity);
 
     ModalDialogSNS.ResponseParameterSNS paramMagicalGacha = new ModalDialogSNS.ResponseParameterSNS();
@@ -590,7 +590,7 @@ public class GachaMagicalMenu : GachaMagicalMenuBase
 		info.goldCoin = 0;
 		info.rainbowCoin = 0;
 
-		if(info.resourceType == 100)
+		if(info.resourceType == ConstResourceType.RAINBOW_COIN)
 		{
 			info.rainbowCoin = detailInfo.Price;
 

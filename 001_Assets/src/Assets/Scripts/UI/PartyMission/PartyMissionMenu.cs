@@ -537,7 +537,7 @@ public class PartyMissionMenu : MenuBase
 			{
 				foreach (MessageResourceInfo res in response.Resources)
 				{
-					if (res.ResType == 105) { floorPoint = res.Num; break; }
+					if (res.ResType == ConstResourceType.FLOOR_POINT) { floorPoint = res.Num; break; }
 				}
 				floorPointReceived = true;
 			}

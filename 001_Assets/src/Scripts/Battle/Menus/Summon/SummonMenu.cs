@@ -71,7 +71,7 @@ public class SummonMenu : MenuBase
     {
       return;
     }
-    if (selectedSummonInfo.ResourceType != 100)
+    if (selectedSummonInfo.ResourceType != ConstResourceType.RAINBOW_COIN)
     {
       if (!MonsterTeamUtility.CheckMonsterSlotsAvailable(priceInfo.Count))
       {
@@ -209,7 +209,7 @@ public class SummonMenu : MenuBase
     }
     headerSprite.SetState(GetSpriteStateFrom(summonInfo));
     headerText.Text = summonInfo.Message;
-    bool isMagical = (summonInfo.GachaType == 7);
+    bool isMagical = (summonInfo.GachaType == ConstGacha.TYPE_MAGICAL);
     magicSummonButton.gameObject.SetActive(isMagical);
     summonOnce.gameObject.SetActive(!isMagical);
     summonMultiple.gameObject.SetActive(!isMagical);

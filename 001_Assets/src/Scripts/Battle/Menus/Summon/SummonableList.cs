@@ -85,7 +85,7 @@ public class SummonableList : MenuBase
 
   private void OnClose()
   {
-    HomeMenuController.MenuType menuTo = (HomeMenuController.MenuType)((summonInfo.GachaType == 7) ? HomeMenuController.MenuType.GachaMagical : HomeMenuController.MenuType.Gacha);
+    HomeMenuController.MenuType menuTo = (HomeMenuController.MenuType)((summonInfo.GachaType == ConstGacha.TYPE_MAGICAL) ? HomeMenuController.MenuType.GachaMagical : HomeMenuController.MenuType.Gacha);
     HomeMenuObserver.RequestMenuBack(menuTo);
   }
 

@@ -577,7 +577,7 @@ public class GachaPanelMenu : GachaMenuBase {
 	}
 
 	private void OnClickLarge() {
-		int maxCount = this.Gacha.GachaType == 3 ? this.Gacha.BigSummonCount : 1;
+		int maxCount = this.Gacha.GachaType == ConstGacha.TYPE_BIG ? this.Gacha.BigSummonCount : 1;
 		CheckRollGacha(maxCount);
 	}
 
@@ -628,7 +628,7 @@ public class GachaPanelMenu : GachaMenuBase {
 			return;
 		}
 
-		if(Gacha.GachaType != 3 && Gacha.GachaType != 2)
+		if(Gacha.GachaType != ConstGacha.TYPE_BIG && Gacha.GachaType != ConstGacha.TYPE_PREMIUM)
 		{
 			if(MonsterTeamUtility.CheckMonsterSlotsAvailable(1)==false)
 			{
@@ -879,12 +879,12 @@ public class GachaPanelMenu : GachaMenuBase {
 		yield return StartCoroutine(ServerConnection.PostRequest());
 
 		//デラックスガチャスーパーレア引いたら
-		if (Gacha.GachaType == 6 && Gacha.RollRest == 0) {
+		if (Gacha.GachaType == ConstGacha.TYPE_DELUXE && Gacha.RollRest == 0) {
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Gacha);
 		}
 
 		//Reload to force show new box gacha thumbnails when successfully finished box gachas with remaining quantity
-		if (responseParamBak.Result == (int)ConstResultCode.ROLL_GACHA_MONSTER_EMPTY && Gacha.GachaType == 9) {
+		if (responseParamBak.Result == (int)ConstResultCode.ROLL_GACHA_MONSTER_EMPTY && Gacha.GachaType == ConstGacha.TYPE_BOX_DELUXE) {
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Gacha);
 		}
 	}
@@ -936,7 +936,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		}
 
 		//Supply Button visibility.
-		if(Gacha.GachaType == 8) {
+		if(Gacha.GachaType == ConstGacha.TYPE_BOX_SPECIAL) {
 			UpdateSupplyMonsterButton(supplyButtonEnable);
 		}
 	}

@@ -306,7 +306,7 @@ public partial class GachaEvent : MonoBehaviour
 		canTapEventButton = IsMonsterDetailDialogClosed();
 		if (canTapEventButton)
 		{
-            if((retryPrice.ResourceType != 100) &&
+            if((retryPrice.ResourceType != ConstResourceType.RAINBOW_COIN) &&
                 !MonsterTeamUtility.CheckMonsterSlotsAvailable(retryPrice.Count))
             {
                 // 枠足りない

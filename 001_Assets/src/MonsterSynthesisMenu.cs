@@ -353,7 +353,7 @@ public class MonsterSynthesisMenu : MonsterMenuBase
                     (BaseMessage _response) => {
 					MessageReinforceSynthesisResponse synthesisResponse = _response as MessageReinforceSynthesisResponse;
 					if (synthesisResponse != null) {
-						if (synthesisResponse.Result == 0) {
+						if (synthesisResponse.Result == ResultCode.SUCCESS) {
 
                             AnalyticsManager.BenefitMonsterGranted(synthesisResponse.Monster,
                                 AnalyticsManager.BenefitSource.FUSION);

@@ -103,7 +103,7 @@ public class MonsterTeamMenu : AbstractMonsterTeamMenu
 						
 						MessageSetFormationResponse formationResponse = _response as MessageSetFormationResponse;
 						if (formationResponse != null) {
-							if (formationResponse.Result == 0) {
+							if (formationResponse.Result == ResultCode.SUCCESS) {
 								
 								// MessageCacheData 更新
 								// mwにない分は、正常とみなす

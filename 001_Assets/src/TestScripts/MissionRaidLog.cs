@@ -95,7 +95,7 @@ public class MissionRaidLog : MonoBehaviour
 
 		NetworkManager.Controller.AddRequest(new MessageGetRaidAttackHistoriesRequest(message.BossId), (_response) => {
 			var response = _response as MessageGetRaidAttackHistoriesResponse;
-			if (response != null && response.Result == 0) {
+			if (response != null && response.Result == ResultCode.SUCCESS) {
 				Setup(response);
 				Open();
 			}

@@ -24,7 +24,7 @@ public class PlayerUseItem : MonoBehaviour
 
             if(OnReceiveResponse != null)
             {
-                if(response.Result == 0)
+                if(response.Result == ResultCode.SUCCESS)
                 {
                     AnalyticsManager.ItemUsed(UseItemId);
                 }

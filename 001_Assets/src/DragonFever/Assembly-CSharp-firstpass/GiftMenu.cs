@@ -82,7 +82,7 @@ public class GiftMenu : MenuBase
         NetworkManager.Controller.AddRequest(new MessageGetGiftInfoRequest(), delegate(BaseMessage _response)
         {
             var result = _response as MessageGetGiftInfoResponse;
-            if (result.Result == 0)
+            if (result.Result == ResultCode.SUCCESS)
             {
                 response = result;
 
@@ -383,7 +383,7 @@ public class GiftMenu : MenuBase
         {
             var result = _response as MessageSendGiftCardResponse;
 
-            if (result.Result == 0)
+            if (result.Result == ResultCode.SUCCESS)
             {
                 if (result.Status == 0) // 成功
                 {
@@ -444,7 +444,7 @@ public class GiftMenu : MenuBase
                 NetworkManager.Controller.AddRequest(new MessageBuyGiftCoinItemRequest(response.EventId, itemInfo.GiftCoinItemId), delegate(BaseMessage _response)
                 {
                     var result = _response as MessageBuyGiftCoinItemResponse;
-                    if (result.Result == 0)
+                    if (result.Result == ResultCode.SUCCESS)
                     {
                         response.CoinNum = result.CoinNum;
                         UpdateCoinNum();

@@ -142,7 +142,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 	private void CallbackAfterSetPartyMissionFinish( BaseMessage _response )
 	{
 		MessageSetPartyMissionFinishResponse response = _response as MessageSetPartyMissionFinishResponse;
-		if ( response != null && response.Result == 0 )
+		if ( response != null && response.Result == ResultCode.SUCCESS )
 		{
 			messageResponse = null;
 			messagePartyResponse = response;
@@ -169,7 +169,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 	private void CallbackAfterSetMissionFinish( BaseMessage _response )
 	{
 		MessageSetMissionFinishResponse response = _response as MessageSetMissionFinishResponse;
-		if ( response != null && response.Result == 0 )
+		if ( response != null && response.Result == ResultCode.SUCCESS )
 		{
 			messageResponse = response;
 			messagePartyResponse = null;
@@ -1275,7 +1275,7 @@ public class MissionResultMenu : AbstractMissionResultMenu
 	/// </summary>
 	private void OnRequestResponse( MessageRequestFriendResponse response )
 	{
-		if ( response.Result == 0 )
+		if ( response.Result == ResultCode.SUCCESS )
 		{
 			HomeMenuObserver.RequestMenu( HomeMenuController.MenuType.Friend );
 		}

@@ -112,7 +112,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 			MessageSetMissionFinishResponse response = _response as MessageSetMissionFinishResponse;
 
 			if (response != null &&
-				response.Result == 0)
+				response.Result == ResultCode.SUCCESS)
 			{
 				finishResponse = response;
 				pvpCoins = finishResponse.GetResources.Find(obj=>obj.ResType == (int)ConstResourceType.PVP_COIN);

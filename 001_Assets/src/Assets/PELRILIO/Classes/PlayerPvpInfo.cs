@@ -67,7 +67,7 @@ public static class PlayerPvpInfo
                 IsBusy = false;
 
                 var response = _response as MessageGetPvpMissionsResponse;
-                if (response.Result == 0) {
+                if (response.Result == ResultCode.SUCCESS) {
                     MessageCacheData.Add(MessageCacheData.Key.PvpMissions, response);
                     _MissionsReceivedAt = DateTime.Now;
                 } else {
@@ -100,7 +100,7 @@ public static class PlayerPvpInfo
                 IsBusy = false;
 
                 var response = _response as MessageGetPvpTeamResponse;
-                if (response.Result == 0) {
+                if (response.Result == ResultCode.SUCCESS) {
                     pvpTeamInfo = response.Team;
                     if (pvpTeamInfo == null) {
                         pvpTeamInfo = new MessagePvpTeamInfo();
@@ -132,7 +132,7 @@ public static class PlayerPvpInfo
             IsBusy = false;
 
             var response = _response as MessageSetPvpTeamResponse;
-            var success = response.Result == 0;
+            var success = response.Result == ResultCode.SUCCESS;
             if (success) {
                 pvpTeamInfo = newTeamInfo;
                 FlushMissions();

@@ -175,7 +175,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetPlayerStatusResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			playerStatusResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -192,7 +192,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetPlayerActionStatusResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			playerActionStatusResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -209,7 +209,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetResourcesResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			resourcesResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -226,7 +226,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetMonstersResponse;
 		
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			monstersResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -244,7 +244,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetFormationResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			formationResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -261,7 +261,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetSnsStateResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			snsStateResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;
@@ -278,7 +278,7 @@ public static class PlayerUpdater
 	{
 		var response = _response as MessageGetFeverStatusResponse;
 
-		if (response.Result == 0) {
+		if (response.Result == ResultCode.SUCCESS) {
 			// 成功
 			feverStatusResponse = response;
 			receiveResponse[response.MessageName] = ReceiveStatus.ResponseOk;;

@@ -281,7 +281,7 @@ public class MissionMenu : MenuBase
             MissionListChecker checker = GameObjectUtility.CreateWithComponent<MissionListChecker>(gameObject);
             checker.OnReceiveResponse += (response) =>
             {
-                if (response != null && response.Result == 0)
+                if (response != null && response.Result == ResultCode.SUCCESS)
                 {
                     // 優先度順でソート
                     List<MessageAreaInfo> areaInfo = response.Areas;

@@ -113,7 +113,7 @@ public class FriendListItem : BasePlayerListItem
 				MessageGetRaidDetailResponse messageGetRaidDetailResponse = _response as MessageGetRaidDetailResponse;
 				if (messageGetRaidDetailResponse != null)
 				{
-					if (messageGetRaidDetailResponse.Result == 0)
+					if (messageGetRaidDetailResponse.Result == ResultCode.SUCCESS)
 					{
 						MissionRaidInfo info = new MissionRaidInfo(MessageCacheData.SelectedRaidBoss, messageGetRaidDetailResponse, messageRaidAttackTypeInfo);
 						CurrentMissionData currentMissionData = GameDataUtility.GetCurrentMissionData();
@@ -173,7 +173,7 @@ public class FriendListItem : BasePlayerListItem
 		NetworkManager.Controller.AddRequest(msg, delegate(BaseMessage _response)
 		{
 			MessageGetPartyMissionDetailResponse messageGetPartyMissionDetailResponse = _response as MessageGetPartyMissionDetailResponse;
-			if (messageGetPartyMissionDetailResponse.Result == 0)
+			if (messageGetPartyMissionDetailResponse.Result == ResultCode.SUCCESS)
 			{
 				if (messageGetPartyMissionDetailResponse.Status == 0)
 				{

@@ -48,7 +48,7 @@ public class MissionFriendMenu : MenuBase
 			NetworkManager.Controller.AddRequest(new MessageGetHelpersRequest(), delegate(BaseMessage _response)
 			{
 				MessageGetHelpersResponse messageGetHelpersResponse = _response as MessageGetHelpersResponse;
-				if (messageGetHelpersResponse.Result == 0)
+				if (messageGetHelpersResponse.Result == ResultCode.SUCCESS)
 				{
 					MessageCacheData.Add(MessageCacheData.Key.Helpers, messageGetHelpersResponse);
 					this.listUpdateCount = 0;

@@ -56,7 +56,7 @@ public class GetRaidBonus : UnityEngine.MonoBehaviour
 			receiveBonus.OnReceiveResponse += delegate(MessageReceiveRaidBonusResponse response)
 			{
 				this.IsWaiting = false;
-				if (response.Result == 0)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					foreach (MessageResourceInfo messageResourceInfo in response.GetJoined)
 					{

@@ -45,7 +45,7 @@ public class ApplifierObserver : MonoBehaviour
             NetworkManager.Controller.AddRequest(new MessageReceiveApplifierRewardRequest(rewardItemKey), delegate(BaseMessage _response)
             {
                 MessageReceiveApplifierRewardResponse response = _response as MessageReceiveApplifierRewardResponse;
-                if (response.Result == 0)
+                if (response.Result == ResultCode.SUCCESS)
                 {
                     MessagePresentGroupInfo presentGroup = response.Present;
                     if (PresentUtils.HasPresent(presentGroup))

@@ -340,7 +340,7 @@ public class PartyMissionMapTile : MonoBehaviour
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
-            if (response.Result == 0)//成功
+            if (response.Result == ResultCode.SUCCESS)//成功
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
@@ -359,7 +359,7 @@ public class PartyMissionMapTile : MonoBehaviour
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
-            if (response.Result == 0)//成功
+            if (response.Result == ResultCode.SUCCESS)//成功
             {
                 if (response.Status == ConstPartyMission.PANEL_STATUS_OK)
                 {
@@ -467,7 +467,7 @@ public class PartyMissionMapTile : MonoBehaviour
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
-            if (response.Result == 0)//成功
+            if (response.Result == ResultCode.SUCCESS)//成功
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
@@ -490,7 +490,7 @@ public class PartyMissionMapTile : MonoBehaviour
         delegate(BaseMessage _response)
         {
             MessageSetPartyMissionPanelResponse response = _response as MessageSetPartyMissionPanelResponse;
-            if (response.Result == 0)//成功
+            if (response.Result == ResultCode.SUCCESS)//成功
             {
                 if (response.Status == ConstPartyMission.PANEL_STATUS_OK)
                 {

@@ -42,7 +42,7 @@ public class MonsterBookMenu : MenuBase
 			MessageGetMonsterCollectionsRequest req = new MessageGetMonsterCollectionsRequest();
 			NetworkManager.Controller.AddRequest(req, new ServerConnection.ResponseCallback((BaseMessage _response) => {
 				MessageGetMonsterCollectionsResponse data = _response as MessageGetMonsterCollectionsResponse;
-				if (data != null && data.Result == 0)
+				if (data != null && data.Result == ResultCode.SUCCESS)
 				{
 					MessageCacheData.Add(MessageCacheData.Key.Book, data);
 					messageResponse = data;

@@ -161,7 +161,7 @@ public class InformationMenu : MenuBase
 				// guideImage
 				cacheImageInfo = response.GuideImages;
 				
-				if (response != null && response.Result == 0) {
+				if (response != null && response.Result == ResultCode.SUCCESS) {
 					if (mySequentialControl.GuideList.Count == 0) {
 						mySequentialControl.GuideList.Clear();
 						foreach (MessageGuideImageInfo info in response.GuideImages) {
@@ -211,7 +211,7 @@ public class InformationMenu : MenuBase
 			mySequentialControl.Pause();
 			NewsChecker news = GameObjectUtility.CreateWithComponent<NewsChecker>(gameObject);
 			news.OnReceiveResponse += (response) => {
-				if (response.Result == 0) {
+				if (response.Result == ResultCode.SUCCESS) {
 					MessageCacheData.News = response;
 				} else {
 					MessageCacheData.News = null;
@@ -617,9 +617,9 @@ public class InformationMenu : MenuBase
 		var request = new MessageReceivePvpResultsRequest();
 		NetworkManager.Controller.AddRequest(request, (response) => {
 			var received = response as MessageReceivePvpResultsResponse;
-			if (received.Result == 0 || received.Result == -13002) {
+			if (received.Result == ResultCode.SUCCESS || received.Result == ConstResultCode.RANKING_EVENT_ENDED) {
 				ClearStatusFlag((int)ConstStatusFlag.PVP_RESULTS);
-				if (received.Result == 0) {
+				if (received.Result == ResultCode.SUCCESS) {
 					var ranking = received.RankInfo;
 					var total = received.Losses + received.Wins;
 					var titleKey = received.Losses != 0 ? (received.Wins != 0 ? "$_PVP_RESULTS"

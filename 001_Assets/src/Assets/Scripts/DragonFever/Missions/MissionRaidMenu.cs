@@ -140,7 +140,7 @@ public class MissionRaidMenu : MenuBase {
 		{
 			if(response != null)
 			{
-				if(response.Result == 0)
+				if(response.Result == ResultCode.SUCCESS)
 				{
 					MessageCacheData.SetRaidAttackTypeInfo(response);
 					MessageCacheData.CacheTime = DateTime.Now;

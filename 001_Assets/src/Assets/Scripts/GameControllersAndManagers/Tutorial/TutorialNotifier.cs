@@ -12,7 +12,7 @@ public class TutorialNotifier : MonoBehaviour
 			new ServerConnection.ResponseCallback(
 				(BaseMessage _response) => {
 					MessageSetTutorialResponse response = _response as MessageSetTutorialResponse;
-					OnReceiveResponse(response.Result == 0);
+					OnReceiveResponse(response.Result == ResultCode.SUCCESS);
 					Observer.TutorialStatus.Step++;
 					AnalyticsManager.TutorialStep(Observer.TutorialStatus.Step);
 					Destroy(this.gameObject);

@@ -236,7 +236,7 @@ public class QuizDialog : MonoBehaviour
 		NetworkManager.Controller.AddRequest(new MessageAnswerQuizRequest(quizCategoryInfo.QuizCategoryId, currentIndex), (_response) => 
 		{
 			MessageAnswerQuizResponse response = _response as MessageAnswerQuizResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				List<MessageQuizInfo> quizes = new List<MessageQuizInfo>();
 				for (int i = currentIndex; i < quizCategoryInfo.Quizes.Count; i++)

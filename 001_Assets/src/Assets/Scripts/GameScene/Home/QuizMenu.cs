@@ -30,14 +30,14 @@ public class QuizMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetQuizListRequest(quizSetId),
 			(_response) => {
 				MessageGetQuizListResponse response = _response as MessageGetQuizListResponse;
-				if (response.Result == 0)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					quizName.Text = response.Name;
 					this.response = response;
 					UpdateView();
 					OpenMenu(HomeMenuController.MenuType.Quiz);
 				}
-				else if (response.Result == -11400)
+				else if (response.Result == ConstResultCode.GET_QUIZ_LIST_NONE)
 				{
 					SceneLoader.Instance.RequestLoadLevel("Home", true, 2, true);
 				}

@@ -26,7 +26,7 @@ public class SNSConnectCheckButton : MonoBehaviour
 		NetworkManager.Controller.AddRequest(new MessageSnsAuthRequest(snsType),
 			(_response) => {
 				MessageSnsAuthResponse response  = _response as MessageSnsAuthResponse;
-				if (response.Result == 0)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					CreateWebViewObject(response.AuthUrl);
 				}

@@ -67,7 +67,7 @@ public class SNSPostWindow : MonoBehaviour
 		NetworkManager.Controller.AddRequest(new MessageSnsAuthRequest(snsType), delegate(BaseMessage _response)
 		{
 			MessageSnsAuthResponse response = _response as MessageSnsAuthResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				SNSWebViewDialog dialog = Instantiate(snsWebViewDialogPrefab) as SNSWebViewDialog;
 				dialog.Setup(response.AuthUrl, null, snsType);
@@ -95,12 +95,12 @@ public class SNSPostWindow : MonoBehaviour
 				delegate(BaseMessage _response)
 				{
 					MessageSnsPostResponse response  = _response as MessageSnsPostResponse;
-					if (response.Result == 0)
+					if (response.Result == ResultCode.SUCCESS)
 					{
 						ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_SNSPOSTDIALOG_COMPLETED"));
 						ModalDialog.Small.Open(param);
 					}
-					else if (response.Result == -11100)
+					else if (response.Result == ConstResultCode.SNS_POST_ERROR)
 					{
 						if (response.Url != null && 0 < response.Url.Length)
 						{

@@ -78,7 +78,7 @@ public class SNSWebViewDialog : BaseWebView
 		NetworkManager.Controller.AddRequest(new MessageGetSnsStateRequest(), delegate(BaseMessage _response) 
 		{
 			MessageGetSnsStateResponse response = _response as MessageGetSnsStateResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				PlayerDataUtility.PlayerParameter.IsTwitterEnable = response.TwitterEnable == 1;
 				PlayerDataUtility.PlayerParameter.IsFacebookEnable = response.FacebookEnable == 1;

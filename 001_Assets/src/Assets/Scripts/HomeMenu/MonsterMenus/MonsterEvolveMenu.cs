@@ -75,7 +75,7 @@ public class MonsterEvolveMenu : MonsterMenuBase
 				new MessageGetMonsterCollectionsRequest(),
 				delegate(BaseMessage _response) {
 					MessageGetMonsterCollectionsResponse book_response = _response as MessageGetMonsterCollectionsResponse;
-					bool ok = ((book_response != null) && (book_response.Result == 0));
+					bool ok = ((book_response != null) && (book_response.Result == ResultCode.SUCCESS));
 					if (ok == true) {
 						MessageCacheData.Add(MessageCacheData.Key.Book, book_response);
 						messageResponse = book_response;
@@ -417,7 +417,7 @@ public class MonsterEvolveMenu : MonsterMenuBase
 				delegate(BaseMessage _response) {
 					evolutionResponse = _response as MessageEvolutionSynthesisResponse;
 					if (evolutionResponse != null) {
-						bool ok = (evolutionResponse.Result == 0);
+						bool ok = (evolutionResponse.Result == ResultCode.SUCCESS);
 						if(ok == true){
 							AnalyticsManager.BenefitMonsterGranted(evolutionResponse.Monster, AnalyticsManager.BenefitSource.EVOLUTION);
 							if(evolutionResponse.BonusMonster != null

@@ -379,7 +379,7 @@ public class MonsterPvpMenu : AbstractMonsterTeamMenu
 		yield return null;
 		NetworkManager.Controller.AddRequest(new MessageGetPvpTestMissionRequest(), (BaseMessage _response) => {
 			MessageGetPvpTestMissionResponse response = _response as MessageGetPvpTestMissionResponse;
-			if(response.Result == 0)
+			if(response.Result == ResultCode.SUCCESS)
 			{
 				StartCoroutine(DoStartTestMission(response.Mission, response.Helper));
 			}

@@ -127,7 +127,7 @@ public class MonsterSelloutMenu : MonsterMenuBase
 				MessageSellMonstersResponse response2 = _response as MessageSellMonstersResponse;
 				if(null != response2)
 				{
-					if(response2.Result == 0)
+					if(response2.Result == ResultCode.SUCCESS)
 					{
 						foreach (MonsterInfo monsterInfo in sellmonsterInfos) 
 						{

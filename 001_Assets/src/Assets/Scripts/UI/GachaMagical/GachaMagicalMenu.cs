@@ -74,7 +74,7 @@ public class GachaMagicalMenu : GachaMagicalMenuBase
           {
             MessageGetMagicalGachaListResponse response = _response as MessageGetMagicalGachaListResponse;
 
-            if(response.Result == 0)
+            if(response.Result == ResultCode.SUCCESS)
             {
               if(response.MagicalGachas.GachaId > 0)
               {
@@ -410,7 +410,7 @@ public class GachaMagicalMenu : GachaMagicalMenuBase
 
       PlayerUpdater.AddRequestMonsterStatus(delegate(bool success)
       {
-        if(this.responseBak.Result == 0)
+        if(this.responseBak.Result == ResultCode.SUCCESS)
         {
           this.gachaEvent.Setup(7, this.responseBak.Monsters, null, monsterIds);
 

@@ -406,7 +406,7 @@ public class PartyMissionMenu : MenuBase
 		{
 			MessageGetPartyMissionEventResponse response = _response as MessageGetPartyMissionEventResponse;
 
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				MessageCacheData.PartyMissionEvent = response;
 				foreach (SpriteText text in missionNameText)
@@ -533,7 +533,7 @@ public class PartyMissionMenu : MenuBase
 		{
 			MessageGetResourcesResponse response = _response as MessageGetResourcesResponse;
 
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				foreach (MessageResourceInfo res in response.Resources)
 				{
@@ -558,7 +558,7 @@ public class PartyMissionMenu : MenuBase
 		{
 			MessageGetPartyMissionBonusResponse response = _response as MessageGetPartyMissionBonusResponse;
 
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				maxFloorPoint = response.MaxFloorPoint;
 				foreach (SpriteText text in floorPointText)
@@ -652,7 +652,7 @@ public class PartyMissionMenu : MenuBase
 		HomeMenuObserver.ShortcutEnable();
 		buttonLock = false;
 
-		if (response != null && response.Result == 0)
+		if (response != null && response.Result == ResultCode.SUCCESS)
 		{
 			roomId = response.RoomId;
 			shortcutBar.Dismiss();
@@ -693,7 +693,7 @@ public class PartyMissionMenu : MenuBase
 			MessageGetPartyMissionRoomsResponse response = 
 				_response as MessageGetPartyMissionRoomsResponse;
 
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				ResetStack();
 				roomList.ClearList(false);
@@ -750,7 +750,7 @@ public class PartyMissionMenu : MenuBase
 		
 		yield return StartCoroutine(ServerConnection.PostRequest());
 
-		if (response != null && response.Result == 0)
+		if (response != null && response.Result == ResultCode.SUCCESS)
 		{
 			this.roomId = roomId;
 			ResetStack();
@@ -826,7 +826,7 @@ public class PartyMissionMenu : MenuBase
 		// 取得エラー
 		if (response == null || connectingError) yield break;
 
-		if (response.Result == 0)
+		if (response.Result == ResultCode.SUCCESS)
 		{
 			if (response.Status == 1)
 			{
@@ -955,7 +955,7 @@ public class PartyMissionMenu : MenuBase
 			MessageSetPartyMissionRoomResponse response = 
 				_response as MessageSetPartyMissionRoomResponse;
 
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				identifiers = new long[memberMAX];
 
@@ -1037,7 +1037,7 @@ public class PartyMissionMenu : MenuBase
 
 		if (response != null)
 		{
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				MissionStart();
 			}
@@ -1077,7 +1077,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageGetPartyMissionPanelResponse response = _response as MessageGetPartyMissionPanelResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				MessageCacheData.PartyMissionPanel = response;
 
@@ -1099,7 +1099,7 @@ public class PartyMissionMenu : MenuBase
 					));
 				}
 			}
-			else if (response.Result == -16003) // time up
+			else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED) // time up
 			{
 				FinishPartyMission();
 				MessageCacheData.PartyMissionPanel = null;
@@ -1117,7 +1117,7 @@ public class PartyMissionMenu : MenuBase
 				delegate(BaseMessage _response)
 			{
 				MessageGetHelpersResponse response = _response as MessageGetHelpersResponse;
-				if (response.Result == 0)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					MessageCacheData.Add(MessageCacheData.Key.Helpers, response);
 				}
@@ -1175,7 +1175,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageGetPartyMissionMapResponse response = _response as MessageGetPartyMissionMapResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				if (firstfloor)
 				{
@@ -1212,7 +1212,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageGetPartyMissionMapResponse response = _response as MessageGetPartyMissionMapResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				int i = 0;
 				foreach (MessagePartyMapInfo tile in response.Tile)
@@ -1353,7 +1353,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageGetPartyMissionMapResponse response = _response as MessageGetPartyMissionMapResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				if (response.TimeLimit > 0)
 				{
@@ -1364,7 +1364,7 @@ public class PartyMissionMenu : MenuBase
 					FinishPartyMission();
 				}
 			}
-			else if (response.Result == -16003) // time up
+			else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED) // time up
 			{
 				FinishPartyMission();
 			}
@@ -1379,7 +1379,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageReceivePartyMissionBonusResponse response = _response as MessageReceivePartyMissionBonusResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				int oldPoint = floorPoint;
 				int newPoint = response.GetFloorPoint;
@@ -1471,7 +1471,7 @@ public class PartyMissionMenu : MenuBase
 			delegate(BaseMessage _response)
 		{
 			MessageSetPartyMissionRoomResponse response = _response as MessageSetPartyMissionRoomResponse;
-			if (response.Result == 0)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				partySearchType = response.SearchType;
 				ModalDialog.ResponseParameter p = new ModalDialog.ResponseParameter(
@@ -1479,7 +1479,7 @@ public class PartyMissionMenu : MenuBase
 					new ModalDialog.ResponseCallback(InitPartyMission));
 				ModalDialog.Small.Open(p);
 			}
-			else if (response.Result == -16003) // time up
+			else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED) // time up
 			{
 				InitPartyMission();
 			}

@@ -57,7 +57,7 @@ public class MissionRaidResultMenu : AbstractMissionResultMenu
 		NetworkManager.Controller.AddRequest(message,
 			delegate(BaseMessage _response) {
 				MessageSetRaidFinishResponse response = (_response as MessageSetRaidFinishResponse);
-				if ((response != null) && (response.Result == 0)) {
+				if ((response != null) && (response.Result == ResultCode.SUCCESS)) {
 					if (response.FinishStatus == 0) { // 討伐成功
 						SetSkipEnabled(true);
 						messageResponse = response;

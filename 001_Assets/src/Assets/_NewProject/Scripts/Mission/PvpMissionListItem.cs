@@ -57,7 +57,7 @@ public class PvpMissionListItem : BaseMissionListItem
 				pvpMissionInfo.MissionInfo.MissionId, rushInfo.Price, rushInfo.Certify),
 			delegate(BaseMessage _response) {
 				MessageRushPvpMissionResponse response = _response as MessageRushPvpMissionResponse;
-				if (response.Result == 0) {
+				if (response.Result == ResultCode.SUCCESS) {
 					isExpiring = false;
 				}
 			});

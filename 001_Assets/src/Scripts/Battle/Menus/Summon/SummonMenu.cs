@@ -252,7 +252,7 @@ public class SummonMenu : MenuBase
 
     PlayerUpdater.AddRequestMonsterStatus((success) =>
     {
-      if (summonResponse.Result == 0)
+      if (summonResponse.Result == ResultCode.SUCCESS)
       {
         LogMonsterResults(summonResponse.Monsters);
 
@@ -367,7 +367,7 @@ public class SummonMenu : MenuBase
     NetworkManager.Controller.AddRequest(new MessageGetSummonListRequest(), (response) =>
     {
       var getSummonList = response as MessageGetSummonListResponse;
-      if (getSummonList.Result == 0)
+      if (getSummonList.Result == ResultCode.SUCCESS)
       {
         summonListReceivedAt = System.DateTime.Now;
         MessageCacheData.Add(MessageCacheData.Key.Summon, getSummonList);

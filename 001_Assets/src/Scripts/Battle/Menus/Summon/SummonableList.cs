@@ -121,7 +121,7 @@ public class SummonableList : MenuBase
       (response) =>
       {
         MessageGetNormalGachaMonsterListResponse res = response as MessageGetNormalGachaMonsterListResponse;
-        if (res.Result == 0)
+        if (res.Result == ResultCode.SUCCESS)
         {
           Instance.monsterIds = res.MonsterInfos;
           HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.SummonableList);

@@ -117,7 +117,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					var request = new MessageGetGachaListRequest();
 					NetworkManager.Controller.AddRequest(request, (response2) => {
 						var gachaResponse = response2 as MessageGetGachaListResponse;
-						if(gachaResponse.Result == 0) {
+						if(gachaResponse.Result == ResultCode.SUCCESS) {
 							MessageCacheData.Add(MessageCacheData.Key.Gacha, gachaResponse);
 							response = gachaResponse;
 							InitGachaInfo(type, response, boxResponse);
@@ -139,7 +139,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					var request = new MessageGetBoxGachaListRequest();
 					NetworkManager.Controller.AddRequest(request, (response2) => {
 						var gachaResponse = response2 as MessageGetBoxGachaListResponse;
-						if(gachaResponse.Result == 0) {
+						if(gachaResponse.Result == ResultCode.SUCCESS) {
 							MessageCacheData.Add(MessageCacheData.Key.BoxGacha, gachaResponse);
 							boxResponse = gachaResponse;
 							InitGachaInfo(type, response, boxResponse);
@@ -802,7 +802,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					responseParamBak.Result		= rollGachaResponse.Result;
 					responseParamBak.Monsters	= rollGachaResponse.Monsters;
 					MessageCacheData.SetGachaMonsterInfo(Gacha.GachaId, null);
-					if(rollGachaResponse.Result == 0) {
+					if(rollGachaResponse.Result == ResultCode.SUCCESS) {
 						LogGachaResults(rollGachaResponse.Monsters);
 					}
 
@@ -811,7 +811,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				var reqGacha = new MessageGetGachaListRequest();
 				NetworkManager.Controller.AddRequest(reqGacha, (response2) => {
 					var gachaResponse		= response2 as MessageGetGachaListResponse;
-					if(gachaResponse.Result == 0) {
+					if(gachaResponse.Result == ResultCode.SUCCESS) {
 						UpdateGachaData(gachaResponse);
 					}
 				});
@@ -824,7 +824,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					var rollGachaResponse = response as MessageRollBoxGachaResponse;
 					responseParamBak.Result	= rollGachaResponse.Result;
 					responseParamBak.Monsters = rollGachaResponse.Monsters;
-					if(rollGachaResponse.Result == 0) {
+					if(rollGachaResponse.Result == ResultCode.SUCCESS) {
 						LogGachaResults(rollGachaResponse.Monsters);
 						supplyButtonEnable = rollGachaResponse.SupplyButtonEnable;
 
@@ -838,7 +838,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				var reqBoxGacha = new MessageGetBoxGachaListRequest();
 				NetworkManager.Controller.AddRequest(reqBoxGacha, (response2) => {
 					var gachaResponse = response2 as MessageGetBoxGachaListResponse;
-					if(responseParamBak.Result == 0 && gachaResponse.Result == 0) {
+					if(responseParamBak.Result == ResultCode.SUCCESS && gachaResponse.Result == ResultCode.SUCCESS) {
 						UpdateBoxGachaData(gachaResponse);
 					}
 
@@ -851,7 +851,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		PlayerUpdater.AddRequestMonsterStatus((success) => {
             bool isRoll = (requestParamBak.ServiceType == 0 && requestParamBak.Price <= PlayerDataUtility.PlayerParameter.GetNumResources(requestParamBak.ResourceType));
 			this.UpdateView();
-			if (responseParamBak.Result == 0) {
+			if (responseParamBak.Result == ResultCode.SUCCESS) {
 				GachaUtility.Demo.Setup(this.Gacha.GachaType, this.responseParamBak.Monsters, null, false);
 				MessageCacheData.SetExpired(MessageCacheData.Key.Gacha);
 				MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
@@ -1036,7 +1036,7 @@ public class GachaPanelMenu : GachaMenuBase {
 														var request2 = new MessageSupplyBoxGachaMonsterRequest(Gacha.GachaId);
 														NetworkManager.Controller.AddRequest(request2, (response) => {
 															var supplyBoxGachaResponse = response as MessageSupplyBoxGachaMonsterResponse;
-															if(supplyBoxGachaResponse.Result == 0) {
+															if(supplyBoxGachaResponse.Result == ResultCode.SUCCESS) {
 																supplyButtonEnable = 0;
 																UpdateSupplyMonsterButton(supplyButtonEnable);
 

@@ -127,7 +127,7 @@ public class FriendGreetingListItem : MonoBehaviour {
         {
             MessageRequestFriendGreetingResponse response = _response as MessageRequestFriendGreetingResponse;
             // 正常な場合
-            if (response != null && response.Result == 0) {
+            if (response != null && response.Result == ResultCode.SUCCESS) {
                 if (menuObj != null) {
                     menuObj.SendMessage("RemoveItem", listItemContainer.Index);
                 }

@@ -103,7 +103,7 @@ public class FriendGreetingMessageItem : MonoBehaviour {
             {
                 MessageSetFriendGreetingResponse response = _response as MessageSetFriendGreetingResponse;
                 // 正常な場合
-                if (response != null && response.Result == 0) {
+                if (response != null && response.Result == ResultCode.SUCCESS) {
                     RequestResultDialog(response.GetBonus == 1);
                 }
             });
@@ -122,7 +122,7 @@ public class FriendGreetingMessageItem : MonoBehaviour {
         {
             MessageSetFriendGreetingAllResponse response = _response as MessageSetFriendGreetingAllResponse;
             // 正常な場合
-            if (response != null && response.Result == 0) {
+            if (response != null && response.Result == ResultCode.SUCCESS) {
                 this.userIdentifiers.Clear();
                 foreach (long num in response.UserIdentifiers) {
                     this.userIdentifiers.Add(num);

@@ -83,7 +83,7 @@ public class FriendGreetingReceiveMenu : MenuBase {
             NetworkManager.Controller.AddRequest(request, delegate(BaseMessage _response) {
                 MessageGetFriendGreetingInfosResponse response = _response as MessageGetFriendGreetingInfosResponse;
                 // 正常な場合
-                if (response != null && response.Result == 0) {
+                if (response != null && response.Result == ResultCode.SUCCESS) {
                     // キャッシュ取得
                     MessageCacheData.Add(MessageCacheData.Key.FriendGreetingRev, response);
 

@@ -81,7 +81,7 @@ public class FriendGreetingSendMenu : MenuBase {
             NetworkManager.Controller.AddRequest(request, delegate(BaseMessage _response) {
                 MessageGetFriendGreetingMessagesResponse response = _response as MessageGetFriendGreetingMessagesResponse;
                 // 正常な場合
-                if (response != null && response.Result == 0) {
+                if (response != null && response.Result == ResultCode.SUCCESS) {
                     // キャッシュ取得
                     MessageCacheData.Add(MessageCacheData.Key.FriendGreetingMsg, response);
 

@@ -113,7 +113,7 @@ public class TickerMessage : MonoBehaviour
 			NetworkManager.Controller.AddRequest(new Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetTickerMessageRequest(type), (Dorbetor.PELRILIO.DragonFever.Protocol.BaseMessage _response) =>
 			{
 				Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetTickerMessageResponse info = _response as Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetTickerMessageResponse;
-				if(info != null && info.Result == 0)
+				if(info != null && info.Result == ResultCode.SUCCESS)
 				{
 					if(info.Message.Equals(string.Empty))
 					{

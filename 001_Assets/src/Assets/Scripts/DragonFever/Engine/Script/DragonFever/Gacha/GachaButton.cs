@@ -31,7 +31,7 @@ public class GachaButton : MonoBehaviour
 			NetworkManager.Controller.AddRequest(messageRollGachaRequest, delegate(Dorbetor.PELRILIO.DragonFever.Protocol.BaseMessage _response)
 			{
 				MessageRollGachaResponse messageRollGachaResponse = _response as MessageRollGachaResponse;
-				if (messageRollGachaResponse.Result == 0)
+				if (messageRollGachaResponse.Result == ResultCode.SUCCESS)
 				{
 				}
 			});

@@ -27,7 +27,7 @@ public static class MissionUtils
     public static bool IsPvpMissionSelected()
     {
         MessageAreaInfo selectedArea = MessageCacheData.SelectedArea;
-        return selectedArea != null && selectedArea.AreaType == (int)ConstMission.TYPE_PVP;
+        return selectedArea != null && selectedArea.AreaType == ConstMission.TYPE_PVP;
     }
 
     public static void SetSelectedMission(string key, MessageMissionInfo missionInfo)
@@ -97,7 +97,7 @@ public static class MissionUtils
                     }
                     else
                     {
-                        if (response.Result == (int)ConstResultCode.PVP_OPPONENT_NOT_FOUND)
+                        if (response.Result == ConstResultCode.PVP_OPPONENT_NOT_FOUND)
                         {
                             // ランク差が条件を満たしていなかったので、常時変化系のデータを更新しておく.
                             PlayerPvpInfo.FlushMissions();

@@ -187,7 +187,7 @@ public class GachaMiracleMenu : GachaMenuBase
 		
 		PlayerUpdater.AddRequestMonsterStatus(delegate(bool success)
 		{
-			bool deducted = this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_NONE
+			bool deducted = this.RequestBak.ServiceType == ConstGacha.SERVICE_NONE
 							&& !(this.RequestBak.Price > PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType));
 			
 			// パネルビューの更新

@@ -1014,15 +1014,15 @@ public class MissionResultMenu : AbstractMissionResultMenu
 			MessageCacheData.OpenTileNo = messagePartyResponse.PanelNo;
 			//ステータスに合わせてメッセージ表現はここで書く。
 			string message = string.Empty;
-			if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_TREASURE_CLOSE ) //アイテム
+			if( messagePartyResponse.PanelStatus == ConstPartyMission.PANEL_TREASURE_CLOSE ) //アイテム
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_TREASURE"),messagePartyResponse.PanelNo );
 			}
-			else if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_CURELAKE ) //回復
+			else if( messagePartyResponse.PanelStatus == ConstPartyMission.PANEL_CURELAKE ) //回復
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_CURELAKE"),messagePartyResponse.PanelNo );
 			}
-			else if( messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_CLEAR || messagePartyResponse.PanelStatus == (int)ConstPartyMission.PANEL_DOWNSTAIRS ) //踏破or階段
+			else if( messagePartyResponse.PanelStatus == ConstPartyMission.PANEL_CLEAR || messagePartyResponse.PanelStatus == ConstPartyMission.PANEL_DOWNSTAIRS ) //踏破or階段
 			{
 				message = string.Format( StaticMessage.GetMessage("$_PARTYMISSION_FIND_STAIRS"),messagePartyResponse.PanelNo );
 			}

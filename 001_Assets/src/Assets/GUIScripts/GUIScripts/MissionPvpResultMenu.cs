@@ -93,7 +93,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 		if(missionResult.PvpCoin > 0)
 		{
 			pvpCoinList.Add(new MessageResourceInfo(
-				(int)ConstResourceType.PVP_COIN, 
+				ConstResourceType.PVP_COIN, 
 				missionResult.PvpCoin));
 		}
 
@@ -115,7 +115,7 @@ public class MissionPvpResultMenu : AbstractMissionResultMenu
 				response.Result == ResultCode.SUCCESS)
 			{
 				finishResponse = response;
-				pvpCoins = finishResponse.GetResources.Find(obj=>obj.ResType == (int)ConstResourceType.PVP_COIN);
+				pvpCoins = finishResponse.GetResources.Find(obj=>obj.ResType == ConstResourceType.PVP_COIN);
 			}
 		});
 

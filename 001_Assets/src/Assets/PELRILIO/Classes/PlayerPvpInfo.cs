@@ -195,7 +195,7 @@ public static class PlayerPvpInfo
 
         MessageCacheData.SelectedArea = new MessageAreaInfo() {
             AreaId = pvpMissionInfo.MissionInfo.MissionId,
-            AreaType = (int)ConstMission.TYPE_PVP,
+            AreaType = ConstMission.TYPE_PVP,
             TotalMissions = 1,
         };
         MissionUtils.SetSelectedMission(ParamBank.Key.SelectPvpMission, pvpMissionInfo.MissionInfo);

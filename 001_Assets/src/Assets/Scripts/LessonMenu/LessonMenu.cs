@@ -132,7 +132,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResultCode.SUCCESS)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				clearButton.SetToggleState("Active");
 				clearButton.controlIsEnabled = true;
@@ -325,7 +325,7 @@ public class LessonMenu : MenuBase
 			NetworkManager.Controller.AddRequest(new MessageReceiveLessonRewardRequest(lessonItem.Lesson.LessonId), delegate(BaseMessage _response)
 			                                       {
 				MessageReceiveLessonRewardResponse response = _response as MessageReceiveLessonRewardResponse;
-				if (response.Result == (int)ResultCode.SUCCESS)
+				if (response.Result == ResultCode.SUCCESS)
 				{
 					// Analyticsレッスン完了を送信
 					AnalyticsManager.LessonCompleted(lessonItem.Lesson.LessonId);
@@ -436,12 +436,12 @@ public class LessonMenu : MenuBase
 		bool isEnableLesson2 = false;
 		for (int i = 0; i < this.lessons.Count; i++)
 		{
-			if (this.lessons[i].LessonId == (int)ConstLesson.ID_START)
+			if (this.lessons[i].LessonId == ConstLesson.ID_START)
 			{
 				isEnableLesson1 = true;
 				break;
 			}
-			else if (this.lessons[i].LessonId == (int)ConstLesson.ID_CLEAR_MISSION)
+			else if (this.lessons[i].LessonId == ConstLesson.ID_CLEAR_MISSION)
 			{
 				isEnableLesson2 = true;
 				break;
@@ -476,7 +476,7 @@ public class LessonMenu : MenuBase
 		MessageGetStatusResponse newsData = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
 		if (null != newsData)
 		{
-			int maskLessonFlags = ~((1 << (int)ConstStatusFlag.LESSON_NEW) | (1 << (int)ConstStatusFlag.LESSON_CLEARED) | (1 << (int)ConstStatusFlag.LESSON));
+			int maskLessonFlags = ~((1 << ConstStatusFlag.LESSON_NEW) | (1 << ConstStatusFlag.LESSON_CLEARED) | (1 << ConstStatusFlag.LESSON));
 			int newsDataFlags = newsData.Flags & maskLessonFlags;
 			newsData.Flags = newsDataFlags | lessonFlags;
 		}
@@ -485,7 +485,7 @@ public class LessonMenu : MenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(), delegate(BaseMessage _response)
 		{
 			MessageGetLessonListResponse response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResultCode.SUCCESS)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				MessageCacheData.Add(MessageCacheData.Key.Lessons, response);
 			}

@@ -190,11 +190,11 @@ public class GachaTopMenu : MenuBase
             MessageCacheData.Get<Dorbetor.PELRILIO.DragonFever.Protocol.MessageGetStatusResponse>(MessageCacheData.Key.News);
         if (statusResponse != null)
         {
-            changeFlag = BitUtility.Test(statusResponse.Flags, (int)ConstStatusFlag.GACHA_TICKER);
-            statusResponse.Flags = BitUtility.Reset(statusResponse.Flags, (int)ConstStatusFlag.GACHA_TICKER);
+            changeFlag = BitUtility.Test(statusResponse.Flags, ConstStatusFlag.GACHA_TICKER);
+            statusResponse.Flags = BitUtility.Reset(statusResponse.Flags, ConstStatusFlag.GACHA_TICKER);
         }
         tickerMessage.Callback = () => { isBusy = false; };
-        tickerMessage.ReceiveMessage(changeFlag, (int)ConstTicker.TYPE_GACHA);
+        tickerMessage.ReceiveMessage(changeFlag, ConstTicker.TYPE_GACHA);
         while (isBusy)
         {
             yield return null;
@@ -228,8 +228,8 @@ public class GachaTopMenu : MenuBase
         ChangeActiveGachaText(Magical, isBoxGacha);
 
         // ガチャボタンリスト.
-        int[] types = new int[5] { (int)ConstGacha.TYPE_PREMIUM, (int)ConstGacha.TYPE_BIG, (int)ConstGacha.TYPE_SPECIAL,
-            (int)ConstGacha.TYPE_DELUXE, (int)ConstGacha.TYPE_NORMAL };
+        int[] types = new int[5] { ConstGacha.TYPE_PREMIUM, ConstGacha.TYPE_BIG, ConstGacha.TYPE_SPECIAL,
+            ConstGacha.TYPE_DELUXE, ConstGacha.TYPE_NORMAL };
         string[] buttonNames = new string[5] { "PremiumGacha", "BigGacha", "SpecialGacha", "DeluxeGacha", "NormalGacha" };
         for (int i = 0; i < types.Length; i++)
         {
@@ -244,13 +244,13 @@ public class GachaTopMenu : MenuBase
             int count = 0;
             switch (types[i])
             {
-                case (int)ConstGacha.TYPE_PREMIUM:
+                case ConstGacha.TYPE_PREMIUM:
                     ChangeActiveGachaText(Premium, isBoxGacha);
                     break;
-                case (int)ConstGacha.TYPE_BIG:
+                case ConstGacha.TYPE_BIG:
                     ChangeActiveGachaText(Big, isBoxGacha);
                     break;
-                case (int)ConstGacha.TYPE_NORMAL:
+                case ConstGacha.TYPE_NORMAL:
                     ChangeActiveGachaText(Normal, isBoxGacha);
                     if (gacha != null)
                     {
@@ -272,9 +272,9 @@ public class GachaTopMenu : MenuBase
                         gachaCountObj[CountTypeNormal].SetActive(false);
                     }
                     break;
-                case (int)ConstGacha.TYPE_SPECIAL:
+                case ConstGacha.TYPE_SPECIAL:
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageBoxGachaInfo specialBox =
-                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)ConstGacha.TYPE_BOX_SPECIAL).FirstOrDefault();
+                        boxResponse.BoxGachas.Where(box => box.GachaType == ConstGacha.TYPE_BOX_SPECIAL).FirstOrDefault();
 
                     this.isBoxGacha[0] = false;
                     gachaCountObj[CountTypeSpecial].SetActive(false);
@@ -323,9 +323,9 @@ public class GachaTopMenu : MenuBase
                         }
                     }
                     break;
-                case (int)ConstGacha.TYPE_DELUXE:
+                case ConstGacha.TYPE_DELUXE:
                     Dorbetor.PELRILIO.DragonFever.Protocol.MessageBoxGachaInfo deluxeBox =
-                        boxResponse.BoxGachas.Where(box => box.GachaType == (int)ConstGacha.TYPE_BOX_DELUXE).FirstOrDefault();
+                        boxResponse.BoxGachas.Where(box => box.GachaType == ConstGacha.TYPE_BOX_DELUXE).FirstOrDefault();
 
                     this.isBoxGacha[1] = false;
                     ChangeActiveGachaText(Deluxe, isBoxGacha);
@@ -393,20 +393,20 @@ public class GachaTopMenu : MenuBase
         }
 
         int type = this.response.TimeService;
-        if (type == (int)ConstGacha.SERVICE_NONE)
+        if (type == ConstGacha.SERVICE_NONE)
         {
             return;
         }
 
         switch (type)
         {
-            case (int)ConstGacha.SERVICE_LUNCH:
+            case ConstGacha.SERVICE_LUNCH:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_LUNCH_TOP");
                 break;
-            case (int)ConstGacha.SERVICE_DINNER:
+            case ConstGacha.SERVICE_DINNER:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DINNER_TOP");
                 break;
-            case (int)ConstGacha.SERVICE_DAILY:
+            case ConstGacha.SERVICE_DAILY:
                 this.normalGachaFreeText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DAILY_TOP");
                 break;
             default:
@@ -430,7 +430,7 @@ public class GachaTopMenu : MenuBase
     /// </summary>
     private void OnPremiumGachaButton()
     {
-        this.RequestGachaPanelMenu((int)ConstGacha.TYPE_PREMIUM);
+        this.RequestGachaPanelMenu(ConstGacha.TYPE_PREMIUM);
     }
 
     /// <summary>
@@ -438,7 +438,7 @@ public class GachaTopMenu : MenuBase
     /// </summary>
     private void OnBigGachaButton()
     {
-        this.RequestGachaPanelMenu((int)ConstGacha.TYPE_BIG);
+        this.RequestGachaPanelMenu(ConstGacha.TYPE_BIG);
     }
 
     /// <summary>
@@ -446,7 +446,7 @@ public class GachaTopMenu : MenuBase
     /// </summary>
     private void OnNormalGachaButton()
     {
-        this.RequestGachaPanelMenu((int)ConstGacha.TYPE_NORMAL);
+        this.RequestGachaPanelMenu(ConstGacha.TYPE_NORMAL);
     }
 
     /// <summary>
@@ -456,11 +456,11 @@ public class GachaTopMenu : MenuBase
     {
         if (this.isBoxGacha[0] == true)
         {
-            this.RequestGachaPanelMenu((int)ConstGacha.TYPE_BOX_SPECIAL);
+            this.RequestGachaPanelMenu(ConstGacha.TYPE_BOX_SPECIAL);
         }
         else
         {
-            this.RequestGachaPanelMenu((int)ConstGacha.TYPE_SPECIAL);
+            this.RequestGachaPanelMenu(ConstGacha.TYPE_SPECIAL);
         }
     }
 
@@ -471,11 +471,11 @@ public class GachaTopMenu : MenuBase
     {
         if (this.isBoxGacha[1] == true)
         {
-            this.RequestGachaPanelMenu((int)ConstGacha.TYPE_BOX_DELUXE);
+            this.RequestGachaPanelMenu(ConstGacha.TYPE_BOX_DELUXE);
         }
         else
         {
-            this.RequestGachaPanelMenu((int)ConstGacha.TYPE_DELUXE);
+            this.RequestGachaPanelMenu(ConstGacha.TYPE_DELUXE);
         }
     }
 

@@ -24,8 +24,8 @@ public class GiftItemButton : MonoBehaviour
         string iconName;
         switch (itemInfo.ResourceType)
         {
-            case (int)ConstResourceType.GUTS_KIT:
-            case (int)ConstResourceType.GUTS_MEDICINE:
+            case ConstResourceType.GUTS_KIT:
+            case ConstResourceType.GUTS_MEDICINE:
                 iconName = "guts";
                 break;
             default:

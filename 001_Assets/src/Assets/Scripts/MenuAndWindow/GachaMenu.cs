@@ -98,10 +98,10 @@ public class GachaMenu : GachaMenuBase
 		UIListItemContainer gPanelMagical = UnityEngine.Object.Instantiate(
 			this.gachaPanelMagicalPrefab,
 			Vector3.zero, Quaternion.identity) as UIListItemContainer;
-		this.cacheGachaPanels[(int)ConstGacha.TYPE_MAGICAL] = gPanelMagical;
+		this.cacheGachaPanels[ConstGacha.TYPE_MAGICAL] = gPanelMagical;
 
 		//神降臨、チャレンジ、プレミアム、デラックス
-		int[] gachaTypes = new int[] { (int)ConstGacha.TYPE_SPECIAL, (int)ConstGacha.TYPE_BIG, (int)ConstGacha.TYPE_PREMIUM, (int)ConstGacha.TYPE_DELUXE };
+		int[] gachaTypes = new int[] { ConstGacha.TYPE_SPECIAL, ConstGacha.TYPE_BIG, ConstGacha.TYPE_PREMIUM, ConstGacha.TYPE_DELUXE };
 		foreach (int gachaType in gachaTypes)
 		{
 			UIListItemContainer gPanel = UnityEngine.Object.Instantiate(
@@ -114,7 +114,7 @@ public class GachaMenu : GachaMenuBase
 		UIListItemContainer gPanelNormal = UnityEngine.Object.Instantiate(
 			this.gachaPanelNormalPrefab,
 			Vector3.zero, Quaternion.identity) as UIListItemContainer;
-		this.cacheGachaPanels[(int)ConstGacha.TYPE_NORMAL] = gPanelNormal;
+		this.cacheGachaPanels[ConstGacha.TYPE_NORMAL] = gPanelNormal;
 
 		this.cacheGachaInfo = UnityEngine.Object.Instantiate(
 			this.gachaInformationPrefab,
@@ -318,7 +318,7 @@ public class GachaMenu : GachaMenuBase
 		if ( mMessageGacha != null )
 		{
 			//魔法召喚
-			var gachaPanelMagical = this.cacheGachaPanels[(int)ConstGacha.TYPE_MAGICAL];
+			var gachaPanelMagical = this.cacheGachaPanels[ConstGacha.TYPE_MAGICAL];
 
 			GachaPanelMagical panelM = gachaPanelMagical.GetComponentInChildren<GachaPanelMagical>();
 			panelM.Setup(this, mMessageGacha);
@@ -328,7 +328,7 @@ public class GachaMenu : GachaMenuBase
 		}
 		
 		//神降臨、チャレンジ、プレミアム、デラックス
-		int[] gachaTypes = new int[] { (int)ConstGacha.TYPE_SPECIAL, (int)ConstGacha.TYPE_BIG, (int)ConstGacha.TYPE_PREMIUM, (int)ConstGacha.TYPE_DELUXE };
+		int[] gachaTypes = new int[] { ConstGacha.TYPE_SPECIAL, ConstGacha.TYPE_BIG, ConstGacha.TYPE_PREMIUM, ConstGacha.TYPE_DELUXE };
 		foreach (int gachaType in gachaTypes)
 		{
 			MessageGachaInfo gachaInfo = this.response.Gachas.Where(gacha => gacha.GachaType == gachaType).FirstOrDefault();
@@ -347,11 +347,11 @@ public class GachaMenu : GachaMenuBase
 		}
 
 		//ノーマル召喚
-		MessageGachaInfo gachaInfoNormal = this.response.Gachas.Where(gacha => gacha.GachaType == (int)ConstGacha.TYPE_NORMAL).FirstOrDefault();
+		MessageGachaInfo gachaInfoNormal = this.response.Gachas.Where(gacha => gacha.GachaType == ConstGacha.TYPE_NORMAL).FirstOrDefault();
 
 		if (gachaInfoNormal != null)
 		{
-			var gachaPanelNormal = this.cacheGachaPanels[(int)ConstGacha.TYPE_NORMAL];
+			var gachaPanelNormal = this.cacheGachaPanels[ConstGacha.TYPE_NORMAL];
 
 			GachaPanelNormal panelN = gachaPanelNormal.GetComponentInChildren<GachaPanelNormal>();
 			panelN.Setup(this, gachaInfoNormal);
@@ -449,7 +449,7 @@ public class GachaMenu : GachaMenuBase
 			(bool success) =>
 			{
 				// 魔法召喚では持ってるか持ってないかわからないので、同じ処理で回しちゃいけない。
-				bool isEnoughMoney = this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_NONE &&
+				bool isEnoughMoney = this.RequestBak.ServiceType == ConstGacha.SERVICE_NONE &&
 					this.RequestBak.Price <= PlayerDataUtility.PlayerParameter.GetNumResources(this.RequestBak.ResourceType);
 
 				//パネル更新
@@ -467,10 +467,10 @@ public class GachaMenu : GachaMenuBase
 					MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
 					MessageCacheData.SetExpired(MessageCacheData.Key.ScCharge);
 
-					bool isMagical = this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_MAGICAL_COIN ||
-					this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_MAGICAL_POINT_0 ||
-					this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_MAGICAL_POINT_1 ||
-					this.RequestBak.ServiceType == (int)ConstGacha.SERVICE_MAGICAL_POINT;
+					bool isMagical = this.RequestBak.ServiceType == ConstGacha.SERVICE_MAGICAL_COIN ||
+					this.RequestBak.ServiceType == ConstGacha.SERVICE_MAGICAL_POINT_0 ||
+					this.RequestBak.ServiceType == ConstGacha.SERVICE_MAGICAL_POINT_1 ||
+					this.RequestBak.ServiceType == ConstGacha.SERVICE_MAGICAL_POINT;
 
 					if (isMagical)
 					{
@@ -514,7 +514,7 @@ public class GachaMenu : GachaMenuBase
 			MessageGachaInfo targetGachaInfo = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == gachaPanel.Gacha.GachaType).FirstOrDefault();
 			
 			//デラックス限定召喚で、排出可能モンスターが0になっているか
-			if (gachaPanel.Gacha.GachaType == (int)ConstGacha.TYPE_DELUXE && targetGachaInfo == null)
+			if (gachaPanel.Gacha.GachaType == ConstGacha.TYPE_DELUXE && targetGachaInfo == null)
 			{
 				this.isDeluxeGachaSoldOut = true;
 			}
@@ -530,7 +530,7 @@ public class GachaMenu : GachaMenuBase
 		GachaPanelNormal gachaPanelNormal = this.scrollList.GetComponentInChildren<GachaPanelNormal>();
 		if (gachaPanelNormal != null)
 		{
-			MessageGachaInfo targetGachaInfoNormal = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == (int)ConstGacha.TYPE_NORMAL).FirstOrDefault();
+			MessageGachaInfo targetGachaInfoNormal = gachaListResponse.Gachas.Where(gacha => gacha.GachaType == ConstGacha.TYPE_NORMAL).FirstOrDefault();
 			if (targetGachaInfoNormal != null)
 			{
 				gachaPanelNormal.UpdateGachaInfo(targetGachaInfoNormal);
@@ -571,7 +571,7 @@ public class GachaMenu : GachaMenuBase
 		foreach (GachaPanel gachaPanel in this.scrollList.GetComponentsInChildren<GachaPanel>())
 		{
 			//デラックスが0排出で完売した場合は、送られて来るボタン情報にデラックスが無いので、このパネルを削除する
-			if (this.isDeluxeGachaSoldOut && gachaPanel.Gacha.GachaType == (int)ConstGacha.TYPE_DELUXE)
+			if (this.isDeluxeGachaSoldOut && gachaPanel.Gacha.GachaType == ConstGacha.TYPE_DELUXE)
 			{
 				this.scrollList.RemoveItem(panelItemIndex, false);
 				this.isDeluxeGachaSoldOut = false;

@@ -35,7 +35,7 @@ public class GachaPanelNormal : MonoBehaviour
 		serviceType = gachaMenu.response.TimeService;
 		var friendshipCoin = PlayerDataUtility.PlayerParameter.FriendshipCoin;
 
-		if (serviceType == (int)ConstGacha.SERVICE_NONE) {
+		if (serviceType == ConstGacha.SERVICE_NONE) {
 			var multiConut = GetMultiCount(friendshipCoin);
 
 			var coinName = StaticMessage.GetMessage("$_FRIENDSHIP_COIN");
@@ -65,13 +65,13 @@ public class GachaPanelNormal : MonoBehaviour
 			// 通常ボタンのみ
 			switch (serviceType)
 			{
-			case (int)ConstGacha.SERVICE_LUNCH:
+			case ConstGacha.SERVICE_LUNCH:
 				largeButtonText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_LUNCH");
 				break;
-			case (int)ConstGacha.SERVICE_DINNER:
+			case ConstGacha.SERVICE_DINNER:
 				largeButtonText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DINNER");
 				break;
-			case (int)ConstGacha.SERVICE_DAILY:
+			case ConstGacha.SERVICE_DAILY:
 				largeButtonText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DAILY");
 				break;
         	}
@@ -133,7 +133,7 @@ public class GachaPanelNormal : MonoBehaviour
 			return;
 		}
 
-		var price = (serviceType == (int)ConstGacha.SERVICE_NONE) ? gacha.Price : 0;
+		var price = (serviceType == ConstGacha.SERVICE_NONE) ? gacha.Price : 0;
 
 		if (PlayerDataUtility.PlayerParameter.FriendshipCoin < (price * count))
 		{

@@ -66,7 +66,7 @@ public class AreaListItem : BaseMissionListItem
 
 		this.areaTitle.Text = this.AreaInfo.Name;
 
-		if (info.AreaType == (int)ConstMission.TYPE_SPECIAL)
+		if (info.AreaType == ConstMission.TYPE_SPECIAL)
 		{
 			this.missionDateTime = DateTimeUtility.LocalTimeAtEnd(info.Limit);
 
@@ -79,7 +79,7 @@ public class AreaListItem : BaseMissionListItem
 			this.missionEnded = true;
 		}
 
-		if (info.EventType == (int)ConstMission.BONUS_NONE)
+		if (info.EventType == ConstMission.BONUS_NONE)
 		{
 			this.bonusText.Text = string.Empty;
 			this.bonusEnded = true;
@@ -93,7 +93,7 @@ public class AreaListItem : BaseMissionListItem
 		var isCleared = MessageCacheData.IsAreaCompleted(this.AreaInfo);
 		clearedObj.gameObject.SetActive(isCleared);
 
-		if (info.AreaType == (int)ConstMission.TYPE_NORMAL)
+		if (info.AreaType == ConstMission.TYPE_NORMAL)
 		{
 			newObj.gameObject.SetActive(!isCleared);
 		}

@@ -372,7 +372,7 @@ public class MissionMenu : MenuBase
 
         foreach (MessageAreaInfo areaInfo in response.Areas)
         {
-            if (areaInfo.AreaType == (int)ConstMission.TYPE_NORMAL)
+            if (areaInfo.AreaType == ConstMission.TYPE_NORMAL)
             {
                 normalAreas.Add(areaInfo);
             }

@@ -31,39 +31,39 @@ public static class GachaUtility
     {
         switch (type)
         {
-            case (int)ConstGacha.TYPE_BIG:
+            case ConstGacha.TYPE_BIG:
                 // 豪華召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BIG");
 
-            case (int)ConstGacha.TYPE_BOX_DELUXE:
+            case ConstGacha.TYPE_BOX_DELUXE:
                 // 豪華召喚(BOX)
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
 
-            case (int)ConstGacha.TYPE_BOX_SPECIAL:
+            case ConstGacha.TYPE_BOX_SPECIAL:
                 // 特別召喚(BOX)
                 return StaticMessage.GetMessage("$_GACHA_TITLE_BOX_SPECIAL");
 
-            case (int)ConstGacha.TYPE_DELUXE:
+            case ConstGacha.TYPE_DELUXE:
                 // 豪華真・降誕召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_DELUXE");
 
-            case (int)ConstGacha.TYPE_FEATURED:
+            case ConstGacha.TYPE_FEATURED:
                 // 発表会召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_FEATURED");
 
-            case (int)ConstGacha.TYPE_MAGICAL:
+            case ConstGacha.TYPE_MAGICAL:
                 // 魔法召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_MAGICAL");
 
-            case (int)ConstGacha.TYPE_NORMAL:
+            case ConstGacha.TYPE_NORMAL:
                 // 通常召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_NORMAL");
 
-            case (int)ConstGacha.TYPE_PREMIUM:
+            case ConstGacha.TYPE_PREMIUM:
                 // プレミアム召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_PREMIUM");
 
-            case (int)ConstGacha.TYPE_SPECIAL:
+            case ConstGacha.TYPE_SPECIAL:
                 // 特別召喚
                 return StaticMessage.GetMessage("$_GACHA_TITLE_SPECIAL");
 

@@ -65,7 +65,7 @@ public class FriendMenu : EtcMenu.Base {
 			MessageGetFriendListRequest request = new MessageGetFriendListRequest();
 			NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 				MessageGetFriendListResponse response = _response as MessageGetFriendListResponse;
-				if (response.Result == (int)ResultCode.SUCCESS) {
+				if (response.Result == ResultCode.SUCCESS) {
 					if (CanClearSendGreetingFriends) {
 						this.sendGreetingFriends.Clear ();
 					} else {
@@ -122,9 +122,9 @@ public class FriendMenu : EtcMenu.Base {
 
 	public void ReceiveRequestFriendResponse(FriendButton friendButton, int requestType, MessageRequestFriendResponse response)
 	{
-		if (response.Result == (int)ResultCode.SUCCESS) {
-			if (requestType != (int)ConstFriend.REQUEST_TYPE_ACCEPT &&
-				requestType != (int)ConstFriend.REQUEST_TYPE_REQUEST) {
+		if (response.Result == ResultCode.SUCCESS) {
+			if (requestType != ConstFriend.REQUEST_TYPE_ACCEPT &&
+				requestType != ConstFriend.REQUEST_TYPE_REQUEST) {
 				// フレンドリストから削除
 				scrollList.RemoveItem(friendButton.transform.parent.GetComponent<UIListItemContainer>(), false, true);
 
@@ -143,7 +143,7 @@ public class FriendMenu : EtcMenu.Base {
 			canSendFriendGreetingForAll = false;
 			friendNum.Text = string.Format(StaticMessage.GetMessage("$_FRIEND_NUM"), friends.Count, this.maxNum);
 			foreach (MessageFriendInfo friendInfo in friends) {
-				if (friendInfo.State == (int)ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == (int)ConstFriend.GREETING_STATE_OK) {
+				if (friendInfo.State == ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == ConstFriend.GREETING_STATE_OK) {
 					canSendFriendGreetingForAll = true;
 				}
 			}
@@ -216,7 +216,7 @@ public class FriendMenu : EtcMenu.Base {
 			scrollList.AddItem (item);
 			cnt++;
 
-			if (friendInfo.State == (int)ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == (int)ConstFriend.GREETING_STATE_OK) {
+			if (friendInfo.State == ConstFriend.STATE_ACCEPTED && friendInfo.Greeting == ConstFriend.GREETING_STATE_OK) {
 				canSendFriendGreetingForAll = true;
 			}
 		}

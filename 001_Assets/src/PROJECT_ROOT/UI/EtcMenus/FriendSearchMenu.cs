@@ -75,7 +75,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		MessageSearchUserRequest request = new MessageSearchUserRequest(name);
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageSearchUserResponse response = _response as MessageSearchUserResponse;
-			if( response.Result == (int)ResultCode.SUCCESS ) {
+			if( response.Result == ResultCode.SUCCESS ) {
 				friendInfo = response.Friend;
 				friendSearchDialog.SetActive(false);
 				friendSearchResultDialog.SetActive(true);
@@ -128,7 +128,7 @@ public class FriendSearchMenu : FriendMenu.Base
 
 	private void OnYesButton() {
 
-		FriendUtils.SendRequest((int)ConstFriend.REQUEST_TYPE_REQUEST, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED",
+		FriendUtils.SendRequest(ConstFriend.REQUEST_TYPE_REQUEST, "$_FRIEND_REQUEST_SEND", "$_FRIEND_REQUEST_SENDED",
 							    friendInfo.Name, friendInfo.UserIdentifier, OnRequestResponse);
 
 	}
@@ -136,7 +136,7 @@ public class FriendSearchMenu : FriendMenu.Base
 	// 確認
 	private void OnRequestResponse(MessageRequestFriendResponse response)
 	{
-		if (response.Result == (int)ResultCode.SUCCESS) {
+		if (response.Result == ResultCode.SUCCESS) {
 			MessageCacheData.SetExpired(MessageCacheData.Key.FriendList);
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Friend);
 		}
@@ -164,7 +164,7 @@ public class FriendSearchMenu : FriendMenu.Base
 	private void RequestRegist() {
 		string latitude  = Input.location.lastData.latitude.ToString();
 		string longitude = Input.location.lastData.longitude.ToString();
-		MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)ConstFriend.REQUEST_SHAKE_REGISTER, latitude, longitude);
+		MessageShakeFriendsRequest request = new MessageShakeFriendsRequest(ConstFriend.REQUEST_SHAKE_REGISTER, latitude, longitude);
 		SendProtocol(request);
 	}
 
@@ -172,13 +172,13 @@ public class FriendSearchMenu : FriendMenu.Base
 		discover = false;
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageShakeFriendsResponse response = _response as MessageShakeFriendsResponse;
-			if( response.Result == (int)ResultCode.SUCCESS) {
+			if( response.Result == ResultCode.SUCCESS) {
 				if (response.Friends.Count > 0) {
 					discover = true;
 					viewFriends(response.Friends);
 				}
 				else {
-					if ((int)ConstFriend.REQUEST_SHAKE_REGISTER == request.Status) {
+					if (ConstFriend.REQUEST_SHAKE_REGISTER == request.Status) {
 						StartCoroutine(RetryRequest());
 					}
 					if (connectionError) {
@@ -218,7 +218,7 @@ public class FriendSearchMenu : FriendMenu.Base
 		scrollList.ClearList(false);
 		foreach (MessageFriendInfo fInfo in friends) {
 			poolItems[i].gameObject.SetActive(true);
-			fInfo.State = (int)ConstFriend.STATE_NONE;
+			fInfo.State = ConstFriend.STATE_NONE;
 			if(!friendList[i].requestButton.controlIsEnabled) {
 				friendList[i].requestButton.controlIsEnabled = true;
 			}
@@ -244,7 +244,7 @@ public class FriendSearchMenu : FriendMenu.Base
 			}
 			//条件クリアするまでループ
 			if (!responseWait && waitCount >= 5) {
-				MessageShakeFriendsRequest request = new MessageShakeFriendsRequest((int)ConstFriend.REQUEST_SHAKE_GET_LIST_ONLY, "0", "0");
+				MessageShakeFriendsRequest request = new MessageShakeFriendsRequest(ConstFriend.REQUEST_SHAKE_GET_LIST_ONLY, "0", "0");
 				SendProtocol(request);
 				waitCount = 0;
 				responseWait = true;

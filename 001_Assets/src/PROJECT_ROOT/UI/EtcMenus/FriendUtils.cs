@@ -42,10 +42,10 @@ public static void SendRequest(int requestType, string confirmMsg, string okMsg,
 		MessageRequestFriendRequest request = new MessageRequestFriendRequest(friendUserIdentifier, requestType, isResult);
 		NetworkManager.Controller.AddRequest( request, (BaseMessage _response) => {
 			MessageRequestFriendResponse response = _response as MessageRequestFriendResponse;
-			if( response.Result == (int)ResultCode.SUCCESS) {
-				if (requestType == (int)ConstFriend.REQUEST_TYPE_REQUEST) {
+			if( response.Result == ResultCode.SUCCESS) {
+				if (requestType == ConstFriend.REQUEST_TYPE_REQUEST) {
 					AnalyticsManager.FriendRequestSent(friendUserIdentifier);
-				} else if (requestType == (int)ConstFriend.REQUEST_TYPE_ACCEPT) {
+				} else if (requestType == ConstFriend.REQUEST_TYPE_ACCEPT) {
 					AnalyticsManager.FriendRequestAccepted(friendUserIdentifier);
 				}
 				ModalDialog.ResponseParameter param2 = new ModalDialog.ResponseParameter(string.Format(StaticMessage.GetMessage(okMsg), friendName),

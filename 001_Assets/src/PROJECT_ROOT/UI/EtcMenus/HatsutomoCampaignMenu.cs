@@ -19,7 +19,7 @@ public class HatsutomoCampaignMenu : MenuBase {
 		MessageGetHatsutomoCandidateRequest request = new MessageGetHatsutomoCandidateRequest();
 		NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 			MessageGetHatsutomoCandidateResponse response = _response as MessageGetHatsutomoCandidateResponse;
-			if (response.Result == (int)ResultCode.SUCCESS) {
+			if (response.Result == ResultCode.SUCCESS) {
 				UserIdentifiers.Clear();
 				scrollList.ClearList(true);
 				List<MessageFriendInfo> friends = response.Friends;
@@ -49,7 +49,7 @@ public class HatsutomoCampaignMenu : MenuBase {
 		request.UserIdentifiers = UserIdentifiers;
 		NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 			MessageBulkRequestHatsutomoResponse response = _response as MessageBulkRequestHatsutomoResponse;
-			if (response.Result == (int)ResultCode.SUCCESS) {
+			if (response.Result == ResultCode.SUCCESS) {
 				ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter("$_HATSUTOMO_CAMPAIGN_REQUEST_SENDED",
 					() => {
 					RequestButton.controlIsEnabled = false;

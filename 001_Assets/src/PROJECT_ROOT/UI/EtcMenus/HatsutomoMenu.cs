@@ -26,7 +26,7 @@ public class HatsutomoMenu : FriendMenu.Base
 		MessageGetHatsutomoInfoRequest request = new MessageGetHatsutomoInfoRequest();
 		NetworkManager.Controller.AddRequest(request, (BaseMessage _response) => {
 			MessageGetHatsutomoInfoResponse response = _response as MessageGetHatsutomoInfoResponse;
-			if (response.Result == (int)ResultCode.SUCCESS) {
+			if (response.Result == ResultCode.SUCCESS) {
 				currentNum.Text = string.Format(StaticMessage.GetMessage("$_HATSUTOMO_NUM"), response.HatsutomoNum);
 
 				bool isUpdate = responseBak == null || responseBak.HatsutomoNum != response.HatsutomoNum;

@@ -119,7 +119,7 @@ public class OptionDialog : ModalDialog
             PushNotification.Instance.AddSetPushTokenRequest(_response =>
             {
                 var res = _response as MessageSetPushNotificationsResponse;
-                if (res.Result == (int)ResultCode.SUCCESS)
+                if (res.Result == ResultCode.SUCCESS)
                 {
                     if (!enabled)
                     {

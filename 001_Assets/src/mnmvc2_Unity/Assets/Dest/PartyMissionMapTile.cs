@@ -344,7 +344,7 @@ public class PartyMissionMapTile : MonoBehaviour
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
@@ -445,12 +445,12 @@ public class PartyMissionMapTile : MonoBehaviour
                     ModalDialog.Small.Open(param);
                 }
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 //終了チェックした
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
             {
                 //他の人に戦闘状態になっていた
                 PartyMissionMenu.Instance.UpdateMapInfo();
@@ -471,7 +471,7 @@ public class PartyMissionMapTile : MonoBehaviour
             {
                 PartyMissionMenu.Instance.UpdateMapInfo();
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
@@ -515,12 +515,12 @@ public class PartyMissionMapTile : MonoBehaviour
                     ModalDialog.Small.Open(param);
                 }
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 //終了チェックした
                 PartyMissionMenu.Instance.FinishPartyMission();
             }
-            else if (response.Result == (int)ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
+            else if (response.Result == ConstResultCode.PARTY_MISSION_USED_ITEM_YET)
             {
                 //他の人に戦闘状態になっていた
                 PartyMissionMenu.Instance.UpdateMapInfo();
@@ -540,11 +540,11 @@ public class PartyMissionMapTile : MonoBehaviour
         , delegate(BaseMessage response)
         {
             MessageSetPartyMissionPanelResponse result = (MessageSetPartyMissionPanelResponse)response;
-            if (result.Result == (int)ResultCode.SUCCESS)
+            if (result.Result == ResultCode.SUCCESS)
             {
                 PartyMissionMenu.Instance.GetMapInfo();
             }
-            else if (result.Result == (int)ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
+            else if (result.Result == ConstResultCode.PARTY_MISSION_ROOM_GAME_EXPIRED)
             {
                 PartyMissionMenu.Instance.FinishPartyMission();
             }

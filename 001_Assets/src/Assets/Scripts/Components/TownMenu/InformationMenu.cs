@@ -136,10 +136,10 @@ public class InformationMenu : MenuBase
 		{	
 			PopupNewsChecker news = GameObjectUtility.CreateWithComponent<PopupNewsChecker>(gameObject);
 			news.OnReceiveResponse += (response, responseFromServer) => {
-				if (response.Result == (int)ResultCode.SUCCESS) {
+				if (response.Result == ResultCode.SUCCESS) {
 					// ステータスフラグを分解
 					int flags = response.Flags;
-					for (int i = 0 ; i < (int)ConstStatusFlag.MAX ; i++) {
+					for (int i = 0 ; i < ConstStatusFlag.MAX ; i++) {
 						int bit = (int)(1 << i);
 						mySequentialControl.Status[i] = ((flags & (int)bit) == (int)bit);
 					}
@@ -177,37 +177,37 @@ public class InformationMenu : MenuBase
 		}
 		yield return StartCoroutine(mySequentialControl.Wait());
 		
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.NOTIFICATION_POPUP)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.NOTIFICATION_POPUP)) {
 			mySequentialControl.Pause();
 			PopupNewsReader news = GameObjectUtility.CreateWithComponent<PopupNewsReader>(gameObject);
 			news.OnClose += () => {
-				ClearStatusFlag((int)ConstStatusFlag.NOTIFICATION_POPUP);
+				ClearStatusFlag(ConstStatusFlag.NOTIFICATION_POPUP);
 				mySequentialControl.Resume();
 			};
 		}
 		
 		yield return StartCoroutine(mySequentialControl.Wait());
 		
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.LOGIN_BONUS)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.LOGIN_BONUS)) {
 			mySequentialControl.Pause();
 			LoginBonusReader news = GameObjectUtility.CreateWithComponent<LoginBonusReader>(gameObject);
 			news.OnClose += () => {
-				ClearStatusFlag((int)ConstStatusFlag.LOGIN_BONUS);
+				ClearStatusFlag(ConstStatusFlag.LOGIN_BONUS);
 				mySequentialControl.Resume();
 			};
 		}
-		else if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.RECEIVE_ALL_PRESENT)) {	// else if
+		else if (mySequentialControl.IsStatusOn(ConstStatusFlag.RECEIVE_ALL_PRESENT)) {	// else if
 			mySequentialControl.Pause();
 			AllPresentChecker news = GameObjectUtility.CreateWithComponent<AllPresentChecker>(gameObject);
 			news.OnClose += () => {
-				ClearStatusFlag((int)ConstStatusFlag.RECEIVE_ALL_PRESENT);
+				ClearStatusFlag(ConstStatusFlag.RECEIVE_ALL_PRESENT);
 				mySequentialControl.Resume();
 			};
 		}
 		
 		yield return StartCoroutine(mySequentialControl.Wait());
 		
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.NOTIFICATION_REFLESH)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.NOTIFICATION_REFLESH)) {
 			mySequentialControl.Pause();
 			NewsChecker news = GameObjectUtility.CreateWithComponent<NewsChecker>(gameObject);
 			news.OnReceiveResponse += (response) => {
@@ -217,7 +217,7 @@ public class InformationMenu : MenuBase
 					MessageCacheData.News = null;
 				}
 			
-				ClearStatusFlag((int)ConstStatusFlag.NOTIFICATION_REFLESH);
+				ClearStatusFlag(ConstStatusFlag.NOTIFICATION_REFLESH);
 			
 				mySequentialControl.Resume();
 			};
@@ -244,9 +244,9 @@ public class InformationMenu : MenuBase
 		};
 		
 		// 同時に表示しているのでTickerMessageから受け取る以上にインターバルはなし
-		tickerMessage.ReceiveMessage(mySequentialControl.IsStatusOn((int)ConstStatusFlag.TICKER), 1);
+		tickerMessage.ReceiveMessage(mySequentialControl.IsStatusOn(ConstStatusFlag.TICKER), 1);
 		// 受け取れたからフラグをクリアする
-		ClearStatusFlag((int)ConstStatusFlag.TICKER);
+		ClearStatusFlag(ConstStatusFlag.TICKER);
 		
 		// 表示準備完了するまで待つ
 		while (!isTickerReady) {
@@ -296,12 +296,12 @@ public class InformationMenu : MenuBase
 		RevertPoolListItem();
 		
 		// レッスンボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.LESSON_NEW) ||
-			mySequentialControl.IsStatusOn((int)ConstStatusFlag.LESSON_CLEARED) ||
-			mySequentialControl.IsStatusOn((int)ConstStatusFlag.LESSON)
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.LESSON_NEW) ||
+			mySequentialControl.IsStatusOn(ConstStatusFlag.LESSON_CLEARED) ||
+			mySequentialControl.IsStatusOn(ConstStatusFlag.LESSON)
 		) {
-			string bannerMessageKey = mySequentialControl.IsStatusOn((int)ConstStatusFlag.LESSON) ? "$_LESSON_BANNER_CLEARED"	:
-									  (mySequentialControl.IsStatusOn((int)ConstStatusFlag.LESSON_CLEARED) ? "$_LESSON_BANNER_NEW" :
+			string bannerMessageKey = mySequentialControl.IsStatusOn(ConstStatusFlag.LESSON) ? "$_LESSON_BANNER_CLEARED"	:
+									  (mySequentialControl.IsStatusOn(ConstStatusFlag.LESSON_CLEARED) ? "$_LESSON_BANNER_NEW" :
 										   "$_LESSON_BANNER_CLEARED");
 			GameObject bannerObj = bannerList[(int)BannerType.Lesson];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
@@ -332,7 +332,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// 初心者パック告知
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.SALES_BEGINNER_PACK)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.SALES_BEGINNER_PACK)) {
 			GameObject bannerObj = bannerList[(int)BannerType.BeginnerPack];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -343,7 +343,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// フレンド許可を受け取るボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.FRIEND)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.FRIEND)) {
 			GameObject bannerObj = bannerList[(int)BannerType.Friend];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -353,7 +353,7 @@ public class InformationMenu : MenuBase
 					scrollList.RemoveItem(info, false);
 					bannerObj.transform.parent = poolList.transform;
 					bannerObj.transform.localPosition = Vector3.zero;
-					ClearStatusFlag((int)ConstStatusFlag.FRIEND);
+					ClearStatusFlag(ConstStatusFlag.FRIEND);
 				};
 			};
 			
@@ -361,7 +361,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// プレゼントを受け取るボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.PRESENT)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.PRESENT)) {
 			GameObject bannerObj = bannerList[(int)BannerType.Present];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -372,7 +372,7 @@ public class InformationMenu : MenuBase
 		}
 			
 		// ガチャ宣伝ボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.GACHA_FREE)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.GACHA_FREE)) {
 			GameObject bannerObj = bannerList[(int)BannerType.Gacha];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -392,7 +392,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// Gift received
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.GIFT_OPEN)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.GIFT_OPEN)) {
 			GameObject bannerObj = bannerList[(int)BannerType.Gift];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -403,7 +403,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// 通信対戦結果を受け取るボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.PVP_RESULTS)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.PVP_RESULTS)) {
 			GameObject bannerObj = bannerList[(int)BannerType.PvpResults];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => { OnPvpResultsTapped(); };
@@ -412,7 +412,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// ランキングエベントボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.RANKING_EVENT)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.RANKING_EVENT)) {
 			GameObject bannerObj = bannerList[(int)BannerType.RankingEvent];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -426,7 +426,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// 友達出し挨拶ボタンを作る
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.FRIEND_GREETING)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.FRIEND_GREETING)) {
 			GameObject bannerObj = bannerList[(int)BannerType.FriendGreeting];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -436,7 +436,7 @@ public class InformationMenu : MenuBase
 		}
 		
 		// クイズ案内SlotBanner
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.QUIZ)) {
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.QUIZ)) {
 			GameObject bannerObj = bannerList[(int)BannerType.Quiz];
 			BannerBase bannerComp = bannerObj.GetComponentInChildren<BannerBase>();
 			bannerComp.OnButtonClick = () => {
@@ -511,8 +511,8 @@ public class InformationMenu : MenuBase
 		}
 		
 		// clear flag
-		if (mySequentialControl.IsStatusOn((int)ConstStatusFlag.UPDATE_SHOP)) {
-			ClearStatusFlag((int)ConstStatusFlag.UPDATE_SHOP);
+		if (mySequentialControl.IsStatusOn(ConstStatusFlag.UPDATE_SHOP)) {
+			ClearStatusFlag(ConstStatusFlag.UPDATE_SHOP);
 			// expire SC and Shop because SC Present is found and can be opened
 			MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
 			MessageCacheData.SetExpired(MessageCacheData.Key.ScCharge);
@@ -583,13 +583,13 @@ public class InformationMenu : MenuBase
 	
 	public void BuySalesBeginnerPack()
 	{
-		ClearStatusFlag((int)ConstStatusFlag.SALES_BEGINNER_PACK);
-		SetStatusFlag((int)ConstStatusFlag.TICKER);
+		ClearStatusFlag(ConstStatusFlag.SALES_BEGINNER_PACK);
+		SetStatusFlag(ConstStatusFlag.TICKER);
 	}
 	
 	public void SendFriendGreetingAll()
 	{
-		ClearStatusFlag((int)ConstStatusFlag.FRIEND_GREETING);
+		ClearStatusFlag(ConstStatusFlag.FRIEND_GREETING);
 	}
 	
 	///////////////////////////////////////////
@@ -618,7 +618,7 @@ public class InformationMenu : MenuBase
 		NetworkManager.Controller.AddRequest(request, (response) => {
 			var received = response as MessageReceivePvpResultsResponse;
 			if (received.Result == ResultCode.SUCCESS || received.Result == ConstResultCode.RANKING_EVENT_ENDED) {
-				ClearStatusFlag((int)ConstStatusFlag.PVP_RESULTS);
+				ClearStatusFlag(ConstStatusFlag.PVP_RESULTS);
 				if (received.Result == ResultCode.SUCCESS) {
 					var ranking = received.RankInfo;
 					var total = received.Losses + received.Wins;
@@ -629,8 +629,8 @@ public class InformationMenu : MenuBase
 						CommonUtils.FormatPrice(total, "$_PVP_TIME"),
 						CommonUtils.FormatPrice(received.Wins, "$_PVP_BATTLE"),
 						CommonUtils.FormatPrice(received.Losses, "$_PVP_BATTLE"),
-						CommonUtils.FormatPrice(received.CoinsWon, (int)ConstResourceType.RAINBOW_COIN),
-						CommonUtils.FormatPrice(received.CoinsLost, (int)ConstResourceType.RAINBOW_COIN)
+						CommonUtils.FormatPrice(received.CoinsWon, ConstResourceType.RAINBOW_COIN),
+						CommonUtils.FormatPrice(received.CoinsLost, ConstResourceType.RAINBOW_COIN)
 					));
 					resultText.AppendLine();
 					if (received.Losses >= received.Wins) {

@@ -93,7 +93,7 @@ public class MissionListItem : BaseMissionListItem
 		}
 
 		//クリアミッションは新着を出さない
-		if (area.AreaType == (int)ConstMission.TYPE_NORMAL)
+		if (area.AreaType == ConstMission.TYPE_NORMAL)
 		{
 			//ミッションクリアした時
 			//クリア時にミッションLISTを更新していないので一時的にクリアした時でも新着は出さない

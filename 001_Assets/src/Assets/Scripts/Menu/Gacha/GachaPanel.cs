@@ -160,7 +160,7 @@ public class GachaPanel : MonoBehaviour {
 	
 	private void OnClickLarge()
 	{
-		var multiCount = (Gacha.GachaType == (int)ConstGacha.TYPE_BIG) ? Gacha.BigSummonCount : 1;
+		var multiCount = (Gacha.GachaType == ConstGacha.TYPE_BIG) ? Gacha.BigSummonCount : 1;
 		CheckRollGacha (multiCount);
 	}
 
@@ -172,10 +172,10 @@ public class GachaPanel : MonoBehaviour {
 	private void OnClickMulti()
 	{
 		var multiCount = 0;
-		if (Gacha.GachaType == (int)ConstGacha.TYPE_SPECIAL) {
+		if (Gacha.GachaType == ConstGacha.TYPE_SPECIAL) {
 			multiCount = GetSpecialMultiCount ();
 		}
-		else if (Gacha.GachaType == (int)ConstGacha.TYPE_DELUXE) {
+		else if (Gacha.GachaType == ConstGacha.TYPE_DELUXE) {
 			var rainbow = PlayerDataUtility.PlayerParameter.RainbowCoin;
 			multiCount = GetDeluxeMultiCount(rainbow, Gacha.RollRest);
 			
@@ -201,13 +201,13 @@ public class GachaPanel : MonoBehaviour {
 		}
 
 		var price = Gacha.Price;
-		if (resourceType == (int)ConstResourceType.GACHA_TICKET || resourceType == (int)ConstResourceType.DELUXE_TICKET)
+		if (resourceType == ConstResourceType.GACHA_TICKET || resourceType == ConstResourceType.DELUXE_TICKET)
 			price = 1;
 		if (serviceType == 1)
 			price = Gacha.FirstPrice;
 		var totalPrice = price * count;
 		
-		if (Gacha.GachaType == (int)ConstGacha.TYPE_DELUXE && count != 1 && Gacha.LuckyPackage == 1) {
+		if (Gacha.GachaType == ConstGacha.TYPE_DELUXE && count != 1 && Gacha.LuckyPackage == 1) {
 			totalPrice -= price;
 		}
 		
@@ -215,7 +215,7 @@ public class GachaPanel : MonoBehaviour {
 		{
 			switch ( resourceType )
 			{
-			case (int)ConstResourceType.RAINBOW_COIN:
+			case ConstResourceType.RAINBOW_COIN:
 				var rainbowCoin = new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo, 
 					StaticMessage.GetMessage("$_GACHA_LACK_RAINBOW_COIN"),
@@ -231,7 +231,7 @@ public class GachaPanel : MonoBehaviour {
 				);
 				ModalDialog.Small.Open( rainbowCoin );
 				break;
-			case (int)ConstResourceType.PURPLE_COIN:
+			case ConstResourceType.PURPLE_COIN:
 				var lackPurpleCoin = new ModalDialog.ResponseParameter(
 					StaticMessage.GetMessage("$_GACHA_LACK_PURPLE_COIN"),
 					delegate () {
@@ -249,10 +249,10 @@ public class GachaPanel : MonoBehaviour {
 		{
 			switch ( resourceType )
 			{
-			case (int)ConstResourceType.GACHA_TICKET:
-			case (int)ConstResourceType.DELUXE_TICKET:
-			case (int)ConstResourceType.RAINBOW_COIN:
-			case (int)ConstResourceType.PURPLE_COIN:
+			case ConstResourceType.GACHA_TICKET:
+			case ConstResourceType.DELUXE_TICKET:
+			case ConstResourceType.RAINBOW_COIN:
+			case ConstResourceType.PURPLE_COIN:
 				string confirm = string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(resourceType)));
 				var rainbowCoin = new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo,
@@ -382,23 +382,23 @@ public class GachaPanel : MonoBehaviour {
 		System.DateTime endDate = DateTimeUtility.FromUnixTimeToLocalTime (Gacha.EndAt);
 		limitText = string.Format (StaticMessage.GetMessage ("$_GACHA_TIME_LIMIT"), CommonUtils.FormatDate (endDate));
 		switch (Gacha.GachaType) {
-		case (int)ConstGacha.TYPE_PREMIUM:
+		case ConstGacha.TYPE_PREMIUM:
 			caption.SetStateByName ("premium");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_PREMIUM");
 			serviceType = 0;
 			Hide (gachaCount);
 			Hide (dualButton);
 			if(PlayerDataUtility.PlayerParameter.GachaTicket > 0) {
-				resourceType = (int)ConstResourceType.GACHA_TICKET;
+				resourceType = ConstResourceType.GACHA_TICKET;
 				var price = CommonUtils.FormatPrice(1, "$_GACHA_TICKET");
 				largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 			} else if (0 < gachaMenu.response.FirstService) {
 					serviceType = 1;
-					resourceType = (int)ConstResourceType.RAINBOW_COIN;
+					resourceType = ConstResourceType.RAINBOW_COIN;
 					var price = CommonUtils.FormatPrice(Gacha.FirstPrice, "$_RAINBOW_COIN");
 					largeButtonText.Text = string.Format( StaticMessage.GetMessage( "$_GACHA_BUTTON_FIRST" ), price );
 				} else {
-					resourceType = (int)ConstResourceType.RAINBOW_COIN;
+					resourceType = ConstResourceType.RAINBOW_COIN;
 					var price = CommonUtils.FormatPrice(Gacha.Price, "$_RAINBOW_COIN");
 					largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 				}
@@ -408,12 +408,12 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinDualTextRainbowCoin.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;
 			ownCoinDualTextPremiumTicket.Text = PlayerDataUtility.PlayerParameter.GachaTicket.ToString();
 			break;
-		case (int)ConstGacha.TYPE_BIG:
+		case ConstGacha.TYPE_BIG:
 			caption.SetStateByName ("big");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_BIG");
 			Hide (gachaCount);
 			Hide(dualButton);
-			resourceType = (int)ConstResourceType.RAINBOW_COIN;
+			resourceType = ConstResourceType.RAINBOW_COIN;
 			var multiCount = Gacha.BigSummonCount;
 			var bigPrice = CommonUtils.FormatPrice(Gacha.Price * multiCount, "$_RAINBOW_COIN");
 			largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), bigPrice);
@@ -422,7 +422,7 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinSingleImage.SetStateByName("RainbowCoin");
 			ownCoinSingleText.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;
 			break;
-		case (int)ConstGacha.TYPE_SPECIAL:
+		case ConstGacha.TYPE_SPECIAL:
 			caption.SetStateByName ("special");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_SPECIAL");
 			Gacha.ExplainList.Insert(0, limitText);
@@ -430,7 +430,7 @@ public class GachaPanel : MonoBehaviour {
 			Hide (gachaCount);
 			var remain = PlayerDataUtility.PlayerParameter.PurpleCoin;
 			var multiCountSpecial = GetMultiCount(remain);
-			resourceType = (int)ConstResourceType.PURPLE_COIN;
+			resourceType = ConstResourceType.PURPLE_COIN;
 			var unit = StaticMessage.GetMessage("$_PURPLE_COIN");
 
 			if (1 < multiCountSpecial) {
@@ -453,7 +453,7 @@ public class GachaPanel : MonoBehaviour {
 			ownCoinSingleImage.SetStateByName("PurpleCoin");
 			ownCoinSingleText.Text = remain.ToString();
 			break;
-		case (int)ConstGacha.TYPE_DELUXE:
+		case ConstGacha.TYPE_DELUXE:
 			caption.SetStateByName ("deluxe");
 			titleText.Text = StaticMessage.GetMessage ("$_GACHA_TITLE_DELUXE");
 			Gacha.ExplainList.Insert(0, limitText);
@@ -464,7 +464,7 @@ public class GachaPanel : MonoBehaviour {
 				Hide (gachaCount);
 			}
 			if(PlayerDataUtility.PlayerParameter.DeluxeTicket > 0) {
-				resourceType = (int)ConstResourceType.DELUXE_TICKET;
+				resourceType = ConstResourceType.DELUXE_TICKET;
 				var price = StaticMessage.GetMessage ("$_DELUXE_GACHA_TICKET") + "1";
 				Hide (dualButton);
 				Show(largeButton);
@@ -473,7 +473,7 @@ public class GachaPanel : MonoBehaviour {
 			} else {
 				var deluxeCoin = PlayerDataUtility.PlayerParameter.RainbowCoin;
 				var multiCountDeluxe = GetDeluxeMultiCount(deluxeCoin, Gacha.RollRest);
-				resourceType = (int)ConstResourceType.RAINBOW_COIN;
+				resourceType = ConstResourceType.RAINBOW_COIN;
 				unit = StaticMessage.GetMessage("$_RAINBOW_COIN");
 
 				if (1 < multiCountDeluxe) {
@@ -627,7 +627,7 @@ public class GachaPanel : MonoBehaviour {
 
 	private void ChangeGachaMessage ()
 	{
-		if (Gacha.GachaType == (int)ConstGacha.TYPE_PREMIUM) {
+		if (Gacha.GachaType == ConstGacha.TYPE_PREMIUM) {
 			gachaMenu.canChangeNormalGachaMessage = true;
 		}
 		if(Gacha.ExplainList.Count - 1 > gachaMessageIndex) {

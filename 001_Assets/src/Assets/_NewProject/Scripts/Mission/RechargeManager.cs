@@ -52,7 +52,7 @@ public class RechargeManager : MonoBehaviour
 		ModalDialog.ResponseParameter parameter =
 			new ModalDialog.ResponseParameter(
 				ModalDialog.Button.YesNo, string.Format(
-					StaticMessage.GetMessage(useItemId == (int)ConstResourceType.STAMINA_MEDICINE
+					StaticMessage.GetMessage(useItemId == ConstResourceType.STAMINA_MEDICINE
 						? "$_MISSION_LACK_STAMINA"
 						: "$_RAIDBOSS_LACK_GUTS"),
 					itemCount),
@@ -94,7 +94,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					ModalDialog.Button.YesNo,
 					StaticMessage.GetMessage(
-						useItemId == (int)ConstResourceType.STAMINA_MEDICINE
+						useItemId == ConstResourceType.STAMINA_MEDICINE
 							? "$_MISSION_NONE_STAMINA"
 							: "$_RAIDBOSS_BUY_GUTS"),
 					StaticMessage.GetMessage("$_BUY"), StaticMessage.GetMessage("$_CANCEL"),
@@ -125,7 +125,7 @@ public class RechargeManager : MonoBehaviour
 			callback();
 			return;
 		} else {
-			OfferToPurchase((int)ConstResourceType.GUTS_MEDICINE, callback);
+			OfferToPurchase(ConstResourceType.GUTS_MEDICINE, callback);
 		}
 	}
 
@@ -146,7 +146,7 @@ public class RechargeManager : MonoBehaviour
 				new ModalDialog.ResponseParameter(
 					StaticMessage.GetMessage("$_NEVER_ENOUGH_STAMINA")));
 		} else { // recharging can make it enough
-			OfferToPurchase((int)ConstResourceType.STAMINA_MEDICINE, callback);
+			OfferToPurchase(ConstResourceType.STAMINA_MEDICINE, callback);
 		}
 	}
 }

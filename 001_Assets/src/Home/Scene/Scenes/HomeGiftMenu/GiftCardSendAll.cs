@@ -63,7 +63,7 @@ public class GiftCardSendAll : MonoBehaviour
         });
         yield return StartCoroutine(ServerConnection.PostRequest());
 
-        if (response != null && response.Result == (int)ResultCode.SUCCESS)
+        if (response != null && response.Result == ResultCode.SUCCESS)
         {
             bool isBusy2 = true;
             string text = string.Empty;

@@ -37,7 +37,7 @@ public class PresentUtils
         var responseGetStatus = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
         if (responseGetStatus != null)
         {
-            responseGetStatus.Flags = BitUtility.Set(responseGetStatus.Flags, (int)ConstStatusFlag.PRESENT);
+            responseGetStatus.Flags = BitUtility.Set(responseGetStatus.Flags, ConstStatusFlag.PRESENT);
         }
         if (playSound)
         {

@@ -181,7 +181,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				}
 				break;
 			//無料ガチャ
-			case (int)ConstGacha.TYPE_NORMAL:
+			case ConstGacha.TYPE_NORMAL:
 				if(response != null) {
 					Setup(gacha, response.TimeService);
 				}
@@ -259,47 +259,47 @@ public class GachaPanelMenu : GachaMenuBase {
 
 		switch (this.Gacha.GachaType) {
 			//プレミアムチケットガチャ
-			case (int)ConstGacha.TYPE_PREMIUM:
+			case ConstGacha.TYPE_PREMIUM:
 				SetGachaCaption("caption_premium");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_PREMIUM");
 				Hide(gachaCount);
 				Hide(dualButton);
 				if (PlayerDataUtility.PlayerParameter.GachaTicket > 0) {
-					resourceType = (int)ConstResourceType.GACHA_TICKET;
+					resourceType = ConstResourceType.GACHA_TICKET;
 					var ticket = CommonUtils.FormatPrice(1, "$_GACHA_TICKET");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), ticket);
-				} else if (this.serviceType == (int)ConstGacha.SERVICE_PREMIUM_FIRST) {
-					resourceType = (int)ConstResourceType.RAINBOW_COIN;
+				} else if (this.serviceType == ConstGacha.SERVICE_PREMIUM_FIRST) {
+					resourceType = ConstResourceType.RAINBOW_COIN;
 					var price = CommonUtils.FormatPrice(this.Gacha.FirstPrice, "$_RAINBOW_COIN");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_FIRST"), price);
 				} else {
-					resourceType = (int)ConstResourceType.RAINBOW_COIN;
+					resourceType = ConstResourceType.RAINBOW_COIN;
 					var price = CommonUtils.FormatPrice(this.Gacha.Price, "$_RAINBOW_COIN");
 					largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price);
 				}
 				largeButtonDoText.Text	= StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				Hide(ownCoinSingle);
-				SetTicketImage((int)ConstGacha.TYPE_PREMIUM);															//ガチャチケット画像
+				SetTicketImage(ConstGacha.TYPE_PREMIUM);															//ガチャチケット画像
 				ownCoinDualTextRainbowCoin.Text	= PlayerDataUtility.PlayerParameter.RainbowCoinString;						//虹コイン所持数
 				ownCoinDualTextPremiumTicket.Text	= PlayerDataUtility.PlayerParameter.GachaTicket.ToString();	//ガチャチケット所持数
 				break;
 			//豪華ガチャ
-			case (int)ConstGacha.TYPE_BIG:
+			case ConstGacha.TYPE_BIG:
 				SetGachaCaption("caption_big");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BIG");
 				Hide(gachaCount);
 				Hide(dualButton);
-				resourceType = (int)ConstResourceType.RAINBOW_COIN;
+				resourceType = ConstResourceType.RAINBOW_COIN;
 				var num = this.Gacha.BigSummonCount;
 				var price2 = CommonUtils.FormatPrice(this.Gacha.Price * num, "$_RAINBOW_COIN");
 				largeButtonText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price2);
 				largeButtonDoText.Text	= string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_DO_MULTI"), num);
 				Hide(ownCoinDual);
-				SetCoinImage((int)ConstGacha.TYPE_BIG);															//虹コイン画像
+				SetCoinImage(ConstGacha.TYPE_BIG);															//虹コイン画像
 				ownCoinSingleText.Text	= PlayerDataUtility.PlayerParameter.RainbowCoinString;							//虹コイン所持数
 				break;
 			//伝説ガチャ
-			case (int)ConstGacha.TYPE_SPECIAL:
+			case ConstGacha.TYPE_SPECIAL:
 				SetGachaCaption("caption_special");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_SPECIAL");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -307,7 +307,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				Hide(gachaCount);
 				var purpleCoin = PlayerDataUtility.PlayerParameter.PurpleCoin;											//伝説コイン所持数
 				int gachaMaxCount = this.GetGachaMultiCount(this.Gacha.GachaType);											//Set max count of multi gacha
-				resourceType = (int)ConstResourceType.PURPLE_COIN;
+				resourceType = ConstResourceType.PURPLE_COIN;
 				var name = StaticMessage.GetMessage("$_PURPLE_COIN");
 				if (1 < gachaMaxCount) {
 					Hide(largeButton);
@@ -323,11 +323,11 @@ public class GachaPanelMenu : GachaMenuBase {
 					largeButtonDoText.Text		= StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)ConstGacha.TYPE_SPECIAL);															//伝説コイン画像
+				SetCoinImage(ConstGacha.TYPE_SPECIAL);															//伝説コイン画像
 				ownCoinSingleText.Text	= purpleCoin.ToString();														//伝説コイン所持数
 				break;
 			//モンスタースペシャルガチャ
-			case (int)ConstGacha.TYPE_BOX_SPECIAL:
+			case ConstGacha.TYPE_BOX_SPECIAL:
 				SetGachaCaption("caption_event");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BOX_SPECIAL");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -337,7 +337,7 @@ public class GachaPanelMenu : GachaMenuBase {
 
 				var monsMedal = PlayerDataUtility.PlayerParameter.PurpleCoin;											//伝説コイン所持数
 				int monsMedalMaxCount = this.GetBoxSpecialGachaMultiCount(monsMedal);											//Set max count of multi gacha
-				resourceType = (int)ConstResourceType.PURPLE_COIN;
+				resourceType = ConstResourceType.PURPLE_COIN;
 				var medalName = StaticMessage.GetMessage("$_PURPLE_COIN");
 				if (1 < monsMedalMaxCount) {
 					Hide(largeButton);
@@ -353,18 +353,18 @@ public class GachaPanelMenu : GachaMenuBase {
 					largeButtonDoText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)ConstGacha.TYPE_SPECIAL);															//伝説コイン画像
+				SetCoinImage(ConstGacha.TYPE_SPECIAL);															//伝説コイン画像
 				ownCoinSingleText.Text = monsMedal.ToString();														//伝説コイン所持数
 				break;
 			//無料ガチャ
-			case (int)ConstGacha.TYPE_NORMAL:
+			case ConstGacha.TYPE_NORMAL:
 				SetGachaCaption("caption_normal");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_NORMAL");
 				Hide(gachaCount);
 				var friendCoin = PlayerDataUtility.PlayerParameter.FriendshipCoin;										//友情コイン所持数
-				this.resourceType = (int)ConstResourceType.FRIENDSHIP_COIN;
-				if (this.serviceType == (int)ConstGacha.SERVICE_NONE) {															//友情コインガチャ
-					int friendMaxCount = this.GetGachaMultiCount((int)ConstGacha.TYPE_NORMAL);											//Set max count of multi gacha
+				this.resourceType = ConstResourceType.FRIENDSHIP_COIN;
+				if (this.serviceType == ConstGacha.SERVICE_NONE) {															//友情コインガチャ
+					int friendMaxCount = this.GetGachaMultiCount(ConstGacha.TYPE_NORMAL);											//Set max count of multi gacha
 					var name2 = StaticMessage.GetMessage("$_FRIENDSHIP_COIN");
 
 					string friendPrice = CommonUtils.FormatPrice(this.Gacha.Price, name2);
@@ -383,24 +383,24 @@ public class GachaPanelMenu : GachaMenuBase {
 					Hide(dualButton);
 					largeButtonDoText.Text		= StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 					switch(this.serviceType) {
-						case (int)ConstGacha.SERVICE_LUNCH:
+						case ConstGacha.SERVICE_LUNCH:
 							largeButtonText.Text	= StaticMessage.GetMessage("$_GACHA_BUTTON_LUNCH");
 							break;
-						case (int)ConstGacha.SERVICE_DINNER:
+						case ConstGacha.SERVICE_DINNER:
 							largeButtonText.Text	= StaticMessage.GetMessage("$_GACHA_BUTTON_DINNER");
 							break;
-						case (int)ConstGacha.SERVICE_DAILY:
+						case ConstGacha.SERVICE_DAILY:
 							largeButtonText.Text	= StaticMessage.GetMessage("$_GACHA_BUTTON_DAILY");
 							break;
 
 					}
 				}
 				Hide(ownCoinDual);
-				SetCoinImage((int)ConstGacha.TYPE_NORMAL);															//友情コイン画像
+				SetCoinImage(ConstGacha.TYPE_NORMAL);															//友情コイン画像
 				ownCoinSingleText.Text	= friendCoin.ToString();														//友情コイン所持数
 				break;
 			//デラックス煌きのガチャ
-			case (int)ConstGacha.TYPE_DELUXE:
+			case ConstGacha.TYPE_DELUXE:
 				SetGachaCaption("caption_deluxe");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_DELUXE");
 				Gacha.ExplainList.Insert(0,limitText);
@@ -411,7 +411,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					Hide(gachaCount);
 				}
 				if (PlayerDataUtility.PlayerParameter.DeluxeTicket > 0) {							//デラックスガチャチケット
-					resourceType			= (int)ConstResourceType.DELUXE_TICKET;
+					resourceType			= ConstResourceType.DELUXE_TICKET;
 					string ticket		= StaticMessage.GetMessage("$_DELUXE_GACHA_TICKET")
 										+ 1;
 					Hide(dualButton);
@@ -420,7 +420,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				} else {
 					var rainbowCoin			= PlayerDataUtility.PlayerParameter.RainbowCoin;					//ITS所持数
 					var deluxeMaxCount		= this.GetDeluxeGachaMultiCount(rainbowCoin, this.Gacha.RollRest);		//Set max count of multi gacha
-					resourceType			= (int)ConstResourceType.RAINBOW_COIN;
+					resourceType			= ConstResourceType.RAINBOW_COIN;
 					var rainbowName			= StaticMessage.GetMessage("$_RAINBOW_COIN");
 					if (1 < deluxeMaxCount) {
 						Hide(largeButton);
@@ -442,24 +442,24 @@ public class GachaPanelMenu : GachaMenuBase {
 					}
 				}
 				Hide(ownCoinSingle);
-				SetTicketImage((int)ConstGacha.TYPE_DELUXE);														//デラックスガチャチケット画像
+				SetTicketImage(ConstGacha.TYPE_DELUXE);														//デラックスガチャチケット画像
 				ownCoinDualTextRainbowCoin.Text		= PlayerDataUtility.PlayerParameter.RainbowCoinString;				//虹コイン所持数
 				ownCoinDualTextPremiumTicket.Text	= PlayerDataUtility.PlayerParameter.DeluxeTicket.ToString();		//デラックスガチャチケット所持数
 				break;
 			//幸運の煌きのガチャ
-			case (int)ConstGacha.TYPE_BOX_DELUXE:
+			case ConstGacha.TYPE_BOX_DELUXE:
 				SetGachaCaption("caption_miracle");
 				titleText.Text	= StaticMessage.GetMessage("$_GACHA_TITLE_BOX_DELUXE");
 				Gacha.ExplainList.Insert(0, limitText);
 				this.RemoveEmptyMessage();
 				Hide(this.gachaCount);
 				Hide(dualButton);
-				resourceType = (int)ConstResourceType.RAINBOW_COIN;
+				resourceType = ConstResourceType.RAINBOW_COIN;
 				string price5 = CommonUtils.FormatPrice(this.Gacha.Price, "$_RAINBOW_COIN");
 				this.largeButtonText.Text = string.Format(StaticMessage.GetMessage("$_GACHA_BUTTON_PRICE"), price5);
 				this.largeButtonDoText.Text = StaticMessage.GetMessage("$_GACHA_BUTTON_DO");
 				Hide(ownCoinDual);
-				SetCoinImage((int)ConstGacha.TYPE_BOX_DELUXE);														//虹コイン画像
+				SetCoinImage(ConstGacha.TYPE_BOX_DELUXE);														//虹コイン画像
 				ownCoinSingleText.Text = PlayerDataUtility.PlayerParameter.RainbowCoinString;                           //虹コイン所持数
 				break;
 			//対象のガチャタイプが無い場合、処理を通らなくする
@@ -639,19 +639,19 @@ public class GachaPanelMenu : GachaMenuBase {
 
 		int price = this.Gacha.Price;
 		var isFriendshipDiscount = false;
-		if (this.resourceType == (int)ConstResourceType.GACHA_TICKET || this.resourceType == (int)ConstResourceType.DELUXE_TICKET) {
+		if (this.resourceType == ConstResourceType.GACHA_TICKET || this.resourceType == ConstResourceType.DELUXE_TICKET) {
 			price = 1;
-		} else if (this.serviceType == (int)ConstGacha.SERVICE_PREMIUM_FIRST) {
+		} else if (this.serviceType == ConstGacha.SERVICE_PREMIUM_FIRST) {
 			price = this.Gacha.FirstPrice; 
 		}
-		if (this.Gacha.GachaType == (int)ConstGacha.TYPE_NORMAL && this.serviceType != 0) {
+		if (this.Gacha.GachaType == ConstGacha.TYPE_NORMAL && this.serviceType != 0) {
 			price = 0;
 			isFriendshipDiscount = true;
 		}
 
 		int totalPrice = (price * count);
 		//Multiではラッキーパッケージを利用可能時は、一個を除いた金額を払う
-		if (this.Gacha.GachaType == (int)ConstGacha.TYPE_DELUXE && count != 1 &&(this.Gacha.LuckyPackage == 1))
+		if (this.Gacha.GachaType == ConstGacha.TYPE_DELUXE && count != 1 &&(this.Gacha.LuckyPackage == 1))
 		{
 			totalPrice = totalPrice - price;
 		}
@@ -659,7 +659,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		if(PlayerDataUtility.PlayerParameter.GetNumResources(resourceType) < totalPrice && !isFriendshipDiscount) {
 			switch (this.resourceType) {
 				//虹コイン
-				case (int)ConstResourceType.RAINBOW_COIN:
+				case ConstResourceType.RAINBOW_COIN:
 					ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(ModalDialog.Button.YesNo,
 																							StaticMessage.GetMessage("$_GACHA_LACK_RAINBOW_COIN"),
 																							StaticMessage.GetMessage("$_GACHA_BUY"), StaticMessage.GetMessage("$_CANCEL"),
@@ -675,7 +675,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					ModalDialog.Small.Open(param);
 					break;
 				//友情コイン
-				case (int)ConstResourceType.FRIENDSHIP_COIN:
+				case ConstResourceType.FRIENDSHIP_COIN:
 					ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GACHA_LACK_FRIENDSHIP_COIN"), 
 					() => 
 					{
@@ -683,7 +683,7 @@ public class GachaPanelMenu : GachaMenuBase {
 					}));
 					break;
 				//伝説コイン
-				case (int)ConstResourceType.PURPLE_COIN:
+				case ConstResourceType.PURPLE_COIN:
 					ModalDialog.Small.Open(new ModalDialog.ResponseParameter(StaticMessage.GetMessage("$_GACHA_LACK_PURPLE_COIN"), 
 					() => 
 					{
@@ -699,10 +699,10 @@ public class GachaPanelMenu : GachaMenuBase {
 		string message;
 		switch (this.resourceType) {
 			//虹コイン・伝説コイン・ガチャチケット
-			case (int)ConstResourceType.RAINBOW_COIN:
-			case (int)ConstResourceType.PURPLE_COIN:
-			case (int)ConstResourceType.GACHA_TICKET:
-			case (int)ConstResourceType.DELUXE_TICKET:
+			case ConstResourceType.RAINBOW_COIN:
+			case ConstResourceType.PURPLE_COIN:
+			case ConstResourceType.GACHA_TICKET:
+			case ConstResourceType.DELUXE_TICKET:
 				message				= string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), 
 												CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(this.resourceType)));
 				ModalDialog.ResponseParameter param = new ModalDialog.ResponseParameter(ModalDialog.Button.YesNo,
@@ -721,7 +721,7 @@ public class GachaPanelMenu : GachaMenuBase {
 				ModalDialog.Small.Open(param);
 				break;
 			//友情コイン
-			case (int)ConstResourceType.FRIENDSHIP_COIN:
+			case ConstResourceType.FRIENDSHIP_COIN:
 				if (0 < totalPrice) {
 					message				= string.Format(StaticMessage.GetMessage("$_GACHA_ROLL_CONFIRM"), 
 											CommonUtils.FormatPrice(totalPrice, CommonUtils.GetItemName(this.resourceType)));
@@ -856,14 +856,14 @@ public class GachaPanelMenu : GachaMenuBase {
 				MessageCacheData.SetExpired(MessageCacheData.Key.Gacha);
 				MessageCacheData.SetExpired(MessageCacheData.Key.Shop);
 				MessageCacheData.SetExpired(MessageCacheData.Key.ScCharge);
-				var isNewsIcon = requestParamBak.ServiceType == (int)ConstGacha.SERVICE_LUNCH 
-					|| requestParamBak.ServiceType == (int)ConstGacha.SERVICE_DINNER 
-					|| requestParamBak.ServiceType == (int)ConstGacha.SERVICE_DAILY 
-					|| requestParamBak.ServiceType == (int)ConstGacha.SERVICE_PREMIUM_FIRST;
+				var isNewsIcon = requestParamBak.ServiceType == ConstGacha.SERVICE_LUNCH 
+					|| requestParamBak.ServiceType == ConstGacha.SERVICE_DINNER 
+					|| requestParamBak.ServiceType == ConstGacha.SERVICE_DAILY 
+					|| requestParamBak.ServiceType == ConstGacha.SERVICE_PREMIUM_FIRST;
 				if (isNewsIcon) {
 					var news = MessageCacheData.Get<MessageGetStatusResponse>(MessageCacheData.Key.News);
 					if (news != null) {
-						news.Flags			= BitUtility.Reset(news.Flags, (int)ConstStatusFlag.GACHA_FREE);
+						news.Flags			= BitUtility.Reset(news.Flags, ConstStatusFlag.GACHA_FREE);
 					}
 				}
 			} else {
@@ -884,7 +884,7 @@ public class GachaPanelMenu : GachaMenuBase {
 		}
 
 		//Reload to force show new box gacha thumbnails when successfully finished box gachas with remaining quantity
-		if (responseParamBak.Result == (int)ConstResultCode.ROLL_GACHA_MONSTER_EMPTY && Gacha.GachaType == ConstGacha.TYPE_BOX_DELUXE) {
+		if (responseParamBak.Result == ConstResultCode.ROLL_GACHA_MONSTER_EMPTY && Gacha.GachaType == ConstGacha.TYPE_BOX_DELUXE) {
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Gacha);
 		}
 	}
@@ -906,7 +906,7 @@ public class GachaPanelMenu : GachaMenuBase {
 
 				//その他初期セット
 				default:
-					serviceType = (int)ConstGacha.SERVICE_NONE;
+					serviceType = ConstGacha.SERVICE_NONE;
 					break;
 			}
 		}
@@ -987,10 +987,10 @@ public class GachaPanelMenu : GachaMenuBase {
 		
 		switch(gachaType)
 		{
-			case (int)ConstGacha.TYPE_PREMIUM:
+			case ConstGacha.TYPE_PREMIUM:
 				this.ownCoinDualImage.SetState(0);
 				break;
-			case (int)ConstGacha.TYPE_DELUXE:
+			case ConstGacha.TYPE_DELUXE:
 				this.ownCoinDualImage.SetState(1);
 				break;
 			default:
@@ -1002,14 +1002,14 @@ public class GachaPanelMenu : GachaMenuBase {
 	{
 		switch(gachaType)
 		{
-			case (int)ConstGacha.TYPE_BIG:
-			case (int)ConstGacha.TYPE_BOX_DELUXE:
+			case ConstGacha.TYPE_BIG:
+			case ConstGacha.TYPE_BOX_DELUXE:
 				this.ownCoinSingleImage.SetState(0);
 				break;
-			case (int)ConstGacha.TYPE_SPECIAL:
+			case ConstGacha.TYPE_SPECIAL:
 				this.ownCoinSingleImage.SetState(1);
 				break;
-			case (int)ConstGacha.TYPE_NORMAL:
+			case ConstGacha.TYPE_NORMAL:
 				this.ownCoinSingleImage.SetState(2);
 				break;
 			default:

@@ -36,7 +36,7 @@ public class LoginBonusReader : MonoBehaviour
 		var request = new MessageGetLoginBonusRequest();
 		NetworkManager.Controller.AddRequest(request, (response) => {
 			MessageGetLoginBonusResponse bonus = response as MessageGetLoginBonusResponse;
-			if (bonus.Result == (int)ResultCode.SUCCESS) {
+			if (bonus.Result == ResultCode.SUCCESS) {
 				messageResponse = bonus;
 			} 
 			else {

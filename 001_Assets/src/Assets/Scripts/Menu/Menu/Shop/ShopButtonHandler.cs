@@ -107,7 +107,7 @@ public class ShopButtonHandler : MonoBehaviour
         this.itemNameKey = itemNameKey;
         this.itemNum = itemNum;
         this.messageBoxKey = messageBoxKey;
-        if(resType == (int)ConstResourceType.MONSTER_BOX_EXPAND){
+        if(resType == ConstResourceType.MONSTER_BOX_EXPAND){
             this.returnMenuTitle.Text = StaticMessage.GetMessage(itemNameKey);
             this.returnMenuNum.Text = string.Format(StaticMessage.GetMessage("$_SHOP_NUM_MSG_MONSTER_BOX_2"), itemNum);
         }else{
@@ -123,7 +123,7 @@ public class ShopButtonHandler : MonoBehaviour
     void InitializeItemList(int resType){
         float scrollPosition = this.itemList.ScrollPosition;
         this.itemList.ClearList(true);
-        if(resType == (int)ConstResourceType.RAINBOW_COIN){
+        if(resType == ConstResourceType.RAINBOW_COIN){
             int index = 0;
             foreach(MessageScChargeInfo scChargeInfo in this.scChargeList.ScChargeInfos){
                 if(!string.IsNullOrEmpty(Binding.Instance.GetProductInfoPrice(scChargeInfo.ProductId))){
@@ -159,7 +159,7 @@ public class ShopButtonHandler : MonoBehaviour
     // Called when RainbowCoin button is selected.
     void OnRainbowCoinButton(){
         SeHandler.Instance.Play((int)SeID.Decide);
-        int resType = (int)ConstResourceType.RAINBOW_COIN;
+        int resType = ConstResourceType.RAINBOW_COIN;
         int itemNum = 0;
         PlayerParameter playerParameter = PlayerDataUtility.PlayerParameter;
         if(playerParameter != null)
@@ -236,7 +236,7 @@ public class ShopButtonHandler : MonoBehaviour
 
     // Called when stamina medicine button is selected.
     void OnStaminaButton(){
-        int resType = (int)ConstResourceType.STAMINA_MEDICINE;
+        int resType = ConstResourceType.STAMINA_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_STAMINA_MEDICINE", itemNum, "$_SHOP_MSG_STAMINA_MEDICINE");
         InitializeItemList(resType);
@@ -244,14 +244,14 @@ public class ShopButtonHandler : MonoBehaviour
 
     // Called when guts medicine button is selected.
     void OnGutsButton(){
-        int resType = (int)ConstResourceType.GUTS_MEDICINE;
+        int resType = ConstResourceType.GUTS_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_GUTS_MEDICINE", itemNum, "$_SHOP_MSG_GUTS_MEDICINE");
         InitializeItemList(resType);
     }
 
     void OnRevivalButton(){
-        int resType = (int)ConstResourceType.REVIVAL_MEDICINE;
+        int resType = ConstResourceType.REVIVAL_MEDICINE;
         int itemNum = (from res in this.shopItemList.Resources where res.ResType == resType select res).First().Num;
         OnReturnMenuButton(resType, "$_REVIVAL_MEDICINE", itemNum, "$_SHOP_MSG_REVIVAL_MEDICINE");
         InitializeItemList(resType);
@@ -261,7 +261,7 @@ public class ShopButtonHandler : MonoBehaviour
         if(ShopMenu.isBusy)
             return;
         SeHandler.Instance.Play((int)SeID.Decide);
-        int resType = (int)ConstResourceType.MONSTER_BOX_EXPAND;
+        int resType = ConstResourceType.MONSTER_BOX_EXPAND;
         MessageShopItemInfo itemInfo = (from info in shopItemList.ShopItems where (info.PresentGroupInfo.Items.Count > 0 && info.PresentGroupInfo.Items[0].ResType == resType) select info).First();
         MessageResourceInfo resInfo = itemInfo.PresentGroupInfo.Items[0];
         if(PlayerDataUtility.PlayerParameter.RainbowCoin < itemInfo.Price){

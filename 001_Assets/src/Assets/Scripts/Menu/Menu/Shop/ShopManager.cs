@@ -35,13 +35,13 @@ public class ShopManager
             NetworkManager.Controller.AddRequest(new MessageGetShopItemListRequest(), delegate(BaseMessage _response) {
                 MessageGetShopItemListResponse response = _response as MessageGetShopItemListResponse;
                 shopResponse = response;
-                if(response.Result == (int)ResultCode.SUCCESS){
+                if(response.Result == ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.Shop, response);
                     MessageCacheData.ShopListItems = response;
                 }
                 waitingFor --;
                 if(waitingFor <= 0 && listener != null){
-                    if(shopResponse.Result == (int)ResultCode.SUCCESS && scResponse.Result == (int)ResultCode.SUCCESS)
+                    if(shopResponse.Result == ResultCode.SUCCESS && scResponse.Result == ResultCode.SUCCESS)
                         WithShopData(listener);
                     else
                         listener(shopResponse, scResponse);
@@ -50,12 +50,12 @@ public class ShopManager
             NetworkManager.Controller.AddRequest(new MessageGetScChargeListRequest(), delegate(BaseMessage _response) {
                 MessageGetScChargeListResponse response = _response as MessageGetScChargeListResponse;
                 scResponse = response;
-                if(response.Result == (int)ResultCode.SUCCESS){
+                if(response.Result == ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.ScCharge, response);
                 }
                 waitingFor --;
                 if(waitingFor <= 0 && listener != null){
-                    if(shopResponse.Result == (int)ResultCode.SUCCESS && scResponse.Result == (int)ResultCode.SUCCESS)
+                    if(shopResponse.Result == ResultCode.SUCCESS && scResponse.Result == ResultCode.SUCCESS)
                         WithShopData(listener);
                     else
                         listener(shopResponse, scResponse);

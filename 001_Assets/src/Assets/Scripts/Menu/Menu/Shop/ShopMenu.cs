@@ -95,7 +95,7 @@ public class ShopMenu : MenuBase
         NetworkManager.Controller.AddRequest(new MessageBuyShopItemRequest(shopItemId), (BaseMessage _response) =>
         {
             MessageBuyShopItemResponse response = _response as MessageBuyShopItemResponse;
-            if(response.Result == (int)ResultCode.SUCCESS)
+            if(response.Result == ResultCode.SUCCESS)
                 callback();
             isBusy = false;
             
@@ -110,13 +110,13 @@ public class ShopMenu : MenuBase
         InputBlocker.Instance.TimerLock(0.5f);
         NetworkManager.Controller.AddRequest(new MessageBuyCampaignShopItemRequest(itemType, shopItemId, price), (BaseMessage _response) => {
             MessageBuyCampaignShopItemResponse response = _response as MessageBuyCampaignShopItemResponse;
-            if(response.Result == (int)ResultCode.SUCCESS){
+            if(response.Result == ResultCode.SUCCESS){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = response.BuyNum;
                 callback();
-            }else if(response.Result == (int)ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_OVER){
+            }else if(response.Result == ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_OVER){
                 (from res in MessageCacheData.ShopListItems.CampaignShopItems where(res.CampaignShopItemId == shopItemId && res.ItemType == itemType) select res).First().BoughtNum = 999999;
                 timeout();
-            }else if(response.Result == (int)ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_TIMEOUT){
+            }else if(response.Result == ConstResultCode.BUY_CAMPAIGN_SHOP_ITEM_TIMEOUT){
                 timeout();
             }
             isBusy = false;

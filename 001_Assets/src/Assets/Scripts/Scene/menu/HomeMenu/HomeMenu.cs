@@ -176,7 +176,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetLessonListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetLessonListResponse;
-			if (response.Result == (int)ResultCode.SUCCESS)
+			if (response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Lessons, response);
@@ -187,14 +187,14 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetStatusRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetStatusResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// ログインボーナス有効設定
-				this.hasLoginBonus = BitUtility.Test(response.Flags, (int)ConstStatusFlag.LOGIN_BONUS);
-				this.hasTicker = BitUtility.Test(response.Flags, (int)ConstStatusFlag.TICKER);
-				this.hasGachaTicker = BitUtility.Test(response.Flags, (int)ConstStatusFlag.GACHA_TICKER);
-				response.Flags = BitUtility.Reset(response.Flags, (int)ConstStatusFlag.TICKER);
-				response.Flags = BitUtility.Reset(response.Flags, (int)ConstStatusFlag.GACHA_TICKER);
+				this.hasLoginBonus = BitUtility.Test(response.Flags, ConstStatusFlag.LOGIN_BONUS);
+				this.hasTicker = BitUtility.Test(response.Flags, ConstStatusFlag.TICKER);
+				this.hasGachaTicker = BitUtility.Test(response.Flags, ConstStatusFlag.GACHA_TICKER);
+				response.Flags = BitUtility.Reset(response.Flags, ConstStatusFlag.TICKER);
+				response.Flags = BitUtility.Reset(response.Flags, ConstStatusFlag.GACHA_TICKER);
 
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.News, response);
@@ -205,7 +205,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetGuideImagesRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetGuideImagesResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.GuideImage, response);
@@ -216,7 +216,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetHelpersRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetHelpersResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Helpers, response);
@@ -233,7 +233,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetMagicalGachaListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetMagicalGachaListResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.MagicalGacha, response);
@@ -244,7 +244,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetBoxGachaListRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetBoxGachaListResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.BoxGacha, response);
@@ -255,7 +255,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetMonsterCollectionsRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetMonsterCollectionsResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.Book, response);
@@ -266,7 +266,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetSynthesisCampaignTimeRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetSynthesisCampaignTimeResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.SynthesisEvent, response);
@@ -277,7 +277,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetRankingEventMonsterRequest(),
 		(BaseMessage _response) => {
 			var response = _response as MessageGetRankingEventMonsterResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// データ保持先へ格納
 				MessageCacheData.Add(MessageCacheData.Key.EventMonster, response);
@@ -294,7 +294,7 @@ public class HomeMenu : HomeMenuBase
 		NetworkManager.Controller.AddRequest(new MessageGetAreaListRequest(),
 		(BaseMessage _response) => { 
 			var response = _response as MessageGetAreaListResponse;
-			if (response != null && response.Result == (int)ResultCode.SUCCESS)
+			if (response != null && response.Result == ResultCode.SUCCESS)
 			{
 				// 受け取ったリストを Priority でソートしておく（降順 大きい方が上）
 				System.Collections.Generic.List<MessageAreaInfo> areas = response.Areas;
@@ -314,10 +314,10 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ホーム画面）
 		if (this.hasTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)ConstTicker.TYPE_HOME),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest(ConstTicker.TYPE_HOME),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
-				if (response != null && response.Result == (int)ResultCode.SUCCESS)
+				if (response != null && response.Result == ResultCode.SUCCESS)
 				{
 					// メッセージが空の場合は null を格納
 					if (response.Message.Equals(string.Empty) == true)
@@ -336,10 +336,10 @@ public class HomeMenu : HomeMenuBase
 		// ティッカーメッセージ（ガシャメニュー）
 		if (this.hasGachaTicker == true)
 		{
-			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest((int)ConstTicker.TYPE_GACHA),
+			NetworkManager.Controller.AddRequest(new MessageGetTickerMessageRequest(ConstTicker.TYPE_GACHA),
 			(BaseMessage _response) => { 
 				var response = _response as MessageGetTickerMessageResponse;
-				if (response != null && response.Result == (int)ResultCode.SUCCESS)
+				if (response != null && response.Result == ResultCode.SUCCESS)
 				{
 					// メッセージが空の場合は null を格納
 					if (response.Message.Equals(string.Empty) == true)

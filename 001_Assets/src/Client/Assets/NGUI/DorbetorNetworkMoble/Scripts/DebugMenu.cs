@@ -120,8 +120,8 @@ public class DebugMenu : MonoBehaviour{
 	private void OnRecoverStaminaButton(){
 		//'体力回復
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)ConstDebug.RECOVER_STAMINA);
-		debugTypeList.Add((int)ConstDebug.RECOVER_GATS);
+		debugTypeList.Add(ConstDebug.RECOVER_STAMINA);
+		debugTypeList.Add(ConstDebug.RECOVER_GATS);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);
@@ -135,7 +135,7 @@ public class DebugMenu : MonoBehaviour{
 		
 		NetworkManager.Controller.AddRequest(new MessageGetPlayerActionStatusRequest(phpCategoryList), delegate(BaseMessage _response){
 			MessageGetPlayerActionStatusResponse response = _response as MessageGetPlayerActionStatusResponse;
-			if(response.Result == (int)ResultCode.SUCCESS) {
+			if(response.Result == ResultCode.SUCCESS) {
 				PlayerDataUtility.PlayerParameter.Setup(response);
 				StatusPanel.Instance.SetupPlayerActionStatus();
 				PushNotification.Instance.SetupPlayerActionStatus();
@@ -147,8 +147,8 @@ public class DebugMenu : MonoBehaviour{
 	private void OnReduceStaminaButton(){
 		//'体力削減
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)ConstDebug.USE_STAMINA);
-		debugTypeList.Add((int)ConstDebug.USE_GUTS);
+		debugTypeList.Add(ConstDebug.USE_STAMINA);
+		debugTypeList.Add(ConstDebug.USE_GUTS);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(5);
@@ -162,7 +162,7 @@ public class DebugMenu : MonoBehaviour{
 		
 		NetworkManager.Controller.AddRequest(new MessageGetPlayerActionStatusRequest(phpCategoryList), delegate(BaseMessage _response){
 			MessageGetPlayerActionStatusResponse response = _response as MessageGetPlayerActionStatusResponse;
-			if(response.Result == (int)ResultCode.SUCCESS) {
+			if(response.Result == ResultCode.SUCCESS) {
 				PlayerDataUtility.PlayerParameter.Setup(response);
 				StatusPanel.Instance.SetupPlayerActionStatus();
 				PushNotification.Instance.SetupPlayerActionStatus();
@@ -173,7 +173,7 @@ public class DebugMenu : MonoBehaviour{
 	private void OnUpdateHelperButton(){
 		//'ヘルパー更新
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)ConstDebug.HELPER_CLEAR);
+		debugTypeList.Add(ConstDebug.HELPER_CLEAR);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);
@@ -212,7 +212,7 @@ public class DebugMenu : MonoBehaviour{
 			MessageDebugAddMonsterRequest request = new MessageDebugAddMonsterRequest(id,exp,skillLevel);
 			NetworkManager.Controller.AddRequest(request, delegate(BaseMessage _response){
 				MessageDebugAddMonsterResponse response = _response as MessageDebugAddMonsterResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("add!! monster[id:"+id+",exp:"+exp+",skilllv["+(int)skillLevel+"]");
 				} else {
 					this.statusText.Text = string.Format("[#ff0000]error!! monster[id:"+id+",exp:"+exp+",skilllv["+(int)skillLevel+"][#]");
@@ -222,7 +222,7 @@ public class DebugMenu : MonoBehaviour{
 			//'モンスター状態を変更したので、モンスターリストを更新しておく
 			NetworkManager.Controller.AddRequest(new MessageGetMonstersRequest(), delegate(BaseMessage _response){
 				MessageGetMonstersResponse response = _response as MessageGetMonstersResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					MessageCacheData.MyMonsters = response;
 					PlayerDataUtility.PlayerData.PlayerMyMonster.Create(MessageCacheData.MyMonsters);
 				}
@@ -241,7 +241,7 @@ public class DebugMenu : MonoBehaviour{
 			if(exp > 0){
 				//'経験値
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)ConstDebug.ADD_EXP);
+				debugTypeList.Add(ConstDebug.ADD_EXP);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(exp);
@@ -250,7 +250,7 @@ public class DebugMenu : MonoBehaviour{
 				
 				NetworkManager.Controller.AddRequest(new MessageGetPlayerStatusRequest(), delegate(BaseMessage _response){
 					MessageGetPlayerStatusResponse response = _response as MessageGetPlayerStatusResponse;
-					if(response.Result == (int)ResultCode.SUCCESS) {
+					if(response.Result == ResultCode.SUCCESS) {
 						PlayerDataUtility.PlayerParameter.Setup(response);
 						StatusPanel.Instance.SetupPlayerStatus();
 					}
@@ -270,7 +270,7 @@ public class DebugMenu : MonoBehaviour{
 			if(amount > 0){
 				//'SC
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)ConstDebug.ADD_SC);
+				debugTypeList.Add(ConstDebug.ADD_SC);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(amount);
@@ -278,11 +278,11 @@ public class DebugMenu : MonoBehaviour{
 				NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){});
 				
 				List<int> resourcesTypeList = new List<int>();
-				resourcesTypeList.Add((int)ConstResourceType.RAINBOW_COIN);
+				resourcesTypeList.Add(ConstResourceType.RAINBOW_COIN);
 				
 				NetworkManager.Controller.AddRequest(new MessageGetResourcesRequest(resourcesTypeList), delegate(BaseMessage _response){
 					MessageGetResourcesResponse response = _response as MessageGetResourcesResponse;
-					if(response.Result == (int)ResultCode.SUCCESS) {
+					if(response.Result == ResultCode.SUCCESS) {
 						PlayerDataUtility.PlayerParameter.Setup(response);
 						StatusPanel.Instance.SetupResources();
 					}
@@ -299,18 +299,18 @@ public class DebugMenu : MonoBehaviour{
 	private void OnTutorialSkipButton(){
 		if(TutorialPvp.IsInProgress){
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int) ConstDebug.SKIP_TUTORIAL);
+			debugTypeList.Add(ConstDebug.SKIP_TUTORIAL);
 			
 			List<int> debugValueList = new List<int>();
-			debugValueList.Add((int) ConstTutorial.TUTORIAL_19_PVP_END);
+			debugValueList.Add(ConstTutorial.TUTORIAL_19_PVP_END);
 
 			ServerConnection.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), (response) => {
-				if(response.Result == (int)ResultCode.SUCCESS){
+				if(response.Result == ResultCode.SUCCESS){
 					//'スキップをすると、LOADして、チュートリアルが終わる
 					this.OnOpenCloseButton();
 					SceneLoader.Instance.RequestLoadLevel("Home", true, 2);
 
-					Observer.TutorialStatus.Step = (int)ConstTutorial.TUTORIAL_19_PVP_END;
+					Observer.TutorialStatus.Step = ConstTutorial.TUTORIAL_19_PVP_END;
 				}
 			});
 
@@ -323,7 +323,7 @@ public class DebugMenu : MonoBehaviour{
 				this.OnOpenCloseButton();
 				SceneLoader.Instance.RequestLoadLevel("Home", true, 2);
 
-				Observer.TutorialStatus.Step = (int)ConstTutorial.TUTORIAL_12_END;
+				Observer.TutorialStatus.Step = ConstTutorial.TUTORIAL_12_END;
 			};
 		}
 	}
@@ -331,17 +331,17 @@ public class DebugMenu : MonoBehaviour{
 	private void OnTutorialReplayButton(){
 		try{
 			int seqNo = int.Parse(this.tutorialSeqNo.Text);
-			seqNo = Mathf.Clamp(seqNo,(int)ConstTutorial.TUTORIAL_01_START,(int)ConstTutorial.TUTORIAL_12_END);
+			seqNo = Mathf.Clamp(seqNo,ConstTutorial.TUTORIAL_01_START,ConstTutorial.TUTORIAL_12_END);
 			
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)ConstDebug.SKIP_TUTORIAL);
+			debugTypeList.Add(ConstDebug.SKIP_TUTORIAL);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(seqNo);
 			
 			NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("skip tutorial!! seqNo["+seqNo+"]");
 				}
 			});
@@ -359,14 +359,14 @@ public class DebugMenu : MonoBehaviour{
 			int num = int.Parse(this.gachaTicket.Text);
 			
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)ConstDebug.ADD_GACHA_TICKET);
+			debugTypeList.Add(ConstDebug.ADD_GACHA_TICKET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(num);
 			
 			NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("add!! gacha ticket["+num+"]");
 				}
 			});
@@ -383,14 +383,14 @@ public class DebugMenu : MonoBehaviour{
 		//'図鑑
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)ConstDebug.COMPLETE_MONSTER_COLLECTIONS);
+			debugTypeList.Add(ConstDebug.COMPLETE_MONSTER_COLLECTIONS);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
 			
 			NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("complete book!!");
 				}
 			});
@@ -406,14 +406,14 @@ public class DebugMenu : MonoBehaviour{
 		//'ギフトカード送信抑制
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)ConstDebug.GIFT_CARD_SEND_TIME_RESET);
+			debugTypeList.Add(ConstDebug.GIFT_CARD_SEND_TIME_RESET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
 			
 			NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("reset gift card send time!!");
 				}
 			});
@@ -429,14 +429,14 @@ public class DebugMenu : MonoBehaviour{
 		//'フレンドあいさつ
 		try{
 			List<int> debugTypeList = new List<int>();
-			debugTypeList.Add((int)ConstDebug.FRIEND_GREETING_RESET);
+			debugTypeList.Add(ConstDebug.FRIEND_GREETING_RESET);
 			
 			List<int> debugValueList = new List<int>();
 			debugValueList.Add(0);
 			
 			NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if(response.Result == (int)ResultCode.SUCCESS) {
+				if(response.Result == ResultCode.SUCCESS) {
 					this.statusText.Text = string.Format("friend greeting reset!!");
 				}
 			});
@@ -456,14 +456,14 @@ public class DebugMenu : MonoBehaviour{
 			if(areaNo >= 0)
 			{
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)ConstDebug.MISSION_ALL_CLEAR);
+				debugTypeList.Add(ConstDebug.MISSION_ALL_CLEAR);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(areaNo);
 				
 				NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 					MessageDebugResponse response = _response as MessageDebugResponse;
-					if(response.Result == (int)ResultCode.SUCCESS) {
+					if(response.Result == ResultCode.SUCCESS) {
 						this.statusText.Text = string.Format("stage clear!!");
 						
 						MessageCacheData.SetExpired(MessageCacheData.Key.Mission);
@@ -490,7 +490,7 @@ public class DebugMenu : MonoBehaviour{
 		
 		NetworkManager.Controller.AddRequest(new MessageDebugAddFriendRequest(), delegate(BaseMessage _response){
 			MessageDebugAddFriendResponse response = _response as MessageDebugAddFriendResponse;
-			if(response.Result == (int)ResultCode.SUCCESS) {
+			if(response.Result == ResultCode.SUCCESS) {
 				
 				Debug.Log("You added a friend!");
 				
@@ -513,21 +513,21 @@ public class DebugMenu : MonoBehaviour{
 			int point = int.Parse(this.feverText.Text);
 			if(point > 0){
 				List<int> debugTypeList = new List<int>();
-				debugTypeList.Add((int)ConstDebug.ADD_FEVER_POINT);
+				debugTypeList.Add(ConstDebug.ADD_FEVER_POINT);
 				
 				List<int> debugValueList = new List<int>();
 				debugValueList.Add(point);
 				
 				NetworkManager.Controller.AddRequest(new MessageDebugRequest(debugTypeList, debugValueList), delegate(BaseMessage _response){
 					MessageDebugResponse response = _response as MessageDebugResponse;
-					if(response.Result == (int)ResultCode.SUCCESS) {
+					if(response.Result == ResultCode.SUCCESS) {
 						this.statusText.Text = string.Format("add!! fever point["+point+"]");
 					}
 				});
 				
 				NetworkManager.Controller.AddRequest(new MessageGetFeverStatusRequest(), delegate(BaseMessage _response){
 					MessageGetFeverStatusResponse response = _response as MessageGetFeverStatusResponse;
-					if(response.Result == (int)ResultCode.SUCCESS) {
+					if(response.Result == ResultCode.SUCCESS) {
 						PlayerDataUtility.PlayerParameter.Setup(response);
 						StatusPanel.Instance.SetupFeverStatus();
 					}
@@ -545,7 +545,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.friendCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ConstResourceType.FRIENDSHIP_COIN, amount);
+				RequestAddResource(ConstResourceType.FRIENDSHIP_COIN, amount);
 			}
 		} catch {
 			//'まあ、つぶす
@@ -557,7 +557,7 @@ public class DebugMenu : MonoBehaviour{
 		try{
 			int amount = int.Parse(this.purpleCoinText.Text);
 			if(amount > 0){
-				RequestAddResource((int)ConstResourceType.PURPLE_COIN, amount);
+				RequestAddResource(ConstResourceType.PURPLE_COIN, amount);
 			}
 		} catch {
 			//'まあ、つぶす
@@ -583,7 +583,7 @@ public class DebugMenu : MonoBehaviour{
 		
 		NetworkManager.Controller.AddRequest(new MessageGetResourcesRequest(resourcesTypeList), delegate(BaseMessage _response){
 			MessageGetResourcesResponse response = _response as MessageGetResourcesResponse;
-			if(response.Result == (int)ResultCode.SUCCESS) {
+			if(response.Result == ResultCode.SUCCESS) {
 				PlayerDataUtility.PlayerParameter.Setup(response);
 				StatusPanel.Instance.SetupResources();
 			}
@@ -635,7 +635,7 @@ public class DebugMenu : MonoBehaviour{
 			NetworkManager.Controller.AddRequest(new MessageSellMonstersRequest(monsterIdList, sp), (_response) => {
 				MessageSellMonstersResponse response = _response as MessageSellMonstersResponse;
 				if (response == null) return;
-				if (response.Result == (int)ResultCode.SUCCESS) {
+				if (response.Result == ResultCode.SUCCESS) {
 				}
 			});
 			
@@ -696,7 +696,7 @@ public class DebugMenu : MonoBehaviour{
 		NetworkManager.Controller.AddRequest(new MessageDebugPartyMissionMapRequest(), (BaseMessage response) => {
 			MessageDebugPartyMissionMapResponse res = response as MessageDebugPartyMissionMapResponse;
 		
-			if(res != null && res.Result == (int)ResultCode.SUCCESS){
+			if(res != null && res.Result == ResultCode.SUCCESS){
 				StringBuilder builder = new StringBuilder();
 				builder.AppendLine("MapInfo:");
 				for (int i = 0 ; i < res.Tiles.Count ; i++ ) {
@@ -741,7 +741,7 @@ public class DebugMenu : MonoBehaviour{
 			new MessageDebugDailyBonusRequest(),
 			(_response) => {
 				MessageDebugDailyBonusResponse response = _response as MessageDebugDailyBonusResponse;
-				if( response != null && response.Result == (int)ResultCode.SUCCESS ) {
+				if( response != null && response.Result == ResultCode.SUCCESS ) {
 					NewsStatusChecker checker = GameObjectUtility.CreateWithComponent<NewsStatusChecker>(this.gameObject);
 					checker.OnReceiveResponse += (MessageGetStatusResponse r) => {
 						MessageCacheData.Add(MessageCacheData.Key.News, r);
@@ -758,8 +758,8 @@ public class DebugMenu : MonoBehaviour{
 		this.OnOpenCloseButton();
 		
 		List<int> debugTypeList = new List<int>();
-		debugTypeList.Add((int)ConstDebug.HEROIC_MISSION);
-		debugTypeList.Add((int)ConstDebug.HEROIC_MISSION);
+		debugTypeList.Add(ConstDebug.HEROIC_MISSION);
+		debugTypeList.Add(ConstDebug.HEROIC_MISSION);
 		
 		List<int> debugValueList = new List<int>();
 		debugValueList.Add(0);
@@ -768,7 +768,7 @@ public class DebugMenu : MonoBehaviour{
 			new MessageDebugRequest(debugTypeList, debugValueList),
 			(_response) => {
 				MessageDebugResponse response = _response as MessageDebugResponse;
-				if( response != null && response.Result == (int)ResultCode.SUCCESS ) {
+				if( response != null && response.Result == ResultCode.SUCCESS ) {
 					SceneLoader.Instance.LoadLevelAsync("RaidBossEvent");
 				}
 			}

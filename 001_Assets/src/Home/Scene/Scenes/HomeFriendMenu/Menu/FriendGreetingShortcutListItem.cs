@@ -56,7 +56,7 @@ public class FriendGreetingShortcutListItem : MonoBehaviour {
 		PlayerUpdater.AddResources();
 		yield return StartCoroutine(ServerConnection.PostRequest());
 
-		if (response != null && response.Result != (int)ResultCode.SUCCESS) {
+		if (response != null && response.Result != ResultCode.SUCCESS) {
 			isBusy = false;
 			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.Home);
 			yield break;

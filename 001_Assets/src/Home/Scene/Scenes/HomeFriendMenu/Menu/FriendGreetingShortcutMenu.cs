@@ -33,7 +33,7 @@ public class FriendGreetingShortcutMenu : MenuBase {
 		if (MessageCacheData.Expired(MessageCacheData.Key.FriendGreetingMsg)) {
 			NetworkManager.Controller.AddRequest(new MessageGetFriendGreetingMessagesRequest(), delegate (BaseMessage _response) {
 				var response = _response as MessageGetFriendGreetingMessagesResponse;
-				if (response != null && response.Result == (int)ResultCode.SUCCESS) {
+				if (response != null && response.Result == ResultCode.SUCCESS) {
 					MessageCacheData.Add(MessageCacheData.Key.FriendGreetingMsg, response);
 					Setup(response);
 					OpenMenu(HomeMenuController.MenuType.FriendGreetingShortcut);

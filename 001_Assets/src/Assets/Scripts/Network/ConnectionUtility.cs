@@ -8,9 +8,9 @@ public class ConnectionUtility : MonoBehaviour
         ServerConnection.AddRequest(body, callback);
     }
 
-    public void AddRequest(BaseMessage body, ServerConnection.ResponseCallback callback, ServerConnection.ResponseCallback callbackB)
+    public void AddRequest(BaseMessage body, ServerConnection.ResponseCallback callback, ServerConnection.ResponseCallback callbackBeforeDialog)
     {
-        ServerConnection.AddRequest(body, callback, callbackB);
+        ServerConnection.AddRequest(body, callback, callbackBeforeDialog);
     }
 
     public void PostRequest()

@@ -233,15 +233,15 @@ public class EnemySkillManager {
 			if (!enemySkill.IsEnable) continue;
 
 			if (enemySkill.SkillId == EnemySkillId.NoCoin && enemySkill.Owner == defenser) {
-				int at1 = AttackLogic.GetAttributeAfterSkills(defenser.GetMonsterInfo());
-				int at2 = 0;
+				int defenderAttribute = AttackLogic.GetAttributeAfterSkills(defenser.GetMonsterInfo());
+				int attackerAttribute = 0;
 				if (attacker != null) {
-					at2 = AttackLogic.GetAttributeAfterSkills(attacker.GetMonsterInfo());
+					attackerAttribute = AttackLogic.GetAttributeAfterSkills(attacker.GetMonsterInfo());
 				} else {
-					at2 = at1;
+					attackerAttribute = defenderAttribute;
 				}
 				
-				if (at2 == at1) { // 同属性
+				if (attackerAttribute == defenderAttribute) { // 同属性
 					return enemySkill.SkillValue;
 				} else {
 					return -1;

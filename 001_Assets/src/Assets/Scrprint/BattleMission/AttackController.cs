@@ -143,9 +143,9 @@ public class AttackController
 
     private static void _ProcEnemyAllForOne(EnemyPanel2D parent)
     {
-        List<EnemyPanel2D> emeis = MissionGlobal.Stage.GUI2D.EnemyPanels;
-        for (int i = 0; i < emeis.Count; i++) {
-            EnemyPanel2D panel = emeis[i];
+        List<EnemyPanel2D> enemies = MissionGlobal.Stage.GUI2D.EnemyPanels;
+        for (int i = 0; i < enemies.Count; i++) {
+            EnemyPanel2D panel = enemies[i];
             if (panel == parent) {
                 continue;
             }

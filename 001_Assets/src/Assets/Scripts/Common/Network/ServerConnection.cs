@@ -59,11 +59,11 @@ public static class ServerConnection
             CallbackBeforeDialog = null;
 		}
 
-		public RequestParameters(BaseMessage body, ResponseCallback callback, ResponseCallback callbackB )
+		public RequestParameters(BaseMessage body, ResponseCallback callback, ResponseCallback callbackBeforeDialog )
 		{
 			Body = body;
 			Callback = callback;
-			CallbackBeforeDialog = callbackB;
+			CallbackBeforeDialog = callbackBeforeDialog;
 		}
 
 
@@ -98,15 +98,15 @@ public static class ServerConnection
 		}
 	}
 
-    public static void AddRequest(BaseMessage body, ResponseCallback callback, ResponseCallback callbackB)
+    public static void AddRequest(BaseMessage body, ResponseCallback callback, ResponseCallback callbackBeforeDialog)
     {
         if (0 == PendingMessagePriority)
         {
-            PendingMessagesPrimary.Add(new RequestParameters(body, callback, callbackB));
+            PendingMessagesPrimary.Add(new RequestParameters(body, callback, callbackBeforeDialog));
         }
         else if (1 == PendingMessagePriority)
         {
-            PendingMessagesSecondary.Add(new RequestParameters(body, callback, callbackB));
+            PendingMessagesSecondary.Add(new RequestParameters(body, callback, callbackBeforeDialog));
         }
     }
 
@@ -352,7 +352,7 @@ public static class ServerConnection
 		isReboot = false;
 		isRetrying = false;
 
-		byte[] resultBytes = Deflate(response.bytes);
+		byte[] resultBytes = Inflate(response.bytes);
 		xorcode(resultBytes);
 		string result = Encoding.UTF8.GetString(resultBytes);
 
@@ -378,7 +378,7 @@ public static class ServerConnection
 						}
 
 						ModalDialog.Error.Open(responseMessage.Result, delegate {
-							string url = OpenUrl(responseMessage.Result);
+							string url = ErrorPageUrl(responseMessage.Result);
 							if (url != null)
 							{
 								Application.OpenURL(url);
@@ -418,7 +418,7 @@ public static class ServerConnection
 		return rebootError.Contains(error);
 	}
 
-	private static string OpenUrl(int error)
+	private static string ErrorPageUrl(int error)
 	{
 		switch (error)
 		{
@@ -493,7 +493,7 @@ public static class ServerConnection
 		}
 	}
 
-	public static byte[] Deflate(byte[] input)
+	public static byte[] Inflate(byte[] input)
 	{
 		return Ionic.Zlib.ZlibStream.UncompressBuffer(input);
 	}

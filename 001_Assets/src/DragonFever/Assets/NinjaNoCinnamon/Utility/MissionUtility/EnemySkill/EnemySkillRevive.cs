@@ -14,7 +14,7 @@ public class EnemySkillRevive : AbstractEnemySkill
 	/// <summary>
 	/// 作業領域
 	/// </summary>
-	private List<EnemyPanel2D> tmp = new List<EnemyPanel2D>();
+	private List<EnemyPanel2D> deadEnemies = new List<EnemyPanel2D>();
 
 	/// <summary>
 	/// コンストラクタ
@@ -101,7 +101,7 @@ public class EnemySkillRevive : AbstractEnemySkill
 	/// <returns>復活対象</returns>
 	public EnemyPanel2D choose()
 	{
-		this.tmp.Clear ();
+		this.deadEnemies.Clear ();
 		List<EnemyPanel2D> enemies = MissionGlobal.Stage.GUI2D.EnemyPanels;
 		for (int i = 0; i < enemies.Count; i++) {
 			EnemyPanel2D pnl = enemies[i];
@@ -112,11 +112,11 @@ public class EnemySkillRevive : AbstractEnemySkill
 				continue;
 			}
 			if (pnl.GetMonsterInfo ().Hp <= 0) {
-				this.tmp.Add (pnl);
+				this.deadEnemies.Add (pnl);
 			}
 		}
-		if (this.tmp.Count > 0) {
-			return tmp [Random.Range (0, tmp.Count)];
+		if (this.deadEnemies.Count > 0) {
+			return deadEnemies [Random.Range (0, deadEnemies.Count)];
 		}
 		return null;
 	}

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -50,6 +52,43 @@ public class LauncherTests
 		finally
 		{
 			server.Stop();
+		}
+	}
+
+	// The title's data check with the streamed scene bundle (s000) gone after the packages were installed: the check
+	// fails, the title cleans the cache and brings the Start button back, and no login is asked.
+	[Fact]
+	public void MissingStreamedSceneBundleKeepsTheTitle()
+	{
+		string resources = Path.Combine(Path.GetTempPath(), "dragonfever-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(resources);
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data")))
+			File.Copy(file, Path.Combine(resources, Path.GetFileName(file)));
+		TestPlayer.Start(resources);
+		var server = new GameServer();
+		var asked = new ConcurrentQueue<string>();
+		server.Log = asked.Enqueue;
+		server.Start(0);
+		try
+		{
+			Launcher.Player.Boot(new Uri("http://127.0.0.1:" + server.Port), UnityPlayer.DataFolder, UnityPlayer.ResourcesFolder);
+			Transform start = null;
+			Assert.True(UnityPlayer.RunUntil(() => Application.loadedLevelName == "Title" && (start = GameObject.Find("TitleMenu/StartButton").transform).localScale == Vector3.one));
+			AssetLoader loader = AssetLoader.Create();
+			SceneLoader.Instance.StartCoroutine(loader.Setup(progress => { }));   // installed as the title installs them
+			Assert.True(UnityPlayer.RunUntil(loader.isReady));
+			File.Delete(Path.Combine(resources, "s000.unity3d"));
+
+			Launcher.Player.Execute("tap TitleMenu/StartButton");
+			Assert.True(UnityPlayer.RunUntil(() => start.localScale == Vector3.zero));
+			Assert.True(UnityPlayer.RunUntil(() => start.localScale == Vector3.one || !asked.IsEmpty));
+			Assert.Empty(asked);
+			Assert.False(loader.isReady());
+		}
+		finally
+		{
+			server.Stop();
+			Directory.Delete(resources, true);
 		}
 	}
 }

@@ -41,6 +41,74 @@ public class GachaTests
 		return menu;
 	}
 
+	// A list item prefab of the gacha menu: the container and, on a child, the panel the menu sets up, its parts filled.
+	static UIListItemContainer Item<T>(string name, System.Action<T> parts = null) where T : Component
+	{
+		var item = JobPlayer.Prefab(name).AddComponent<UIListItemContainer>();
+		var panel = JobPlayer.Part<T>("Panel", item);
+		parts?.Invoke(panel);
+		JobPlayer.Fill(panel);
+		return item;
+	}
+
+	// The normal gacha menu with its panel prefabs (magical, the rainbow-coin gachas with their pickup monster panels,
+	// the friendship gacha), the rare info and guide items, and the first scene's image caches it reads.
+	static GachaMenu Menu()
+	{
+		HomeTests.Add<AssetCacheManager>("AssetCacheManager");
+		HomeTests.Add<GuideImageManager>("GuideImageManager");
+		var root = new GameObject("GachaMenu");
+		root.SetActive(false);
+		var menu = root.AddComponent<GachaMenu>();
+		menu.panel = JobPlayer.Part<UIPanel>("Panel", menu);
+		menu.scrollList = JobPlayer.Part<UIScrollList>("ScrollList", menu.panel);
+		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
+		menu.gachaPanelMagicalPrefab = Item<GachaPanelMagical>("GachaPanelMagical");
+		menu.gachaPanelPrefab = Item<GachaPanel>("GachaPanel", panel => {
+			panel.monsterPanelPrefab = JobPlayer.Prefab("MonsterPanel");
+			panel.monsterPanelPrefab.AddComponent<TutorialMonsterImage>();
+			panel.monsterPanelPrefab.AddComponent<Animation>();
+		});
+		menu.gachaPanelNormalPrefab = Item<GachaPanelNormal>("GachaPanelNormal");
+		menu.gachaInformationPrefab = Item<Transform>("GachaInformation");
+		menu.rareInfoPrefab = Item<GachaRareInfo>("GachaRareInfo");
+		menu.guideImagePrefab = Item<Transform>("GuideImage").gameObject;
+		root.SetActive(true);
+		return menu;
+	}
+
+	// Job 12: the gacha menu opens with the server's lists (the magical gacha, the premium and friendship gachas), and
+	// opens again from the cache when only the gacha list is cached (as GachaPanelMenu caches it), without the magical one.
+	[Fact]
+	public void MenuOpensFromTheCachedGachaListWithoutTheMagicalList()
+	{
+		var server = JobPlayer.Start();
+		try
+		{
+			MessageCacheData.Clear();
+			JobPlayer.SyncPlayer();
+			GachaMenu menu = Menu();
+			UnityPlayer.RunFrames(2);
+
+			menu.RequestMenuOpen();
+			Assert.True(UnityPlayer.RunUntil(() => menu.scrollList.Count == 3 && !GachaMenu.IsLoading));
+
+			// the cache cleared, then the gacha list cached alone
+			MessageCacheData.Clear();
+			MessageCacheData.Add(MessageCacheData.Key.Gacha, menu.response);
+			menu.RequestMenuOpen();
+			Assert.True(UnityPlayer.RunUntil(() => !GachaMenu.IsLoading));
+			Assert.Equal(2, menu.scrollList.Count);
+			Assert.Equal(2, menu.scrollList.GetComponentInChildren<GachaPanel>().Gacha.GachaId);
+			Assert.Equal("300", menu.scrollList.GetComponentInChildren<GachaPanelNormal>().ownCoinSingleText.Text);
+		}
+		finally
+		{
+			MessageCacheData.Clear();
+			server.Stop();
+		}
+	}
+
 	// Job 12 (issue 8: a gacha roll response read into the menu's data): the miracle gacha opened from the server
 	// stand-in's list, its roll button and confirmation; the roll's answer starts the demo and each monster rolled is
 	// counted off the gacha's stock, except one of unlimited stock (-1).

@@ -1,9 +1,108 @@
+using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 
 public class MissionTests
 {
+	static SimpleAtlasSprite AtlasSprite(string name, Component parent)
+	{
+		var sprite = JobPlayer.Part<SimpleAtlasSprite>(name, parent);
+		sprite.states = new SimpleAtlasSprite.TextureAtlas[0];
+		return sprite;
+	}
+
+	static T[] Parts<T>(string name, Component parent, int count) where T : Component
+	{
+		var parts = new T[count];
+		for (int i = 0; i < count; i++) parts[i] = JobPlayer.Part<T>(name + i, parent);
+		return parts;
+	}
+
+	// The MissionSelectMenu scene's menu under Home's GUI: its panel and list, and the list item prefab (the mission's
+	// texts, gem and monster stamps, boss image and background, the start button); with the image caches it reads.
+	static MissionSelectMenu SelectMenu(Transform gui)
+	{
+		HomeTests.Add<AssetCacheManager>("AssetCacheManager");
+		HomeTests.Add<TextureManager>("TextureManager");
+		GameObject prefab = JobPlayer.Prefab("MissionListItem");
+		prefab.AddComponent<UIListItemContainer>();
+		var item = JobPlayer.Part<MissionListItem>("Panel", prefab.transform);
+		item.jewelImage = new SimpleAtlasSprite[4];
+		for (int i = 0; i < 4; i++) item.jewelImage[i] = AtlasSprite("Jewel" + i, item);
+		item.monsterImage = Parts<SimpleSprite>("MonsterImage", item, 5);
+		item.monsterSkillName = Parts<SpriteText>("MonsterSkillName", item, 5);
+		item.monsterText = Parts<SpriteText>("MonsterText", item, 5);
+		item.stageBanner = AtlasSprite("StageBanner", item);
+		item.bossBackground = JobPlayer.Part<MeshRenderer>("BossBackground", item).gameObject.AddComponent<SimpleSprite>();
+		item.bossImage = JobPlayer.Part<MeshRenderer>("BossImage", item).gameObject.AddComponent<SimpleSprite>();
+		item.buttonCollider = new[] { HomeTests.Button("StartButton", item.transform, item, "OnStartButton").collider as BoxCollider };
+		JobPlayer.Fill(item);
+
+		var root = new GameObject("MissionSelectMenu");
+		root.SetActive(false);
+		root.transform.parent = gui;
+		var menu = root.AddComponent<MissionSelectMenu>();
+		menu.panel = JobPlayer.Part<UIPanel>("Panel", menu);
+		menu.scrollList = JobPlayer.Part<UIScrollList>("ScrollList", menu.panel);
+		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
+		menu.banner = AtlasSprite("Banner", menu.panel);
+		menu.listItemPrefab = prefab;
+		JobPlayer.Fill(menu);
+		root.SetActive(true);
+		return menu;
+	}
+
+	// Job 15: the mission select of a normal area, as the mission menu opens it: the missions' boss images are loaded
+	// through TextureManager from their package and shown. Starting a mission that costs more stamina than the player
+	// has (its event cost, which a normal area does not ask, being less) offers a stamina potion instead.
+	[Fact]
+	public void MissionSelectShowsTheBossesAndAsksForTheStaminaAMissionCosts()
+	{
+		var server = ServerExchangeTests.StartServer();
+		try
+		{
+			FirstScene.Boot(server);
+			MessageCacheData.Clear();
+			JobPlayer.SyncPlayer();
+			// the package index AssetBundlePackageFileLoader reads from p000 (the stand-in's bundles list no assets)
+			AssetLoaderAssetBundle.packageFile = AssetBundleUtility.ReadAssetPackages("m4,monster_l_00,0,0\nm7,monster_l_00,0,0\n");
+			MissionSelectMenu menu = SelectMenu(new GameObject("GUI").transform);
+			var controller = HomeTests.Add<HomeMenuController>("HomeMenuController");
+			UnityPlayer.RunFrames(2);
+			controller.AttachInputDelegate(HomeMenuController.MenuType.MissionSelect, "MissionSelectMenu", "MissionSelectMenu/Panel", true);
+			MessageGetAreaListResponse areas = null;
+			GameObjectUtility.CreateWithComponent<MissionListChecker>(new GameObject("MissionMenu")).OnReceiveResponse += response => areas = response;
+			Assert.True(UnityPlayer.RunUntil(() => areas != null));
+
+			MessageAreaInfo area = areas.Areas[0];
+			area.Missions[1].EventStamina = 1;   // its stamina is 2
+			PlayerDataUtility.PlayerParameter.Stamina = 1;
+			menu.StartCoroutine(menu.Setup(area, DateTimeUtility.LocalTimeAtEnd(area.EventLimit)));
+			HomeMenuObserver.RequestMenu(HomeMenuController.MenuType.MissionSelect);
+			Assert.True(UnityPlayer.RunUntil(() => menu.scrollList.Count == 2));
+			var item = menu.scrollList.GetItem(1).gameObject.GetComponentInChildren<MissionListItem>();
+			UIButton start = item.transform.Find("StartButton").GetComponent<UIButton>();
+			Assert.True(UnityPlayer.RunUntil(() => start.collider.enabled));
+			Texture2D boss = TextureManager.Instance.GetTexture(DataTableUtility.GetMonsterData(7).image);
+			Assert.NotNull(boss);
+			Assert.Same(boss, item.bossImage.renderer.material.mainTexture);
+			Assert.Equal("2", item.needStamina.Text);
+
+			HomeTests.Tap(start);
+			var dialog = GameObject.Find("ModalDialog/ModalDialogS").GetComponent<ModalDialogS>();
+			Assert.True(UnityPlayer.RunUntil(() => dialog.IsOpen));
+			Assert.Equal(StaticMessage.GetMessage("$_MISSION_NONE_STAMINA"), dialog.scrollListObj.transform.Find("TextArea").GetComponent<SpriteText>().Text);
+			FirstScene.Answer(2);
+			Assert.True(UnityPlayer.RunUntil(() => !dialog.IsOpen));
+		}
+		finally
+		{
+			AssetLoaderAssetBundle.packageFile = null;
+			server.Stop();
+		}
+	}
+
 	// Job 15: the area list read as the mission menu reads it (MissionListChecker), a mission and a helper chosen, and
 	// MissionUtils.StartMission: the start request goes out with the team and helper, the answer's rounds and the team
 	// with the helper in its slot are handed to CurrentMissionData, and MissionMain is loaded.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
@@ -37,9 +38,9 @@ public class SummonTests
 	}
 
 	// Home's Gacha button opens SummonMenu with the server stand-in's summons, the first one shown with its prices
-	// and the player's coins of its kind; a tab shows another. A summon with no room for it in the monster box asks
-	// for the shop's list and opens the box-full dialog of the ModalDialog scene with the box-space item's quantity
-	// and price.
+	// and the player's coins of its kind; a tab shows another; the billboard goes round its featured monsters. A
+	// summon with no room for it in the monster box asks for the shop's list and opens the box-full dialog of the
+	// ModalDialog scene with the box-space item's quantity and price; when that list cannot be had, it does not open.
 	[Fact]
 	public void GachaButtonShowsTheSummonsAndAFullBoxOpensTheBoxFullDialog()
 	{
@@ -53,6 +54,8 @@ public class SummonTests
 			UIButton gacha = Button("GachaButton", gui.transform, null, null);
 			SummonMenu menu = Menu(gui.transform);
 			var controller = Add<HomeMenuController>("HomeMenuController");
+			Add<AssetCacheManager>("AssetCacheManager");   // the residents the billboard loads its monsters' images through
+			Add<TextureManager>("TextureManager");
 			UnityPlayer.RunFrames(2);
 			controller.AttachInputDelegate(HomeMenuController.MenuType.Gacha, "GachaButton", "SummonMenu", "SummonMenu/Panel", true);
 
@@ -69,6 +72,20 @@ public class SummonTests
 			Assert.Equal(new[] { "200", "2,000" }, buttons.Select(b => b.value.Text));
 			Assert.Equal("300", menu.availableCoinText.Text);
 
+			// featured monsters: after a tap on the right arrow the billboard goes on round to the first one by itself
+			SummonBillboard billboard = menu.billboard;
+			billboard.Setup(new List<int> { 5014, 7 });
+			Assert.True(UnityPlayer.RunUntil(() => !billboard.IsBusy && billboard.monsterName.Text != ""));
+			string first = billboard.monsterName.Text;
+			billboard.OnRightArrow();
+			var names = new HashSet<string>();
+			for (int frame = 0; frame < 15 * 60; frame++)
+			{
+				UnityPlayer.RunFrames(1);
+				names.Add(billboard.monsterName.Text);
+			}
+			Assert.Contains(first, names);
+
 			// the box holds 3 monsters and has 3: one more does not fit
 			PlayerDataUtility.PlayerParameter.Setup(new MessageGetPlayerStatusResponse(0, 8, 1100, 3, "Player", false, 0, 5, 30));
 			Tap(buttons[0].GetComponentInChildren<UIButton>());
@@ -77,6 +94,18 @@ public class SummonTests
 				&& full.transform.localPosition == MenuVector.modalDialogPos && !full.panel.IsTransitioning));
 			Assert.Equal("+5", full.quantity.Text);
 			Assert.Equal("3", full.price.Text);
+
+			// without the server, in the tutorial (whose error dialog offers Close): Close gives up on the shop's list,
+			// the error dialog does not come back and no second box-full dialog opens
+			ShopManager.Flush();
+			server.Stop();
+			Observer.TutorialStatus.TutorialPlaying = true;
+			Tap(buttons[0].GetComponentInChildren<UIButton>());
+			ModalDialogS error = ModalDialog.Error;
+			Assert.True(UnityPlayer.RunUntil(() => error.IsOpen && !error.panel.IsTransitioning));
+			Tap(error.buttons[2]);
+			Assert.True(UnityPlayer.RunUntil(() => !error.IsOpen));
+			Assert.False(UnityPlayer.RunUntil(() => error.IsOpen || Object.FindObjectsOfType<MonsterBoxFull>().Length > 1, 2));
 		}
 		finally
 		{

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 
@@ -101,6 +103,82 @@ public class MonsterBoxTests
 
 		MonsterMenuCommon.Instance.CancelDrag();
 		Assert.Equal(MenuVector.standbyPos, marker.localPosition);
+	}
+
+	static GameObject[] Slots(string name, Component parent)
+	{
+		return Enumerable.Range(0, 5).Select(i => JobPlayer.Part<Transform>(name + i, parent).gameObject).ToArray();
+	}
+
+	// The evolve menu as its scene holds it: the target slot it drops a monster on, five material slots, a page of
+	// five box slots with their covers, the warnings, the explanation and the evolve button.
+	static MonsterEvolveMenu EvolveMenu()
+	{
+		var menu = HomeTests.Add<MonsterEvolveMenu>("MonsterEvolveMenu");
+		var target = JobPlayer.Part<DDSetEvolveTarget>("ButtonTarget", menu);
+		target.gameObject.AddComponent<BoxCollider>();
+		target.Menu = menu.gameObject;
+		menu.targetPos = target.gameObject;
+		menu.teamPos = Slots("ButtonBG", menu);
+		menu.reservePos = Slots("Button", menu);
+		menu.blackPanel = Slots("BlackPanel", menu);
+		menu.blackOut = Slots("BlackOut", menu);
+		menu.emptyButton = Slots("EmptyButton", menu);
+		menu.questionButton = Slots("QuestionButton", menu);
+		menu.pageButton = new UIButton[0];
+		menu.warningLevel = JobPlayer.Part<UIPanel>("WarningLevel", menu);
+		menu.warningCoin = JobPlayer.Part<UIPanel>("WarningCoin", menu);
+		menu.explainPanel = JobPlayer.Part<UIPanel>("ExplainPanel", menu);
+		menu.synthesisButton = HomeTests.Button("EvolveButton", menu.transform, menu, "OnButton");
+		JobPlayer.Fill(menu);
+		return menu;
+	}
+
+	// Job 11: the evolve menu's monster buttons are off while an evolution is asked; one the server does not answer,
+	// given up with the error dialog's Close (offered in the tutorial), gives them back.
+	[Fact]
+	public void FailedEvolutionEnablesTheMonsterButtonsAgain()
+	{
+		var server = ServerExchangeTests.StartServer();
+		try
+		{
+			FirstScene.Boot(server);
+			JobPlayer.SyncPlayer();
+			// 5007 at its evolution level 40 with its materials at theirs, and the 15,000 gold it costs
+			var box = new List<MessageMonsterInfo>();
+			foreach (int[] m in new[] { new[] { 11, 5007, 40 }, new[] { 12, 1002, 10 }, new[] { 13, 2001, 15 }, new[] { 14, 3028, 20 } })
+				box.Add(new MessageMonsterInfo(m[0], m[1], m[2], 0, 1, 100, 0, 0, 100));
+			PlayerDataUtility.PlayerData.PlayerMyMonster.Create(new MessageGetMonstersResponse(0, box));
+			PlayerDataUtility.PlayerParameter.Setup(new MessageGetResourcesResponse(0, new List<MessageResourceInfo> { new MessageResourceInfo(ConstResourceType.GOLD_COIN, 15000) }));
+			TeamTests.ButtonPool();
+			MonsterEvolveMenu menu = EvolveMenu();
+			UnityPlayer.RunFrames(1);
+			menu.RequestMenuOpen();
+			MonsterIconButton monster = null;
+			Assert.True(UnityPlayer.RunUntil(() => (monster = menu.GetComponentsInChildren<MonsterIconButton>().FirstOrDefault(b => b.MyMonsterInfo.Uid == 11)) != null));
+
+			// 5007 dragged onto the target takes its materials from the box; the evolution then goes unanswered
+			var ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS };
+			monster.button.OnInput(ref ptr);
+			ptr = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.DRAG, hitInfo = new RaycastHit { collider = menu.targetPos.collider } };
+			monster.button.OnInput(ref ptr);
+			ptr.evt = POINTER_INFO.INPUT_EVENT.RELEASE;
+			monster.button.OnInput(ref ptr);
+			server.Stop();
+			Observer.TutorialStatus.TutorialPlaying = true;
+			HomeTests.Tap(menu.synthesisButton);
+			FirstScene.Answer(1);
+			ModalDialogS error = ModalDialog.Error;
+			Assert.True(UnityPlayer.RunUntil(() => error.IsOpen && !error.panel.IsTransitioning));
+			Assert.False(monster.button.controlIsEnabled);
+			HomeTests.Tap(error.buttons[2]);
+			Assert.True(UnityPlayer.RunUntil(() => !error.IsOpen && !ServerConnection.IsBusy));
+			Assert.True(monster.button.controlIsEnabled);
+		}
+		finally
+		{
+			server.Stop();
+		}
 	}
 }
 

@@ -8,7 +8,7 @@ using Xunit;
 
 public class LauncherTests
 {
-	// Job 2: the start through the Launcher's own first scene and scene builders, against the server stand-in: a
+	// The start through the Launcher's own first scene and scene builders, against the server stand-in: a
 	// player saved on this device taps the title, the service and login answers are handled and Home is loaded.
 	// Home opens its first menu, the news: the login bonus is shown until its OK, then the server's news fill the list,
 	// and the ranking event's page opens in the event web view.

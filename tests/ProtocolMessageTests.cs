@@ -6,7 +6,7 @@ using Xunit;
 
 public class ProtocolMessageTests
 {
-	// Job 4: a message goes out as ToObject -> NewJSON.JsonEncode and comes back as JsonDecode -> FromObject.
+	// A message goes out as ToObject -> NewJSON.JsonEncode and comes back as JsonDecode -> FromObject.
 	[Fact]
 	public void MessagesKeepTheirFieldsThroughJson()
 	{

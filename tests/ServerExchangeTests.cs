@@ -35,7 +35,7 @@ public class ServerExchangeTests
 		return observer;
 	}
 
-	// Job 3: one batch through ServerConnection (framing, xor, deflate, session headers), each answer to its callback.
+	// One batch through ServerConnection (framing, xor, deflate, session headers), each answer to its callback.
 	[Fact]
 	public void BatchReachesEachCallbackWithItsResponse()
 	{
@@ -62,7 +62,7 @@ public class ServerExchangeTests
 		}
 	}
 
-	// Job 3, error path: the send fails (the proxy is a closed port on 127.0.0.1), so the error dialog opens with
+	// Error path: the send fails (the proxy is a closed port on 127.0.0.1), so the error dialog opens with
 	// -1011's text. In the tutorial it offers Retry and Close: Retry sends again (and fails again, the dialog comes
 	// back); Close gives the waiting callback the result -1000 and ends the exchange.
 	[Fact]

@@ -3,7 +3,7 @@ using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 
-// Job 23: ads, rating and promotions through the game's own observers (UniRateObserver, ApplifierObserver under
+// Ads, rating and promotions through the game's own observers (UniRateObserver, ApplifierObserver under
 // Observer, PlayHavenObserver) on the vendor stand-ins, none of which has anything to show here.
 public class AdsTests
 {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Job 21 (data migration): a player takes over the game data of another device through DataMigrationMenu.
+// Data migration: a player takes over the game data of another device through DataMigrationMenu.
 public class DataMigrationTests
 {
 	static T Add<T>(string name, Component parent) where T : Component { return HomeTests.Add<T>(name, parent.transform); }

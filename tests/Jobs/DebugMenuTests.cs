@@ -4,10 +4,10 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 24: the debug menu the game ships for its testers.
+// The debug menu the game ships for its testers.
 public class DebugMenuTests
 {
-	// Job 24: the debug menu opened by its button shows the player's ids and, while the tutorial is not done, the
+	// The debug menu opened by its button shows the player's ids and, while the tutorial is not done, the
 	// skip-tutorial button (not the daily-bonus one); its add-monster button sends the typed monster to the server
 	// stand-in as a debug request, says so, and reloads the player's monster box from the server's answer.
 	[Fact]

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 14: the friend menu's list from the server, and the friend search's check of what the player typed.
+// The friend menu's list from the server, and the friend search's check of what the player typed.
 public class FriendTests
 {
 	// The friend list item prefab: a FriendButton with its state icons and buttons, name, rank and last login.
@@ -29,7 +29,7 @@ public class FriendTests
 		return item;
 	}
 
-	// Job 14: the friend menu opened asks the server stand-in for the list and shows each friend with the buttons
+	// The friend menu opened asks the server stand-in for the list and shows each friend with the buttons
 	// of its state (accepted: delete and greeting, greeting only where the friend takes one); the greet-all button
 	// is on because one friend takes a greeting.
 	[Fact]
@@ -66,7 +66,7 @@ public class FriendTests
 		}
 	}
 
-	// Issue 8's harmless mistake: a search with nothing typed is not sent; the small dialog says the ID is invalid.
+	// A harmless mistake: a search with nothing typed is not sent; the small dialog says the ID is invalid.
 	[Fact]
 	public void SearchWithNothingTypedIsNotSent()
 	{

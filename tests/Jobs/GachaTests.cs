@@ -77,7 +77,7 @@ public class GachaTests
 		return menu;
 	}
 
-	// Job 12: the gacha menu opens with the server's lists (the magical gacha, the premium and friendship gachas), and
+	// The gacha menu opens with the server's lists (the magical gacha, the premium and friendship gachas), and
 	// opens again from the cache when only the gacha list is cached (as GachaPanelMenu caches it), without the magical one.
 	[Fact]
 	public void MenuOpensFromTheCachedGachaListWithoutTheMagicalList()
@@ -109,7 +109,7 @@ public class GachaTests
 		}
 	}
 
-	// Job 12 (issue 8: a gacha roll response read into the menu's data): the miracle gacha opened from the server
+	// A gacha roll response read into the menu's data: the miracle gacha opened from the server
 	// stand-in's list, its roll button and confirmation; the roll's answer starts the demo and each monster rolled is
 	// counted off the gacha's stock, except one of unlimited stock (-1).
 	[Fact]
@@ -142,7 +142,7 @@ public class GachaTests
 		}
 	}
 
-	// Job 12: a roll the player can't pay for (rainbow coins short of the price) is not asked for; the panel offers the
+	// A roll the player can't pay for (rainbow coins short of the price) is not asked for; the panel offers the
 	// shop instead, and declining leaves the gacha ready to roll.
 	[Fact]
 	public void RollShortOfCoinsOffersTheShopInstead()

@@ -53,7 +53,7 @@ public class MissionTests
 		return menu;
 	}
 
-	// Job 15: the mission select of a normal area, as the mission menu opens it: the missions' boss images are loaded
+	// The mission select of a normal area, as the mission menu opens it: the missions' boss images are loaded
 	// through TextureManager from their package and shown. Starting a mission that costs more stamina than the player
 	// has (its event cost, which a normal area does not ask, being less) offers a stamina potion instead.
 	[Fact]
@@ -103,7 +103,7 @@ public class MissionTests
 		}
 	}
 
-	// Job 15: the area list read as the mission menu reads it (MissionListChecker), a mission and a helper chosen, and
+	// The area list read as the mission menu reads it (MissionListChecker), a mission and a helper chosen, and
 	// MissionUtils.StartMission: the start request goes out with the team and helper, the answer's rounds and the team
 	// with the helper in its slot are handed to CurrentMissionData, and MissionMain is loaded.
 	[Fact]

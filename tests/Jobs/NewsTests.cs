@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 8: what the Home's information menu reads from the server: the login bonus, the news and the ticker.
+// What the Home's information menu reads from the server: the login bonus, the news and the ticker.
 public class NewsTests
 {
-	// Job 8: the daily login bonus as the information menu starts it (a LoginBonusReader under the menu): the server
+	// The daily login bonus as the information menu starts it (a LoginBonusReader under the menu): the server
 	// stand-in's bonus presents are shown in the daily bonus dialog over the slots of the next days; its OK closes it,
 	// the reader tells the menu it is done and goes. Then a news banner tapped asks the server for that news and shows
 	// its title and body in the news dialog until its OK.

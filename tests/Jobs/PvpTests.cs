@@ -5,7 +5,7 @@ using Xunit;
 
 public class PvpTests
 {
-	// Job 18 (PvP mode): the opponents come from the server stand-in through PlayerPvpInfo (kept until flushed), the
+	// PvP mode: the opponents come from the server stand-in through PlayerPvpInfo (kept until flushed), the
 	// one chosen is selected as the PvP area's mission, and the mission started with a helper is a PvP mission
 	// (MissionPvpInfo, the kind MissionMain gives the PvP controller).
 	[Fact]

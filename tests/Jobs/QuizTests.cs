@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 19 (quiz, lessons and help): the quiz menu and its dialog.
+// Quiz, lessons and help: the quiz menu and its dialog.
 public class QuizTests
 {
 	// The quiz menu of the Quiz scene with its category button and detail prefabs and the quiz dialog prefab.
@@ -51,7 +51,7 @@ public class QuizTests
 		return ((Component)menu.scrollList.GetItem(index)).GetComponentInChildren<QuizCategoryButton>();
 	}
 
-	// Job 19: the quiz list from the server stand-in shows its categories (one with no quiz left is cleared);
+	// The quiz list from the server stand-in shows its categories (one with no quiz left is cleared);
 	// a category's quizzes are answered in the dialog (a wrong answer shows why and asks the same question again),
 	// the count answered goes to the server, and the category is then shown cleared.
 	[Fact]

@@ -85,7 +85,7 @@ public class RaidTests
 		root.SetActive(true);
 	}
 
-	// Job 18 (raid): the raid menu shows the raid of the server stand-in's list; its attack button, a helper chosen in
+	// Raid: the raid menu shows the raid of the server stand-in's list; its attack button, a helper chosen in
 	// the friend select menu and the team select menu's start ask for the raid's detail and start it in MissionMain,
 	// whose raid controller brings the raid boss's round to play.
 	[Fact]

@@ -19,7 +19,7 @@ public class ResultTests
 		return menu;
 	}
 
-	// Job 17: a cleared mission's result screen sends the finish with what the battle won and shows the answer of
+	// A cleared mission's result screen sends the finish with what the battle won and shows the answer of
 	// the server stand-in: the coins got (a new record), the clear time, and the experience bar moved from the
 	// player's experience before the mission (30 into rank 8) to the one the server holds after it (130 of 287).
 	[Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 21: SNS posting.
+// SNS posting.
 public class SnsPostTests
 {
 	// A result to share (as the gacha and news callers open it) shows the post window in the news dialog; posting to

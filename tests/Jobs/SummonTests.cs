@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// Job 12: the summon menu, as Home's Gacha button opens it.
+// The summon menu, as Home's Gacha button opens it.
 public class SummonTests
 {
 	// The SummonMenu scene's menu under Home's GUI: its panel, the summon buttons and tabs it copies from their

@@ -21,7 +21,7 @@ public class TeamTests
 		return common;
 	}
 
-	// Job 10: the team laid out in the team menu (the leader moved to 1002) is sent with set_formation when the menu
+	// The team laid out in the team menu (the leader moved to 1002) is sent with set_formation when the menu
 	// closes, and the formation the server answers with is the one cached in MessageCacheData.MyFormation.
 	[Fact]
 	public void ClosingTheTeamMenuCachesTheFormationSet()

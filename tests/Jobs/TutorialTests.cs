@@ -3,7 +3,7 @@ using Dorbetor.PELRILIO.DragonFever.Client;
 using UnityEngine;
 using Xunit;
 
-// Job 20: the tutorial as the game runs it: its steps kept by the server and TutorialStatus, TutorialLoadLevel
+// The tutorial as the game runs it: its steps kept by the server and TutorialStatus, TutorialLoadLevel
 // continuing at a step in its scene, and a tutorial sequence moved on by the tutorial's button.
 public class TutorialTests
 {

@@ -7,7 +7,7 @@ using Xunit;
 
 public class MonsterBoxTests
 {
-	// Job 9: the box sorted by level puts the highest level first; equal levels go by rarity, then the newest.
+	// The box sorted by level puts the highest level first; equal levels go by rarity, then the newest.
 	[Fact]
 	public void LevelOrderPutsHighestLevelFirstThenRarity()
 	{
@@ -23,7 +23,7 @@ public class MonsterBoxTests
 		Assert.Equal(new long[] { 2, 3, 1 }, list.ConvertAll(m => m.Uid).ToArray());
 	}
 
-	// Job 9: favourites outlive a restart, but those of monsters no longer in the box are dropped on saving.
+	// Favourites outlive a restart, but those of monsters no longer in the box are dropped on saving.
 	[Fact]
 	public void FavouritesAreSavedForMonstersStillInTheBox()
 	{
@@ -43,7 +43,7 @@ public class MonsterBoxTests
 		Assert.False(MonsterFavoriteUtility.Contains(1));
 	}
 
-	// Job 10: the ten teams are written and read back; a damaged file gives no teams rather than wrong ones.
+	// The ten teams are written and read back; a damaged file gives no teams rather than wrong ones.
 	[Fact]
 	public void TeamsAreSavedAndADamagedFileIsIgnored()
 	{
@@ -63,7 +63,7 @@ public class MonsterBoxTests
 		Assert.Null(MonsterTeamCollection.Load(path));
 	}
 
-	// Job 11: the synthesis preview adds each material's experience and costs 70 gold a target level plus 100 a material.
+	// The synthesis preview adds each material's experience and costs 70 gold a target level plus 100 a material.
 	[Fact]
 	public void SynthesisPreviewSumsMaterialsAndPricesByLevel()
 	{
@@ -80,7 +80,7 @@ public class MonsterBoxTests
 		Assert.Equal(0, box.PreviewGoldCoin(1, new List<long>()));
 	}
 
-	// Job 11: a monster dragged over the evolve target moves the drop marker there; a drag cancelled over it (as the
+	// A monster dragged over the evolve target moves the drop marker there; a drag cancelled over it (as the
 	// evolve menu cancels one when it closes) puts the marker back on standby.
 	[Fact]
 	public void CancelledDragOverTheEvolveTargetPutsTheMarkerBack()
@@ -134,7 +134,7 @@ public class MonsterBoxTests
 		return menu;
 	}
 
-	// Job 11: the evolve menu's monster buttons are off while an evolution is asked; one the server does not answer,
+	// The evolve menu's monster buttons are off while an evolution is asked; one the server does not answer,
 	// given up with the error dialog's Close (offered in the tutorial), gives them back.
 	[Fact]
 	public void FailedEvolutionEnablesTheMonsterButtonsAgain()
@@ -184,7 +184,7 @@ public class MonsterBoxTests
 
 public class PvpTeamTests
 {
-	// Job 10 (PvP team): a monster in the PvP team counts as a team member in the box, and keeps its place when it evolves.
+	// PvP team: a monster in the PvP team counts as a team member in the box, and keeps its place when it evolves.
 	[Fact]
 	public void PvpTeamMemberIsKeptThroughEvolution()
 	{

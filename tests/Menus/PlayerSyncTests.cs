@@ -3,7 +3,7 @@ using Xunit;
 
 public class PlayerSyncTests
 {
-	// Job 6: one batch of status requests to the server stand-in fills the player's parameters: rank, stamina, guts and coins.
+	// One batch of status requests to the server stand-in fills the player's parameters: rank, stamina, guts and coins.
 	[Fact]
 	public void AllStatusFillsThePlayerFromTheServer()
 	{

@@ -60,7 +60,7 @@ public class VendorTests
 		return shop;
 	}
 
-	// Job 13: the shop lists the store's coin packs; buying one asks the store, which answers that nothing was paid:
+	// The shop lists the store's coin packs; buying one asks the store, which answers that nothing was paid:
 	// the billing error is shown, the shop takes taps again, no purchase is committed to the server and none is kept to retry.
 	[Fact]
 	public void RainbowCoinPurchaseEndsUnpaidAndSendsNoBuyRequest()
@@ -105,7 +105,7 @@ public class VendorTests
 		return (List<ServerConnection.RequestParameters>)typeof(ServerConnection).GetField(list, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 	}
 
-	// Job 22: a clean battle reports nothing; the team's HP written past its maximum behind the auditor's back (as a
+	// A clean battle reports nothing; the team's HP written past its maximum behind the auditor's back (as a
 	// memory editor would) is reported at the battle's end as OVER_HP in a get_options request.
 	[Fact]
 	public void HpRaisedBehindTheAuditorsBackIsReportedAsOverHp()

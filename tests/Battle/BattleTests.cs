@@ -93,6 +93,31 @@ public class BattleTests
 		}
 	}
 
+	// Skill 215 (not in the shipped master data, so built as the debug menu builds a skill) turns its owner to the
+	// attribute that beats the locked-on enemy, until an enemy's attribute skill starts with that enemy's attack.
+	[Fact]
+	public void AnEnemysAttributeSkillEndsASingleTargetAttributeChange()
+	{
+		var server = Battle.Begin(Battle.Rounds(new[] { Battle.Enemy(Tree, 1000) }), Water, Fire);
+		try
+		{
+			EnemyPanel2D enemy = MissionGlobal.Stage.GUI2D.EnemyPanels.Single();
+			MissionGlobal.EnemySkill.RegistEnemySkill(EnemySkillId.AllTree, 0, 0, "skill", "desc", enemy, MissionGlobal.Mission.CurrentRoundId);
+			MonsterInfo water = MissionGlobal.Stage.GUI2D.GetMonsterPanel(0).GetMonsterInfo();
+			var skill = new DummyMonsterSkillInfo(215, 60f, 0, 1, 0, 0);
+			skill.SetOwner(water);
+			MissionGlobal.Skill.StartSkill(skill);
+			Assert.True(UnityPlayer.RunUntil(() => AttackLogic.GetAttributeAfterSkills(water) == MonsterDefines.Attribute.A_FIRE));
+
+			MissionMessageProxy.SendToEnemy(MissionMessage.OnAttackStart, null, enemy);
+			Assert.Equal(0, MissionGlobal.Skill.AttributeParam.ChangeAttribute(water));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
 	[Fact]
 	public void SpecialRulesFromTheFactoryTouchOnlyTheirTargetsAndOnlyWhenTheirConditionHolds()
 	{

@@ -53,6 +53,54 @@ public class MissionTests
 		return menu;
 	}
 
+	// The mission menu as its scene holds it (inactive while its parts are set): its panels and lists, the tab buttons
+	// (the party tab wired to OnPartyButton), the item pool and the prefabs it pools (area, emergency and PvP items).
+	static MissionMenu Menu()
+	{
+		GameObject ListItem<T>(string name) where T : BaseMissionListItem
+		{
+			GameObject prefab = JobPlayer.Prefab(name);
+			prefab.AddComponent<UIListItemContainer>();
+			var item = JobPlayer.Part<T>("Panel", prefab.transform);
+			item.stageBanner = AtlasSprite("StageBanner", item);
+			item.bossBackground = JobPlayer.Part<MeshRenderer>("BossBackground", item).gameObject.AddComponent<SimpleSprite>();
+			item.bossImage = JobPlayer.Part<MeshRenderer>("BossImage", item).gameObject.AddComponent<SimpleSprite>();
+			item.imageButton = JobPlayer.Part<UIButton3D>("ImageButton", item);
+			JobPlayer.Fill(item);
+			return prefab;
+		}
+		GameObject emergency = JobPlayer.Prefab("EmergencyListItem");
+		JobPlayer.Part<MissionEmergencyListItem>("Panel", emergency.transform);
+
+		var root = new GameObject("MissionMenu");
+		root.SetActive(false);
+		var menu = root.AddComponent<MissionMenu>();
+		menu.panel = JobPlayer.Part<UIPanel>("Panel", menu);
+		menu.normalPanel = JobPlayer.Part<UIPanel>("NormalPanel", menu);
+		menu.specialPanel = JobPlayer.Part<UIPanel>("SpecialPanel", menu);
+		menu.partyPanel = JobPlayer.Part<UIPanel>("PartyPanel", menu);
+		menu.pvpPanel = JobPlayer.Part<UIPanel>("PvpPanel", menu);
+		menu.normalAreaList = JobPlayer.Part<UIScrollList>("NormalAreaList", menu.normalPanel);
+		menu.specialAreaList = JobPlayer.Part<UIScrollList>("SpecialAreaList", menu.specialPanel);
+		menu.partyMissionList = JobPlayer.Part<UIScrollList>("PartyMissionList", menu.partyPanel);
+		menu.pvpMissionList = JobPlayer.Part<UIScrollList>("PvpMissionList", menu.pvpPanel);
+		menu.buttonMission = Parts<UIStateToggleBtn3D>("MissionButton", menu.panel, 4);
+		menu.buttonMission[2].scriptWithMethodToInvoke = menu;
+		menu.buttonMission[2].methodToInvoke = "OnPartyButton";
+		menu.buttonMissionImage = new SimpleAtlasSprite[4];
+		for (int i = 0; i < 4; i++) menu.buttonMissionImage[i] = AtlasSprite("MissionButtonImage" + i, menu.panel);
+		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
+		menu.buttonNext = JobPlayer.Part<UIButton3D>("NextButton", menu.panel);
+		menu.buttonPrev = JobPlayer.Part<UIButton3D>("PrevButton", menu.panel);
+		menu.listItemPoolList = JobPlayer.Part<Transform>("ListItemPool", menu).gameObject;
+		menu.areaListItem = ListItem<AreaListItem>("AreaListItem");
+		menu.emergencyAreaPrefab = emergency;
+		menu.pvpMissionListItemPrefab = ListItem<PvpMissionListItem>("PvpMissionListItem");
+		JobPlayer.Fill(menu);
+		root.SetActive(true);
+		return menu;
+	}
+
 	// The mission select of a normal area, as the mission menu opens it: the missions' boss images are loaded
 	// through TextureManager from their package and shown. Starting a mission that costs more stamina than the player
 	// has (its event cost, which a normal area does not ask, being less) offers a stamina potion instead.
@@ -142,6 +190,39 @@ public class MissionTests
 			Assert.Equal(7, helperMonster.Id);
 			Assert.Equal(4, helperMonster.BattlePos);
 			Assert.Same(helper, MessageCacheData.Helper);
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	// The mission menu opened on an area list whose flags say a party mission is on: the party tab tapped, the
+	// party panel's three entries (local, friends, world) are set up and the menu is no longer busy.
+	[Fact]
+	public void PartyTabShowsThePartyMissionEntries()
+	{
+		var server = JobPlayer.Start();
+		try
+		{
+			MessageCacheData.Clear();
+			JobPlayer.SyncPlayer();
+			MessageCacheData.IsPlayPartyMission = false;   // left on by a party mission played before
+			HomeTests.Add<AssetCacheManager>("AssetCacheManager");
+			HomeTests.Add<TextureManager>("TextureManager");
+			MissionMenu menu = Menu();
+			MessageGetAreaListResponse areas = null;
+			GameObjectUtility.CreateWithComponent<MissionListChecker>(new GameObject("Checker")).OnReceiveResponse += response => areas = response;
+			Assert.True(UnityPlayer.RunUntil(() => areas != null));
+			areas.Flags |= 1 << ConstMission.BIT_PARTY_OPEN;
+			MessageCacheData.Add(MessageCacheData.Key.Mission, areas, 2.0);   // the list the menu read when it last opened
+			menu.RequestMenuOpen();
+			UnityPlayer.RunFrames(1);
+
+			HomeTests.Tap(menu.buttonMission[2]);
+			Assert.True(UnityPlayer.RunUntil(() => !MissionMenu.IsBusy && menu.partyMissionList.Count == 3));
+			var local = ((Component)menu.partyMissionList.GetItem(0)).GetComponentInChildren<AreaListItem>();
+			Assert.Equal(StaticMessage.GetMessage("$_PARTYMISSION_BANNER_LOCAL"), local.areaTitle.Text);
 		}
 		finally
 		{

@@ -10,7 +10,7 @@ public class BattleTests
 {
 	const int Fire = 1001, Water = 1002, Tree = 2001, FlareBooster = 3015;   // shipped master data: attributes 1, 2, 3; 3015's skill is 129 (fire boost)
 
-	// Job 16: MissionMain's ProcStart creates the normal mission's controller, whose states bring round 1 to play. Coins
+	// MissionMain's ProcStart creates the normal mission's controller, whose states bring round 1 to play. Coins
 	// that reach the leader's attack area count down its turns until it attacks and the enemy's HP falls; with the
 	// round's enemies beaten the controller moves to round 2, and with the last round cleared the mission ends
 	// accomplished and the result scene is loaded.

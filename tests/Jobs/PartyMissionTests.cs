@@ -62,7 +62,7 @@ public class PartyMissionTests
 		return menu;
 	}
 
-	// Job 18 (party mission): the party mission menu opens on the server stand-in's event; a room joined (as a room of
+	// Party mission: the party mission menu opens on the server stand-in's event; a room joined (as a room of
 	// the room list does: the list itself is asked with the device's location, which this machine does not give) is
 	// started, so the floor's map comes in with its tiles; a tile, a helper chosen in the menu's helper list and the
 	// team select menu's start ask for the tile's detail and start it in MissionMain, whose first round is in play.

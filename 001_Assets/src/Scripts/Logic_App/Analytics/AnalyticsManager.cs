@@ -902,11 +902,11 @@ public class AnalyticsManager : MonoBehaviour
         }
         else if (MessageCacheData.SelectedArea != null)
         {
-            if (MessageCacheData.SelectedArea.AreaType == 1)
+            if (MessageCacheData.SelectedArea.AreaType == ConstMission.TYPE_NORMAL)
             {
                 missionType = "NORMAL";
             }
-            else if (MessageCacheData.SelectedArea.AreaType == 2)
+            else if (MessageCacheData.SelectedArea.AreaType == ConstMission.TYPE_SPECIAL)
             {
                 missionType = "SPECIAL";
             }

@@ -32,6 +32,15 @@ public class ShopManager
             int waitingFor = 2;
             MessageGetShopItemListResponse shopResponse = null;
             MessageGetScChargeListResponse scResponse = null;
+            System.Action answered = delegate() {
+                waitingFor --;
+                if(waitingFor <= 0 && listener != null){
+                    if(shopResponse.Result == ResultCode.SUCCESS && scResponse.Result == ResultCode.SUCCESS)
+                        WithShopData(listener);
+                    else
+                        listener(shopResponse, scResponse);
+                }
+            };
             NetworkManager.Controller.AddRequest(new MessageGetShopItemListRequest(), delegate(BaseMessage _response) {
                 MessageGetShopItemListResponse response = _response as MessageGetShopItemListResponse;
                 shopResponse = response;
@@ -39,13 +48,7 @@ public class ShopManager
                     MessageCacheData.Add(MessageCacheData.Key.Shop, response);
                     MessageCacheData.ShopListItems = response;
                 }
-                waitingFor --;
-                if(waitingFor <= 0 && listener != null){
-                    if(shopResponse.Result == ResultCode.SUCCESS && scResponse.Result == ResultCode.SUCCESS)
-                        WithShopData(listener);
-                    else
-                        listener(shopResponse, scResponse);
-                }
+                answered();
             });
             NetworkManager.Controller.AddRequest(new MessageGetScChargeListRequest(), delegate(BaseMessage _response) {
                 MessageGetScChargeListResponse response = _response as MessageGetScChargeListResponse;
@@ -53,13 +56,7 @@ public class ShopManager
                 if(response.Result == ResultCode.SUCCESS){
                     MessageCacheData.Add(MessageCacheData.Key.ScCharge, response);
                 }
-                waitingFor --;
-                if(waitingFor <= 0 && listener != null){
-                    if(shopResponse.Result == ResultCode.SUCCESS && scResponse.Result == ResultCode.SUCCESS)
-                        WithShopData(listener);
-                    else
-                        listener(shopResponse, scResponse);
-                }
+                answered();
             });
             if(postRequest)
                 NetworkManager.Controller.PostRequest();

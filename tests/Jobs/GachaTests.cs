@@ -26,9 +26,7 @@ public class GachaTests
 		GameObject item = JobPlayer.Prefab("GachaPanelMiracle");
 		item.AddComponent<UIListItemContainer>();
 		var panel = JobPlayer.Part<GachaPanelMiracle>("Panel", item.transform);
-		panel.monsterPanelPrefab = JobPlayer.Prefab("MonsterPanel");
-		panel.monsterPanelPrefab.AddComponent<TutorialMonsterImage>();
-		panel.monsterPanelPrefab.AddComponent<Animation>();
+		panel.monsterPanelPrefab = MonsterPanel();
 		JobPlayer.Fill(panel);
 		var roll = JobPlayer.Part<UIButton>("LargeButton", panel);
 		roll.gameObject.AddComponent<BoxCollider>();
@@ -41,14 +39,13 @@ public class GachaTests
 		return menu;
 	}
 
-	// A list item prefab of the gacha menu: the container and, on a child, the panel the menu sets up, its parts filled.
-	static UIListItemContainer Item<T>(string name, System.Action<T> parts = null) where T : Component
+	// The pickup monster panel a gacha panel shows its featured monsters on.
+	static GameObject MonsterPanel()
 	{
-		var item = JobPlayer.Prefab(name).AddComponent<UIListItemContainer>();
-		var panel = JobPlayer.Part<T>("Panel", item);
-		parts?.Invoke(panel);
-		JobPlayer.Fill(panel);
-		return item;
+		GameObject monsterPanel = JobPlayer.Prefab("MonsterPanel");
+		monsterPanel.AddComponent<TutorialMonsterImage>();
+		monsterPanel.AddComponent<Animation>();
+		return monsterPanel;
 	}
 
 	// The normal gacha menu with its panel prefabs (magical, the rainbow-coin gachas with their pickup monster panels,
@@ -63,16 +60,12 @@ public class GachaTests
 		menu.panel = JobPlayer.Part<UIPanel>("Panel", menu);
 		menu.scrollList = JobPlayer.Part<UIScrollList>("ScrollList", menu.panel);
 		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
-		menu.gachaPanelMagicalPrefab = Item<GachaPanelMagical>("GachaPanelMagical");
-		menu.gachaPanelPrefab = Item<GachaPanel>("GachaPanel", panel => {
-			panel.monsterPanelPrefab = JobPlayer.Prefab("MonsterPanel");
-			panel.monsterPanelPrefab.AddComponent<TutorialMonsterImage>();
-			panel.monsterPanelPrefab.AddComponent<Animation>();
-		});
-		menu.gachaPanelNormalPrefab = Item<GachaPanelNormal>("GachaPanelNormal");
-		menu.gachaInformationPrefab = Item<Transform>("GachaInformation");
-		menu.rareInfoPrefab = Item<GachaRareInfo>("GachaRareInfo");
-		menu.guideImagePrefab = Item<Transform>("GuideImage").gameObject;
+		menu.gachaPanelMagicalPrefab = JobPlayer.ListItem<GachaPanelMagical>("GachaPanelMagical");
+		menu.gachaPanelPrefab = JobPlayer.ListItem<GachaPanel>("GachaPanel", panel => panel.monsterPanelPrefab = MonsterPanel());
+		menu.gachaPanelNormalPrefab = JobPlayer.ListItem<GachaPanelNormal>("GachaPanelNormal");
+		menu.gachaInformationPrefab = JobPlayer.ListItem<Transform>("GachaInformation");
+		menu.rareInfoPrefab = JobPlayer.ListItem<GachaRareInfo>("GachaRareInfo");
+		menu.guideImagePrefab = JobPlayer.ListItem<Transform>("GuideImage").gameObject;
 		root.SetActive(true);
 		return menu;
 	}

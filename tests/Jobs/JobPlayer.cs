@@ -57,6 +57,32 @@ static class JobPlayer
 		return sprite;
 	}
 
+	/// <summary>An atlas sprite with no states, as the scenes' plain atlas sprites are.</summary>
+	public static SimpleAtlasSprite AtlasSprite(string name, Component parent)
+	{
+		var sprite = Part<SimpleAtlasSprite>(name, parent);
+		sprite.states = new SimpleAtlasSprite.TextureAtlas[0];
+		return sprite;
+	}
+
+	/// <summary>Parts of one kind named name0, name1 …, as a scene's rows of slots are.</summary>
+	public static T[] Parts<T>(string name, Component parent, int count) where T : Component
+	{
+		var parts = new T[count];
+		for (int i = 0; i < count; i++) parts[i] = Part<T>(name + i, parent);
+		return parts;
+	}
+
+	/// <summary>A list item prefab: the container and, on a child, the item the list sets up, its parts filled.</summary>
+	public static UIListItemContainer ListItem<T>(string name, System.Action<T> parts = null) where T : Component
+	{
+		var item = Prefab(name).AddComponent<UIListItemContainer>();
+		var panel = Part<T>("Panel", item);
+		parts?.Invoke(panel);
+		Fill(panel);
+		return item;
+	}
+
 	/// <summary>An object to be copied with Instantiate, as a prefab is: it never wakes itself, its copies do.</summary>
 	public static GameObject Prefab(string name)
 	{

@@ -2,21 +2,16 @@ using Dorbetor.PELRILIO.DragonFever.Client;
 using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
+using static JobPlayer;
 
 public class MissionTests
 {
-	static SimpleAtlasSprite AtlasSprite(string name, Component parent)
+	// The stage banner and the boss image and background every mission list item shows.
+	static void Boss(BaseMissionListItem item)
 	{
-		var sprite = JobPlayer.Part<SimpleAtlasSprite>(name, parent);
-		sprite.states = new SimpleAtlasSprite.TextureAtlas[0];
-		return sprite;
-	}
-
-	static T[] Parts<T>(string name, Component parent, int count) where T : Component
-	{
-		var parts = new T[count];
-		for (int i = 0; i < count; i++) parts[i] = JobPlayer.Part<T>(name + i, parent);
-		return parts;
+		item.stageBanner = AtlasSprite("StageBanner", item);
+		item.bossBackground = Part<MeshRenderer>("BossBackground", item).gameObject.AddComponent<SimpleSprite>();
+		item.bossImage = Part<MeshRenderer>("BossImage", item).gameObject.AddComponent<SimpleSprite>();
 	}
 
 	// The MissionSelectMenu scene's menu under Home's GUI: its panel and list, and the list item prefab (the mission's
@@ -25,19 +20,15 @@ public class MissionTests
 	{
 		HomeTests.Add<AssetCacheManager>("AssetCacheManager");
 		HomeTests.Add<TextureManager>("TextureManager");
-		GameObject prefab = JobPlayer.Prefab("MissionListItem");
-		prefab.AddComponent<UIListItemContainer>();
-		var item = JobPlayer.Part<MissionListItem>("Panel", prefab.transform);
-		item.jewelImage = new SimpleAtlasSprite[4];
-		for (int i = 0; i < 4; i++) item.jewelImage[i] = AtlasSprite("Jewel" + i, item);
-		item.monsterImage = Parts<SimpleSprite>("MonsterImage", item, 5);
-		item.monsterSkillName = Parts<SpriteText>("MonsterSkillName", item, 5);
-		item.monsterText = Parts<SpriteText>("MonsterText", item, 5);
-		item.stageBanner = AtlasSprite("StageBanner", item);
-		item.bossBackground = JobPlayer.Part<MeshRenderer>("BossBackground", item).gameObject.AddComponent<SimpleSprite>();
-		item.bossImage = JobPlayer.Part<MeshRenderer>("BossImage", item).gameObject.AddComponent<SimpleSprite>();
-		item.buttonCollider = new[] { HomeTests.Button("StartButton", item.transform, item, "OnStartButton").collider as BoxCollider };
-		JobPlayer.Fill(item);
+		var prefab = ListItem<MissionListItem>("MissionListItem", item => {
+			item.jewelImage = new SimpleAtlasSprite[4];
+			for (int i = 0; i < 4; i++) item.jewelImage[i] = AtlasSprite("Jewel" + i, item);
+			item.monsterImage = Parts<SimpleSprite>("MonsterImage", item, 5);
+			item.monsterSkillName = Parts<SpriteText>("MonsterSkillName", item, 5);
+			item.monsterText = Parts<SpriteText>("MonsterText", item, 5);
+			Boss(item);
+			item.buttonCollider = new[] { HomeTests.Button("StartButton", item.transform, item, "OnStartButton").collider as BoxCollider };
+		});
 
 		var root = new GameObject("MissionSelectMenu");
 		root.SetActive(false);
@@ -47,7 +38,7 @@ public class MissionTests
 		menu.scrollList = JobPlayer.Part<UIScrollList>("ScrollList", menu.panel);
 		menu.scrollBar = HomeTests.ScrollBar(menu.transform);
 		menu.banner = AtlasSprite("Banner", menu.panel);
-		menu.listItemPrefab = prefab;
+		menu.listItemPrefab = prefab.gameObject;
 		JobPlayer.Fill(menu);
 		root.SetActive(true);
 		return menu;
@@ -57,17 +48,12 @@ public class MissionTests
 	// (the party tab wired to OnPartyButton), the item pool and the prefabs it pools (area, emergency and PvP items).
 	static MissionMenu Menu()
 	{
-		GameObject ListItem<T>(string name) where T : BaseMissionListItem
+		GameObject BossItem<T>(string name) where T : BaseMissionListItem
 		{
-			GameObject prefab = JobPlayer.Prefab(name);
-			prefab.AddComponent<UIListItemContainer>();
-			var item = JobPlayer.Part<T>("Panel", prefab.transform);
-			item.stageBanner = AtlasSprite("StageBanner", item);
-			item.bossBackground = JobPlayer.Part<MeshRenderer>("BossBackground", item).gameObject.AddComponent<SimpleSprite>();
-			item.bossImage = JobPlayer.Part<MeshRenderer>("BossImage", item).gameObject.AddComponent<SimpleSprite>();
-			item.imageButton = JobPlayer.Part<UIButton3D>("ImageButton", item);
-			JobPlayer.Fill(item);
-			return prefab;
+			return ListItem<T>(name, item => {
+				Boss(item);
+				item.imageButton = Part<UIButton3D>("ImageButton", item);
+			}).gameObject;
 		}
 		GameObject emergency = JobPlayer.Prefab("EmergencyListItem");
 		JobPlayer.Part<MissionEmergencyListItem>("Panel", emergency.transform);
@@ -93,9 +79,9 @@ public class MissionTests
 		menu.buttonNext = JobPlayer.Part<UIButton3D>("NextButton", menu.panel);
 		menu.buttonPrev = JobPlayer.Part<UIButton3D>("PrevButton", menu.panel);
 		menu.listItemPoolList = JobPlayer.Part<Transform>("ListItemPool", menu).gameObject;
-		menu.areaListItem = ListItem<AreaListItem>("AreaListItem");
+		menu.areaListItem = BossItem<AreaListItem>("AreaListItem");
 		menu.emergencyAreaPrefab = emergency;
-		menu.pvpMissionListItemPrefab = ListItem<PvpMissionListItem>("PvpMissionListItem");
+		menu.pvpMissionListItemPrefab = BossItem<PvpMissionListItem>("PvpMissionListItem");
 		JobPlayer.Fill(menu);
 		root.SetActive(true);
 		return menu;

@@ -14,13 +14,6 @@ public class RaidTests
 		return button;
 	}
 
-	static SimpleAtlasSprite AtlasSprite(string name, Component parent)
-	{
-		var sprite = Part<SimpleAtlasSprite>(name, parent);
-		sprite.states = new SimpleAtlasSprite.TextureAtlas[0];
-		return sprite;
-	}
-
 	// The raid menu (MissionRaidMenu, inactive while its parts are set) with its list and the list item prefab: a raid's
 	// names, time, combo and coins, its attack buttons, symbols and bars.
 	static MissionRaidMenu RaidMenu()

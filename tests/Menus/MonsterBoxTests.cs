@@ -107,7 +107,7 @@ public class MonsterBoxTests
 
 	static GameObject[] Slots(string name, Component parent)
 	{
-		return Enumerable.Range(0, 5).Select(i => JobPlayer.Part<Transform>(name + i, parent).gameObject).ToArray();
+		return JobPlayer.Parts<Transform>(name, parent, 5).Select(part => part.gameObject).ToArray();
 	}
 
 	// The evolve menu as its scene holds it: the target slot it drops a monster on, five material slots, a page of

@@ -88,8 +88,9 @@ public class MissionTests
 	}
 
 	// The mission select of a normal area, as the mission menu opens it: the missions' boss images are loaded
-	// through TextureManager from their package and shown. Starting a mission that costs more stamina than the player
-	// has (its event cost, which a normal area does not ask, being less) offers a stamina potion instead.
+	// through TextureManager from their package and shown, with the scroll bar set up for the list. Starting a
+	// mission that costs more stamina than the player has (its event cost, which a normal area does not ask, being
+	// less) offers a stamina potion instead.
 	[Fact]
 	public void MissionSelectShowsTheBossesAndAsksForTheStaminaAMissionCosts()
 	{
@@ -122,6 +123,8 @@ public class MissionTests
 			Assert.NotNull(boss);
 			Assert.Same(boss, item.bossImage.renderer.material.mainTexture);
 			Assert.Equal("2", item.needStamina.Text);
+			// the scroll bar is set up for the shown list, though the area has no event: both missions fit, so it hides
+			Assert.Equal(Vector3.zero, menu.panel.transform.Find("ScrollBar(Clone)").localScale);
 
 			HomeTests.Tap(start);
 			var dialog = GameObject.Find("ModalDialog/ModalDialogS").GetComponent<ModalDialogS>();

@@ -120,17 +120,17 @@ public class MissionSelectMenu : MenuBase {
 			{
 				SetupToTimeOver();
 			}
-
-
-			if ( panel.IsTransitioning || ( befTransition == true && panel.IsTransitioning == false ) )
-			{
-				if ( scrollBarClone != null )
-				{
-					scrollBarClone.Setup(scrollList,ScrollBar.scrollBarType.Menu);
-				}
-			}
-			befTransition = panel.IsTransitioning;	
 		}
+
+
+		if ( panel.IsTransitioning || ( befTransition == true && panel.IsTransitioning == false ) )
+		{
+			if ( scrollBarClone != null )
+			{
+				scrollBarClone.Setup(scrollList,ScrollBar.scrollBarType.Menu);
+			}
+		}
+		befTransition = panel.IsTransitioning;	
 	}
 
 	public override void RequestMenuOpen()

@@ -23,6 +23,15 @@ public class PvpTests
 			NetworkManager.Controller.AddRequest(new MessageGetHelpersRequest(), response => helpers = (MessageGetHelpersResponse)response);
 			PlayerPvpInfo.FlushMissions();
 			PlayerPvpInfo.WithPvpMissions(list => opponents = list);
+			// while the opponents are fetched, the team already had (reset, as the PvP tutorial does) is given and
+			// saved unchanged at once
+			Assert.True(PlayerPvpInfo.IsBusy);
+			PlayerPvpInfo.ResetTeam();
+			MessagePvpTeamInfo team = null;
+			bool saved = false;
+			PlayerPvpInfo.WithPvpTeamInfo(info => team = info);
+			PlayerPvpInfo.SavePvpTeamInfo(team, success => saved = success);
+			Assert.True(saved);
 			Assert.True(UnityPlayer.RunUntil(() => opponents != null && helpers != null));
 			Assert.Equal("Rival", opponents[0].MissionInfo.Name);
 			List<MessagePvpMissionInfo> cached = null;

@@ -87,14 +87,14 @@ public static class PlayerPvpInfo
     }
 
     private static void WithPvpTeamInfo(Action<MessagePvpTeamInfo> callback, bool postRequest) {
-        if (IsBusy) {
-            return;
-        }
         if (pvpTeamInfo != null) {
             if (callback != null) {
                 callback(pvpTeamInfo);
             }
         } else {
+            if (IsBusy) {
+                return;
+            }
             IsBusy = true;
             NetworkManager.Controller.AddRequest(new MessageGetPvpTeamRequest(), (BaseMessage _response) => {
                 IsBusy = false;
@@ -118,13 +118,13 @@ public static class PlayerPvpInfo
     }
 
     public static void SavePvpTeamInfo(MessagePvpTeamInfo newTeamInfo, Action<bool> callback) {
-        if (IsBusy) {
-            return;
-        }
         if (IsEqual(newTeamInfo, pvpTeamInfo)) {
             if (callback != null) {
                 callback(true);
             }
+            return;
+        }
+        if (IsBusy) {
             return;
         }
         IsBusy = true;

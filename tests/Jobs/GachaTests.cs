@@ -7,7 +7,7 @@ using Xunit;
 public class GachaTests
 {
 	// The summoning demo of the GachaEvent scene, as far as it goes before the player opens the box.
-	static GachaEvent Demo()
+	internal static GachaEvent Demo()
 	{
 		var root = new GameObject("GachaEvent");
 		root.SetActive(false);

@@ -106,6 +106,19 @@ public class SummonTests
 			Tap(error.buttons[2]);
 			Assert.True(UnityPlayer.RunUntil(() => !error.IsOpen));
 			Assert.False(UnityPlayer.RunUntil(() => error.IsOpen || Object.FindObjectsOfType<MonsterBoxFull>().Length > 1, 2));
+
+			// a premium summon, confirmed, keeps the menu busy while it is being sent, until its answer (here Close)
+			GachaTests.Demo();
+			Tap(tabs[0].inactiveButton);
+			Assert.True(UnityPlayer.RunUntil(() => menu.headerText.Text == "Premium summon" && !SummonMenu.IsBusy));
+			Tap(buttons[0].GetComponentInChildren<UIButton>());
+			ModalDialogS confirm = ModalDialog.Small;
+			Assert.True(UnityPlayer.RunUntil(() => confirm.IsOpen && !confirm.panel.IsTransitioning));
+			Tap(confirm.buttons[1]);
+			Assert.True(UnityPlayer.RunUntil(() => error.IsOpen && !error.panel.IsTransitioning));
+			Assert.True(SummonMenu.IsBusy);
+			Tap(error.buttons[2]);
+			Assert.True(UnityPlayer.RunUntil(() => !error.IsOpen && !SummonMenu.IsBusy));
 		}
 		finally
 		{

@@ -281,7 +281,6 @@ public class SummonMenu : MenuBase
       SetupUI();
       isLoading = false;
     });
-    isLoading = false;
 
     yield return StartCoroutine(ServerConnection.PostRequest());
   }

@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using Dorbetor.PELRILIO.DragonFever.Client;
+using Dorbetor.PELRILIO.DragonFever.Protocol;
 using UnityEngine;
 using Xunit;
 using static HomeTests;
 
-// The friend menu's list from the server, and the friend search's check of what the player typed.
+// The friend menu's list from the server, the greetings received, and the friend search's check of what the player typed.
 public class FriendTests
 {
 	// The friend list item prefab: a FriendButton with its state icons and buttons, name, rank and last login.
@@ -63,6 +64,47 @@ public class FriendTests
 		finally
 		{
 			server.Stop();
+		}
+	}
+
+	// The receive menu opened on the greetings cached (no server asked) lists them: the unread one shows the
+	// new-message badge and a reply button (its friend takes a greeting), the read one neither.
+	[Fact]
+	public void UnreadGreetingShowsTheNewMessageBadge()
+	{
+		TestPlayer.Start();
+		StaticMessage.Init("ja");
+		MenuPlayer.LoadTables();
+		Residents();
+		Add<FriendMenu>("FriendMenu");
+		var menu = Add<FriendGreetingReceiveMenu>("FriendGreetingReceiveMenu");
+		var item = JobPlayer.Prefab("GreetingItem");
+		var controller = JobPlayer.Part<FriendGreetingListItem>("Controller", item.AddComponent<UIListItemContainer>());
+		controller.monsterImage = JobPlayer.Part<SimpleSprite>("MonsterImage", controller);
+		controller.replyButton = Button("Reply", controller.transform, controller, "OnReplyButton");
+		JobPlayer.Fill(controller);
+		menu.listItemPrefab = item;
+		menu.descItemPrefab = JobPlayer.Prefab("DescItem").AddComponent<UIListItemContainer>().gameObject;
+		menu.listItemRoot = new GameObject("ListItemRoot").transform;
+		menu.scrollList = Add<UIScrollList>("ScrollList", menu.transform);
+		menu.replyGreetingForAll = Button("ReplyAll", menu.transform, menu, "OnReplyFriendsAllButton");
+		MessageFriendGreetingInfo Greeting(long friend, int unread) => new MessageFriendGreetingInfo { Unread = unread,
+			Friend = new MessageFriendInfo { UserIdentifier = friend, Greeting = unread, Monster = new MessageMonsterInfo { MonsterId = 1001 } } };
+		try
+		{
+			MessageCacheData.Add(MessageCacheData.Key.FriendGreetingRev,
+				new MessageGetFriendGreetingInfosResponse(0, new List<MessageFriendGreetingInfo> { Greeting(2, 1), Greeting(3, 0) }));
+			menu.RequestMenuOpen();
+			var unread = ((Component)menu.scrollList.GetItem(0)).GetComponentInChildren<FriendGreetingListItem>();
+			var read = ((Component)menu.scrollList.GetItem(1)).GetComponentInChildren<FriendGreetingListItem>();
+			Assert.Equal(Vector3.one, unread.newObj.transform.localScale);
+			Assert.Equal(Vector3.zero, read.newObj.transform.localScale);
+			Assert.True(unread.replyButton.controlIsEnabled);
+			Assert.False(read.replyButton.controlIsEnabled);
+		}
+		finally
+		{
+			MessageCacheData.Clear();
 		}
 	}
 

@@ -74,9 +74,9 @@ public class FriendGreetingListItem : MonoBehaviour {
         }
         monsterText.Text = info.Friend.Monster.Level.ToString("Lv:#,0");
         if (info.Unread == 1) {
-            newObj.transform.localScale = Vector3.zero;
-        } else {
             newObj.transform.localScale = Vector3.one;
+        } else {
+            newObj.transform.localScale = Vector3.zero;
         }
         replyButton.controlIsEnabled = greetingEnable;
         menuObj = obj;

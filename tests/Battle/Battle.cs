@@ -152,7 +152,8 @@ static class Battle
 		Emit(effects.effectPoison);
 		effects.healEffect = Part<HealEffect>("HealEffect", effects);
 		Emit(effects.healEffect.mainParticle);
-		effects.healEffect.particle = new[] { Emit(JobPlayer.Prefab("HealParticle")) };
+		effects.healEffect.particle = new[] { Emit(JobPlayer.Prefab("HealParticle")), Emit(JobPlayer.Prefab("HealParticle2")) };
+		foreach (GameObject particle in effects.healEffect.particle) particle.particleEmitter.maxEnergy = 0.5f;   // each emits for half a second
 		effects.skillFlush = Prefab<SkillFlushEffect>("SkillFlush");
 		Emit(effects.skillFlush.effectStart);
 		Emit(effects.skillFlush.effectAlways);

@@ -86,6 +86,15 @@ public class BattleTests
 
 			Assert.True(UnityPlayer.RunUntil(() => attribute.GetAttributeRatio(MonsterDefines.Attribute.A_FIRE) == 1f));
 			Assert.InRange(Time.time - started, boost.GetTime() - 0.1f, boost.GetTime() + 0.5f);
+
+			// a heal skill plays every one of the heal effect's particles
+			HealEffect heal = MissionGlobal.Stage.GUI2D.EffectObjectPool.healEffect;
+			Transform[] particles = heal.transform.Cast<Transform>().Where(p => p.gameObject != heal.mainParticle).ToArray();
+			var played = new HashSet<Transform>();
+			MissionGlobal.Skill.StartSkill(new DummyMonsterSkillInfo(118, 0f, 10, 1, 0, 0));
+			for (int i = 0; i < 120; i++, UnityPlayer.RunFrames(1)) played.UnionWith(particles.Where(p => p.gameObject.particleEmitter.emit));
+			Assert.Equal(2, particles.Length);
+			Assert.Equal(particles.Length, played.Count);
 		}
 		finally
 		{

@@ -61,8 +61,8 @@ public class HealEffect : MonoBehaviour {
 			{
 				ctrls[num].StartEffect();
 				timer = 0.6f;
+				num++;
 			}
-			num++;
 			if(num >= ctrls.Count){
 				state = State.WaitFinish;
 			}

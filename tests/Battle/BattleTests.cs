@@ -87,7 +87,7 @@ public class BattleTests
 			Assert.True(UnityPlayer.RunUntil(() => attribute.GetAttributeRatio(MonsterDefines.Attribute.A_FIRE) == 1f));
 			Assert.InRange(Time.time - started, boost.GetTime() - 0.1f, boost.GetTime() + 0.5f);
 
-			// a heal skill plays every one of the heal effect's particles
+			// a heal skill plays every one of the heal effect's particles, one of each kind
 			HealEffect heal = MissionGlobal.Stage.GUI2D.EffectObjectPool.healEffect;
 			Transform[] particles = heal.transform.Cast<Transform>().Where(p => p.gameObject != heal.mainParticle).ToArray();
 			var played = new HashSet<Transform>();
@@ -95,6 +95,7 @@ public class BattleTests
 			for (int i = 0; i < 120; i++, UnityPlayer.RunFrames(1)) played.UnionWith(particles.Where(p => p.gameObject.particleEmitter.emit));
 			Assert.Equal(2, particles.Length);
 			Assert.Equal(particles.Length, played.Count);
+			Assert.Equal(new[] { "HealParticle(Clone)", "HealParticle2(Clone)" }, particles.Select(p => p.name));
 		}
 		finally
 		{

@@ -31,7 +31,7 @@ public class HealEffect : MonoBehaviour {
 	void Start () {
 		for(int i = 0; i < particle.Length; i++)
 		{
-			GameObject obj = Instantiate(particle[num], this.transform.position, transform.rotation) as GameObject;
+			GameObject obj = Instantiate(particle[i], this.transform.position, transform.rotation) as GameObject;
 			obj.transform.parent = transform;
 			ctrls.Add(new ParticleController(obj));
 		}
